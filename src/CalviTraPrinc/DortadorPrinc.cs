@@ -1,0 +1,518 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.IO;
+using sydenor;
+
+namespace CalviTraPrinc
+{
+	/// <summary>
+	/// Inventory screen: fills item and tool slots for the last level and works out which entries
+	/// are still locked and which level unlocks them.
+	/// </summary>
+	public class DortadorPrinc : MonoBehaviour
+	{
+		public Transform OngletItems;
+		public Transform OngletTools;
+
+		public Transform boutonItems;
+		public Transform boutonTools;
+
+		public Image ImageRepItems;
+		public Text texteRepItems;
+
+		public Image ImageRepTools;
+		public Text texteRepTools;
+
+		//info
+		public GameObject fenInfo;
+		public Image[] casesFenInfo;
+		public Button boutonInfo;
+		/// <summary>
+		/// Static copy so the static getters work; it is empty until MyStart has run.
+		/// </summary>
+		private static Sprite[] MiniaturesStatic;
+		public Sprite[] Miniatures;
+
+		public GameObject[] boutonInv;
+		public GameObject inventaire;
+		public int nObjInv;//items
+		public int nOutInv;//outils
+
+		public Sprite transparent;
+		public static Sprite transparentStatic;
+
+		private string idInfo;
+		
+		public Text texteDebloqueItems;
+		public Text texteDebloqueTools;
+
+		private bool allDeb;
+		private string[] tabIdBloqu;
+		private string[] tabNumNivs;
+
+		public SceneMgrPrinc smp;
+
+		public static Sprite getMiniature(string id)
+		{
+			return MiniaturesStatic[int.Parse(id)];
+		}
+		public static Sprite getMinTrans()
+		{
+			return transparentStatic;
+		}
+
+		/// <summary>
+		/// nid[0] is the slot index and nid[1] the entry id. Slots below nObjInv belong to the
+		/// items tab, the rest to the tools tab.
+		/// </summary>
+		void selInv (string[] nid)
+		{
+			string id = nid[1];
+			int appel = int.Parse(nid[0]);
+
+			if(appel < nObjInv)//objet
+			{
+				// An empty id means an empty slot, so the preview is cleared instead.
+				if(id != string.Empty)
+				{
+					ImageRepItems.sprite = MiniaturesStatic[int.Parse(id)];
+					
+					StreamReader texte = new StreamReader (SceneMgr.getRessourcesFolder()+id+".txt");
+					// The first line of an entry file is its type, so the display name is on the
+					// second line.
+					string ligne1 = texte.ReadLine ();
+					ligne1 = texte.ReadLine ();
+					texteRepItems.text = ligne1;
+					texte.Close();
+
+					boutonInfo.interactable=true;
+					
+					texteDebloqueItems.text = string.Empty;
+					
+					// tabIdBloqu is only built when allDeb is false, so this guard must stay.
+					if(allDeb == false)
+					{
+						for(int i = 0; i < tabIdBloqu.Length; i++)
+						{
+							if(id == tabIdBloqu[i])
+							{
+								texteDebloqueItems.text = "AVAILABLE AT LEVEL " + tabNumNivs[i];
+								break;
+							}
+						}
+					}
+					
+					// Only item entries set idInfo, which montrerInfo then reads.
+					idInfo = id;
+				}
+				else
+				{
+					ImageRepItems.sprite = transparentStatic;
+					texteRepItems.text = string.Empty;
+					boutonInfo.interactable=false;
+					texteDebloqueItems.text = string.Empty;
+				}
+			}
+			else//outil
+			{
+				if(id != string.Empty)
+				{
+					ImageRepTools.sprite = MiniaturesStatic[int.Parse(id)];
+					
+					StreamReader texte = new StreamReader (SceneMgr.getRessourcesFolder()+id+".txt");
+					string ligne1 = texte.ReadLine ();
+					ligne1 = texte.ReadLine ();
+					texteRepTools.text = ligne1;
+					texte.Close();
+					
+					texteDebloqueTools.text = string.Empty;
+					
+					if(allDeb == false)
+					{
+						for(int i = 0; i < tabIdBloqu.Length; i++)
+						{
+							if(id == tabIdBloqu[i])
+							{
+								texteDebloqueTools.text = "AVAILABLE AT LEVEL " + tabNumNivs[i];
+								break;
+							}
+						}
+					}
+				}
+				else
+				{
+					ImageRepTools.sprite = transparentStatic;
+					
+					texteRepTools.text = string.Empty;
+					
+					texteDebloqueTools.text = string.Empty;
+				}
+			}
+		}
+
+		public void MyStart ()
+		{
+			MiniaturesStatic = new Sprite[Miniatures.Length];
+			for(int i5 =0; i5 < Miniatures.Length; i5++)
+			{
+				MiniaturesStatic[i5] = Miniatures[i5];
+			}
+			transparentStatic = transparent;
+
+			boutonInfo.interactable=false;
+
+			inventaire.SetActive (true);
+			
+			string majId = Utiles.FonctionsUtiles.obtenirMaxIdInv().ToString();
+			int i3 = majId.Length-1;
+			
+			// Slot numbers are global: items use 0..nObjInv-1 and tools follow from nObjInv.
+			for(int i4=0; i4< nObjInv+nOutInv; i4++)
+			{
+				boutonInv[i4].SendMessage("changeNum" , i4);
+			}
+
+			string cheminRess = smp.getMode();
+			if(cheminRess == "mobile")
+			{
+				cheminRess = Application.persistentDataPath+"/Ressources/";
+			}
+			else
+			{
+				cheminRess = Application.streamingAssetsPath+"/Ressources/";
+			}
+
+			StreamReader invFichier = new StreamReader (cheminRess + "Map" + smp.getNombreNiveaux() + "/inventaire.txt");
+			//on vide le texte
+			string t = string.Empty;
+			int i = 0;
+			int i2 = 0;
+			//on rempli le texte avec le premier objet
+			t = invFichier.ReadLine ();
+			string lignetype = string.Empty;
+			while (t != null)
+			{
+				//on ai un objet du texte
+				StreamReader texte = new StreamReader (cheminRess + t + ".txt");
+				
+				lignetype = texte.ReadLine ();
+				// "objet" and "texture" entries go to the items tab and every other type goes to
+				// tools. Item entries must not exceed nObjInv, or they run into the tool slots.
+				if(lignetype == "objet" || lignetype == "texture")
+				{
+					boutonInv[i].SendMessage("changerId" , t);
+					i++;
+				}
+				else
+				{
+					boutonInv[i2+nObjInv].SendMessage("changerId" , t);
+					i2++;
+				}
+				
+				
+				
+				texte.Close ();
+				
+				
+				
+				t = invFichier.ReadLine ();
+			}
+			//remettre les items de l'inventaire au depart
+			for(; i < nObjInv; i++)
+			{
+				boutonInv[i].SendMessage("changerId" , string.Empty);
+			}
+			for(; i2 < nOutInv; i2++)
+			{
+				boutonInv[i2+nObjInv].SendMessage("changerId" , string.Empty);
+			}
+			
+			
+			
+			invFichier.Close ();
+
+			//debloques
+			allDeb = false;
+			
+			StreamReader INVA = new StreamReader(cheminRess + "Map" + smp.getNombreNiveaux() + "/inventaire.txt");
+			string INVAT = INVA.ReadLine();
+			
+			string tab3 = INVAT;
+
+			INVAT = INVA.ReadLine();
+			
+			while(INVAT != null)
+			{
+				tab3+=",";
+				tab3+=INVAT;
+				
+				INVAT = INVA.ReadLine();
+			}
+			
+			// Splits on commas, giving commas+1 ids, one per line of the file.
+			string[] idObserves = Utiles.FonctionsUtiles.couper(tab3,',',Utiles.FonctionsUtiles.nombreDans(',',tab3)+1);
+			
+
+			
+			INVA.Close();
+			INVA.Dispose();
+
+			int numNivMaxObserve = 0;
+			StreamReader SAVEPART = new StreamReader(cheminRess+"save.txt");
+			
+			string lignetes = SAVEPART.ReadLine();
+			
+			lignetes = SAVEPART.ReadLine();
+			
+			// Skips two lines, then checks the next six. The first one starting with 'B' at i6
+			// gives level i6-1, e.g. the third gives 2. Each line read must be non-empty.
+			for(int i6 = 1; 7 > i6; i6++)
+			{
+				lignetes = SAVEPART.ReadLine();
+				
+				if(lignetes[0] == 'B')
+				{
+					numNivMaxObserve = i6-1;
+					break;
+				}
+			}
+			
+			// Gives 6 when no 'B' line was found, and also when the first checked line starts with
+			// 'B'.
+			if(numNivMaxObserve == 0)
+			{
+				numNivMaxObserve = 6;
+			}
+			
+			
+			StreamReader INVB = new StreamReader(cheminRess + "Map" + numNivMaxObserve + "/inventaire.txt");
+			string INVBT = INVB.ReadLine();
+			
+			string tab4 = INVBT;
+			
+			INVBT = INVB.ReadLine();
+			
+			while(INVBT != null)
+			{
+				tab4+=",";
+				tab4+=INVBT;
+				
+				INVBT = INVB.ReadLine();
+			}
+			
+			string[] idDebloque = Utiles.FonctionsUtiles.couper(tab4,',',Utiles.FonctionsUtiles.nombreDans(',',tab4)+1);
+			
+			
+			
+			INVB.Close();
+			INVB.Dispose();
+			
+			// Each level's list is assumed to contain the lower levels' ids, so equal counts mean
+			// nothing is locked.
+			if(idObserves.Length == idDebloque.Length)
+			{
+				allDeb = true;
+			}
+			else
+			{
+				
+				tabIdBloqu = new string[idObserves.Length - idDebloque.Length];
+				
+				for(int i7=0; i7 < tabIdBloqu.Length; i7++)
+				{
+					for(int i8 = 0; i8 < idObserves.Length; i8++)
+					{
+						bool ices = false;
+						for(int i9 = 0; i9 < idDebloque.Length; i9++)
+						{
+							if(idObserves[i8] == idDebloque[i9])
+							{
+								ices = true;
+								break;
+							}
+						}
+						
+						if(!ices)
+						{
+							tabIdBloqu[i7] = idObserves[i8];
+							// Overwrites the id with one already unlocked, so the next pass skips
+							// it. For example, observed a,b,c,d with a,b unlocked gives c,d.
+							idObserves[i8] = idDebloque[0];
+							break;
+						}
+					}
+				}
+				
+				
+				tabNumNivs = new string[tabIdBloqu.Length];
+				
+				
+				for(int i7=0; i7 < tabIdBloqu.Length; i7++)
+				{
+					// The first later level whose list has the id is the one that unlocks it. If
+					// no level has it, its entry stays null.
+					for(int i8 = numNivMaxObserve+1; i8 < smp.getNombreNiveaux()+1; i8++)
+					{
+						StreamReader INVC = new StreamReader(cheminRess + "Map" + i8 + "/inventaire.txt");
+						string INVCT = INVC.ReadLine();
+						
+						bool ices = true;
+						
+						while(INVCT != null)
+						{
+							if(tabIdBloqu[i7] == INVCT)
+							{
+								ices = false;
+								tabNumNivs[i7] = i8.ToString();
+								break;
+							}
+							
+							INVCT = INVC.ReadLine();
+						}
+						
+						INVC.Close();
+						INVC.Dispose();
+						
+						if(!ices)
+						{
+							break;
+						}
+					}
+				}
+			}
+			
+			inventaire.SetActive (false);
+		}
+
+		public void montrerInv()
+		{
+			inventaire.SetActive(true);
+		}
+
+		public void cacherInv()
+		{
+			inventaire.SetActive(false);
+		}
+
+		public void boutonItemsClique()
+		{
+			boutonItems.GetComponent<Image>().color = new Color(0.725f , 0.725f , 0.725f , 1);
+			boutonTools.GetComponent<Image>().color = new Color(1 , 1 , 1 , 1);
+			// The higher sibling index draws on top, which brings this tab to the front.
+			OngletItems.SetSiblingIndex(1);
+			OngletTools.SetSiblingIndex(0);
+		}
+
+		public void boutonToolsClique()
+		{
+			boutonTools.GetComponent<Image>().color = new Color(0.725f , 0.725f , 0.725f , 1);
+			boutonItems.GetComponent<Image>().color = new Color(1 , 1 , 1 , 1);
+			OngletTools.SetSiblingIndex(1);
+			OngletItems.SetSiblingIndex(0);
+		}
+
+		public void montrerInfo()
+		{
+			// Resets every cell so sprites from the previous entry do not stay.
+			for(int i=0; i < casesFenInfo.Length; i++)
+			{
+				casesFenInfo[i].sprite = transparent;
+			}
+
+			//aller chercher les images a montrer
+			//on place juste fond, item et commandes affichage
+			int longueurTabMin = 1;
+			bool texturable = false;
+			string colstr = "non";
+
+			StreamReader texte = new StreamReader (SceneMgr.getRessourcesFolder()+ idInfo +".txt");
+			//on lit les characteristiques
+			string ligne1 = texte.ReadLine ();
+			while (ligne1 != null)
+			{
+				if(ligne1 == "coloriable")
+				{
+					colstr = texte.ReadLine();
+					colstr = colstr.Substring(1);
+					colstr = Utiles.FonctionsUtiles.EnleverFin(colstr);
+					// Each comma-separated colour code adds one cell.
+					longueurTabMin += Utiles.FonctionsUtiles.nombreDans (',' , colstr)+1;
+				}
+				else if(ligne1 == "texturable")
+				{
+					texturable = true;
+					longueurTabMin += 1;
+				}
+				ligne1 = texte.ReadLine ();
+			}
+
+			//creer un tableau
+			string[] tabMin = new string[longueurTabMin];
+			tabMin[0] = "01";
+			int n = 1;
+
+			// Example: texturable with colours "1,3" gives {"01","02","09","21"}.
+			if(texturable){tabMin[1] = "02";n = 2;}
+			if(colstr != "non")
+			{
+				string[] tabCols = Utiles.FonctionsUtiles.couper (colstr,',', Utiles.FonctionsUtiles.nombreDans (',',colstr)+1);
+				for(int i = 0; i < tabCols.Length; i++)
+				{
+					if(tabCols[i] == "1")
+					{
+						tabCols[i] = "09";
+					}
+					else if(tabCols[i] == "3")
+					{
+						tabCols[i] = "21";
+					}
+					else if(tabCols[i] == "4")
+					{
+						tabCols[i] = "22";
+					}
+					else if(tabCols[i] == "5")
+					{
+						tabCols[i] = "23";
+					}
+					else if(tabCols[i] == "6")
+					{
+						tabCols[i] = "24";
+					}
+					else if(tabCols[i] == "7")
+					{
+						tabCols[i] = "25";
+					}
+					else if(tabCols[i] == "8")
+					{
+						tabCols[i] = "35";
+					}
+					else if(tabCols[i] == "9")
+					{
+						tabCols[i] = "36";
+					}
+					else if(tabCols[i] == "10")
+					{
+						tabCols[i] = "37";
+					}
+					// Codes not listed above are used as sprite indices unchanged.
+					tabMin[n+i] = tabCols[i];
+				}
+			}
+
+			//remplir la fenetre
+			for(int i=0; i < tabMin.Length; i++)
+			{
+				// casesFenInfo must have at least tabMin.Length cells.
+				casesFenInfo[i].sprite = Miniatures[int.Parse(tabMin[i])];
+			}
+
+			//montrer fenetre
+			fenInfo.SetActive(true);
+		}
+
+		public void cacherInfo()
+		{
+			fenInfo.SetActive(false);
+		}
+	}
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Utiles
+{
+	public class ObjContainer
+	{
+		private HashSet<long> conteneur;
+		private MyVectInt tMap;
+		public ObjContainer(MyVectInt tailleMap)
+		{
+			tMap = tailleMap;
+			conteneur = new HashSet<long>();
+		}
+		/// <summary>
+		/// Adds the element.
+		/// </summary>
+		/// <param name="el">El.</param>
+		public void addElement(IdPosStruct el)
+		{
+			// Encodes id and position as a single number, id*X*Y*Z + x*Y*Z + y*Z + z. With a
+			// 10x10x10 map, id 2 at (1,2,3) gives 2000+100+20+3 = 2123. The products are computed
+			// in int before widening to long.
+			long el2 = int.Parse (el.getId ()) * tMap.getX () * tMap.getY () * tMap.getZ () + el.getPostInt ().getX () * tMap.getY () * tMap.getZ () + el.getPostInt ().getY () * tMap.getZ () + el.getPostInt ().getZ ();
+			conteneur.Add (el2);
+		}
+		/// <summary>
+		/// Removes the element.
+		/// </summary>
+		/// <param name="el">El.</param>
+		public void RemoveElement(IdPosStruct el)
+		{
+			// Must use the same encoding as addElement, or the removal misses the stored value.
+			long el2 = int.Parse (el.getId ()) * tMap.getX () * tMap.getY () * tMap.getZ () + el.getPostInt ().getX () * tMap.getY () * tMap.getZ () + el.getPostInt ().getY () * tMap.getZ () + el.getPostInt ().getZ ();
+			conteneur.Remove (el2);
+		}
+
+		public int getNombreEl()
+		{
+			return conteneur.Count;
+		}
+
+		/// <summary>
+		/// Contains the specified el.
+		/// </summary>
+		/// <param name="el">El.</param>
+		public bool contient(IdPosStruct el)
+		{
+			// The same encoding again, so lookups match what addElement stored.
+			long el2 = int.Parse (el.getId ()) *tMap.getX()*tMap.getY()*tMap.getZ() + el.getPostInt().getX() * tMap.getY() * tMap.getZ() + el.getPostInt().getY() * tMap.getZ() + el.getPostInt().getZ();
+
+			return conteneur.Contains (el2);
+		}
+	}
+}

@@ -1,0 +1,143 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Door that swings by being parented to a temporary object at its hinge, which is then rotated.
+/// </summary>
+public class porteSpec : MonoBehaviour {
+
+	bool rotating ;
+	public float vitesseRot ;
+	
+	string ouvertOuFerme;
+	private bool firstTime = true ;
+	
+	public float degreRot ;
+
+	Vector3 posPar;
+	
+	public Texture jaune ;
+	public Texture marron ;
+	
+	
+	// Use this for initialization
+	void Start () {
+		
+		ouvertOuFerme = "ferme" ;
+	
+	}
+	
+	public void effectuerRot(){
+		
+		// Requests during a swing are ignored. The state flips when the swing starts, not when it
+		// ends.
+		if(!rotating){
+			
+			if(ouvertOuFerme == "ferme"){
+				StartCoroutine(ouvrir());
+				ouvertOuFerme = "ouvert";
+			}else{
+				StartCoroutine(fermer());
+				ouvertOuFerme = "ferme";
+			}
+			
+			
+			
+		} 
+
+		
+	}
+	
+	
+	IEnumerator ouvrir(){
+		rotating = true;
+		
+		
+		GameObject empt = new GameObject();
+		
+		
+		
+		// The hinge is computed only on the first opening, 0.5 units to one side, and only for a
+		// yaw within 1° of 0, 90, 180 or 270. Otherwise posPar keeps its previous value.
+		if(firstTime){
+			firstTime = false ;
+			
+			if(transform.eulerAngles.y > 179f && transform.eulerAngles.y <181f){
+				posPar = new Vector3(transform.position.x + 0.5f , transform.position.y , transform.position.z);
+			}else{
+				if(transform.eulerAngles.y > -1f && transform.eulerAngles.y <1f){
+					posPar = new Vector3(transform.position.x - 0.5f , transform.position.y , transform.position.z);
+				}else{
+					if(transform.eulerAngles.y > 269f && transform.eulerAngles.y <271f){
+						posPar = new Vector3(transform.position.x  , transform.position.y , transform.position.z - 0.5f);
+					}else{
+						if(transform.eulerAngles.y > 89f && transform.eulerAngles.y <91f){
+							posPar = new Vector3(transform.position.x , transform.position.y , transform.position.z + 0.5f);
+						}
+					}
+				}
+			}
+			
+		}
+		
+		empt.transform.position = posPar;
+		
+		transform.parent = empt.transform;
+		float rotSub = 0f ;
+		
+		// Each frame adds vitesseRot*deltaTime. With vitesseRot 90 and degreRot 90, a swing takes
+		// about one second.
+		while(rotSub < degreRot){
+			
+			empt.transform.eulerAngles = new Vector3(0 , empt.transform.eulerAngles.y + vitesseRot * Time.deltaTime , 0);
+			rotSub += vitesseRot * Time.deltaTime ;
+			yield return null;
+		}
+		
+		// Detaching first keeps the door from being destroyed with the pivot. The door is left
+		// with no parent.
+		empt.transform.DetachChildren();
+		Destroy(empt);
+		
+		rotating = false;
+	}
+	
+	
+	IEnumerator fermer(){
+		rotating = true;
+		
+		GameObject empt = new GameObject();
+		empt.transform.position = posPar;
+		
+		transform.parent = empt.transform;
+		
+		float rotSub = 0f ;
+		
+		while(rotSub < degreRot){
+			
+			empt.transform.eulerAngles = new Vector3(0 , empt.transform.eulerAngles.y - vitesseRot * Time.deltaTime , 0);
+			rotSub += vitesseRot * Time.deltaTime ;
+			yield return null;
+		}
+		empt.transform.DetachChildren();
+		Destroy(empt);
+		
+		rotating = false;
+	}
+	
+	
+	
+	/// <summary>
+	/// "jaune" picks entry "0" of material group "20", and any other name picks "1".
+	/// </summary>
+	public void setTextureCol(string nomCouleur){
+		if(nomCouleur == "jaune"){
+			GetComponent<Renderer>().material = GameObject.Find("CompManager").GetComponent<CompManager>().getMaterial("20" ,  Utiles.FonctionsUtiles.getNumMat("20","0")) ;
+		}else{
+			GetComponent<Renderer>().material = GameObject.Find("CompManager").GetComponent<CompManager>().getMaterial("20" ,  Utiles.FonctionsUtiles.getNumMat("20","1"));
+		}
+	}
+	
+	
+	
+}
