@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI ;
 using sydenor;
-using Common;
-using Element;
 //Classe créeé par IdPosStringv2 en particulier qui permet l'insertion de chemins unilatéraux et obliques
 namespace Utiles
 {

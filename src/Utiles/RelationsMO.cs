@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI ;
 using sydenor;
-using Common;
-using Element;
 //Classe créeé par IdPosStringv2 en particulier qui permet l'insertion de chemins unilatéraux et obliques
 namespace Utiles
 {

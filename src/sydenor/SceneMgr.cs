@@ -1,8 +1,7 @@
 using UnityEngine;
 using System;
 using System.IO;
-using sydenor.Utiles;
-using sydenor.Jeu;
+using Utiles;
 using UnityEngine.SceneManagement;
 using System.Text;
 
@@ -185,6 +184,7 @@ namespace sydenor
             {
                 ressourcesFolder = Application.streamingAssetsPath + "/Ressources/"; // pour pc / editeur on utilise le chemin de streaming assets
             }
+            Utiles.FonctionsUtiles.configurerData(File.ReadAllLines(ressourcesFolder + "data.txt"));
 
             // on recupere le nombre de parties jouees depuis le fichier save
             StreamReader saveFile = new StreamReader(ressourcesFolder + "save.txt");
@@ -912,14 +912,17 @@ namespace sydenor
             }
             informations[2] = sensibilite.ToString();
             informations[3] = champDeVision.ToString();
-            // Anything but "objet" is written as 0, so "none" becomes "outil" on the next load.
             if (objetOuOutil == "objet")
             {
                 informations[4] = "1";
             }
-            else
+            else if (objetOuOutil == "outil")
             {
                 informations[4] = "0";
+            }
+            else
+            {
+                informations[4] = "2";
             }
             for (int i = 0; i < 5; i++)
             {

@@ -1,0 +1,128 @@
+// What the Unity player does for this game: it sets the data folders, builds the scene that is
+// asked for, runs the frame loop and carries out typed commands (clicks, keys, waits, show).
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    /// <summary>The values of the shipped data that a scene file holds (element and group counts).</summary>
+    public static class Data
+    {
+        public const int Elements = 43, MaxId = 42, Groups = 1;
+    }
+
+    public class Player
+    {
+        public readonly string mode;
+
+        /// <summary>Starts the game on the data in streamingAssets, in mode "pc" or "mobile".</summary>
+        public Player(string streamingAssets, string mode = "pc", string persistent = null)
+        {
+            this.mode = mode;
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            Engine.Reset();
+            Application.quitting = false;
+            Application.streamingAssetsPath = Path.GetFullPath(streamingAssets);
+            if (persistent != null) Application.persistentDataPath = Path.GetFullPath(persistent);
+            Engine.sceneLoader = Build;
+            Build("menuprinc");
+            Engine.Frame();
+        }
+
+        public string Scene { get; private set; }
+
+        void Build(string scene)
+        {
+            Scene = scene;
+            switch (scene)
+            {
+                case "menuprinc": MenuScene.Build(mode); break;
+                default: Debug.LogError("No scene named " + scene); break;
+            }
+        }
+
+        public static GameObject Find(string name) =>
+            Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+
+        GameObject Need(string name) => Find(name) ?? throw new ArgumentException("nothing active named " + name);
+
+        /// <summary>Carries out one command line; returns what it shows.</summary>
+        public string Do(string line)
+        {
+            var words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) return "";
+            string arg = words.Length > 1 ? words[1].Trim() : "";
+            switch (words[0])
+            {
+                case "click":
+                    var b = Need(arg).GetComponent<Button>() ?? throw new ArgumentException(arg + " is not a button");
+                    if (!b.interactable) return arg + " is not interactable\n";
+                    b.onClick.Invoke();
+                    Engine.Frame();
+                    return "";
+                case "toggle":
+                    var parts = arg.Split(' ');
+                    Need(parts[0]).GetComponent<Toggle>().isOn = parts.Length < 2 || parts[1] == "on";
+                    Engine.Frame();
+                    return "";
+                case "slider":
+                    var sp = arg.Split(' ');
+                    Need(sp[0]).GetComponent<Slider>().value = float.Parse(sp[1], CultureInfo.InvariantCulture);
+                    Engine.Frame();
+                    return "";
+                case "key":
+                    Input.keysDown.Add(Enum.Parse<KeyCode>(arg, true));
+                    Engine.Frame();
+                    return "";
+                case "wait":
+                    Wait(arg);
+                    return "";
+                case "show":
+                    return Show(arg);
+                default:
+                    throw new ArgumentException("unknown command " + words[0]);
+            }
+        }
+
+        /// <summary>"wait 10" runs ten frames, "wait 1.5s" runs frames for a second and a half.</summary>
+        public void Wait(string arg)
+        {
+            int n = arg.EndsWith("s")
+                ? (int)Math.Ceiling(float.Parse(arg.TrimEnd('s'), CultureInfo.InvariantCulture) / Engine.frameTime)
+                : int.Parse(arg == "" ? "1" : arg);
+            for (int i = 0; i < n && !Application.quitting; i++) Engine.Frame();
+        }
+
+        /// <summary>The active objects of the scene (or under one object) with their texts, sprites and button states.</summary>
+        public string Show(string under = "")
+        {
+            var sb = new StringBuilder();
+            sb.AppendLine("scene " + Scene);
+            var roots = under == "" ? Engine.objects.Where(g => g.transform.parent == null) : new[] { Need(under) };
+            foreach (var g in roots.ToList()) ShowTree(g, 0, sb);
+            return sb.ToString();
+        }
+
+        static void ShowTree(GameObject g, int depth, StringBuilder sb)
+        {
+            if (!g.activeSelf) return;
+            sb.Append(new string(' ', depth * 2)).Append(g.name);
+            var sel = g.GetComponent<Selectable>();
+            if (sel != null && !sel.interactable) sb.Append(" [disabled]");
+            if (g.GetComponent<Toggle>() is Toggle t) sb.Append(t.isOn ? " [on]" : " [off]");
+            if (g.GetComponent<Slider>() is Slider s) sb.Append(FormattableString.Invariant($" [{s.value} in {s.minValue}..{s.maxValue}]"));
+            if (g.GetComponent<Text>() is Text tx && tx.enabled && tx.text != "") sb.Append(" \"" + tx.text + "\"");
+            if (g.GetComponent<Image>() is Image im && im.enabled && im.sprite != null && im.sprite.name != "button" && im.sprite.name != "slot")
+                sb.Append(" <" + im.sprite.name + ">");
+            if (g.transform is not RectTransform && g.transform.parent == null) sb.Append(" at " + g.transform.position);
+            sb.AppendLine();
+            for (int i = 0; i < g.transform.childCount; i++) ShowTree(g.transform.GetChild(i).gameObject, depth + 1, sb);
+        }
+    }
+}

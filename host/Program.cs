@@ -1,0 +1,65 @@
+// Starts the game: dotnet run --project host [-- pc|mobile] [--data DIR] [--persistent DIR]
+// The bundled data (Assets/StreamingAssets) is copied once into the data folder, which the game
+// then reads and writes as its streamingAssets. Commands come from standard input.
+using System;
+using System.IO;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string mode = "pc", data = Path.Combine(Path.GetTempPath(), "building-game", "data"), persistent = null;
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == "--data") data = args[++i];
+                else if (args[i] == "--persistent") persistent = args[++i];
+                else mode = args[i];
+            }
+            if (!Directory.Exists(data)) CopyTree(Bundle(), data);
+            var player = new Player(data, mode, persistent);
+            bool echo = Console.IsInputRedirected;
+            Console.WriteLine($"Started in mode {mode} on {Path.GetFullPath(data)}. Type 'help' for the commands.");
+            string line;
+            while (!Application.quitting && (line = Console.ReadLine()) != null)
+            {
+                if (echo) Console.WriteLine("> " + line);
+                if (line.Trim() == "help") { Console.WriteLine(Help); continue; }
+                if (line.Trim() == "quit") break;
+                try { Console.Write(player.Do(line)); }
+                catch (ArgumentException e) { Console.WriteLine(e.Message); }
+            }
+            return 0;
+        }
+
+        const string Help = @"click NAME          press the active button NAME
+toggle NAME on|off  set a toggle
+slider NAME VALUE   move a slider
+key KEY             press a key for one frame (Escape)
+wait N | wait Ns    run N frames, or N seconds of frames
+show [NAME]         what is on screen (or under NAME)
+quit";
+
+        /// <summary>Assets/StreamingAssets of the checkout, found from the working folder up.</summary>
+        static string Bundle()
+        {
+            for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+            {
+                string p = Path.Combine(d.FullName, "Assets", "StreamingAssets");
+                if (Directory.Exists(p)) return p;
+            }
+            throw new DirectoryNotFoundException("Assets/StreamingAssets");
+        }
+
+        public static void CopyTree(string from, string to)
+        {
+            foreach (var dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
+                Directory.CreateDirectory(Path.Combine(to, Path.GetRelativePath(from, dir)));
+            Directory.CreateDirectory(to);
+            foreach (var f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+                File.Copy(f, Path.Combine(to, Path.GetRelativePath(from, f)), true);
+        }
+    }
+}
