@@ -37,12 +37,26 @@ namespace Host
 
         public string Scene { get; private set; }
 
+        bool built;
+
+        /// <summary>One frame, and one more when the frame loaded a scene, so that the new scene has started.</summary>
+        public void Step()
+        {
+            built = false;
+            Engine.Frame();
+            if (built) Engine.Frame();
+        }
+
         void Build(string scene)
         {
+            built = true;
             Scene = scene;
             switch (scene)
             {
                 case "menuprinc": MenuScene.Build(mode); break;
+                case "presentation": PresentationScene.Build(); break;
+                case "end": EndScene.Build(); break;
+                case "game": break;
                 default: Debug.LogError("No scene named " + scene); break;
             }
         }
@@ -64,21 +78,21 @@ namespace Host
                     var b = Need(arg).GetComponent<Button>() ?? throw new ArgumentException(arg + " is not a button");
                     if (!b.interactable) return arg + " is not interactable\n";
                     b.onClick.Invoke();
-                    Engine.Frame();
+                    Step();
                     return "";
                 case "toggle":
                     var parts = arg.Split(' ');
                     Need(parts[0]).GetComponent<Toggle>().isOn = parts.Length < 2 || parts[1] == "on";
-                    Engine.Frame();
+                    Step();
                     return "";
                 case "slider":
                     var sp = arg.Split(' ');
                     Need(sp[0]).GetComponent<Slider>().value = float.Parse(sp[1], CultureInfo.InvariantCulture);
-                    Engine.Frame();
+                    Step();
                     return "";
                 case "key":
                     Input.keysDown.Add(Enum.Parse<KeyCode>(arg, true));
-                    Engine.Frame();
+                    Step();
                     return "";
                 case "wait":
                     Wait(arg);
@@ -96,7 +110,7 @@ namespace Host
             int n = arg.EndsWith("s")
                 ? (int)Math.Ceiling(float.Parse(arg.TrimEnd('s'), CultureInfo.InvariantCulture) / Engine.frameTime)
                 : int.Parse(arg == "" ? "1" : arg);
-            for (int i = 0; i < n && !Application.quitting; i++) Engine.Frame();
+            for (int i = 0; i < n && !Application.quitting; i++) Step();
         }
 
         /// <summary>The active objects of the scene (or under one object) with their texts, sprites and button states.</summary>
@@ -120,7 +134,8 @@ namespace Host
             if (g.GetComponent<Text>() is Text tx && tx.enabled && tx.text != "") sb.Append(" \"" + tx.text + "\"");
             if (g.GetComponent<Image>() is Image im && im.enabled && im.sprite != null && im.sprite.name != "button" && im.sprite.name != "slot")
                 sb.Append(" <" + im.sprite.name + ">");
-            if (g.transform is not RectTransform && g.transform.parent == null) sb.Append(" at " + g.transform.position);
+            if (g.transform is RectTransform ? g.transform.localPosition != Vector3.zero : g.transform.parent == null)
+                sb.Append(" at " + g.transform.localPosition);
             sb.AppendLine();
             for (int i = 0; i < g.transform.childCount; i++) ShowTree(g.transform.GetChild(i).gameObject, depth + 1, sb);
         }

@@ -510,8 +510,7 @@ namespace sydenor
                 lvl++; // incrementer le nombre du niveau present
                 lvlFolder = ressourcesFolder + "Map" + lvl.ToString() + "/";
                 SceneManager.LoadScene("presentation"); // all set, load the page presentation
-                // The history gets "nextLevel" here, not the scene name.
-                addSceneOthersFile("nextLevel");
+                addSceneOthersFile("presentation");
             }
             else if (fonction == "downScreen")
             { // montrer l'inventaire du bas du jeu !! (seulement lors de la mise en place)
@@ -656,7 +655,7 @@ namespace sydenor
                 addSceneOthersFile("menuPrinc");
             }else if(fonction == "yesRate"){
                 menuPrec = menuAct;
-                menuAct = "menuPrinc";
+                menuAct = "presentation";
                 // The store page opens only on mobile, but the counter and state are written on
                 // every platform.
                 if(mode == "mobile"){
