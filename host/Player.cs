@@ -56,7 +56,7 @@ namespace Host
                 case "menuprinc": MenuScene.Build(mode); break;
                 case "presentation": PresentationScene.Build(); break;
                 case "end": EndScene.Build(); break;
-                case "game": break;
+                case "game": GameScene.Build(); break;
                 default: Debug.LogError("No scene named " + scene); break;
             }
         }
@@ -99,9 +99,67 @@ namespace Host
                     return "";
                 case "show":
                     return Show(arg);
+                case "player":
+                    Camera.main.transform.parent.position = Vector(arg);
+                    Step();
+                    return "";
+                case "look":
+                    var angles = Vector(arg + " 0");
+                    Look(angles.x, angles.y);
+                    Step();
+                    return "";
+                case "aim":
+                    Aim(Vector(arg));
+                    Step();
+                    return "";
+                case "mouse":
+                    if (arg == "down" || arg == "up")
+                    {
+                        Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+                        Input.SetMouseButton(0, arg == "down");
+                        Step();
+                    }
+                    else Mouse(arg == "" ? 0 : float.Parse(arg, CultureInfo.InvariantCulture));
+                    return "";
                 default:
                     throw new ArgumentException("unknown command " + words[0]);
             }
+        }
+
+        static Vector3 Vector(string arg)
+        {
+            var v = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+            return new Vector3(v[0], v[1], v[2]);
+        }
+
+        /// <summary>Turns the player to the yaw and its camera to the pitch (degrees, down positive).</summary>
+        public static void Look(float pitch, float yaw)
+        {
+            var cam = Camera.main.transform;
+            cam.parent.rotation = Quaternion.Euler(0, yaw, 0);
+            cam.localRotation = Quaternion.Euler(pitch, 0, 0);
+        }
+
+        /// <summary>Turns the player and its camera so that the screen centre looks at the point.</summary>
+        public static void Aim(Vector3 target)
+        {
+            var d = target - Camera.main.transform.position;
+            float yaw = (float)(Math.Atan2(d.x, d.z) * 180 / Math.PI);
+            float pitch = (float)(-Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * 180 / Math.PI);
+            Look(pitch, yaw);
+        }
+
+        /// <summary>Presses the left mouse button, holds it for the seconds given (one frame at least), releases it.</summary>
+        public void Mouse(float seconds)
+        {
+            Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+            Input.SetMouseButton(0, true);
+            Step();
+            int frames = (int)Math.Ceiling(seconds / Engine.frameTime);
+            for (int i = 1; i < frames; i++) Step();
+            Input.SetMouseButton(0, false);
+            Step();
+            Step();
         }
 
         /// <summary>"wait 10" runs ten frames, "wait 1.5s" runs frames for a second and a half.</summary>
@@ -132,10 +190,18 @@ namespace Host
             if (g.GetComponent<Toggle>() is Toggle t) sb.Append(t.isOn ? " [on]" : " [off]");
             if (g.GetComponent<Slider>() is Slider s) sb.Append(FormattableString.Invariant($" [{s.value} in {s.minValue}..{s.maxValue}]"));
             if (g.GetComponent<Text>() is Text tx && tx.enabled && tx.text != "") sb.Append(" \"" + tx.text + "\"");
-            if (g.GetComponent<Image>() is Image im && im.enabled && im.sprite != null && im.sprite.name != "button" && im.sprite.name != "slot")
-                sb.Append(" <" + im.sprite.name + ">");
-            if (g.transform is RectTransform ? g.transform.localPosition != Vector3.zero : g.transform.parent == null)
+            if (g.GetComponent<Image>() is Image im && im.enabled)
+            {
+                if (im.sprite != null && im.sprite.name != "button" && im.sprite.name != "slot") sb.Append(" <" + im.sprite.name + ">");
+                if (im.color.r != 1 || im.color.g != 1 || im.color.b != 1) sb.Append(" " + im.color);
+            }
+            if (g.transform is RectTransform ? g.transform.localPosition != Vector3.zero : g.GetComponent<Renderer>() != null || g.GetComponent<Collider>() != null)
                 sb.Append(" at " + g.transform.localPosition);
+            if (g.GetComponent<ObjBasicScript>() is ObjBasicScript o && o.getPosInt() != null)
+            {
+                var p = o.getPosInt();
+                sb.Append($" [{o.getId()} {p.getX()},{p.getY()},{p.getZ()}{o.getNR()}] {g.GetComponent<Renderer>()?.sharedMaterial?.name}");
+            }
             sb.AppendLine();
             for (int i = 0; i < g.transform.childCount; i++) ShowTree(g.transform.GetChild(i).gameObject, depth + 1, sb);
         }

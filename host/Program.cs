@@ -38,6 +38,11 @@ namespace Host
 toggle NAME on|off  set a toggle
 slider NAME VALUE   move a slider
 key KEY             press a key for one frame (Escape)
+player X Y Z        put the player there (world units, a cube is 1)
+look PITCH YAW      turn the view (degrees; pitch down is positive)
+aim X Y Z           turn the view to a world point
+mouse [S]           press the left mouse button and hold it S seconds (a short click without S)
+mouse down|up       press or release the left mouse button (hold it across waits)
 wait N | wait Ns    run N frames, or N seconds of frames
 show [NAME]         what is on screen (or under NAME)
 quit";

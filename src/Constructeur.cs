@@ -1231,7 +1231,7 @@ public class Constructeur : MonoBehaviour
     /// Fonction créant un cube normal à partir d'un élement pouvant être normal ou enfermé.
     /// </summary>
     /// <param name="ips">Cube normal à créer.</param>
-    public void CreerCN(IdPosString ips)
+    public GameObject CreerCN(IdPosString ips)
     {
         // Création des materiaux pour les attributs, coin, marche et fenetres.
         string ints=FonctionsUtiles.obtenirMaxIdInv().ToString();
@@ -1298,6 +1298,7 @@ public class Constructeur : MonoBehaviour
         // Donner les attributs d'un objet de jeu.
         g.GetComponent<ObjBasicScript>().setId(ips.getId());
         g.GetComponent<ObjBasicScript>().setPosInt(ips.getPostInt());
+        return g;
     }
 
     // Changer l'élément affiché sur la caméra du viseur.

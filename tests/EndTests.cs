@@ -45,13 +45,12 @@ namespace Tests
             Assert.Equal("stars0", Game.Sprite("Stars"));
             Assert.False(Game.Shown("NextLevel"));
             Assert.Equal(0.13f * UnityEngine.Screen.width, Game.Get("Panel").transform.localPosition.x);
-            File.WriteAllText(g.Res("Map1/correction.txt"), "correction");
             g.Do("click Lamp", "click CorrectNo");
             Assert.False(Game.Shown("Correct window"));
             g.Do("click Lamp", "click CorrectYes");
             Assert.Equal("game", g.player.Scene);
             Assert.Equal("D,0,2,N,First steps", g.Lines("save.txt")[2]);
-            Assert.Equal("correction", File.ReadAllText(g.Res("Map1/map.txt")));
+            Assert.Equal(File.ReadAllBytes(g.Res("Map1/correction.txt")), File.ReadAllBytes(g.Res("Map1/map.txt")));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 // Starts the game as the host does, on a fresh copy of the bundled data in a temporary folder.
 using System;
 using System.IO;
+using System.Linq;
 using Host;
 using sydenor;
 using UnityEngine;
@@ -54,6 +55,33 @@ namespace Tests
         public static string Text(string name) => Get(name).GetComponent<Text>().text;
         public static string Sprite(string name) => Get(name).GetComponent<Image>().sprite?.name;
         public static bool Enabled(string name) => Get(name).GetComponent<Selectable>().interactable;
+
+        /// <summary>Opens level n from the menu and plays it until the loader is done.</summary>
+        public void Play(int level = 1)
+        {
+            Do("click Level" + level);
+            Do(Shown("Play") ? "click Play" : "click Continue", "wait 2");
+            Assert.Equal("game", player.Scene);
+        }
+
+        /// <summary>The elements of the level in the scene, as "id x,y,z".</summary>
+        public static string[] Blocks() => Engine.objects.Select(o => o.GetComponent<ObjBasicScript>())
+            .Where(o => o != null && o.getPosInt() != null)
+            .Select(o => o.getId() + " " + o.getPosInt().getX() + "," + o.getPosInt().getY() + "," + o.getPosInt().getZ())
+            .OrderBy(s => s).ToArray();
+
+        /// <summary>The elements above the floor (layer 0).</summary>
+        public static string[] Above() => Blocks().Where(b => b.Split(' ', ',')[2] != "3").ToArray();
+
+        /// <summary>A level's map file in the format of the game: its cube and object lines.</summary>
+        public void Map(string file, string cubes, string objects = "", string layers = "0,00-x;F")
+        {
+            var lines = File.ReadAllLines(Res("Map1/initial.txt"));
+            lines[8] = layers;
+            lines[12] = cubes;
+            lines[16] = objects;
+            File.WriteAllText(Res(file), string.Join("\r\n", lines) + "\r\n");
+        }
 
         public void Dispose()
         {

@@ -20,16 +20,17 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current = new EventSystem();
 
-        /// <summary>The active UI objects (with a Graphic) whose screen rectangle, centred on
+        /// <summary>The active UI objects (with a Graphic that takes rays) whose screen rectangle, centred on
         /// anchoredPosition with size sizeDelta, holds the pointer; the last drawn first.</summary>
         public void RaycastAll(PointerEventData data, List<RaycastResult> results)
         {
             for (int i = Engine.objects.Count - 1; i >= 0; i--)
             {
                 var g = Engine.objects[i];
-                if (!g.activeInHierarchy || !(g.transform is RectTransform r) || g.GetComponent<Graphic>() == null) continue;
+                var graphic = g.GetComponent<Graphic>();
+                if (!g.activeInHierarchy || !(g.transform is RectTransform r) || graphic == null || !graphic.raycastTarget) continue;
                 Vector2 c = r.anchoredPosition, h = r.sizeDelta / 2;
-                if (data.position.x >= c.x - h.x && data.position.x <= c.x + h.x && data.position.y >= c.y - h.y && data.position.y <= c.y + h.y)
+                if (System.Math.Abs(data.position.x - c.x) < h.x && System.Math.Abs(data.position.y - c.y) < h.y)
                     results.Add(new RaycastResult { gameObject = g });
             }
         }

@@ -127,16 +127,23 @@ namespace UnityEngine
             Math.Abs(a.center.y - b.center.y) * 2 < a.size.y + b.size.y &&
             Math.Abs(a.center.z - b.center.z) * 2 < a.size.z + b.size.z;
 
+        static Transform Root(Collider c)
+        {
+            var t = c.transform;
+            while (t.parent != null) t = t.parent;
+            return t;
+        }
+
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        /// <summary>Sends OnTriggerEnter, OnTriggerStay and OnTriggerExit for each trigger that overlaps another collider.</summary>
+        /// <summary>Sends OnTriggerEnter, OnTriggerStay and OnTriggerExit for each trigger that overlaps a collider of another object tree.</summary>
         internal static void Triggers()
         {
             var all = Colliders().ToList();
             var now = new HashSet<(Collider, Collider)>();
             foreach (var t in all.Where(c => c.isTrigger))
                 foreach (var o in all)
-                    if (o != t && o.gameObject != t.gameObject && Overlap(t.WorldBounds(), o.WorldBounds())) now.Add((t, o));
+                    if (o != t && Root(o) != Root(t) && Overlap(t.WorldBounds(), o.WorldBounds())) now.Add((t, o));
             foreach (var p in now) Tell(p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
             foreach (var p in touching.Where(p => !now.Contains(p)).ToList())
                 if (!p.Item1.destroyed && !p.Item2.destroyed) Tell(p, "OnTriggerExit");
