@@ -1,0 +1,68 @@
+using System.Linq;
+using Jeu;
+using sydenor;
+using Utiles;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The rules the building jobs rest on: map.txt edits, collisions and the score.</summary>
+    public class MapRulesTests
+    {
+        static string[] Decoded(Game g)
+        {
+            var m = new mapTotale(g.Res("Map1/map.txt"));
+            return Enumerable.Range(0, m.getNombreEL()).Select(m.getElement)
+                .Select(e => e.getId() + " " + e.getPosInt().getX() + "," + e.getPosInt().getY() + "," + e.getPosInt().getZ())
+                .Where(b => b.Split(' ', ',')[2] != "3").OrderBy(b => b).ToArray();
+        }
+
+        [Fact]
+        public void InsertionsAndRemovalsKeepTheRelativeChainAndTheShorthand()
+        {
+            using var g = new Game(d => d.Map("Map1/map.txt", "00-[3,11,3];s;00-[8,0,0];F", "(3,19,3)(0,2,0)03;(8,0,0)(1,0,0)03;F"));
+            g.Play();
+            Map.Ajouter(new IdPosString("00", new MyVectInt(3, 11, 19), ""));
+            Map.Ajouter(new IdPosString("00", new MyVectInt(3, 11, 27), ""));
+            Map.Ajouter(new IdPosString("00", new MyVectInt(19, 11, 3), ""));
+            Map.Enlever(new IdPosStruct(new MyVectInt(3, 11, 3), "00"));
+            Map.Enlever(new IdPosStruct(new MyVectInt(3, 19, 3), "03"));
+            Assert.Equal(new[] { "00 11,11,3", "00 19,11,3", "00 3,11,11", "00 3,11,19", "00 3,11,27", "03 11,19,3" }, Decoded(g));
+            Assert.Equal("(11,19,3)(1,2,0)03;F", g.Lines("Map1/map.txt")[16]);
+        }
+
+        [Fact]
+        public void CheckheurtFindsWhatOccupiesACellButTheClickedElement()
+        {
+            using var g = new Game(d => d.Map("Map1/map.txt", "00-[3,11,3];00-[0,0,8]-i;F", "(11,11,3)(1,1,0)03;F"));
+            g.Play();
+            var elsewhere = new IdPosStruct(new MyVectInt(27, 19, 27), "00");
+            bool Hits(int x, int y, int z, IdPosStruct except) =>
+                !FonctionsUtiles.estNull(Map.Checkheurt(new IdPosStruct(new MyVectInt(x, y, z), "00"), except));
+            Assert.True(Hits(3, 11, 3, elsewhere));
+            Assert.True(Hits(3, 11, 11, elsewhere));
+            Assert.True(Hits(11, 11, 3, elsewhere));
+            Assert.False(Hits(19, 11, 3, elsewhere));
+            Assert.False(Hits(3, 11, 3, new IdPosStruct(new MyVectInt(3, 11, 3), "00")));
+        }
+
+        [Theory]
+        [InlineData("00-[3,11,3];s;00-[8,0,0];s;s;s;F", "1 mistake", "stars1", true)]
+        [InlineData("00-[3,11,3];s;00-[8,0,0];s;s;F", "2 mistakes", "stars0", false)]
+        public void TheScoreCountsMissingElementsAgainstWhatWasToBuild(string built, string mistakes, string stars, bool success)
+        {
+            // The model adds five cubes to the two of level 1: one missing scores 80 %, two 60 %.
+            using var g = new Game(d =>
+            {
+                d.Map("Map1/modele.txt", "00-[3,11,3];s;00-[8,0,0];s;s;s;00-[8,0,0];F");
+                d.Map("Map1/map.txt", built);
+            });
+            g.Play();
+            g.Do("click Done");
+            Assert.Equal(mistakes, Game.Text("Mistakes"));
+            Assert.Equal(stars, Game.Sprite("Stars"));
+            Assert.Equal(success, Game.Shown("Success"));
+            Assert.Equal(success ? 'D' : 'B', g.Lines("save.txt")[3][0]);
+        }
+    }
+}
