@@ -41,6 +41,8 @@ namespace Host
             var map = new GameObject("Map").AddComponent<Jeu.Map>();
             var stairs = new GameObject("Stairs").AddComponent<smanag.stairsMgr>();
             StairMeshes(stairs);
+            var stairsModel = new GameObject("Stairs model").AddComponent<smanag.stairMgrMod>();
+            StairMeshes(stairsModel);
 
             var canvas = Ui.Panel("Canvas", null).transform;
             var smg = Ui.Panel("SceneMgr", canvas).AddComponent<SceneMgrGame>();
@@ -69,6 +71,8 @@ namespace Host
             placeur.map = map;
             placeur.stairs = stairs;
             placeur.dortador = dortador;
+            placeur.stairsModele = stairsModel;
+            placeur.modeleCam = modelCam.GetComponent<ModeleCam>();
 
             // The HUD.
             smg.princCam = princCam;
@@ -129,6 +133,22 @@ namespace Host
             var resume = Ui.Button("Resume", smg.fenPause.transform, () => smg.effectuerFonction("retour"));
             var settings = Ui.Button("PauseSettings", smg.fenPause.transform, () => smg.effectuerFonction("parametres"));
             smg.boutonsABloquerParams = new[] { resume.gameObject, settings.gameObject };
+            // The screen set-up: where the model is shown, one of three.
+            var envir = new ScriptBEnviron[3];
+            string[] configs = { "milieu", "left", "right" };
+            for (int i = 0; i < 3; i++)
+            {
+                var t = Ui.Toggle("Screen" + configs[i], smg.fenPause.transform);
+                envir[i] = t.gameObject.AddComponent<ScriptBEnviron>();
+                string conf = configs[i];
+                var e = envir[i];
+                t.onValueChanged.AddListener(_ => e.Coche(conf));
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                envir[i].t1 = envir[(i + 1) % 3].GetComponent<Toggle>();
+                envir[i].t2 = envir[(i + 2) % 3].GetComponent<Toggle>();
+            }
             smg.fenParametres = SettingsWindow(canvas, smg, princCam, modelCam.GetComponent<Camera>());
             dortador.fenParametres = smg.fenParametres;
 
@@ -171,7 +191,7 @@ namespace Host
             var show = Ui.With<ShowEl>("Element", w.transform);
             show.Item = Ui.Toggle("ItemToggle", show.transform, _ => show.ElClick("objet"));
             show.Tool = Ui.Toggle("ToolToggle", show.transform, _ => show.ElClick("outil"));
-            show.None = Ui.Toggle("NoneToggle", show.transform, _ => show.ElClick("aucun"));
+            show.None = Ui.Toggle("NoneToggle", show.transform, _ => show.ElClick(""));
             Ui.Button("SettingsBack", w.transform, () => smg.effectuerFonction("retour"));
             return w;
         }
@@ -251,15 +271,16 @@ namespace Host
             }
         }
 
-        static void StairMeshes(smanag.stairsMgr s)
+        /// <summary>The meshes and materials of stairsMgr or stairMgrMod (their fields have the same names).</summary>
+        static void StairMeshes(MonoBehaviour s)
         {
-            s.forme1 = new Mesh("stairs");
-            s.forme2 = new Mesh("stairsCorner");
-            s.forme3 = new Mesh("stairsInnerCorner");
-            s.ids = new[] { "28" };
-            s.matsf1 = new[] { new Material("stairs") };
-            s.matsf2 = new[] { new Material("stairsCorner") };
-            s.matsf3 = new[] { new Material("stairsInnerCorner") };
+            string[] shapes = { "stairs", "stairsCorner", "stairsInnerCorner" };
+            for (int i = 0; i < 3; i++)
+            {
+                s.GetType().GetField("forme" + (i + 1)).SetValue(s, new Mesh(shapes[i]));
+                s.GetType().GetField("matsf" + (i + 1)).SetValue(s, new[] { new Material(shapes[i]) });
+            }
+            s.GetType().GetField("ids").SetValue(s, new[] { "28" });
         }
     }
 }

@@ -82,7 +82,9 @@ namespace Host
                     return "";
                 case "toggle":
                     var parts = arg.Split(' ');
-                    Need(parts[0]).GetComponent<Toggle>().isOn = parts.Length < 2 || parts[1] == "on";
+                    var toggle = Need(parts[0]).GetComponent<Toggle>();
+                    if (!toggle.interactable || !toggle.enabled) return parts[0] + " is not interactable\n";
+                    toggle.isOn = parts.Length < 2 || parts[1] == "on";
                     Step();
                     return "";
                 case "slider":
@@ -93,6 +95,11 @@ namespace Host
                 case "key":
                     Input.keysDown.Add(Enum.Parse<KeyCode>(arg, true));
                     Step();
+                    return "";
+                case "hold":
+                    var hp = arg.Split(' ');
+                    var held = Need(hp[0]).GetComponent<Button>();
+                    for (int i = 0; i < Frames(hp[1]); i++) { held.onClick.Invoke(); Step(); }
                     return "";
                 case "wait":
                     Wait(arg);
@@ -165,11 +172,13 @@ namespace Host
         /// <summary>"wait 10" runs ten frames, "wait 1.5s" runs frames for a second and a half.</summary>
         public void Wait(string arg)
         {
-            int n = arg.EndsWith("s")
-                ? (int)Math.Ceiling(float.Parse(arg.TrimEnd('s'), CultureInfo.InvariantCulture) / Engine.frameTime)
-                : int.Parse(arg == "" ? "1" : arg);
+            int n = Frames(arg);
             for (int i = 0; i < n && !Application.quitting; i++) Step();
         }
+
+        static int Frames(string arg) => arg.EndsWith("s")
+            ? (int)Math.Ceiling(float.Parse(arg.TrimEnd('s'), CultureInfo.InvariantCulture) / Engine.frameTime)
+            : int.Parse(arg == "" ? "1" : arg);
 
         /// <summary>The active objects of the scene (or under one object) with their texts, sprites and button states.</summary>
         public string Show(string under = "")
@@ -186,7 +195,7 @@ namespace Host
             if (!g.activeSelf) return;
             sb.Append(new string(' ', depth * 2)).Append(g.name);
             var sel = g.GetComponent<Selectable>();
-            if (sel != null && !sel.interactable) sb.Append(" [disabled]");
+            if (sel != null && (!sel.interactable || !sel.enabled)) sb.Append(" [disabled]");
             if (g.GetComponent<Toggle>() is Toggle t) sb.Append(t.isOn ? " [on]" : " [off]");
             if (g.GetComponent<Slider>() is Slider s) sb.Append(FormattableString.Invariant($" [{s.value} in {s.minValue}..{s.maxValue}]"));
             if (g.GetComponent<Text>() is Text tx && tx.enabled && tx.text != "") sb.Append(" \"" + tx.text + "\"");
@@ -197,10 +206,13 @@ namespace Host
             }
             if (g.transform is RectTransform ? g.transform.localPosition != Vector3.zero : g.GetComponent<Renderer>() != null || g.GetComponent<Collider>() != null)
                 sb.Append(" at " + g.transform.localPosition);
+            if (g.GetComponent<Camera>() is Camera cam)
+                sb.Append(FormattableString.Invariant($" [fov {cam.fieldOfView:0.##} rect {cam.rect}] at {g.transform.position} turned {g.transform.eulerAngles}"));
             if (g.GetComponent<ObjBasicScript>() is ObjBasicScript o && o.getPosInt() != null)
             {
                 var p = o.getPosInt();
-                sb.Append($" [{o.getId()} {p.getX()},{p.getY()},{p.getZ()}{o.getNR()}] {g.GetComponent<Renderer>()?.sharedMaterial?.name}");
+                var mat = g.GetComponent<Renderer>()?.sharedMaterial;
+                sb.Append($" [{o.getId()} {p.getX()},{p.getY()},{p.getZ()}{o.getNR()}] {mat?.name}{(mat?.color.a < 1 ? " (lit)" : "")}");
             }
             sb.AppendLine();
             for (int i = 0; i < g.transform.childCount; i++) ShowTree(g.transform.GetChild(i).gameObject, depth + 1, sb);

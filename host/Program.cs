@@ -37,6 +37,7 @@ namespace Host
         const string Help = @"click NAME          press the active button NAME
 toggle NAME on|off  set a toggle
 slider NAME VALUE   move a slider
+hold NAME N|Ns      hold the active button NAME down for N frames or seconds (fly up/down)
 key KEY             press a key for one frame (Escape)
 player X Y Z        put the player there (world units, a cube is 1)
 look PITCH YAW      turn the view (degrees; pitch down is positive)

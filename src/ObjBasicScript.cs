@@ -13,11 +13,25 @@ public class ObjBasicScript : MonoBehaviour {
 		void Start () {
 
 		}
+		/// <summary>
+		/// Makes the piece clear while a caller (Constructeur, ConstructMod) aims at it;
+		/// highCompteur counts the callers, and the last one to take the light off makes it opaque.
+		/// </summary>
 		public void Highlight()
 		{
+			highCompteur++;
+			Color c = GetComponent<Renderer>().material.color;
+			GetComponent<Renderer>().material.color = new Color(c.r, c.g, c.b, 0.5f);
 		}
 		public void EnlevHighlight()
 		{
+			if (highCompteur > 0)
+				highCompteur--;
+			if (highCompteur == 0)
+			{
+				Color c = GetComponent<Renderer>().material.color;
+				GetComponent<Renderer>().material.color = new Color(c.r, c.g, c.b, 1f);
+			}
 		}
     /// <summary>
     /// Works out where the piece in tabParams[0] may attach beside this piece, using tabParams[1]

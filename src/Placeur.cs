@@ -7,7 +7,8 @@ using Utiles;
 /// Loads the level at the start of the Game scene. The layers, cubes and objects of map.txt are
 /// created from Constructeur's prefabs (hidden cubes are not), Map gets its tables, the stairs are
 /// registered, and Dortador is told last that everything is in place. Nothing is written back to
-/// map.txt.
+/// map.txt. The model (modele.txt) is built the same way, DiffModHaut higher, for the model
+/// camera: its pieces keep the grid positions of the file, and only stairMgrMod knows them.
 /// </summary>
 public class Placeur : MonoBehaviour
 {
@@ -15,6 +16,8 @@ public class Placeur : MonoBehaviour
     public Jeu.Map map;
     public smanag.stairsMgr stairs;
     public CalviTra.Dortador dortador;
+    public smanag.stairMgrMod stairsModele;
+    public ModeleCam modeleCam;
 
     // The ';'-joined lists handed to Map: every layer, cube and object, then the hidden ones.
     string couches = string.Empty, cubes = string.Empty, objets = string.Empty;
@@ -30,10 +33,23 @@ public class Placeur : MonoBehaviour
     IEnumerator Charger()
     {
         yield return null;
-        int carId = FonctionsUtiles.obtenirMaxIdInv().ToString().Length - 1;
-        string[] lignes = File.ReadAllLines(sydenor.SceneMgr.getLevelFolder() + "map.txt");
-        MyVectInt taille = new MyVectInt(lignes[0]);
         stairs.ForcStart();
+        stairsModele.ForcStart();
+        Construire("map.txt", 0);
+        map.gameObject.SendMessage("ConfigurerTabPerf", new string[] { couches, cubes, objets });
+        map.gameObject.SendMessage("ConfigurerInvInit", new string[] { couchesInv, cubesInv });
+        smanag.stairsMgr.majAll();
+        Construire("modele.txt", modeleCam.DiffModHaut);
+        smanag.stairMgrMod.majAll();
+        dortador.JaiFini();
+    }
+
+    /// <summary>Creates the pieces of a level file, raised by hauteur (0 for the level itself).</summary>
+    void Construire(string fichier, float hauteur)
+    {
+        int carId = FonctionsUtiles.obtenirMaxIdInv().ToString().Length - 1;
+        string[] lignes = File.ReadAllLines(sydenor.SceneMgr.getLevelFolder() + fichier);
+        MyVectInt taille = new MyVectInt(lignes[0]);
 
         // Layers: "n,id+attributes", one cube in every cell of the height 8n+3.
         foreach (string couche in Entrees(lignes[8]))
@@ -50,7 +66,7 @@ public class Placeur : MonoBehaviour
             }
             for (int j = 0; j < taille.getX() / 8; j++)
                 for (int k = 0; k < taille.getZ() / 8; k++)
-                    Cube(id, new MyVectInt(j * 8 + 3, int.Parse(c[0]) * 8 + 3, k * 8 + 3), attr);
+                    Cube(id, new MyVectInt(j * 8 + 3, int.Parse(c[0]) * 8 + 3, k * 8 + 3), attr, hauteur);
         }
 
         // Cubes: an explicit entry is relative to the previous explicit one, "s" is the previous
@@ -73,12 +89,12 @@ public class Placeur : MonoBehaviour
             if (marques.EndsWith("-i"))
                 cubesInv = Joindre(cubesInv, pos + attP + FonctionsUtiles.RemoveInv(marques));
             else
-                Cube(idP, p, attP + marques);
+                Cube(idP, p, attP + marques, hauteur);
         }
 
         // Objects: the grid and the world positions are both relative to the previous object.
         MyVectInt grille = new MyVectInt(0, 0, 0);
-        Vector3 monde = Vector3.zero;
+        Vector3 monde = new Vector3(0, hauteur, 0);
         foreach (string e in Entrees(lignes[16]))
         {
             DetailsObjets o = new DetailsObjets(e);
@@ -102,23 +118,30 @@ public class Placeur : MonoBehaviour
             if (attr != string.Empty)
                 g.GetComponent<Renderer>().material = constructeur.compMan.getMaterial(id, FonctionsUtiles.getNumMat(id, attr));
             if (FonctionsUtiles.getSpecial(id) == "2")
-                smanag.stairsMgr.ajouterInit(g);
+            {
+                if (hauteur == 0)
+                    smanag.stairsMgr.ajouterInit(g);
+                else
+                    smanag.stairMgrMod.ajouterInit(g);
+            }
             objets = Joindre(objets, id + "-[" + grille.getX() + "," + grille.getY() + "," + grille.getZ() + "]");
         }
+    }
 
-        map.gameObject.SendMessage("ConfigurerTabPerf", new string[] { couches, cubes, objets });
-        map.gameObject.SendMessage("ConfigurerInvInit", new string[] { couchesInv, cubesInv });
-        smanag.stairsMgr.majAll();
-        dortador.JaiFini();
+    /// <summary>ScriptBEnviron's toggles choose the screen configuration that the layout commands read.</summary>
+    void changConfigEnvir(string nom)
+    {
+        sydenor.SceneMgr.setEcranConf(nom);
     }
 
     /// <summary>
-    /// A visible cube, made as Constructeur makes the cubes that a removal uncovers; "-x" makes it
-    /// indestructible.
+    /// A visible cube, made as Constructeur makes the cubes that a removal uncovers, raised by
+    /// hauteur; "-x" makes it indestructible.
     /// </summary>
-    void Cube(string id, MyVectInt pos, string attr)
+    void Cube(string id, MyVectInt pos, string attr, float hauteur)
     {
         GameObject g = constructeur.CreerCN(new IdPosString(id, pos, FonctionsUtiles.RemoveInd(attr)));
+        g.transform.position = g.transform.position + new Vector3(0, hauteur, 0);
         g.GetComponent<ObjBasicScript>().setIndestructibilite(attr.EndsWith("-x") ? "-x" : string.Empty);
     }
 

@@ -64,14 +64,14 @@ namespace Tests
             Assert.Equal("game", player.Scene);
         }
 
-        /// <summary>The elements of the level in the scene, as "id x,y,z".</summary>
-        public static string[] Blocks() => Engine.objects.Select(o => o.GetComponent<ObjBasicScript>())
-            .Where(o => o != null && o.getPosInt() != null)
+        /// <summary>The elements of the level (or of the model, built 20 higher) in the scene, as "id x,y,z".</summary>
+        public static string[] Blocks(bool model = false) => Engine.objects.Select(o => o.GetComponent<ObjBasicScript>())
+            .Where(o => o != null && o.getPosInt() != null && o.transform.position.y >= 10 == model)
             .Select(o => o.getId() + " " + o.getPosInt().getX() + "," + o.getPosInt().getY() + "," + o.getPosInt().getZ())
             .OrderBy(s => s).ToArray();
 
         /// <summary>The elements above the floor (layer 0).</summary>
-        public static string[] Above() => Blocks().Where(b => b.Split(' ', ',')[2] != "3").ToArray();
+        public static string[] Above(bool model = false) => Blocks(model).Where(b => b.Split(' ', ',')[2] != "3").ToArray();
 
         /// <summary>A level's map file in the format of the game: its cube and object lines.</summary>
         public void Map(string file, string cubes, string objects = "", string layers = "0,00-x;F")

@@ -18,8 +18,8 @@ namespace Tests
             g.Play();
             Assert.Equal(16, Game.Blocks().Count(b => b.EndsWith(",3,3") || b.Split(' ', ',')[2] == "3"));
             Assert.Equal(new[] { "00 11,11,3", "00 3,11,11", "00 3,11,3", "03 3,19,3" }, Game.Above());
-            var crate = Engine.objects.Single(o => o.GetComponent<ObjBasicScript>()?.getId() == "03");
-            Assert.Equal(new Vector3(0, 2, 0), crate.transform.position);
+            var crates = Engine.objects.Where(o => o.GetComponent<ObjBasicScript>()?.getId() == "03").Select(o => o.transform.position);
+            Assert.Equal(new[] { new Vector3(0, 2, 0), new Vector3(0, 22, 0) }, crates);
             Assert.Equal("thumb00", Game.Get("Slot0").transform.GetChild(1).GetComponent<UnityEngine.UI.Image>().sprite.name);
             Assert.Equal("thumb03", Game.Get("Slot1").transform.GetChild(1).GetComponent<UnityEngine.UI.Image>().sprite.name);
             Assert.Equal("thumb01", Game.Get("Slot4").transform.GetChild(1).GetComponent<UnityEngine.UI.Image>().sprite.name);

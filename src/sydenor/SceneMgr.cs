@@ -548,9 +548,9 @@ namespace sydenor
                 menuAct = "pause";
             }
             else if (fonction == "inventaire" && sceneAct == "game")
-            { // afficher l'inventaire du jeu
+            { // afficher ou fermer l'inventaire du jeu, comme SceneMgrGame
                 menuPrec = menuAct;
-                menuAct = "inventaire";
+                menuAct = menuAct == "inventaire" ? "game" : "inventaire";
             }
             else if (fonction == "parametres")
             { // demander d'afficher les parametres

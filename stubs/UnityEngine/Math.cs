@@ -102,7 +102,7 @@ namespace UnityEngine
             double d = (rad * 180.0 / Math.PI) % 360.0;
             if (d < 0) d += 360.0;
             d = Math.Round(d, 3);
-            return d >= 360.0 ? 0 : (float)d;
+            return d >= 360.0 || d == 0 ? 0 : (float)d;
         }
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 

@@ -22,12 +22,12 @@ namespace UnityEngine
         bool instanced;
         public bool enabled = true;
         public Material sharedMaterial { get => shared; set { shared = value; instanced = false; } }
-        /// <summary>Reading it makes the renderer's own copy, named "(Instance)" as Unity names it.</summary>
+        /// <summary>Reading it makes the renderer's own copy (under the same name).</summary>
         public Material material
         {
             get
             {
-                if (!instanced && shared != null) { shared = new Material(shared) { name = shared.name + " (Instance)" }; instanced = true; }
+                if (!instanced && shared != null) { shared = new Material(shared); instanced = true; }
                 return shared;
             }
             set { shared = value; instanced = false; }
