@@ -164,6 +164,13 @@ namespace Host
             smg.swiperMobile = Ui.Panel("Swiper", canvas, false);
             smg.swiperMobile.AddComponent<swiper>().cam = cam;
             smg.controlleurMobile = Ui.Panel("Mobile controls", canvas, false);
+            var joystick = Ui.Image("Joystick", smg.controlleurMobile.transform, "joystick");
+            joystick.rectTransform.anchoredPosition = new Vector2(150, 150);
+            joystick.rectTransform.sizeDelta = new Vector2(200, 200);
+            var blocker = joystick.gameObject.AddComponent<JoyRotBlocker>();
+            blocker.swp = smg.swiperMobile;
+            blocker.construct = cons.gameObject;
+            smg.joystickBut = joystick.gameObject;
 
             Inventory(dortador, smg, canvas);
         }

@@ -57,7 +57,10 @@ namespace Host
                 case "presentation": PresentationScene.Build(); break;
                 case "end": EndScene.Build(); break;
                 case "game": GameScene.Build(); break;
-                default: Debug.LogError("No scene named " + scene); break;
+                default:
+                    if (scene.StartsWith("camera ")) CameraScene.Build(scene.Substring(7));
+                    else Debug.LogError("No scene named " + scene);
+                    break;
             }
         }
 
@@ -100,6 +103,19 @@ namespace Host
                     var hp = arg.Split(' ');
                     var held = Need(hp[0]).GetComponent<Button>();
                     for (int i = 0; i < Frames(hp[1]); i++) { held.onClick.Invoke(); Step(); }
+                    return "";
+                case "axis":
+                    int cut = arg.LastIndexOf(' ');
+                    Input.axes[arg.Substring(0, cut)] = float.Parse(arg.Substring(cut + 1), CultureInfo.InvariantCulture);
+                    Step();
+                    return "";
+                case "touch":
+                    Touch(arg.Split(' '));
+                    Step();
+                    return "";
+                case "camera":
+                    Engine.pendingScene = "camera " + arg;
+                    Step();
                     return "";
                 case "wait":
                     Wait(arg);
@@ -167,6 +183,19 @@ namespace Host
             Input.SetMouseButton(0, false);
             Step();
             Step();
+        }
+
+        /// <summary>"touch ID X Y PHASE": a finger on the screen for this frame (began, moved, ended);
+        /// Unity also gives the first touch as the mouse position.</summary>
+        static void Touch(string[] a)
+        {
+            int id = int.Parse(a[0]);
+            var pos = new Vector2(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture));
+            var phase = Enum.Parse<TouchPhase>(a[3], true);
+            int i = Input.touches.FindIndex(t => t.fingerId == id);
+            var touch = new Touch { fingerId = id, position = pos, phase = phase, deltaPosition = i < 0 ? new Vector2(0, 0) : pos - Input.touches[i].position };
+            if (i < 0) Input.touches.Add(touch); else Input.touches[i] = touch;
+            Input.mousePosition = Input.touches[0].position;
         }
 
         /// <summary>"wait 10" runs ten frames, "wait 1.5s" runs frames for a second and a half.</summary>

@@ -29,7 +29,7 @@ namespace Host
                 if (line.Trim() == "help") { Console.WriteLine(Help); continue; }
                 if (line.Trim() == "quit") break;
                 try { Console.Write(player.Do(line)); }
-                catch (ArgumentException e) { Console.WriteLine(e.Message); }
+                catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine(e.Message); }
             }
             return 0;
         }
@@ -44,6 +44,9 @@ look PITCH YAW      turn the view (degrees; pitch down is positive)
 aim X Y Z           turn the view to a world point
 mouse [S]           press the left mouse button and hold it S seconds (a short click without S)
 mouse down|up       press or release the left mouse button (hold it across waits)
+axis NAME VALUE     hold an input axis (Horizontal, Vertical, Mouse X, Mouse Y, Mouse ScrollWheel) until set again
+touch ID X Y PHASE  a finger on the screen: began, moved (then stationary), ended
+camera SCRIPT       a small scene of a camera with MouseLook, SpectatorCamera, MouseOrbitImproved, CameraMove or TouchCamera
 wait N | wait Ns    run N frames, or N seconds of frames
 show [NAME]         what is on screen (or under NAME)
 quit";

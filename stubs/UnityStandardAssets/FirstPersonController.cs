@@ -1,5 +1,7 @@
-// Stand-in for the first-person controller of Unity's Standard Assets (a modified copy in the game,
-// with the fields below public): only what the scripts set and call.
+// Stand-in for the first-person controller of Unity's Standard Assets (the game uses a modified
+// copy whose fields below are public): it moves the player with the Horizontal and Vertical axes
+// at m_RunSpeed and turns the view with the mouse axes, until "desactRV" leaves the view to the
+// touch swiper. Only what the scripts set and call.
 using UnityEngine;
 
 namespace UnityStandardAssets.Characters.FirstPerson
@@ -7,8 +9,27 @@ namespace UnityStandardAssets.Characters.FirstPerson
     public class FirstPersonController : MonoBehaviour
     {
         public float m_JumpSpeed = 10;
-        public float m_RunSpeed = 10;
+        public float m_RunSpeed = 5;
         public float m_GravityMultiplier = 2;
         public float m_StickToGroundForce = 10;
+        bool rotateView = true;
+
+        void Update()
+        {
+            if (rotateView)
+            {
+                transform.Rotate(0, Input.GetAxis("Mouse X") * 2, 0);
+                // The camera is the player's first child, as in the asset's prefab.
+                var cam = transform.GetChild(0);
+                cam.localRotation = cam.localRotation * Quaternion.Euler(-Input.GetAxis("Mouse Y") * 2, 0, 0);
+            }
+            var move = transform.forward * Input.GetAxis("Vertical") + transform.right * Input.GetAxis("Horizontal");
+            transform.position = transform.position + move * m_RunSpeed * Time.deltaTime;
+        }
+
+        void desactRV()
+        {
+            rotateView = false;
+        }
     }
 }
