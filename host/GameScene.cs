@@ -57,7 +57,7 @@ namespace Host
             cons.T_COURT = 0.3f;
             cons.T_LONG = 0.5f;
             cons.dureeSwitchElement = 0.4f;
-            Prefabs(cons);
+            Prefabs(cons, compMan);
             cons.fondBarre = Ui.Image("ProgressBack", canvas, "progressBack");
             cons.fondBarre.transform.position = new Vector3(640, 100, 0);
             cons.fondBarre.rectTransform.sizeDelta = new Vector2(200, 20);
@@ -246,7 +246,7 @@ namespace Host
 
         /// <summary>One prefab per element id that can stand in the level, a box of its size; one
         /// model per id to hold under the gun camera.</summary>
-        static void Prefabs(Constructeur cons)
+        static void Prefabs(Constructeur cons, CompManager compMan)
         {
             cons.ObjetsJeu = new GameObject[Data.MaxId + 1];
             cons.ElementCam = new GameObject[Data.MaxId + 1];
@@ -262,20 +262,53 @@ namespace Host
                 var g = new GameObject("Element" + name, typeof(MeshFilter), typeof(MeshRenderer), typeof(BoxCollider), typeof(ObjBasicScript));
                 g.GetComponent<MeshFilter>().mesh = new Mesh("mesh" + name);
                 g.GetComponent<MeshRenderer>().sharedMaterial = new Material("mat" + name);
+                // An id that CompManager serves starts on its entry 0, the material of the first
+                // colour or texture that a placement writes into map.txt.
+                if (typeof(CompManager).GetField("Mats" + name)?.GetValue(compMan) is Material[] mats)
+                    g.GetComponent<MeshRenderer>().sharedMaterial = mats[0];
+                if (id == 20)
+                {
+                    // The door (special 1): porteSpec swings it a quarter turn in a second on a
+                    // click; it starts yellow, its first colour.
+                    var door = g.AddComponent<porteSpec>();
+                    door.vitesseRot = 90;
+                    door.degreRot = 90;
+                    door.jaune = new Texture("doorYellow");
+                    door.marron = new Texture("doorBrown");
+                    g.GetComponent<MeshFilter>().mesh = new Mesh("door");
+                }
+                else if (id == 28)
+                {
+                    // The stairs (special 2): stairSpec reshapes them with stairsMgr's meshes and
+                    // takes its material from CompManager's "28" entries by the current name, so
+                    // a new piece starts on entry 0, "28" (straight, base colour).
+                    g.AddComponent<stairSpec>();
+                    g.GetComponent<MeshFilter>().mesh = new Mesh("stairs");
+                }
                 cons.ObjetsJeu[id] = Engine.Prefab(g);
             }
         }
 
-        /// <summary>Blank materials for every id CompManager serves, named id and index.</summary>
+        /// <summary>Blank materials for every id CompManager serves, named id and index (28: see StairMaterial).</summary>
         static void Materials(CompManager c)
         {
             foreach (var f in typeof(CompManager).GetFields().Where(f => f.Name.StartsWith("Mats")))
             {
                 string id = f.Name.Substring(4);
                 var mats = new Material[27];
-                for (int i = 0; i < mats.Length; i++) mats[i] = new Material(id + "_" + i);
+                for (int i = 0; i < mats.Length; i++) mats[i] = new Material(id == "28" ? StairMaterial(i) : id + "_" + i);
                 f.SetValue(c, mats);
             }
+        }
+
+        /// <summary>The names of id 28's materials, which the code reads back: nine per shape
+        /// (straight 0-8, corner 9-17, inner corner 18-26), the shape by the name's start ("28",
+        /// "28v2", "28v3": Constructeur tests the third and fourth characters) and the colour slot
+        /// by its last digit (stairSpec.maj), slot 0 being the bare shape name.</summary>
+        static string StairMaterial(int i)
+        {
+            string shape = i < 9 ? "28" : i < 18 ? "28v2" : "28v3";
+            return i % 9 == 0 ? shape : shape + "c" + i % 9;
         }
 
         /// <summary>The meshes and materials of stairsMgr or stairMgrMod (their fields have the same names).</summary>

@@ -8,7 +8,7 @@ namespace Host
 {
     public static class MenuScene
     {
-        public const int Levels = 6, ItemSlots = 12, ToolSlots = 12, InfoCells = 12;
+        public const int Levels = 6, ItemSlots = 28, ToolSlots = 12, InfoCells = 12;
 
         public static void Build(string mode)
         {

@@ -13,7 +13,7 @@ namespace Host
     /// <summary>The values of the shipped data that a scene file holds (element and group counts).</summary>
     public static class Data
     {
-        public const int Elements = 43, MaxId = 42, Groups = 1;
+        public const int Elements = 39, MaxId = 42, Groups = 2;
     }
 
     public class Player
@@ -242,6 +242,9 @@ namespace Host
                 var p = o.getPosInt();
                 var mat = g.GetComponent<Renderer>()?.sharedMaterial;
                 sb.Append($" [{o.getId()} {p.getX()},{p.getY()},{p.getZ()}{o.getNR()}] {mat?.name}{(mat?.color.a < 1 ? " (lit)" : "")}");
+                // Turned elements (doors, stairs) show their angles; stairs their shape.
+                if (g.transform.eulerAngles != Vector3.zero) sb.Append(" rot " + g.transform.eulerAngles);
+                if (g.GetComponent<stairSpec>() != null) sb.Append(" mesh " + g.GetComponent<MeshFilter>().mesh?.name);
             }
             sb.AppendLine();
             for (int i = 0; i < g.transform.childCount; i++) ShowTree(g.transform.GetChild(i).gameObject, depth + 1, sb);

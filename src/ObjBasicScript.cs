@@ -327,6 +327,7 @@ public class ObjBasicScript : MonoBehaviour {
                                 }
                             }
                         }
+                        if (fini) break;
                     }
                 }
             }

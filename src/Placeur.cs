@@ -115,7 +115,12 @@ public class Placeur : MonoBehaviour
             obs.setPosInt(grille);
             obs.setNomRot(nomRot);
             obs.setIndestructibilite(o.getIndest());
-            if (attr != string.Empty)
+            if (id == "20" && attr != string.Empty)
+            {
+                // The door is coloured as the colour tools colour it: yellow (1) or brown.
+                g.GetComponent<porteSpec>().setTextureCol(int.Parse(attr) == 1 ? "jaune" : "marron");
+            }
+            else if (attr != string.Empty)
                 g.GetComponent<Renderer>().material = constructeur.compMan.getMaterial(id, FonctionsUtiles.getNumMat(id, attr));
             if (FonctionsUtiles.getSpecial(id) == "2")
             {

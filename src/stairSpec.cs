@@ -1019,13 +1019,11 @@ public class stairSpec : MonoBehaviour {
 			}
 		}
 		
-		// This uses the same index rule as maj, but only the exact name "28" counts as variant 0
-		// here. A name such as "28v2" yields sorte "2" in this method, while maj maps it to 0, so
-		// the two methods can pick different slots for the same piece.
+		// This uses the same index rule as maj: the three base names count as variant 0.
 		if (id == "28"){
 			string sorte = string.Empty;
 			
-			if (mat == "28"){
+			if (mat == "28" || mat == "28v2" || mat == "28v3"){
 				sorte = "0";
 			}
 			else{

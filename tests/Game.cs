@@ -73,15 +73,18 @@ namespace Tests
         /// <summary>The elements above the floor (layer 0).</summary>
         public static string[] Above(bool model = false) => Blocks(model).Where(b => b.Split(' ', ',')[2] != "3").ToArray();
 
-        /// <summary>A level's map file in the format of the game: its cube and object lines.</summary>
+        /// <summary>Rewrites the cube and object lines of a level's map file (its size and bar stay).</summary>
         public void Map(string file, string cubes, string objects = "", string layers = "0,00-x;F")
         {
-            var lines = File.ReadAllLines(Res("Map1/initial.txt"));
+            var lines = File.ReadAllLines(Res(file));
             lines[8] = layers;
             lines[12] = cubes;
             lines[16] = objects;
             File.WriteAllText(Res(file), string.Join("\r\n", lines) + "\r\n");
         }
+
+        /// <summary>Every level available in save.txt.</summary>
+        public void UnlockAll() => File.WriteAllLines(Res("save.txt"), Lines("save.txt").Select(l => l.Replace("B,", "D,")));
 
         public void Dispose()
         {

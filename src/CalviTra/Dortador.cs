@@ -328,11 +328,14 @@ namespace CalviTra
 			}
 			if(coloritem!="non"){ //il y a des couleurs
 				string[] couleurs=FonctionsUtiles.couper(coloritem,',',FonctionsUtiles.nombreDans(',',coloritem)+1); //couper en plusieurs strings d'ids
-				// Colour numbers not listed, such as "2", are kept as they are and used directly
-				// as thumbnail indices.
+				// Colour numbers not listed are kept as they are and used directly as thumbnail
+				// indices.
 				for(int i=0;i<couleurs.Length;i++){ //transformer les numéros de couleur en ids d'images
 					if(couleurs[i]=="1"){ 
 					couleurs[i]="09";
+					}
+					else if(couleurs[i]=="2"){ 
+					couleurs[i]="10";
 					}
 					else if(couleurs[i]=="3"){ 
 					couleurs[i]="21";

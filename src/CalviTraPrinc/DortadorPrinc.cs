@@ -462,6 +462,10 @@ namespace CalviTraPrinc
 					{
 						tabCols[i] = "09";
 					}
+					else if(tabCols[i] == "2")
+					{
+						tabCols[i] = "10";
+					}
 					else if(tabCols[i] == "3")
 					{
 						tabCols[i] = "21";

@@ -1572,34 +1572,37 @@ namespace Utiles
 		
 					for (int x = 0 ; x < divisiblesDe4 [1] ; x++) {
 						for (int y = 0 ; y < divisiblesDe4 [0] ; y++) {
-							cases [y * divisiblesDe4 [1] + x].set1 (new Vector2 (toiles.x / divisiblesDe4 [1] * x - toiles.x / divisiblesDe4 [1], -1f * (toiles.y / divisiblesDe4 [0] * y) + (toiles.y / divisiblesDe4 [0]))) ;
-							cases [y * divisiblesDe4 [1] + x].set2 (new Vector2 (toiles.x / divisiblesDe4 [1] * (x + 1) - toiles.x / divisiblesDe4 [1], -1f * (toiles.y / divisiblesDe4 [0] * (y + 1)) + (toiles.y / divisiblesDe4 [0]))) ;
+							cases [y * divisiblesDe4 [1] + x].set1 (new Vector2 (toiles.x / divisiblesDe4 [1] * x - toiles.x / 2f, -1f * (toiles.y / divisiblesDe4 [0] * y) + toiles.y / 2f)) ;
+							cases [y * divisiblesDe4 [1] + x].set2 (new Vector2 (toiles.x / divisiblesDe4 [1] * (x + 1) - toiles.x / 2f, -1f * (toiles.y / divisiblesDe4 [0] * (y + 1)) + toiles.y / 2f)) ;
 						}
 					}
 				} else {
 					for (int x = 0 ; x < divisiblesDe4 [0] ; x++) {
 						for (int y = 0 ; y < divisiblesDe4 [1] ; y++) {
-							cases [y * divisiblesDe4 [0] + x].set1 (new Vector2 (toiles.x / divisiblesDe4 [0] * x - toiles.x / divisiblesDe4 [0], -1f * (toiles.y / divisiblesDe4 [1] * y) + (toiles.y / divisiblesDe4 [1]))) ;
-							cases [y * divisiblesDe4 [0] + x].set2 (new Vector2 (toiles.x / divisiblesDe4 [0] * (x + 1) - toiles.x / divisiblesDe4 [0], -1f * (toiles.y / divisiblesDe4 [1] * (y + 1)) + (toiles.y / divisiblesDe4 [1]))) ;
+							cases [y * divisiblesDe4 [0] + x].set1 (new Vector2 (toiles.x / divisiblesDe4 [0] * x - toiles.x / 2f, -1f * (toiles.y / divisiblesDe4 [1] * y) + toiles.y / 2f)) ;
+							cases [y * divisiblesDe4 [0] + x].set2 (new Vector2 (toiles.x / divisiblesDe4 [0] * (x + 1) - toiles.x / 2f, -1f * (toiles.y / divisiblesDe4 [1] * (y + 1)) + toiles.y / 2f)) ;
 						}
 					}
 				}
 				// The grid is used only if every cell contains at least one point. The first empty
 				// cell leaves izz false and switches to the column split below.
+				izz = true ;
 				for (int i = 0 ; i < cases.Length ; i++) {
+					bool trouve = false ;
 					for (int j = 0 ; j < positionsTrierX.Length ; j++) {
 						if (positionsTrierX [j].x > cases [i].get1 ().x) {
 							if (positionsTrierX [j].x < cases [i].get2 ().x) {
 								if (positionsTrierX [j].y > cases [i].get2 ().y) {
 									if (positionsTrierX [j].y < cases [i].get1 ().y) {
-										izz = true ;
+										trouve = true ;
 										break ;
 									}
 								}
 							}
 						}
 					}
-					if (!izz) {
+					if (!trouve) {
+						izz = false ;
 						break ;
 					}
 				}
