@@ -11,7 +11,8 @@ namespace Host
     {
         public static int Main(string[] args)
         {
-            string mode = "pc", data = Path.Combine(Path.GetTempPath(), "building-game", "data"), persistent = null;
+            string home = Path.Combine(Path.GetTempPath(), "building-game");
+            string mode = "pc", data = Path.Combine(home, "data"), persistent = Path.Combine(home, "persistent");
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--data") data = args[++i];

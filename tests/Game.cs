@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Host;
 using sydenor;
 using UnityEngine;
@@ -15,6 +16,8 @@ namespace Tests
     public class Game : IDisposable
     {
         public readonly string dir = Path.Combine(Path.GetTempPath(), "bg-test-" + Guid.NewGuid().ToString("N"));
+        /// <summary>The phone's storage in mode "mobile".</summary>
+        public string Phone => dir + "-phone";
         public Player player;
 
         /// <summary>edit may change the copied data before the game starts.</summary>
@@ -26,12 +29,12 @@ namespace Tests
             Restart(mode);
         }
 
-        /// <summary>A new launch: SceneMgr lives as long as the process, as in Unity, so each launch makes its own.</summary>
+        /// <summary>A new launch of the game. SceneMgr's statics live as long as the process, as in
+        /// Unity, so its "already created" mark is cleared as a new process would have it.</summary>
         public void Restart(string mode = "pc")
         {
-            Application.streamingAssetsPath = dir;
-            new SceneMgr(mode, Data.Elements, Data.Groups, 2, 2, MenuScene.Levels);
-            player = new Player(dir, mode);
+            typeof(SceneMgr).GetField("smCree", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            player = new Player(dir, mode, Phone);
         }
 
         static string Root()
@@ -90,6 +93,8 @@ namespace Tests
         {
             Assert.Empty(Engine.errors);
             Directory.Delete(dir, true);
+            if (Directory.Exists(Phone)) Directory.Delete(Phone, true);
+            File.Delete(Phone + "created.txt");
         }
     }
 }

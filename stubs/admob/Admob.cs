@@ -13,7 +13,7 @@ namespace admob
         public void showInterstitial()
         {
             loaded = false;
-            UnityEngine.Debug.Log("[ad] interstitial shown");
+            System.Console.WriteLine("[ad] interstitial shown");
         }
     }
 }
