@@ -216,17 +216,7 @@ namespace Host
             d.OngletItems = Ui.Panel("ItemsTab", tabs).transform;
             d.boutonItems = Ui.Button("ItemsButton", inv.transform, d.boutonItemsClique).transform;
             d.boutonTools = Ui.Button("ToolsButton", inv.transform, d.boutonToolsClique).transform;
-            d.boutonInv = new GameObject[d.nObjInv + d.nOutInv];
-            for (int i = 0; i < d.boutonInv.Length; i++)
-            {
-                bool item = i < d.nObjInv;
-                var image = Ui.Image(item ? "Item" + i : "Tool" + (i - d.nObjInv), item ? d.OngletItems : d.OngletTools, "slot");
-                var slot = image.gameObject.AddComponent<ScriptBinv>();
-                image.gameObject.AddComponent<Button>().onClick.AddListener(slot.envDortador);
-                Ui.Image("Background", slot.transform, "slotBackground");
-                Ui.Image("Icon", slot.transform);
-                d.boutonInv[i] = slot.gameObject;
-            }
+            d.boutonInv = Ui.Slots<ScriptBinv>(d.OngletItems, d.OngletTools, d.nObjInv, d.nOutInv, slot => slot.envDortador);
             d.ImageRepItems = Ui.Image("ItemPreview", d.OngletItems);
             d.texteRepItems = Ui.Text("ItemName", d.OngletItems);
             d.boutonInfo = Ui.Button("Info", d.OngletItems, () => { d.montrerInfo(); smg.effectuerFonction("info"); });

@@ -83,18 +83,7 @@ namespace Host
             bm.OngletItems = Ui.Panel("ItemsTab", tabs).transform;
             bm.boutonItems = Ui.Button("ItemsButton", inv.transform, bm.boutonItemsClique).transform;
             bm.boutonTools = Ui.Button("ToolsButton", inv.transform, bm.boutonToolsClique).transform;
-            bm.boutonInv = new GameObject[ItemSlots + ToolSlots];
-            for (int i = 0; i < ItemSlots + ToolSlots; i++)
-            {
-                bool item = i < ItemSlots;
-                var parent = item ? bm.OngletItems : bm.OngletTools;
-                var slotImage = Ui.Image(item ? "Item" + i : "Tool" + (i - ItemSlots), parent, "slot");
-                var slot = slotImage.gameObject.AddComponent<ScriptBInvPrinc>();
-                slotImage.gameObject.AddComponent<Button>().onClick.AddListener(slot.envDortador);
-                Ui.Image("Background", slot.transform, "slotBackground");
-                Ui.Image("Icon", slot.transform);
-                bm.boutonInv[i] = slot.gameObject;
-            }
+            bm.boutonInv = Ui.Slots<ScriptBInvPrinc>(bm.OngletItems, bm.OngletTools, ItemSlots, ToolSlots, slot => slot.envDortador);
             bm.ImageRepItems = Ui.Image("ItemPreview", bm.OngletItems);
             bm.texteRepItems = Ui.Text("ItemName", bm.OngletItems);
             bm.texteDebloqueItems = Ui.Text("ItemUnlock", bm.OngletItems);

@@ -56,6 +56,24 @@ namespace Host
             return s;
         }
 
+        /// <summary>Inventory slots, items then tools: a button carrying the slot script T, with a
+        /// background (child 0) and an icon (child 1); onClick gives what the button calls.</summary>
+        public static GameObject[] Slots<T>(Transform items, Transform tools, int nItems, int nTools, Func<T, Action> onClick) where T : Component
+        {
+            var slots = new GameObject[nItems + nTools];
+            for (int i = 0; i < slots.Length; i++)
+            {
+                bool item = i < nItems;
+                var image = Image(item ? "Item" + i : "Tool" + (i - nItems), item ? items : tools, "slot");
+                var slot = image.gameObject.AddComponent<T>();
+                image.gameObject.AddComponent<Button>().onClick.AddListener(onClick(slot));
+                Image("Background", slot.transform, "slotBackground");
+                Image("Icon", slot.transform);
+                slots[i] = slot.gameObject;
+            }
+            return slots;
+        }
+
         public static Sprite[] Sprites(string prefix, int n, Func<int, string> name = null)
         {
             var a = new Sprite[n];

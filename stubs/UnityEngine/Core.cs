@@ -238,7 +238,6 @@ namespace UnityEngine
             foreach (var c in children.ToList()) c.parent = null;
         }
         public void Rotate(float x, float y, float z) => localRot = localRot * Quaternion.Euler(x, y, z);
-        public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
 
         internal void CopyLocal(Transform src)
         {

@@ -20,7 +20,6 @@ namespace UnityEngine
     {
         Material shared;
         bool instanced;
-        public bool enabled = true;
         public Material sharedMaterial { get => shared; set { shared = value; instanced = false; } }
         /// <summary>Reading it makes the renderer's own copy (under the same name).</summary>
         public Material material

@@ -39,9 +39,9 @@ namespace UnityEngine
         public static void LogError(object message) { if (!quiet) Console.Error.WriteLine(message); }
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {
@@ -61,7 +61,6 @@ namespace UnityEngine
         public static readonly List<Touch> touches = new List<Touch>();
 
         public static bool GetKeyDown(KeyCode k) => keysDown.Contains(k);
-        public static bool GetMouseButton(int b) => mouseHeld[b];
         public static bool GetMouseButtonDown(int b) => mouseDown[b];
         public static bool GetMouseButtonUp(int b) => mouseUp[b];
         public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0;
@@ -80,7 +79,7 @@ namespace UnityEngine
         {
             keysDown.Clear();
             Array.Clear(mouseDown); Array.Clear(mouseUp);
-            touches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
+            touches.RemoveAll(t => t.phase == TouchPhase.Ended);
             for (int i = 0; i < touches.Count; i++)
             {
                 var t = touches[i];
