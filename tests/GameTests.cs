@@ -35,7 +35,9 @@ namespace Tests
         {
             using var g = new Game();
             g.Play();
-            g.Do("aim 1 0.5 1", "mouse");
+            g.Do("aim 1 0.5 1", "mouse 0.4");
+            Assert.Equal(2, Game.Above().Length);
+            g.Do("mouse");
             Assert.Contains("00 11,11,11", Game.Above());
             Assert.Equal("00-[3,11,3];s;00-[8,0,8];F", g.Lines("Map1/map.txt")[12]);
             g.Do("click Slot1", "aim -0.5 1 0", "mouse");
