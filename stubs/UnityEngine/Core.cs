@@ -37,11 +37,9 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject go = original is Component c ? c.gameObject : (GameObject)original;
-            GameObject clone = Engine.Clone(go);
+            GameObject clone = Engine.Clone((GameObject)original);
             clone.transform.position = position;
             clone.transform.rotation = rotation;
-            if (original is Component oc) return clone.GetComponent(oc.GetType());
             return clone;
         }
 
@@ -55,7 +53,6 @@ namespace UnityEngine
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type t) => go.GetComponent(t);
         public void SendMessage(string methodName) => go.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
     }
