@@ -73,6 +73,7 @@ namespace Host
             placeur.dortador = dortador;
             placeur.stairsModele = stairsModel;
             placeur.modeleCam = modelCam.GetComponent<ModeleCam>();
+            placeur.sceneMgr = smg;
 
             // The HUD.
             smg.princCam = princCam;

@@ -19,7 +19,7 @@ public class Constructeur : MonoBehaviour
     /// <summary>
     /// L'id de l'outil sélectionné dans l'inventaire.
     /// </summary>
-    private string idOutil;
+    private string idOutil=string.Empty;
     // Script Construct Mod.
     public ConstructMod constMod;
     // L'emplacement des différents GameObjects sous la forme de prefabs composant l'uninvers du jeu. Leur emplacement sera ensuite recalculé dans les méthodes points de passages.
@@ -166,9 +166,8 @@ public class Constructeur : MonoBehaviour
                     {
                         // StartCoroutine runs ChangerAnim up to its first yield before returning,
                         // and the flag is read before that yield. So it can be reset right after
-                        // the call. Only this first pass skips the disappear phase; any later pass
-                        // started by reconf runs it, because the old element is still on screen
-                        // then.
+                        // the call. A later pass started by reconf skips the disappear phase only
+                        // when it has nothing to send away either.
                         jumpToState2=true;
                         StartCoroutine(ChangerAnim());
                         jumpToState2=false;
@@ -1067,7 +1066,7 @@ public class Constructeur : MonoBehaviour
         {
             reconf=false;
             Vector3 vitesse;
-            if(!jumpToState2)
+            if(!jumpToState2&&idObjetDisparaitre!=string.Empty)
             {
                 EtatChangement=1;
                 // Faire partir l'élément.

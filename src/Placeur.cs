@@ -18,6 +18,7 @@ public class Placeur : MonoBehaviour
     public CalviTra.Dortador dortador;
     public smanag.stairMgrMod stairsModele;
     public ModeleCam modeleCam;
+    public SceneMgrGame sceneMgr;
 
     // The ';'-joined lists handed to Map: every layer, cube and object, then the hidden ones.
     string couches = string.Empty, cubes = string.Empty, objets = string.Empty;
@@ -133,10 +134,19 @@ public class Placeur : MonoBehaviour
         }
     }
 
-    /// <summary>ScriptBEnviron's toggles choose the screen configuration that the layout commands read.</summary>
+    /// <summary>ScriptBEnviron's toggles choose the screen configuration ("milieu", "left" or
+    /// "right"), laid out by SceneMgrGame as the screen buttons do.</summary>
     void changConfigEnvir(string nom)
     {
-        sydenor.SceneMgr.setEcranConf(nom);
+        sceneMgr.effectuerFonction("downScreen");
+        if (nom == "left")
+        {
+            sceneMgr.effectuerFonction("leftScreen");
+        }
+        else if (nom == "right")
+        {
+            sceneMgr.effectuerFonction("rightScreen");
+        }
     }
 
     /// <summary>

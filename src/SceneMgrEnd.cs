@@ -26,6 +26,8 @@ public class SceneMgrEnd : MonoBehaviour {
 	public Image bg;
 	public Sprite[] imagesNiveau;
 
+	private int nbCorr;
+
 	// Use this for initialization
 	void Start () {
 		// getLvl() is 1-based, so level 1 uses imagesNiveau[0].
@@ -79,7 +81,7 @@ public class SceneMgrEnd : MonoBehaviour {
 		string finLvl = SceneMgr.getFileSaveLine(SceneMgr.getLvl());
 		// The remaining-correction count is the single digit at index 4 of the level's save line,
 		// so it is limited to 0-9.
-		int nbCorr = int.Parse(string.Empty + finLvl[4]);
+		nbCorr = int.Parse(string.Empty + finLvl[4]);
 		if(nbCorr > 0)
 		{
 			// correctBulles is indexed by count-1, so it needs as many sprites as the largest
@@ -106,7 +108,7 @@ public class SceneMgrEnd : MonoBehaviour {
 	{
 		// Opening a confirmation window disables only the buttons that are currently active.
 		// Closing it with "retour" re-enables the same set, so buttons hidden in Start stay
-		// untouched.
+		// untouched, and the lamp stays disabled while no correction is left.
 		if(fonction == "delete")
 		{
 			actDesactFenDelete();
@@ -122,7 +124,7 @@ public class SceneMgrEnd : MonoBehaviour {
 			actDesactFenDelete();
 			for(int i=0;i<boutonsABloquer.Length;i++)
 			{
-				if(boutonsABloquer[i].activeSelf)
+				if(boutonsABloquer[i].activeSelf && (boutonsABloquer[i] != boutonLampe || nbCorr > 0))
 				{
 					boutonsABloquer[i].GetComponent<Button>().interactable=true;
 				}
@@ -142,7 +144,7 @@ public class SceneMgrEnd : MonoBehaviour {
 			actDesactFenCorrect();
 			for(int i=0;i<boutonsABloquer.Length;i++)
 			{
-				if(boutonsABloquer[i].activeSelf)
+				if(boutonsABloquer[i].activeSelf && (boutonsABloquer[i] != boutonLampe || nbCorr > 0))
 				{
 					boutonsABloquer[i].GetComponent<Button>().interactable=true;
 				}

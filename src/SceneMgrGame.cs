@@ -104,6 +104,7 @@ public class SceneMgrGame : MonoBehaviour {
 		barreSepVG.SetActive(false);		
 
 		modeleCam.gameObject.SetActive(false);
+		sydenor.SceneMgr.setEcranConf("fullscreen");
 
 		// The settings window is filled from the saved parameters before being hidden, so
 		// reopening it shows current values. Children 0 to 4 are sound, auto-jump, sensitivity,
@@ -150,11 +151,13 @@ public class SceneMgrGame : MonoBehaviour {
 			fenParametres.transform.GetChild(4).transform.GetChild(0).GetComponent<UnityEngine.UI.Toggle>().isOn = false;
 			fenParametres.transform.GetChild(4).transform.GetChild(1).GetComponent<UnityEngine.UI.Toggle>().isOn = true;
 			fenParametres.transform.GetChild(4).transform.GetChild(2).GetComponent<UnityEngine.UI.Toggle>().isOn = false;
+			constructeur.GetComponent<Constructeur>().showEl("outil");
 		}
 		else{
 			fenParametres.transform.GetChild(4).transform.GetChild(0).GetComponent<UnityEngine.UI.Toggle>().isOn = false;
 			fenParametres.transform.GetChild(4).transform.GetChild(1).GetComponent<UnityEngine.UI.Toggle>().isOn = false;
 			fenParametres.transform.GetChild(4).transform.GetChild(2).GetComponent<UnityEngine.UI.Toggle>().isOn = true;
+			constructeur.GetComponent<Constructeur>().showEl(string.Empty);
 		}
 
 		// Called after the toggles are set so ShowEl sees the final state.
@@ -196,9 +199,7 @@ public class SceneMgrGame : MonoBehaviour {
 			princCam.rect = new Rect (0,0,1,1);
 			
 			if(sydenor.SceneMgr.getEcranCnf() == "milieu"){
-				// Integer division: at 1920x1080 this is 1920 / 540 = 3, the fraction dropped
-				// before conversion to float.
-				float proportions = (Screen.width / (Screen.height/2));
+				float proportions = (Screen.width / (Screen.height/2f));
 				
 				float[] valsFOVComp = Utiles.FonctionsUtiles.getFOVComp(proportions);
 				
@@ -243,7 +244,7 @@ public class SceneMgrGame : MonoBehaviour {
 			modeleCam.rect = new Rect(0,1.0f-0.5f,1,0.5f);
 			princCam.rect = new Rect (0,0,1,1.0f-0.5f);
 
-			float proportions = (Screen.width / (Screen.height/2));
+			float proportions = (Screen.width / (Screen.height/2f));
 			float[] valsFOVComp = Utiles.FonctionsUtiles.getFOVComp(proportions);
 			float petitFovComp = valsFOVComp[0];
 			// Scales the saved field of view into the half-height view. With getChampDeVision()
@@ -284,7 +285,7 @@ public class SceneMgrGame : MonoBehaviour {
 				modeleCam.rect = new Rect(0,1-tmp2,tmp,tmp2);
 				princCam.rect = new Rect(0,0,1,1);
 
-				float proportions = (Screen.width / (Screen.height/2));
+				float proportions = (Screen.width / (Screen.height/2f));
 				float[] valsFOVComp = Utiles.FonctionsUtiles.getFOVComp(proportions);
 				float petitFovComp = valsFOVComp[0];
 				// Same reverse scaling as the full-screen case, since the main camera goes back to
@@ -315,7 +316,7 @@ public class SceneMgrGame : MonoBehaviour {
 				modeleCam.rect = new Rect(0,0.5f,1,0.5f);
 				princCam.rect = new Rect (0,0,1,0.5f);
 
-				float proportions = (Screen.width / (Screen.height/2));
+				float proportions = (Screen.width / (Screen.height/2f));
 				float[] valsFOVComp = Utiles.FonctionsUtiles.getFOVComp(proportions);
 				float petitFovComp = valsFOVComp[0];
 				float tmp5 = (sydenor.SceneMgr.getParamsStruct().getChampDeVision() / sydenor.SceneMgr.getParamsStruct().getFovG()) * petitFovComp;
@@ -352,7 +353,7 @@ public class SceneMgrGame : MonoBehaviour {
 				modeleCam.rect = new Rect(1.0f-tmp,1.0f-tmp2,tmp,tmp2);
 				princCam.rect = new Rect (0,0,1,1);
 
-				float proportions = (Screen.width / (Screen.height/2));
+				float proportions = (Screen.width / (Screen.height/2f));
 				float[] valsFOVComp = Utiles.FonctionsUtiles.getFOVComp(proportions);
 				float petitFovComp = valsFOVComp[0];
 				float tmp5 = (princCam.fieldOfView / petitFovComp) * sydenor.SceneMgr.getParamsStruct().getFovG();
@@ -381,7 +382,7 @@ public class SceneMgrGame : MonoBehaviour {
 				modeleCam.rect = new Rect(0,0.5f,1,0.5f);
 				princCam.rect = new Rect (0,0,1,0.5F);
 
-				float proportions = (Screen.width / (Screen.height/2));
+				float proportions = (Screen.width / (Screen.height/2f));
 				float[] valsFOVComp = Utiles.FonctionsUtiles.getFOVComp(proportions);
 				float petitFovComp = valsFOVComp[0];
 				float tmp5 = (sydenor.SceneMgr.getParamsStruct().getChampDeVision() / sydenor.SceneMgr.getParamsStruct().getFovG()) * petitFovComp;
@@ -422,7 +423,7 @@ public class SceneMgrGame : MonoBehaviour {
 				fenParametres.transform.GetChild(3).transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value = sydenor.SceneMgr.getParamsStruct().getChampDeVision();
 			}
 			else{
-				float proportions = (Screen.width / (Screen.height/2));
+				float proportions = (Screen.width / (Screen.height/2f));
 				float[] valsFOVComp = Utiles.FonctionsUtiles.getFOVComp(proportions);
 
 				// In "milieu" the slider works in compensated units, using entries 0 and 2 of
@@ -537,6 +538,13 @@ public class SceneMgrGame : MonoBehaviour {
 				
 				actDesactPause();
 			}
+
+			else if(sydenor.SceneMgr.getMenu()=="inventaire"){
+				// Closes the inventory as its back button does.
+				GameObject.Find("Dortador").SendMessage("actDesactInv");
+				effectuerFonction("inventaire");
+				return;
+			}
 		}
 		
 		else if(fonction=="pause"){
@@ -601,6 +609,7 @@ public class SceneMgrGame : MonoBehaviour {
 		}
 		else if(fonction == "retour" && sydenor.SceneMgr.getMenu() == "info"){
 			srInvCouverture.SetActive(false);
+			GameObject.Find("Dortador").SendMessage("cacherInfo");
 		}
 
 		// Forwarded only after local handling, so every getMenu() check above still sees the menu

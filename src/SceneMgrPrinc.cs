@@ -279,6 +279,7 @@ public class SceneMgrPrinc : MonoBehaviour {
                     boutonsLevel[i].GetComponent<Button>().interactable = true;
             }
             scr.enabled = true;
+            bm.cacherInv();
         }
 
         else if ( fonction == "info" ) {
@@ -286,6 +287,7 @@ public class SceneMgrPrinc : MonoBehaviour {
         }
         else if ( fonction == "retour" && SceneMgr.getMenu() == "info" ) {
             srInvCouverture.SetActive( false );
+            bm.cacherInfo();
         }
 
         // Every command is also forwarded to SceneMgr, which updates its current menu for the next
