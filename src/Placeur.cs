@@ -12,125 +12,195 @@ using Utiles;
 /// </summary>
 public class Placeur : MonoBehaviour
 {
+    // Script Constructeur, qui a les prefabs.
     public Constructeur constructeur;
+    // La map du niveau.
     public Jeu.Map map;
+    // Les escaliers du niveau.
     public smanag.stairsMgr stairs;
+    // Prévenu quand tout est en place.
     public CalviTra.Dortador dortador;
+    // Les escaliers du modèle.
     public smanag.stairMgrMod stairsModele;
+    // La caméra du modèle.
     public ModeleCam modeleCam;
 
-    // The ';'-joined lists handed to Map: every layer, cube and object, then the hidden ones.
-    string couches = string.Empty, cubes = string.Empty, objets = string.Empty;
-    string couchesInv = string.Empty, cubesInv = string.Empty;
-
-    void Start()
+    // A l'initialisation.
+    private void Start()
     {
-        // Map, CompManager and Dortador read their own data in their Start, so the level is
-        // loaded one frame later.
+        // Charger une frame plus tard, après le Start de Map, CompManager et Dortador.
         StartCoroutine(Charger());
     }
 
-    IEnumerator Charger()
+    // Charger le niveau puis le modèle.
+    private IEnumerator Charger()
     {
         yield return null;
         stairs.ForcStart();
         stairsModele.ForcStart();
-        Construire("map.txt", 0);
-        map.gameObject.SendMessage("ConfigurerTabPerf", new string[] { couches, cubes, objets });
-        map.gameObject.SendMessage("ConfigurerInvInit", new string[] { couchesInv, cubesInv });
+        // Construire le niveau.
+        string[] listes=Construire("map.txt",0);
+        // Donner ses listes à Map.
+        map.gameObject.SendMessage("ConfigurerTabPerf",new string[] {listes[0],listes[1],listes[2]});
+        map.gameObject.SendMessage("ConfigurerInvInit",new string[] {listes[3],listes[4]});
         smanag.stairsMgr.majAll();
-        Construire("modele.txt", modeleCam.DiffModHaut);
+        // Construire le modèle, plus haut.
+        Construire("modele.txt",modeleCam.DiffModHaut);
         smanag.stairMgrMod.majAll();
+        // Tout est en place.
         dortador.JaiFini();
     }
 
-    /// <summary>Creates the pieces of a level file, raised by hauteur (0 for the level itself).</summary>
-    void Construire(string fichier, float hauteur)
+    /// <summary>
+    /// Crée les pièces d'un fichier de niveau, montées de hauteur (0 pour le niveau).
+    /// </summary>
+    /// <param name="fichier">Fichier du niveau : map.txt ou modele.txt.</param>
+    /// <param name="hauteur">Hauteur ajoutée aux pièces.</param>
+    /// <returns>Les listes, séparées par des ';', des couches, cubes et objets, puis des couches et cubes cachés.</returns>
+    private string[] Construire(string fichier,float hauteur)
     {
-        int carId = FonctionsUtiles.obtenirMaxIdInv().ToString().Length - 1;
-        string[] lignes = File.ReadAllLines(sydenor.SceneMgr.getLevelFolder() + fichier);
-        MyVectInt taille = new MyVectInt(lignes[0]);
+        int carId=FonctionsUtiles.obtenirMaxIdInv().ToString().Length-1;
+        string[] lignes=File.ReadAllLines(sydenor.SceneMgr.getLevelFolder()+fichier);
+        MyVectInt taille=new MyVectInt(lignes[0]);
+        string couches=string.Empty;
+        string cubes=string.Empty;
+        string objets=string.Empty;
+        string couchesInv=string.Empty;
+        string cubesInv=string.Empty;
 
-        // Layers: "n,id+attributes", one cube in every cell of the height 8n+3.
-        foreach (string couche in Entrees(lignes[8]))
+        // Les couches : "n,id+attributs", un cube dans chaque case de la hauteur 8n+3.
+        string[] entrees=Entrees(lignes[8]);
+        for(int i=0;i<entrees.Length;i++)
         {
-            string[] c = FonctionsUtiles.couper(couche, ',', 2);
-            string id = c[1].Substring(0, carId);
-            string attr = c[1].Substring(carId);
-            string pos = id + "-[3," + (int.Parse(c[0]) * 8 + 3) + ",3]";
-            couches = Joindre(couches, pos);
-            if (attr.EndsWith("-i"))
+            string[] c=FonctionsUtiles.couper(entrees[i],',',2);
+            string id=c[1].Substring(0,carId);
+            string attr=c[1].Substring(carId);
+            string pos=id+"-[3,"+(int.Parse(c[0])*8+3)+",3]";
+            couches=Joindre(couches,pos);
+            if(attr.EndsWith("-i"))
             {
-                couchesInv = Joindre(couchesInv, pos + FonctionsUtiles.RemoveInv(attr));
-                continue;
+                // Couche cachée.
+                couchesInv=Joindre(couchesInv,pos+FonctionsUtiles.RemoveInv(attr));
             }
-            for (int j = 0; j < taille.getX() / 8; j++)
-                for (int k = 0; k < taille.getZ() / 8; k++)
-                    Cube(id, new MyVectInt(j * 8 + 3, int.Parse(c[0]) * 8 + 3, k * 8 + 3), attr, hauteur);
-        }
-
-        // Cubes: an explicit entry is relative to the previous explicit one, "s" is the previous
-        // cube one cell further along z, with its id, attributes and marks.
-        MyVectInt prec = new MyVectInt(0, 0, 0), p = prec;
-        string idP = string.Empty, attP = string.Empty, marques = string.Empty;
-        foreach (string e in Entrees(lignes[12]))
-        {
-            sydenor.IdPosStringCompl cube = new sydenor.IdPosStringCompl(e, e == "s" ? p : prec, attP, idP);
-            if (e != "s")
-            {
-                prec = cube.getPosInt();
-                marques = (e.Contains("-x") ? "-x" : string.Empty) + (e.EndsWith("-i") ? "-i" : string.Empty);
-            }
-            p = cube.getPosInt();
-            idP = cube.getId();
-            attP = cube.getAttribs();
-            string pos = idP + "-[" + p.getX() + "," + p.getY() + "," + p.getZ() + "]";
-            cubes = Joindre(cubes, pos);
-            if (marques.EndsWith("-i"))
-                cubesInv = Joindre(cubesInv, pos + attP + FonctionsUtiles.RemoveInv(marques));
             else
-                Cube(idP, p, attP + marques, hauteur);
+            {
+                for(int j=0;j<taille.getX()/8;j++)
+                {
+                    for(int k=0;k<taille.getZ()/8;k++)
+                    {
+                        Cube(id,new MyVectInt(j*8+3,int.Parse(c[0])*8+3,k*8+3),attr,hauteur);
+                    }
+                }
+            }
         }
 
-        // Objects: the grid and the world positions are both relative to the previous object.
-        MyVectInt grille = new MyVectInt(0, 0, 0);
-        Vector3 monde = new Vector3(0, hauteur, 0);
-        foreach (string e in Entrees(lignes[16]))
+        // Les cubes : une entrée est relative à la précédente, "s" est le cube précédent une case plus loin en z.
+        MyVectInt prec=new MyVectInt(0,0,0);
+        MyVectInt p=prec;
+        string idP=string.Empty;
+        string attP=string.Empty;
+        string marques=string.Empty;
+        entrees=Entrees(lignes[12]);
+        for(int i=0;i<entrees.Length;i++)
         {
-            DetailsObjets o = new DetailsObjets(e);
-            grille = new MyVectInt(grille.getX() + o.getPosInt().getX(), grille.getY() + o.getPosInt().getY(), grille.getZ() + o.getPosInt().getZ());
-            monde = monde + o.getPos();
-            string id = o.getIdAttribNoIndest().Substring(0, carId);
-            string attr = o.getIdAttribNoIndest().Substring(carId);
-            string nomRot = o.getNomRot() == "PAS" ? string.Empty : o.getNomRot();
-            GameObject prefab = constructeur.ObjetsJeu[int.Parse(id)];
-            GameObject g = (GameObject)Instantiate(prefab, monde, prefab.transform.rotation);
-            if (nomRot != string.Empty)
+            sydenor.IdPosStringCompl cube;
+            if(entrees[i]=="s")
             {
-                Vector3 rot = new SysRot(id).getRot(nomRot);
-                g.transform.Rotate(rot.x, rot.y, rot.z);
+                // Même id, attributs et marques.
+                cube=new sydenor.IdPosStringCompl(entrees[i],p,attP,idP);
             }
-            ObjBasicScript obs = g.GetComponent<ObjBasicScript>();
+            else
+            {
+                cube=new sydenor.IdPosStringCompl(entrees[i],prec,attP,idP);
+                prec=cube.getPosInt();
+                marques=string.Empty;
+                if(entrees[i].Contains("-x"))
+                {
+                    marques="-x";
+                }
+                if(entrees[i].EndsWith("-i"))
+                {
+                    marques+="-i";
+                }
+            }
+            p=cube.getPosInt();
+            idP=cube.getId();
+            attP=cube.getAttribs();
+            string pos=idP+"-["+p.getX()+","+p.getY()+","+p.getZ()+"]";
+            cubes=Joindre(cubes,pos);
+            if(marques.EndsWith("-i"))
+            {
+                // Cube caché.
+                cubesInv=Joindre(cubesInv,pos+attP+FonctionsUtiles.RemoveInv(marques));
+            }
+            else
+            {
+                Cube(idP,p,attP+marques,hauteur);
+            }
+        }
+
+        // Les objets : positions dans la grille et dans le monde relatives à l'objet précédent.
+        MyVectInt grille=new MyVectInt(0,0,0);
+        Vector3 monde=new Vector3(0,hauteur,0);
+        entrees=Entrees(lignes[16]);
+        for(int i=0;i<entrees.Length;i++)
+        {
+            DetailsObjets o=new DetailsObjets(entrees[i]);
+            grille=new MyVectInt(grille.getX()+o.getPosInt().getX(),grille.getY()+o.getPosInt().getY(),grille.getZ()+o.getPosInt().getZ());
+            monde=monde+o.getPos();
+            string id=o.getIdAttribNoIndest().Substring(0,carId);
+            string attr=o.getIdAttribNoIndest().Substring(carId);
+            string nomRot=o.getNomRot();
+            if(nomRot=="PAS")
+            {
+                nomRot=string.Empty;
+            }
+            // Créer l'objet.
+            GameObject prefab=constructeur.ObjetsJeu[int.Parse(id)];
+            GameObject g=(GameObject)Instantiate(prefab,monde,prefab.transform.rotation);
+            if(nomRot!=string.Empty)
+            {
+                // Le tourner.
+                Vector3 rot=new SysRot(id).getRot(nomRot);
+                g.transform.Rotate(rot.x,rot.y,rot.z);
+            }
+            // Donner les attributs de l'objet.
+            ObjBasicScript obs=g.GetComponent<ObjBasicScript>();
             obs.setId(id);
             obs.setPosInt(grille);
             obs.setNomRot(nomRot);
             obs.setIndestructibilite(o.getIndest());
-            if (id == "20" && attr != string.Empty)
+            if(id=="20"&&attr!=string.Empty)
             {
-                // The door is coloured as the colour tools colour it: yellow (1) or brown.
-                g.GetComponent<porteSpec>().setTextureCol(int.Parse(attr) == 1 ? "jaune" : "marron");
-            }
-            else if (attr != string.Empty)
-                g.GetComponent<Renderer>().material = constructeur.compMan.getMaterial(id, FonctionsUtiles.getNumMat(id, attr));
-            if (FonctionsUtiles.getSpecial(id) == "2")
-            {
-                if (hauteur == 0)
-                    smanag.stairsMgr.ajouterInit(g);
+                // Porte jaune (1) ou marron, comme avec les outils de couleur.
+                if(int.Parse(attr)==1)
+                {
+                    g.GetComponent<porteSpec>().setTextureCol("jaune");
+                }
                 else
-                    smanag.stairMgrMod.ajouterInit(g);
+                {
+                    g.GetComponent<porteSpec>().setTextureCol("marron");
+                }
             }
-            objets = Joindre(objets, id + "-[" + grille.getX() + "," + grille.getY() + "," + grille.getZ() + "]");
+            else if(attr!=string.Empty)
+            {
+                g.GetComponent<Renderer>().material=constructeur.compMan.getMaterial(id,FonctionsUtiles.getNumMat(id,attr));
+            }
+            if(FonctionsUtiles.getSpecial(id)=="2")
+            {
+                // Escalier.
+                if(hauteur==0)
+                {
+                    smanag.stairsMgr.ajouterInit(g);
+                }
+                else
+                {
+                    smanag.stairMgrMod.ajouterInit(g);
+                }
+            }
+            objets=Joindre(objets,id+"-["+grille.getX()+","+grille.getY()+","+grille.getZ()+"]");
         }
+        return new string[] {couches,cubes,objets,couchesInv,cubesInv};
     }
 
     /// <summary>ScriptBEnviron's toggles choose the screen configuration that the layout commands read.</summary>
@@ -140,25 +210,49 @@ public class Placeur : MonoBehaviour
     }
 
     /// <summary>
-    /// A visible cube, made as Constructeur makes the cubes that a removal uncovers, raised by
-    /// hauteur; "-x" makes it indestructible.
+    /// Crée un cube visible comme Constructeur crée ceux qu'un retrait découvre, monté de hauteur.
     /// </summary>
-    void Cube(string id, MyVectInt pos, string attr, float hauteur)
+    private void Cube(string id,MyVectInt pos,string attr,float hauteur)
     {
-        GameObject g = constructeur.CreerCN(new IdPosString(id, pos, FonctionsUtiles.RemoveInd(attr)));
-        g.transform.position = g.transform.position + new Vector3(0, hauteur, 0);
-        g.GetComponent<ObjBasicScript>().setIndestructibilite(attr.EndsWith("-x") ? "-x" : string.Empty);
+        GameObject g=constructeur.CreerCN(new IdPosString(id,pos,FonctionsUtiles.RemoveInd(attr)));
+        g.transform.position=g.transform.position+new Vector3(0,hauteur,0);
+        // "-x" le rend indestructible.
+        string indest=string.Empty;
+        if(attr.EndsWith("-x"))
+        {
+            indest="-x";
+        }
+        g.GetComponent<ObjBasicScript>().setIndestructibilite(indest);
     }
 
-    /// <summary>The entries of a map line, without the final "F".</summary>
-    static string[] Entrees(string ligne)
+    /// <summary>
+    /// Les entrées d'une ligne de la map, sans le "F" final.
+    /// </summary>
+    private static string[] Entrees(string ligne)
     {
-        int n = FonctionsUtiles.nombreDans(';', ligne);
-        return n == 0 ? new string[0] : FonctionsUtiles.couper(ligne, ';', n);
+        int n=FonctionsUtiles.nombreDans(';',ligne);
+        if(n==0)
+        {
+            return new string[0];
+        }
+        else
+        {
+            return FonctionsUtiles.couper(ligne,';',n);
+        }
     }
 
-    static string Joindre(string liste, string entree)
+    /// <summary>
+    /// Ajoute une entrée à une liste séparée par des ';'.
+    /// </summary>
+    private static string Joindre(string liste,string entree)
     {
-        return liste == string.Empty ? entree : liste + ";" + entree;
+        if(liste==string.Empty)
+        {
+            return entree;
+        }
+        else
+        {
+            return liste+";"+entree;
+        }
     }
 }

@@ -550,7 +550,14 @@ namespace sydenor
             else if (fonction == "inventaire" && sceneAct == "game")
             { // afficher ou fermer l'inventaire du jeu, comme SceneMgrGame
                 menuPrec = menuAct;
-                menuAct = menuAct == "inventaire" ? "game" : "inventaire";
+                if (menuAct == "inventaire")
+                {
+                    menuAct = "game";
+                }
+                else
+                {
+                    menuAct = "inventaire";
+                }
             }
             else if (fonction == "parametres")
             { // demander d'afficher les parametres
