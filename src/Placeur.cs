@@ -24,6 +24,7 @@ public class Placeur : MonoBehaviour
     public smanag.stairMgrMod stairsModele;
     // La caméra du modèle.
     public ModeleCam modeleCam;
+    // Le SceneMgrGame, qui met l'écran en place.
     public SceneMgrGame sceneMgr;
 
     // A l'initialisation.
@@ -204,16 +205,17 @@ public class Placeur : MonoBehaviour
         return new string[] {couches,cubes,objets,couchesInv,cubesInv};
     }
 
-    /// <summary>ScriptBEnviron's toggles choose the screen configuration ("milieu", "left" or
-    /// "right"), laid out by SceneMgrGame as the screen buttons do.</summary>
-    void changConfigEnvir(string nom)
+    /// <summary>
+    /// Met en place l'écran choisi par les boutons de ScriptBEnviron ("milieu", "left" ou "right"), comme les boutons d'écran.
+    /// </summary>
+    private void changConfigEnvir(string nom)
     {
         sceneMgr.effectuerFonction("downScreen");
-        if (nom == "left")
+        if(nom=="left")
         {
             sceneMgr.effectuerFonction("leftScreen");
         }
-        else if (nom == "right")
+        else if(nom=="right")
         {
             sceneMgr.effectuerFonction("rightScreen");
         }

@@ -70,6 +70,9 @@ namespace Tests
             Assert.Equal("transparent", Game.Sprite("Bulb"));
             Assert.False(Game.Shown("NextLevel"));
             Assert.Equal(0, Game.Get("Panel").transform.localPosition.x);
+            g.Do("click Delete", "click DeleteNo");
+            Assert.False(Game.Enabled("Lamp"));
+            Assert.True(Game.Enabled("MainMenu"));
         }
 
         [Fact]

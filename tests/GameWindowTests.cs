@@ -98,17 +98,53 @@ namespace Tests
         {
             using var g = new Game();
             g.Play();
-            // 1280 x 720: the split view's proportion is 1280 / 360 = 3; the saved range is for 16:9.
-            float[] split = Utiles.FonctionsUtiles.getFOVComp(3);
-            float[] full = Utiles.FonctionsUtiles.getFOVComp(1280f / 720);
+            // 1280 x 720: the fit at 16:9 gives 32.56 to 85.33 around 69.5; the split view's
+            // proportion is 1280 / 360 = 3.556, where it gives 26.64 to 71.63.
             g.Do("click DownScreen");
-            Assert.Equal(full[1] / full[0] * split[0], Cam("Main Camera").fieldOfView, 3);
+            Assert.Equal(69.5f / 32.56f * 26.64f, Cam("Main Camera").fieldOfView, 2);
             g.Do("click Pause", "click PauseSettings");
             var slider = Game.Get("FovSlider").GetComponent<Slider>();
-            Assert.Equal(split[0], slider.minValue);
-            Assert.Equal(split[2], slider.maxValue);
+            Assert.Equal(26.64f, slider.minValue, 2);
+            Assert.Equal(71.63f, slider.maxValue, 2);
             g.Do("slider FovSlider 30", "click SettingsBack");
-            Assert.Equal(30 / split[0] * full[0], float.Parse(g.Lines("parametres.txt")[3]), 3);
+            Assert.Equal(30 / 26.64f * 32.56f, float.Parse(g.Lines("parametres.txt")[3]), 2);
+        }
+
+        [Fact]
+        public void TheStoredScreenSetUpFollowsTheScreen()
+        {
+            using var g = new Game();
+            g.Play();
+            g.Do("click DownScreen", "click Done", "click MainMenu");
+            g.Play();
+            Assert.Equal("fullscreen", SceneMgr.getEcranCnf());
+            g.Do("click Pause", "click PauseSettings", "click SettingsBack");
+            Assert.Equal("69.5", g.Lines("parametres.txt")[3]);
+            g.Do("toggle Screenleft on");
+            Assert.Equal("left", SceneMgr.getEcranCnf());
+            Assert.Equal(new Rect(0, 0.7f, 0.3f, 0.3f), RectOf("Model Camera"));
+            g.Do("click PauseSettings", "click SettingsBack");
+            Assert.Equal("69.5", g.Lines("parametres.txt")[3]);
+        }
+
+        [Fact]
+        public void TheSavedHandChoiceIsHeldAtTheStart()
+        {
+            using var g = new Game(d => d.Write("parametres.txt", "1", "1", "50", "pas encore", "0"));
+            g.Play();
+            Assert.Equal("Held01(Clone)", Game.Get("Gun Camera").transform.GetChild(0).name);
+            g.Do("click Pause", "click PauseSettings", "toggle NoneToggle on", "click SettingsBack", "click Resume", "click Done", "click MainMenu");
+            g.Play();
+            Assert.Equal(0, Game.Get("Gun Camera").transform.childCount);
+        }
+
+        [Fact]
+        public void QuickPicksDuringTheSwitchEndOnTheLastPick()
+        {
+            using var g = new Game();
+            g.Play();
+            g.Do("click Slot1", "click Slot2", "wait 3", "click Slot0", "wait 30");
+            Assert.Equal("Held00(Clone)", Game.Get("Gun Camera").transform.GetChild(0).name);
         }
 
         [Fact]

@@ -100,6 +100,25 @@ namespace Tests
         }
 
         [Fact]
+        public void EscapeClosesTheInventoryAndTheInfoWindow()
+        {
+            using var g = Mobile();
+            g.Do("click Inventory", "click Item1", "click Info", "key Escape");
+            Assert.False(Game.Shown("Info window"));
+            g.Do("key Escape");
+            Assert.False(Game.Shown("Inventory window"));
+            g.Do("key Escape");
+            Assert.True(Game.Shown("Close window"));
+            g.Do("key Escape");
+            g.Play();
+            g.Do("click Inventory", "key Escape");
+            Assert.False(Game.Shown("Inventory window"));
+            Assert.True(Game.Enabled("Done"));
+            g.Do("key Escape");
+            Assert.True(Game.Shown("Pause window"));
+        }
+
+        [Fact]
         public void ADragTurnsTheViewButNotTheJoystickFingerNorTheMouse()
         {
             using var g = Mobile();
