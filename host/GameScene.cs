@@ -74,7 +74,9 @@ namespace Host
             placeur.stairsModele = stairsModel;
             placeur.modeleCam = modelCam.GetComponent<ModeleCam>();
 
-            // The HUD.
+            // The HUD: the buttons that See hides in the box "Boutons"; Fly, which carries the fly
+            // manager that camBoxColl finds by name, and its up and down buttons stay shown.
+            var boutons = Ui.Panel("Boutons", canvas).transform;
             smg.princCam = princCam;
             smg.modeleCam = modelCam.GetComponent<Camera>();
             smg.constructeur = cons.gameObject;
@@ -82,18 +84,18 @@ namespace Host
             smg.pourcentageEcrGD_longueur = 30;
             smg.crossHair = Ui.Image("Crosshair", canvas, "crosshair").gameObject;
             smg.crossHair.GetComponent<Image>().raycastTarget = false;
-            smg.downScr = Ui.Button("DownScreen", canvas, () => smg.effectuerFonction("downScreen")).gameObject;
-            smg.upScr = Ui.Button("UpScreen", canvas, () => smg.effectuerFonction("upScreen")).gameObject;
-            smg.leftScr = Ui.Button("LeftScreen", canvas, () => smg.effectuerFonction("leftScreen")).gameObject;
-            smg.rightScr = Ui.Button("RightScreen", canvas, () => smg.effectuerFonction("rightScreen")).gameObject;
+            smg.downScr = Ui.Button("DownScreen", boutons, () => smg.effectuerFonction("downScreen")).gameObject;
+            smg.upScr = Ui.Button("UpScreen", boutons, () => smg.effectuerFonction("upScreen")).gameObject;
+            smg.leftScr = Ui.Button("LeftScreen", boutons, () => smg.effectuerFonction("leftScreen")).gameObject;
+            smg.rightScr = Ui.Button("RightScreen", boutons, () => smg.effectuerFonction("rightScreen")).gameObject;
             smg.barreSepH = Ui.Image("SeparatorH", canvas, "separator").gameObject;
             smg.barreSepHD = Ui.Image("SeparatorHR", canvas, "separator").gameObject;
             smg.barreSepVD = Ui.Image("SeparatorVR", canvas, "separator").gameObject;
             smg.barreSepHG = Ui.Image("SeparatorHL", canvas, "separator").gameObject;
             smg.barreSepVG = Ui.Image("SeparatorVL", canvas, "separator").gameObject;
-            var pause = Ui.Button("Pause", canvas, () => smg.effectuerFonction("pause"));
-            var inventory = Ui.Button("Inventory", canvas, () => { dortador.actDesactInv(); smg.effectuerFonction("inventaire"); });
-            var done = Ui.Button("Done", canvas, () => smg.effectuerFonction("done"));
+            var pause = Ui.Button("Pause", boutons, () => smg.effectuerFonction("pause"));
+            var inventory = Ui.Button("Inventory", boutons, () => { dortador.actDesactInv(); smg.effectuerFonction("inventaire"); });
+            var done = Ui.Button("Done", boutons, () => smg.effectuerFonction("done"));
             var fly = Ui.Button("Fly", canvas, null);
             var fmanag = fly.gameObject.AddComponent<flyManager>();
             fly.onClick.AddListener(fmanag.appui);
@@ -127,7 +129,7 @@ namespace Host
             var screens = new[] { smg.downScr, smg.upScr, smg.leftScr, smg.rightScr };
             smg.boutonsABloquer = Concat(new[] { pause.gameObject, inventory.gameObject, done.gameObject, fly.gameObject, see.gameObject }, screens);
             smg.boutonsABloquerInv = Concat(new[] { pause.gameObject, done.gameObject, fly.gameObject }, screens);
-            seeHide.boutons = Concat(new[] { pause.gameObject, inventory.gameObject, done.gameObject, fly.gameObject, bar }, screens);
+            seeHide.boutons = new[] { boutons.gameObject, bar };
 
             smg.fenPause = Ui.Panel("Pause window", canvas);
             var resume = Ui.Button("Resume", smg.fenPause.transform, () => smg.effectuerFonction("retour"));
@@ -167,6 +169,7 @@ namespace Host
             var joystick = Ui.Image("Joystick", smg.controlleurMobile.transform, "joystick");
             joystick.rectTransform.anchoredPosition = new Vector2(150, 150);
             joystick.rectTransform.sizeDelta = new Vector2(200, 200);
+            joystick.gameObject.AddComponent<UnityStandardAssets.CrossPlatformInput.Joystick>();
             var blocker = joystick.gameObject.AddComponent<JoyRotBlocker>();
             blocker.swp = smg.swiperMobile;
             blocker.construct = cons.gameObject;
@@ -224,7 +227,7 @@ namespace Host
             d.texteRepTools = Ui.Text("ToolName", d.OngletTools);
             Ui.Button("InventoryBack", inv.transform, () => { d.actDesactInv(); smg.effectuerFonction("inventaire"); });
             d.TipInv = Ui.Panel("Inventory tip", canvas, false);
-            Ui.Text("Text", d.TipInv.transform, "Click an item, then a slot of the bar.");
+            Ui.Text("Text", d.TipInv.transform, "Click an item: it goes into the selected slot of the bar.");
             Ui.Button("InventoryTipClose", d.TipInv.transform, () => d.TipInv.SetActive(false));
 
             d.fenInfo = Ui.Panel("Info window", canvas, false);
@@ -234,8 +237,8 @@ namespace Host
             smg.srInvCouverture = Ui.Panel("InventoryCover", canvas, false);
         }
 
-        /// <summary>One prefab per element id that can stand in the level, a box of its size; one
-        /// model per id to hold under the gun camera.</summary>
+        /// <summary>One prefab per element id that can stand in the level, a 1x1x1 box; one model
+        /// per id to hold under the gun camera.</summary>
         static void Prefabs(Constructeur cons, CompManager compMan)
         {
             cons.ObjetsJeu = new GameObject[Data.MaxId + 1];

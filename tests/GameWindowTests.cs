@@ -171,6 +171,15 @@ namespace Tests
         }
 
         [Fact]
+        public void WithTheButtonsHiddenBySeeFlyingDownStillStopsAtABlock()
+        {
+            using var g = new Game();
+            g.Play();
+            g.Do("click Fly", "player 0.2 2.6 0", "click See", "hold FlyDown 60");
+            Assert.Equal(1.03f, Game.Get("Player").transform.position.y, 2);
+        }
+
+        [Fact]
         public void TheFirstGameShowsTheTipsAndSeeHidesTheButtons()
         {
             using var g = new Game();
@@ -185,6 +194,7 @@ namespace Tests
             Assert.False(Game.Shown("Bar"));
             g.Do("click See");
             Assert.True(Game.Shown("Done"));
+            Assert.False(Game.Shown("UpScreen"));
         }
     }
 }

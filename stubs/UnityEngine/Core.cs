@@ -396,7 +396,7 @@ namespace UnityEngine
         /// <summary>Drops every object, coroutine and pending change: a fresh player.</summary>
         public static void Reset()
         {
-            objects.Clear(); coroutines.Clear(); destroyQueue.Clear(); errors.Clear();
+            objects.Clear(); coroutines.Clear(); destroyQueue.Clear(); errors.Clear(); Physics.touching.Clear();
             pendingScene = null;
             Time.time = 0; Time.frameCount = 0;
             Input.EndFrame();

@@ -134,7 +134,7 @@ namespace UnityEngine
             return t;
         }
 
-        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         /// <summary>Sends OnTriggerEnter, OnTriggerStay and OnTriggerExit for each trigger that overlaps a collider of another object tree.</summary>
         internal static void Triggers()
