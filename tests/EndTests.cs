@@ -49,7 +49,7 @@ namespace Tests
             Assert.False(Game.Shown("Correct window"));
             g.Do("click Lamp", "click CorrectYes");
             Assert.Equal("game", g.player.Scene);
-            Assert.Equal("D,0,2,N,First steps", g.Lines("save.txt")[2]);
+            Assert.Equal("D,0,2,N,Simple Chair", g.Lines("save.txt")[2]);
             Assert.Equal(File.ReadAllBytes(g.Res("Map1/correction.txt")), File.ReadAllBytes(g.Res("Map1/map.txt")));
         }
 
@@ -58,7 +58,7 @@ namespace Tests
         {
             using var g = new Game(d =>
             {
-                d.Write("save.txt", "0", "6", "D,0,0,N,First steps", "D,0,3,S,Bricks", "D,0,3,S,Colours",
+                d.Write("save.txt", "0", "6", "D,0,0,N,Simple Chair", "D,0,3,S,Bricks", "D,0,3,S,Colours",
                     "D,0,3,S,Doors", "D,0,3,S,Stairs", "D,0,0,S,Everything");
                 var model = File.ReadAllLines(d.Res("Map6/modele.txt"));
                 model[16] = "";
@@ -79,7 +79,7 @@ namespace Tests
             Finish(g, 1);
             g.Do("click Delete", "click DeleteNo", "click Delete", "click DeleteYes");
             Assert.Equal("presentation", g.player.Scene);
-            Assert.Equal("D,0,3,S,First steps", g.Lines("save.txt")[2]);
+            Assert.Equal("D,0,3,S,Simple Chair", g.Lines("save.txt")[2]);
             Assert.Equal(File.ReadAllBytes(g.Res("Map1/initial.txt")), File.ReadAllBytes(g.Res("Map1/map.txt")));
             g.Do("click Play");
             SceneMgr.effectuerFonction("done");

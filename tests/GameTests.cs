@@ -84,7 +84,7 @@ namespace Tests
             g.Do("aim 1 0.5 0", "mouse", "click Slot1", "wait 10", "aim 0 1.5 0", "mouse", "click Done");
             Assert.Equal("0 mistakes", Game.Text("Mistakes"));
             Assert.Equal("stars5", Game.Sprite("Stars"));
-            Assert.Equal(new[] { "D,5,3,N,First steps", "D,0,3,S,Bricks", "D,0,3,S,Colours", "B,0,3,S,Doors" }, g.Lines("save.txt")[2..6]);
+            Assert.Equal(new[] { "D,5,3,N,Simple Chair", "D,0,3,S,Bricks", "D,0,3,S,Colours", "B,0,3,S,Doors" }, g.Lines("save.txt")[2..6]);
 
             g.Do("click MainMenu");
             g.Play();

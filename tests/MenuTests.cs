@@ -10,10 +10,10 @@ namespace Tests
         [Fact]
         public void MenuListsLevelsWithNamesStarsAndLocks()
         {
-            using var g = new Game(d => d.Write("save.txt", "0", "6", "D,4,3,N,First steps", "D,0,3,S,Bricks",
+            using var g = new Game(d => d.Write("save.txt", "0", "6", "D,4,3,N,Simple Chair", "D,0,3,S,Bricks",
                 "B,0,3,S,Colours", "B,0,3,S,Doors", "B,0,3,S,Stairs", "B,0,3,S,Everything"));
             var level1 = Game.Get("Level1").transform;
-            Assert.Equal("First steps", level1.GetChild(0).GetComponent<Text>().text);
+            Assert.Equal("Simple Chair", level1.GetChild(0).GetComponent<Text>().text);
             Assert.Equal("stars4", level1.GetChild(1).GetComponent<Image>().sprite.name);
             Assert.Equal("stars0", Game.Get("Level2").transform.GetChild(1).GetComponent<Image>().sprite.name);
             Assert.True(Game.Enabled("Level2"));

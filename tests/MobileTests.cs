@@ -23,7 +23,7 @@ namespace Tests
             Assert.Equal(bundle, copy);
             Assert.True(File.Exists(g.Phone + "created.txt"));
             Assert.Equal(new[] { "50", "dec", "noSceneYet", "invPasOuvert" }, File.ReadAllLines(PhoneRes(g, "others.txt")));
-            Assert.Equal("First steps", Game.Get("Level1").transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("Simple Chair", Game.Get("Level1").transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
             g.Play();
             g.Do("aim 1 0.5 0", "mouse", "click Done");
             Assert.Equal("1", File.ReadAllLines(PhoneRes(g, "save.txt"))[0]);
@@ -44,7 +44,7 @@ namespace Tests
             g.Restart("mobile");
             Assert.Equal("level 5", File.ReadAllText(PhoneRes(g, "Map6/initial.txt")));
             Assert.Equal(File.ReadAllBytes(Path.Combine(g.dir, "Ressources/Map1/initial.txt")), File.ReadAllBytes(PhoneRes(g, "Map1/initial.txt")));
-            Assert.Equal(new[] { "0", "6", "D,0,3,N,Simple Chair", "D,0,3,S,First steps" }, File.ReadAllLines(PhoneRes(g, "save.txt"))[..4]);
+            Assert.Equal(new[] { "0", "6", "D,0,3,N,Simple Chair", "D,0,3,S,Simple Chair" }, File.ReadAllLines(PhoneRes(g, "save.txt"))[..4]);
             Assert.True(File.Exists(Path.Combine(g.Phone, "code.txt")));
         }
 

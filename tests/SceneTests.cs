@@ -15,7 +15,7 @@ namespace Tests
             g.Do("click Level1");
             Assert.Equal("presentation", g.player.Scene);
             Assert.Equal("level1", Game.Sprite("LevelImage"));
-            Assert.Equal("LEVEL 1: First steps", Game.Text("Title"));
+            Assert.Equal("LEVEL 1: Simple Chair", Game.Text("Title"));
             Assert.Equal(0, Game.Get("Play").transform.localPosition.x);
             Assert.False(Game.Shown("Continue"));
             Assert.False(Game.Shown("Delete"));
@@ -24,7 +24,7 @@ namespace Tests
         [Fact]
         public void DeleteThenYesResetsAStartedLevelAndBackChangesNothing()
         {
-            using var g = new Game(d => d.Write("save.txt", "0", "6", "D,0,1,N,First steps", "B,0,3,S,Bricks",
+            using var g = new Game(d => d.Write("save.txt", "0", "6", "D,0,1,N,Simple Chair", "B,0,3,S,Bricks",
                 "B,0,3,S,Colours", "B,0,3,S,Doors", "B,0,3,S,Stairs", "B,0,3,S,Everything"));
             File.WriteAllText(g.Res("Map1/map.txt"), "edited");
             g.Do("click Level1");
@@ -33,9 +33,9 @@ namespace Tests
             g.Do("click Delete", "click DeleteNo");
             Assert.False(Game.Shown("Delete window"));
             Assert.True(Game.Enabled("Continue"));
-            Assert.Equal("D,0,1,N,First steps", g.Lines("save.txt")[2]);
+            Assert.Equal("D,0,1,N,Simple Chair", g.Lines("save.txt")[2]);
             g.Do("click Delete", "click DeleteYes");
-            Assert.Equal("D,0,3,S,First steps", g.Lines("save.txt")[2]);
+            Assert.Equal("D,0,3,S,Simple Chair", g.Lines("save.txt")[2]);
             Assert.Equal(File.ReadAllBytes(g.Res("Map1/initial.txt")), File.ReadAllBytes(g.Res("Map1/map.txt")));
             Assert.True(Game.Shown("Play"));
             Assert.False(Game.Shown("Continue"));
@@ -48,7 +48,7 @@ namespace Tests
             g.Do("click Level1", "click Play");
             Assert.Equal("game", g.player.Scene);
             Assert.Equal("1", g.Lines("save.txt")[0]);
-            Assert.Equal("D,0,3,N,First steps", g.Lines("save.txt")[2]);
+            Assert.Equal("D,0,3,N,Simple Chair", g.Lines("save.txt")[2]);
         }
 
         [Fact]
