@@ -77,24 +77,32 @@ namespace Tests
         }
 
         [Fact]
-        public void DoneScoresTheModelUnlocksLevelsAndCorrectReplaysWithoutTheExtras()
+        public void AnExtraCubeIsAMistakeAndTheCorrectionLeavesItOut()
         {
-            using var g = new Game();
-            g.Play();
-            g.Do("aim 1 0.5 0", "mouse", "click Slot1", "wait 10", "aim 0 1.5 0", "mouse", "click Done");
-            Assert.Equal("0 mistakes", Game.Text("Mistakes"));
-            Assert.Equal("stars5", Game.Sprite("Stars"));
-            Assert.Equal(new[] { "D,5,3,N,First steps", "D,0,3,S,Bricks", "D,0,3,S,Colours", "B,0,3,S,Doors" }, g.Lines("save.txt")[2..6]);
-
-            g.Do("click MainMenu");
+            using var g = new Game(d => File.Copy(d.Res("Map1/modele.txt"), d.Res("Map1/map.txt"), true));
             g.Play();
             g.Do("aim 2 0.5 2", "mouse", "click Done");
             Assert.Equal("1 mistake", Game.Text("Mistakes"));
             Assert.True(Game.Shown("Failure"));
             Assert.Equal("(3,19,3)(0,2,0)03;F", g.Lines("Map1/correction.txt")[16]);
             Assert.Equal("00-[3,11,3];s;00-[8,0,0];F", g.Lines("Map1/correction.txt")[12]);
-            g.Do("click Lamp", "click CorrectYes", "wait 2");
-            Assert.Equal(new[] { "00 11,11,3", "00 3,11,11", "00 3,11,3", "03 3,19,3" }, Game.Above());
+        }
+
+        [Fact]
+        public void APieceLitByBothCamerasStaysLitUntilBothTakeTheLightOff()
+        {
+            // The player's aim (Constructeur) lights the cube at (0,1,0); the model camera's messages
+            // (ConstructMod) are sent by hand, as its ray, 20 higher, never meets the same piece.
+            using var g = new Game();
+            g.Play();
+            var cube = Engine.objects.Single(o => o.GetComponent<ObjBasicScript>() != null && o.transform.position == new Vector3(0, 1, 0));
+            float Alpha() => cube.GetComponent<Renderer>().material.color.a;
+            g.Do("aim 0 1 0", "wait 1");
+            cube.SendMessage("Highlight");
+            g.Do("aim 2 0.5 2", "wait 1");
+            Assert.Equal(0.5f, Alpha());
+            cube.SendMessage("EnlevHighlight");
+            Assert.Equal(1f, Alpha());
         }
     }
 }

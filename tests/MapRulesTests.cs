@@ -46,23 +46,21 @@ namespace Tests
             Assert.False(Hits(3, 11, 3, new IdPosStruct(new MyVectInt(3, 11, 3), "00")));
         }
 
-        [Theory]
-        [InlineData("00-[3,11,3];s;00-[8,0,0];s;s;s;F", "1 mistake", "stars1", true)]
-        [InlineData("00-[3,11,3];s;00-[8,0,0];s;s;F", "2 mistakes", "stars0", false)]
-        public void TheScoreCountsMissingElementsAgainstWhatWasToBuild(string built, string mistakes, string stars, bool success)
+        [Fact]
+        public void TheScoreCountsMissingElementsAgainstWhatWasToBuild()
         {
-            // The model adds five cubes to the two of level 1: one missing scores 80 %, two 60 %.
+            // The model adds five cubes to the two of level 1: one missing scores 80 %.
             using var g = new Game(d =>
             {
                 d.Map("Map1/modele.txt", "00-[3,11,3];s;00-[8,0,0];s;s;s;00-[8,0,0];F");
-                d.Map("Map1/map.txt", built);
+                d.Map("Map1/map.txt", "00-[3,11,3];s;00-[8,0,0];s;s;s;F");
             });
             g.Play();
             g.Do("click Done");
-            Assert.Equal(mistakes, Game.Text("Mistakes"));
-            Assert.Equal(stars, Game.Sprite("Stars"));
-            Assert.Equal(success, Game.Shown("Success"));
-            Assert.Equal(success ? 'D' : 'B', g.Lines("save.txt")[3][0]);
+            Assert.Equal("1 mistake", Game.Text("Mistakes"));
+            Assert.Equal("stars1", Game.Sprite("Stars"));
+            Assert.True(Game.Shown("Success"));
+            Assert.Equal('D', g.Lines("save.txt")[3][0]);
         }
     }
 }

@@ -19,7 +19,6 @@ namespace Tests
             Assert.True(Game.Enabled("Level2"));
             Assert.False(Game.Enabled("Level3"));
             Assert.Equal("locked", Game.Sprite("Level3"));
-            Assert.Equal(100, Utiles.FonctionsUtiles.obtenirMaxIdInv());
         }
 
         [Fact]

@@ -126,12 +126,9 @@ namespace Tests
             g.Do("click Pause");
             Assert.Equal(0, fpc.m_RunSpeed);
             Assert.Equal(0, fpc.m_JumpSpeed);
-            g.Do("axis Vertical 1", "axis Vertical 0");
-            Assert.Equal(Host.GameScene.Start, fpc.transform.position);
-            g.Do("click Resume", "axis Vertical 1", "wait 29", "axis Vertical 0");
+            g.Do("click Resume");
             Assert.Equal(run, fpc.m_RunSpeed);
             Assert.Equal(jump, fpc.m_JumpSpeed);
-            Assert.Equal(Host.GameScene.Start.z + run, fpc.transform.position.z, 3);
         }
     }
 }

@@ -51,7 +51,7 @@ namespace Tests
             g.Do("click Slot2", "wait 15", "aim 2 0.5 2", "mouse");
             Assert.Equal("(27,11,19)(3,1,2)03;F", g.Lines("Map2/map.txt")[16]);
             g.Do("aim 2 0.5 0", "mouse");
-            Assert.Equal("06 19,11,3", Piece("06", "19,11,3").GetComponent<ObjBasicScript>().getId() + " 19,11,3");
+            Assert.Equal(new Vector3(2, 1, 0), Piece("06", "19,11,3").transform.position);
             Assert.Equal("(19,11,3)(2,1,0)06;(8,0,16)(1,0,2)03;F", g.Lines("Map2/map.txt")[16]);
         }
 
@@ -62,6 +62,26 @@ namespace Tests
             using var g = Level2("", "");
             g.Do("click Slot3", "wait 15", "player 1 1.4 0", "aim 0.625 0.5 0.25", "mouse");
             Assert.Equal("(8,8,4)(0.625,0.625,0.25)08;F", g.Lines("Map2/map.txt")[16]);
+        }
+
+        // The plate's points moved: staggered rows that still fill every cell of the 2 x 4 grid
+        // (cells from the face's left and top edges), and a point moved out of its cell.
+        [Theory]
+        [InlineData("(-0.45,0.25,0.625),(-0.2,0.25,0.625),(0.05,0.25,0.625),(0.3,0.25,0.625),(-0.32,-0.25,0.625),(-0.07,-0.25,0.625),(0.18,-0.25,0.625),(0.43,-0.25,0.625)", "0.55 0.5 -0.25", "(8,8,0)(0.68,0.625,-0.25)08;F")]
+        [InlineData("(-0.375,0.25,0.625),(-0.125,0.25,0.625),(0.125,-0.1,0.625),(0.375,0.25,0.625),(-0.375,-0.25,0.625),(-0.125,-0.25,0.625),(0.125,-0.25,0.625),(0.375,-0.25,0.625)", "1.125 0.5 0.25", "(12,8,4)(1.125,0.625,-0.1)08;F")]
+        public void TheCellGridIsUsedOnlyWhenEveryCellHoldsAPoint(string points, string aim, string placed)
+        {
+            using var g = new Game(d =>
+            {
+                d.UnlockAll();
+                d.Map("Map2/map.txt", "", "");
+                var plate = d.Lines("08.txt");
+                plate[10] = "Haut - L=C{" + points + "}";
+                d.Write("08.txt", plate);
+            });
+            g.Play(2);
+            g.Do("click Slot3", "wait 15", "player 1 1.4 0", "aim " + aim, "mouse");
+            Assert.Equal(placed, g.Lines("Map2/map.txt")[16]);
         }
 
         [Fact]

@@ -20,7 +20,7 @@ namespace Tests
         {
             using var g = new Game(d =>
             {
-                File.WriteAllLines(d.Res("save.txt"), d.Lines("save.txt").Select(l => l.Replace("B,", "D,")));
+                d.UnlockAll();
                 File.Copy(d.Res("Map5/modele.txt"), d.Res("Map5/map.txt"), true);
             });
             g.Play(5);
@@ -59,7 +59,7 @@ namespace Tests
         [Fact]
         public void ADoorLoadsInItsColourSwingsOnAClickAndTakesOnlyItsColours()
         {
-            using var g = new Game(d => File.WriteAllLines(d.Res("save.txt"), d.Lines("save.txt").Select(l => l.Replace("B,", "D,"))));
+            using var g = new Game(d => d.UnlockAll());
             g.Play(4);
             var door = Piece("20", 27, 11, 27, false);
             Assert.Equal("20_1", Mat(door));
@@ -79,7 +79,7 @@ namespace Tests
         [Fact]
         public void TheInfoWindowShowsTheRedToolForColourTwo()
         {
-            using var g = new Game(d => File.WriteAllLines(d.Res("save.txt"), d.Lines("save.txt").Select(l => l.Replace("B,", "D,"))));
+            using var g = new Game(d => d.UnlockAll());
             g.Do("click Inventory", "click Item4", "click Info");
             Assert.Equal(new[] { "thumb01", "thumb09", "thumb10" }, new[] { "Cell0", "Cell1", "Cell2" }.Select(Game.Sprite));
             g.Do("click InfoBack", "click InventoryBack");
