@@ -40,9 +40,9 @@ namespace Host
             Materials(compMan);
             var map = new GameObject("Map").AddComponent<Jeu.Map>();
             var stairs = new GameObject("Stairs").AddComponent<smanag.stairsMgr>();
-            StairMeshes(stairs);
+            (stairs.forme1, stairs.forme2, stairs.forme3, stairs.matsf1, stairs.matsf2, stairs.matsf3, stairs.ids) = StairMeshes();
             var stairsModel = new GameObject("Stairs model").AddComponent<smanag.stairMgrMod>();
-            StairMeshes(stairsModel);
+            (stairsModel.forme1, stairsModel.forme2, stairsModel.forme3, stairsModel.matsf1, stairsModel.matsf2, stairsModel.matsf3, stairsModel.ids) = StairMeshes();
 
             var canvas = Ui.Panel("Canvas", null).transform;
             var smg = Ui.Panel("SceneMgr", canvas).AddComponent<SceneMgrGame>();
@@ -95,7 +95,8 @@ namespace Host
             smg.barreSepHG = Ui.Image("SeparatorHL", canvas, "separator").gameObject;
             smg.barreSepVG = Ui.Image("SeparatorVL", canvas, "separator").gameObject;
             var pause = Ui.Button("Pause", boutons, () => smg.effectuerFonction("pause"));
-            var inventory = Ui.Button("Inventory", boutons, () => { dortador.actDesactInv(); smg.effectuerFonction("inventaire"); });
+            Action toggleInventory = () => { dortador.actDesactInv(); smg.effectuerFonction("inventaire"); };
+            var inventory = Ui.Button("Inventory", boutons, toggleInventory);
             var done = Ui.Button("Done", boutons, () => smg.effectuerFonction("done"));
             var fly = Ui.Button("Fly", canvas, null);
             var fmanag = fly.gameObject.AddComponent<flyManager>();
@@ -115,21 +116,11 @@ namespace Host
             dortador.barre = bar;
             dortador.nObjBarre = BarItems;
             dortador.nOutilBarre = BarTools;
-            dortador.boutonBar = new GameObject[BarItems + BarTools];
-            for (int i = 0; i < BarItems + BarTools; i++)
-            {
-                var slot = Ui.Image("Slot" + i, bar.transform, "slot").gameObject.AddComponent<ScriptBouton>();
-                slot.nObjBarre = BarItems;
-                var b = slot.gameObject.AddComponent<Button>();
-                b.onClick.AddListener(slot.prevenirDortador);
-                b.onClick.AddListener(slot.prevenirConst);
-                Ui.Image("Background", slot.transform, "slotBackground");
-                Ui.Image("Icon", slot.transform);
-                dortador.boutonBar[i] = slot.gameObject;
-            }
+            dortador.boutonBar = Ui.Slots<ScriptBouton>(bar.transform, bar.transform, BarItems, BarTools, slot => (Action)slot.prevenirDortador + slot.prevenirConst, "Slot");
+            foreach (var slot in dortador.boutonBar) slot.GetComponent<ScriptBouton>().nObjBarre = BarItems;
             var screens = new[] { smg.downScr, smg.upScr, smg.leftScr, smg.rightScr };
-            smg.boutonsABloquer = Concat(new[] { pause.gameObject, inventory.gameObject, done.gameObject, fly.gameObject, see.gameObject }, screens);
-            smg.boutonsABloquerInv = Concat(new[] { pause.gameObject, done.gameObject, fly.gameObject }, screens);
+            smg.boutonsABloquer = new[] { pause.gameObject, inventory.gameObject, done.gameObject, fly.gameObject, see.gameObject }.Concat(screens).ToArray();
+            smg.boutonsABloquerInv = new[] { pause.gameObject, done.gameObject, fly.gameObject }.Concat(screens).ToArray();
             seeHide.boutons = new[] { boutons.gameObject, bar };
 
             smg.fenPause = Ui.Panel("Pause window", canvas);
@@ -152,7 +143,18 @@ namespace Host
                 envir[i].t1 = envir[(i + 1) % 3].GetComponent<Toggle>();
                 envir[i].t2 = envir[(i + 2) % 3].GetComponent<Toggle>();
             }
-            smg.fenParametres = SettingsWindow(canvas, smg, princCam, modelCam.GetComponent<Camera>());
+            // The in-game settings: as in the menu, with ShowEl on "Element" at child 4.
+            smg.fenParametres = MenuScene.SettingsWindow(canvas, () => smg.effectuerFonction("retour"), (fov, w) =>
+            {
+                var sliderFov = fov.gameObject.AddComponent<SliderFOV>();
+                sliderFov.mcam = princCam;
+                sliderFov.modeleCam = modelCam.GetComponent<Camera>();
+                fov.onValueChanged.AddListener(_ => sliderFov.changeFOVCam());
+                var show = Ui.With<ShowEl>("Element", w);
+                show.Item = Ui.Toggle("ItemToggle", show.transform, _ => show.ElClick("objet"));
+                show.Tool = Ui.Toggle("ToolToggle", show.transform, _ => show.ElClick("outil"));
+                show.None = Ui.Toggle("NoneToggle", show.transform, _ => show.ElClick(""));
+            });
             dortador.fenParametres = smg.fenParametres;
 
             smg.fenTips = Ui.Panel("Tips window", canvas, false);
@@ -176,66 +178,14 @@ namespace Host
             blocker.construct = cons.gameObject;
             smg.joystickBut = joystick.gameObject;
 
-            Inventory(dortador, smg, canvas);
-        }
-
-        static GameObject[] Concat(GameObject[] a, GameObject[] b)
-        {
-            var r = new GameObject[a.Length + b.Length];
-            a.CopyTo(r, 0);
-            b.CopyTo(r, a.Length);
-            return r;
-        }
-
-        /// <summary>The in-game settings: as in the menu, with ShowEl on "Element" at child 4.</summary>
-        static GameObject SettingsWindow(Transform canvas, SceneMgrGame smg, Camera princCam, Camera modelCam)
-        {
-            var w = Ui.Panel("Settings window", canvas);
-            Ui.Toggle("SoundToggle", Ui.Panel("Sound", w.transform).transform);
-            Ui.Toggle("AutoJumpToggle", Ui.Panel("AutoJump", w.transform).transform);
-            Ui.Slider("SensitivitySlider", Ui.Panel("Sensitivity", w.transform).transform);
-            var fov = Ui.Slider("FovSlider", Ui.Panel("FieldOfView", w.transform).transform);
-            var sliderFov = fov.gameObject.AddComponent<SliderFOV>();
-            sliderFov.mcam = princCam;
-            sliderFov.modeleCam = modelCam;
-            fov.onValueChanged.AddListener(_ => sliderFov.changeFOVCam());
-            var show = Ui.With<ShowEl>("Element", w.transform);
-            show.Item = Ui.Toggle("ItemToggle", show.transform, _ => show.ElClick("objet"));
-            show.Tool = Ui.Toggle("ToolToggle", show.transform, _ => show.ElClick("outil"));
-            show.None = Ui.Toggle("NoneToggle", show.transform, _ => show.ElClick(""));
-            Ui.Button("SettingsBack", w.transform, () => smg.effectuerFonction("retour"));
-            return w;
-        }
-
-        static void Inventory(Dortador d, SceneMgrGame smg, Transform canvas)
-        {
-            var inv = Ui.Panel("Inventory window", canvas);
-            d.inventaire = inv;
-            d.nObjInv = MenuScene.ItemSlots;
-            d.nOutInv = MenuScene.ToolSlots;
-            d.Miniatures = Ui.Sprites("thumb", Data.MaxId + 1, i => "thumb" + i.ToString("00"));
-            d.transparent = new Sprite("transparent");
-            var tabs = Ui.Panel("Tabs", inv.transform).transform;
-            d.OngletTools = Ui.Panel("ToolsTab", tabs).transform;
-            d.OngletItems = Ui.Panel("ItemsTab", tabs).transform;
-            d.boutonItems = Ui.Button("ItemsButton", inv.transform, d.boutonItemsClique).transform;
-            d.boutonTools = Ui.Button("ToolsButton", inv.transform, d.boutonToolsClique).transform;
-            d.boutonInv = Ui.Slots<ScriptBinv>(d.OngletItems, d.OngletTools, d.nObjInv, d.nOutInv, slot => slot.envDortador);
-            d.ImageRepItems = Ui.Image("ItemPreview", d.OngletItems);
-            d.texteRepItems = Ui.Text("ItemName", d.OngletItems);
-            d.boutonInfo = Ui.Button("Info", d.OngletItems, () => { d.montrerInfo(); smg.effectuerFonction("info"); });
-            d.ImageRepTools = Ui.Image("ToolPreview", d.OngletTools);
-            d.texteRepTools = Ui.Text("ToolName", d.OngletTools);
-            Ui.Button("InventoryBack", inv.transform, () => { d.actDesactInv(); smg.effectuerFonction("inventaire"); });
-            d.TipInv = Ui.Panel("Inventory tip", canvas, false);
-            Ui.Text("Text", d.TipInv.transform, "Click an item: it goes into the selected slot of the bar.");
-            Ui.Button("InventoryTipClose", d.TipInv.transform, () => d.TipInv.SetActive(false));
-
-            d.fenInfo = Ui.Panel("Info window", canvas, false);
-            d.casesFenInfo = new Image[MenuScene.InfoCells];
-            for (int i = 0; i < MenuScene.InfoCells; i++) d.casesFenInfo[i] = Ui.Image("Cell" + i, d.fenInfo.transform);
-            Ui.Button("InfoBack", d.fenInfo.transform, () => { d.cacherInfo(); smg.effectuerFonction("retour"); });
-            smg.srInvCouverture = Ui.Panel("InventoryCover", canvas, false);
+            dortador.nObjInv = MenuScene.ItemSlots;
+            dortador.nOutInv = MenuScene.ToolSlots;
+            MenuScene.Inventory<ScriptBinv>(canvas, false, slot => slot.envDortador, dortador.boutonItemsClique, dortador.boutonToolsClique,
+                () => { dortador.montrerInfo(); smg.effectuerFonction("info"); }, toggleInventory, () => { dortador.cacherInfo(); smg.effectuerFonction("retour"); },
+                out dortador.inventaire, out dortador.Miniatures, out dortador.transparent, out dortador.OngletTools, out dortador.OngletItems,
+                out dortador.boutonItems, out dortador.boutonTools, out dortador.boutonInv, out dortador.ImageRepItems, out dortador.texteRepItems, out _,
+                out dortador.boutonInfo, out dortador.ImageRepTools, out dortador.texteRepTools, out _, out dortador.TipInv, out dortador.fenInfo,
+                out dortador.casesFenInfo, out smg.srInvCouverture);
         }
 
         /// <summary>One prefab per element id that can stand in the level, a 1x1x1 box; one model
@@ -305,16 +255,9 @@ namespace Host
             return i % 9 == 0 ? shape : shape + "c" + i % 9;
         }
 
-        /// <summary>The meshes and materials of stairsMgr or stairMgrMod (their fields have the same names).</summary>
-        static void StairMeshes(MonoBehaviour s)
-        {
-            string[] shapes = { "stairs", "stairsCorner", "stairsInnerCorner" };
-            for (int i = 0; i < 3; i++)
-            {
-                s.GetType().GetField("forme" + (i + 1)).SetValue(s, new Mesh(shapes[i]));
-                s.GetType().GetField("matsf" + (i + 1)).SetValue(s, new[] { new Material(shapes[i]) });
-            }
-            s.GetType().GetField("ids").SetValue(s, new[] { "28" });
-        }
+        /// <summary>The meshes, materials and ids of stairsMgr or stairMgrMod: forme1-3, matsf1-3, ids.</summary>
+        static (Mesh, Mesh, Mesh, Material[], Material[], Material[], string[]) StairMeshes() =>
+            (new Mesh("stairs"), new Mesh("stairsCorner"), new Mesh("stairsInnerCorner"), new[] { new Material("stairs") },
+             new[] { new Material("stairsCorner") }, new[] { new Material("stairsInnerCorner") }, new[] { "28" });
     }
 }

@@ -64,10 +64,7 @@ namespace Host
             }
         }
 
-        public static GameObject Find(string name) =>
-            Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-
-        GameObject Need(string name) => Find(name) ?? throw new ArgumentException("nothing active named " + name);
+        GameObject Need(string name) => GameObject.Find(name) ?? throw new ArgumentException("nothing active named " + name);
 
         /// <summary>Carries out one command line; returns what it shows.</summary>
         public string Do(string line)

@@ -56,15 +56,16 @@ namespace Host
             return s;
         }
 
-        /// <summary>Inventory slots, items then tools: a button carrying the slot script T, with a
-        /// background (child 0) and an icon (child 1); onClick gives what the button calls.</summary>
-        public static GameObject[] Slots<T>(Transform items, Transform tools, int nItems, int nTools, Func<T, Action> onClick) where T : Component
+        /// <summary>Inventory or bar slots, items then tools: a button carrying the slot script T, with a
+        /// background (child 0) and an icon (child 1); onClick gives what the button calls. Named
+        /// name + index when a name is given (the bar), else Item and Tool + index in their tab.</summary>
+        public static GameObject[] Slots<T>(Transform items, Transform tools, int nItems, int nTools, Func<T, Action> onClick, string name = null) where T : Component
         {
             var slots = new GameObject[nItems + nTools];
             for (int i = 0; i < slots.Length; i++)
             {
                 bool item = i < nItems;
-                var image = Image(item ? "Item" + i : "Tool" + (i - nItems), item ? items : tools, "slot");
+                var image = Image(name != null ? name + i : item ? "Item" + i : "Tool" + (i - nItems), item ? items : tools, "slot");
                 var slot = image.gameObject.AddComponent<T>();
                 image.gameObject.AddComponent<Button>().onClick.AddListener(onClick(slot));
                 Image("Background", slot.transform, "slotBackground");

@@ -53,8 +53,8 @@ namespace Tests
             foreach (var c in commands) Assert.Equal("", player.Do(c));
         }
 
-        public static GameObject Get(string name) => Player.Find(name);
-        public static bool Shown(string name) => Player.Find(name) != null;
+        public static GameObject Get(string name) => GameObject.Find(name);
+        public static bool Shown(string name) => Get(name) != null;
         public static string Text(string name) => Get(name).GetComponent<Text>().text;
         public static string Sprite(string name) => Get(name).GetComponent<Image>().sprite?.name;
         public static bool Enabled(string name) => Get(name).GetComponent<Selectable>().interactable;

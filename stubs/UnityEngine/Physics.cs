@@ -22,15 +22,13 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool enabled = true;
         public bool isTrigger;
-        internal virtual Vector3 LocalCenter => Vector3.zero;
         internal virtual Vector3 LocalSize => Vector3.one;
 
         /// <summary>The axis-aligned world box around the collider.</summary>
         internal Bounds WorldBounds()
         {
-            Vector3 c = transform.TransformPoint(LocalCenter), e = Vector3.zero;
+            Vector3 c = transform.position, e = Vector3.zero;
             Vector3 half = Vector3.Scale(LocalSize, transform.lossyScale) / 2;
             var r = transform.rotation;
             foreach (var axis in new[] { new Vector3(half.x, 0, 0), new Vector3(0, half.y, 0), new Vector3(0, 0, half.z) })
@@ -44,8 +42,8 @@ namespace UnityEngine
         /// <summary>Distance along the ray to where it enters the box, or -1; a ray starting inside misses.</summary>
         internal float Intersect(Ray ray)
         {
-            Vector3 o = transform.InverseTransformPoint(ray.origin) - LocalCenter;
-            Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - LocalCenter - o;
+            Vector3 o = transform.InverseTransformPoint(ray.origin);
+            Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
             Vector3 half = LocalSize / 2;
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
             float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, hs = { half.x, half.y, half.z };
@@ -67,9 +65,7 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
-        internal override Vector3 LocalCenter => center;
         internal override Vector3 LocalSize => size;
     }
 
@@ -85,7 +81,7 @@ namespace UnityEngine
     public static class Physics
     {
         static IEnumerable<Collider> Colliders() =>
-            Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled && !c.destroyed);
+            Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>().Where(c => !c.destroyed);
 
         /// <summary>The nearest box the ray enters within the distance; the hit point is on the face it enters.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
