@@ -43,12 +43,14 @@ public class ConstructMod : MonoBehaviour
 				if (highHitPrec!=null && highHitPrec.GetComponent("ObjBasicScript")!=null){
 					highHitPrec.SendMessage("EnlevHighlight");//rendre l'objet précédemment hit à son état opaque
 				}
+				highHitPrec=null;
 			}
 		}//end if cam en const
 		else{//enlever le highlight si on est pas en construction
 			if (highHitPrec!=null && highHitPrec.GetComponent("ObjBasicScript")!=null){
 				highHitPrec.SendMessage("EnlevHighlight");//rendre l'objet précédemment hit à son état opaque
 			}
+			highHitPrec=null;
 		}
 	}
 	/// <summary>

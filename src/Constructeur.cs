@@ -347,6 +347,7 @@ public class Constructeur : MonoBehaviour
             {
                 highHitPrec.SendMessage("EnlevHighlight");
             }
+            highHitPrec=null;
         }
         // A short click places the selected object. It works only off the UI and outside pause or
         // inventory.

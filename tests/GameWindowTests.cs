@@ -33,6 +33,10 @@ namespace Tests
             Assert.Empty(Lit(model: true));
             g.Do("aim 2 0.5 2", "wait 2");
             Assert.Equal(new[] { "00 (2.00, 20.00, 2.00)" }, Lit(model: true));
+            // Away at the sky and back: the same block is lit again in both views.
+            g.Do("look -80 0", "wait 2", "aim 2 0.5 2", "wait 2");
+            Assert.Equal(new[] { "00 (2.00, 0.00, 2.00)" }, Lit(model: false));
+            Assert.Equal(new[] { "00 (2.00, 20.00, 2.00)" }, Lit(model: true));
             g.Do("click UpScreen");
             Assert.False(Game.Shown("Model Camera"));
             Assert.Equal(new Rect(0, 0, 1, 1), RectOf("Main Camera"));
