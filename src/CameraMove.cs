@@ -59,6 +59,11 @@ public class CameraMove : MonoBehaviour
 			// zoom
 			if(Input.touchCount > 1)
 			{
+				// A new pinch starts from the spread its fingers have now.
+				if(Input.GetTouch(1).phase == TouchPhase.Began)
+				{
+					lastDist = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
+				}
 				if(Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
 				{
 					Touch touchZero = Input.GetTouch(0);
@@ -77,7 +82,6 @@ public class CameraMove : MonoBehaviour
 						distance -= Vector2.Distance (touchZero.deltaPosition, touchOne.deltaPosition)*pinchSpeed/10;
 					}
 					
-					// lastDist starts at 0, so the first pinch counts as spreading.
 					lastDist = curDist;
 				}
 			}

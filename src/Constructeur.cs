@@ -1079,7 +1079,7 @@ public class Constructeur : MonoBehaviour
                 }
                 else
                 {
-                    vitesse=((posFin[int.Parse(idObjetDisparaitre)]-ElementALecran.transform.position)/(dureeSwitchElement/2));
+                    vitesse=((posFin[int.Parse(idObjetDisparaitre)]-ElementALecran.transform.localPosition)/(dureeSwitchElement/2));
                     repartir=false;
                 }
                 // The sign of the y speed chooses the stop test. Movement ends on the first frame

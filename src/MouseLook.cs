@@ -12,7 +12,7 @@ public class MouseLook : MonoBehaviour {
 		void Start () {
 		Vector3 rot = transform.localRotation.eulerAngles;
 		rotY = rot.y;
-		rotX = rot.x;
+		rotX = rot.x > 180f ? rot.x - 360f : rot.x;
 		}
 		
 		// Update is called once per frame

@@ -50,12 +50,12 @@ public class MouseOrbitImproved : MonoBehaviour {
             // stays within distanceMin and distanceMax.
             distance = Mathf.Clamp(distance - Input.GetAxis("Mouse ScrollWheel") * 5, distanceMin, distanceMax);   
                         RaycastHit hit;        
-             // If geometry lies between the target and the camera, the distance is reduced by the
-             // hit distance so the camera is pulled toward the target. This change persists into
+             // If geometry lies between the target and the camera, the distance becomes the hit
+             // distance so the camera is pulled in to the obstacle. This change persists into
              // later frames.
              if (Physics.Linecast (target.position, transform.position, out hit))         
              {             
-       distance -=hit.distance;        
+       distance =hit.distance;        
              }              
                   Vector3 negDistance = new Vector3(0.0f, 0.0f, -distance);           
                  // Places the camera distance units behind the target along the rotated view

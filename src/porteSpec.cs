@@ -57,21 +57,21 @@ public class porteSpec : MonoBehaviour {
 		
 		
 		
-		// The hinge is computed only on the first opening, 0.5 units to one side, and only for a
-		// yaw within 1° of 0, 90, 180 or 270. Otherwise posPar keeps its previous value.
+		// The hinge is computed only on the first opening, 0.5 units to one side, from the right
+		// angle (0, 90, 180 or 270) nearest the yaw.
 		if(firstTime){
 			firstTime = false ;
 			
-			if(transform.eulerAngles.y > 179f && transform.eulerAngles.y <181f){
+			if(transform.eulerAngles.y >= 135f && transform.eulerAngles.y <225f){
 				posPar = new Vector3(transform.position.x + 0.5f , transform.position.y , transform.position.z);
 			}else{
-				if(transform.eulerAngles.y > -1f && transform.eulerAngles.y <1f){
+				if(transform.eulerAngles.y < 45f || transform.eulerAngles.y >= 315f){
 					posPar = new Vector3(transform.position.x - 0.5f , transform.position.y , transform.position.z);
 				}else{
-					if(transform.eulerAngles.y > 269f && transform.eulerAngles.y <271f){
+					if(transform.eulerAngles.y >= 225f && transform.eulerAngles.y <315f){
 						posPar = new Vector3(transform.position.x  , transform.position.y , transform.position.z - 0.5f);
 					}else{
-						if(transform.eulerAngles.y > 89f && transform.eulerAngles.y <91f){
+						if(transform.eulerAngles.y >= 45f && transform.eulerAngles.y <135f){
 							posPar = new Vector3(transform.position.x , transform.position.y , transform.position.z + 0.5f);
 						}
 					}
@@ -85,12 +85,13 @@ public class porteSpec : MonoBehaviour {
 		transform.parent = empt.transform;
 		float rotSub = 0f ;
 		
-		// Each frame adds vitesseRot*deltaTime. With vitesseRot 90 and degreRot 90, a swing takes
-		// about one second.
+		// Each frame adds vitesseRot*deltaTime, the last one only what is left of degreRot. With
+		// vitesseRot 90 and degreRot 90, a swing takes about one second.
 		while(rotSub < degreRot){
 			
-			empt.transform.eulerAngles = new Vector3(0 , empt.transform.eulerAngles.y + vitesseRot * Time.deltaTime , 0);
-			rotSub += vitesseRot * Time.deltaTime ;
+			float pas = Mathf.Min(vitesseRot * Time.deltaTime, degreRot - rotSub);
+			empt.transform.eulerAngles = new Vector3(0 , empt.transform.eulerAngles.y + pas , 0);
+			rotSub += pas ;
 			yield return null;
 		}
 		
@@ -115,8 +116,9 @@ public class porteSpec : MonoBehaviour {
 		
 		while(rotSub < degreRot){
 			
-			empt.transform.eulerAngles = new Vector3(0 , empt.transform.eulerAngles.y - vitesseRot * Time.deltaTime , 0);
-			rotSub += vitesseRot * Time.deltaTime ;
+			float pas = Mathf.Min(vitesseRot * Time.deltaTime, degreRot - rotSub);
+			empt.transform.eulerAngles = new Vector3(0 , empt.transform.eulerAngles.y - pas , 0);
+			rotSub += pas ;
 			yield return null;
 		}
 		empt.transform.DetachChildren();

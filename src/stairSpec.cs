@@ -405,14 +405,13 @@ public class stairSpec : MonoBehaviour {
 				}
 			}
 			else if (nr == "R4"){
-				GetComponent<MeshFilter>().mesh = smanag.stairsMgr.getForme(2);
-				forme = 2;
+				GetComponent<MeshFilter>().mesh = smanag.stairsMgr.getForme(3);
+				forme = 3;
 				if (id != "28"){
-					GetComponent<MeshRenderer>().material = smanag.stairsMgr.getMat(2, id);
+					GetComponent<MeshRenderer>().material = smanag.stairsMgr.getMat(3, id);
 				}
 				transform.eulerAngles = new Vector3(0, 90, 0);
-				// Unlike the other groups, R4 here keeps shape 2 before the straight override. The
-				// override resets the angle to the straight R4 value of (0, 0, 0).
+				// The straight override resets the angle to the straight R4 value of (0, 0, 0).
 				if (smanag.stairsMgr.contientWConf(new Utiles.MyVectInt(pos.getX()+8,pos.getY(),pos.getZ()),nr)){
 					GetComponent<MeshFilter>().mesh = smanag.stairsMgr.getForme(1);
 					forme = 1;
@@ -912,10 +911,10 @@ public class stairSpec : MonoBehaviour {
 				}
 			}
 			else if (nr == "R4"){
-				GetComponent<MeshFilter>().mesh = smanag.stairMgrMod.getForme(2);
-				forme = 2;
+				GetComponent<MeshFilter>().mesh = smanag.stairMgrMod.getForme(3);
+				forme = 3;
 				if (id != "28"){
-					GetComponent<MeshRenderer>().material = smanag.stairMgrMod.getMat(2, id);
+					GetComponent<MeshRenderer>().material = smanag.stairMgrMod.getMat(3, id);
 				}
 				transform.eulerAngles = new Vector3(0, 90, 0);
 				if (smanag.stairMgrMod.contientWConf(new Utiles.MyVectInt(pos.getX()+8,pos.getY(),pos.getZ()),nr)){

@@ -12,8 +12,8 @@ namespace Tests
         [InlineData("MouseLook", "axis Mouse X 1;wait 9;axis Mouse X 0", 0, 1, -5, 0, 33.333f)]
         // 10 frames at 18 units a second forward.
         [InlineData("SpectatorCamera", "axis Vertical 1;wait 9;axis Vertical 0", 0, 1, 1, 0, 0)]
-        // The line from the target to the camera meets the wall: the camera comes in by that much.
-        [InlineData("MouseOrbitImproved", "wait 1", 0, 0, -2.043f, 0, 0)]
+        // The line from the target to the camera meets the wall: the camera comes in to the wall.
+        [InlineData("MouseOrbitImproved", "wait 1", 0, 0, -2.9f, 0, 0)]
         // It eases to 1.5 behind the target, at the lowest pitch allowed, 10 degrees.
         [InlineData("CameraMove", "wait 90", 0, 0.26f, -1.477f, 10, 0)]
         // A drag of 100 pixels moves it by 100 * 5 / 720 * 2 the other way.
@@ -29,6 +29,18 @@ namespace Tests
             Assert.Equal(z, cam.position.z, 2);
             Assert.Equal(pitch, cam.eulerAngles.x, 2);
             Assert.Equal(yaw, cam.eulerAngles.y, 2);
+        }
+
+        [Fact]
+        public void MouseLookKeepsAnUpwardStartingPitch()
+        {
+            using var g = new Game();
+            g.Do("camera MouseLook");
+            var up = new GameObject("Up");
+            up.transform.rotation = Quaternion.Euler(-30, 0, 0);
+            up.AddComponent<MouseLook>();
+            g.Do("wait 1");
+            Assert.Equal(330, up.transform.eulerAngles.x, 2);
         }
     }
 }

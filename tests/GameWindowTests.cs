@@ -147,7 +147,13 @@ namespace Tests
         {
             using var g = new Game();
             g.Play();
-            g.Do("click Slot1", "click Slot2", "wait 3", "click Slot0", "wait 30");
+            // Another pick while the item comes in sends it back down straight below the hand.
+            g.Do("click Slot1", "wait 5", "click Slot0", "wait 2");
+            var held = Game.Get("Gun Camera").transform.GetChild(0);
+            Assert.Equal("Held03(Clone)", held.name);
+            Assert.Equal(0.4f, held.localPosition.x, 3);
+            Assert.Equal(0.8f, held.localPosition.z, 3);
+            g.Do("wait 30", "click Slot1", "click Slot2", "wait 3", "click Slot0", "wait 30");
             Assert.Equal("Held00(Clone)", Game.Get("Gun Camera").transform.GetChild(0).name);
         }
 

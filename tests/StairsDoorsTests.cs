@@ -55,6 +55,21 @@ namespace Tests
             Assert.Equal("(11,11,19)(1,1,2)28R2;F", g.Lines("Map5/map.txt")[16]);
         }
 
+        [Fact]
+        public void AnR4StairWithAnR3OneStepBackTakesTheMirroredCorner()
+        {
+            using var g = new Game(d =>
+            {
+                d.UnlockAll();
+                d.Map("Map5/map.txt", "00-[3,11,3];s;F", "(19,11,27)(2,1,3)28R4;(0,0,-8)(0,0,-1)28R3;F");
+                d.Map("Map5/modele.txt", "00-[3,11,3];s;F", "(19,11,27)(2,1,3)28R4;(0,0,-8)(0,0,-1)28R3;F");
+            });
+            g.Play(5);
+            Assert.Equal("stairsInnerCorner", Piece("28", 19, 11, 27, false).GetComponent<MeshFilter>().mesh.name);
+            Assert.Equal("stairsInnerCorner", Piece("28", 19, 11, 27, true).GetComponent<MeshFilter>().mesh.name);
+            Assert.Equal(new Vector3(0, 90, 0), Piece("28", 19, 11, 27, false).transform.eulerAngles);
+        }
+
         // Level 4: a brown door (2003RDev) at (27,11,27); the model wants it yellow.
         [Fact]
         public void ADoorLoadsInItsColourSwingsOnAClickAndTakesOnlyItsColours()
@@ -63,6 +78,8 @@ namespace Tests
             g.Play(4);
             var door = Piece("20", 27, 11, 27, false);
             Assert.Equal("20_1", Mat(door));
+            // A yaw that reads just below 360 still hinges the door 0.5 to its left.
+            door.transform.eulerAngles = new Vector3(0, 359.5f, 0);
             g.Do("player 3 1.4 0.5", "aim 3 1 3", "mouse", "wait 1.5s");
             Assert.Equal(new Vector3(2.5f, 1, 2.5f), door.transform.position);
             g.Do("aim 2.5 1 2.5", "mouse", "wait 1.5s");

@@ -122,6 +122,7 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
         public const float Infinity = float.PositiveInfinity;
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
+        public static float Min(float a, float b) => a < b ? a : b;
         public static float Asin(float f) => (float)Math.Asin(f);
     }
 
