@@ -28,7 +28,7 @@ public class CameraMove : MonoBehaviour
 	{
 		Vector3 angles = transform.eulerAngles;
 		x = angles.y;
-		y = angles.x;
+		y = angles.x > 180f ? angles.x - 360f : angles.x;
 		
 		// Make the rigid body not change rotation
 		if (GetComponent<Rigidbody>())

@@ -24,7 +24,7 @@ public class MouseOrbitImproved : MonoBehaviour {
     void Start () {
         Vector3 angles = transform.eulerAngles;
         x = angles.y;
-        y = angles.x;
+        y = angles.x > 180f ? angles.x - 360f : angles.x;
     
         rigidbody = GetComponent<Rigidbody>();
     

@@ -31,16 +31,21 @@ namespace Tests
             Assert.Equal(yaw, cam.eulerAngles.y, 2);
         }
 
-        [Fact]
-        public void MouseLookKeepsAnUpwardStartingPitch()
+        [Theory]
+        [InlineData("MouseLook", 330)]
+        // Pitch -30 is clamped to the lowest each one allows.
+        [InlineData("MouseOrbitImproved", 340)]
+        [InlineData("CameraMove", 10)]
+        public void AnUpwardStartingPitchIsKeptWithinTheLimits(string script, float pitch)
         {
             using var g = new Game();
-            g.Do("camera MouseLook");
-            var up = new GameObject("Up");
+            g.Do("camera " + script);
+            var up = new GameObject("Up", typeof(Camera));
             up.transform.rotation = Quaternion.Euler(-30, 0, 0);
-            up.AddComponent<MouseLook>();
+            var c = up.AddComponent(typeof(MouseLook).Assembly.GetType(script));
+            c.GetType().GetField("target")?.SetValue(c, Game.Get("Target").transform);
             g.Do("wait 1");
-            Assert.Equal(330, up.transform.eulerAngles.x, 2);
+            Assert.Equal(pitch, up.transform.eulerAngles.x, 2);
         }
     }
 }
