@@ -758,7 +758,7 @@ class DetailsObjets{
 			q++;
 			c=dets[q];
 		}
-		float xobjet=float.Parse(s);
+		float xobjet=float.Parse(s,System.Globalization.CultureInfo.InvariantCulture);
 		q+=1;
 		c=dets[q];
 		s=string.Empty;

@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Jeu;
 using sydenor;
 using Utiles;
@@ -44,6 +46,30 @@ namespace Tests
             Assert.True(Hits(11, 11, 3, elsewhere));
             Assert.False(Hits(19, 11, 3, elsewhere));
             Assert.False(Hits(3, 11, 3, new IdPosStruct(new MyVectInt(3, 11, 3), "00")));
+        }
+
+        [Fact]
+        public void ATallMapKeepsEachElementApart()
+        {
+            // Id 15 times the map's volume passes the int range: cube 15 at (3,11,3) is not
+            // cube 00 at (3,363,3).
+            using var g = new Game(d =>
+            {
+                d.Map("Map1/map.txt", "15-[3,11,3];F");
+                File.WriteAllText(d.Res("Map1/map.txt"), File.ReadAllText(d.Res("Map1/map.txt")).Replace("32,24,32", "32,279621,32"));
+            });
+            g.Play();
+            Assert.True(Map.IsThere(new IdPosStruct(new MyVectInt(3, 11, 3), "15")));
+            Assert.False(Map.IsThere(new IdPosStruct(new MyVectInt(3, 363, 3), "00")));
+        }
+
+        [Fact]
+        public async Task AMapFileWithoutItsLayersIsReadToItsEndOnly()
+        {
+            using var g = new Game();
+            g.Write("Map1/map.txt", "32,24,32", "");
+            var read = Task.Run(() => new mapTotale(g.Res("Map1/map.txt")));
+            Assert.Same(read, await Task.WhenAny(read, Task.Delay(5000)));
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -59,16 +60,27 @@ namespace Tests
         public void TheAListPointIsTheOneOfTheCellAimedAt()
         {
             // The plate has eight points on a top face, two rows of four: the aim picks the cell.
+            // A culture with a decimal comma still writes map.txt with points.
             using var g = Level2("", "");
-            g.Do("click Slot3", "wait 15", "player 1 1.4 0", "aim 0.625 0.5 0.25", "mouse");
+            var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            try
+            {
+                CultureInfo.CurrentCulture = comma;
+                g.Do("click Slot3", "wait 15", "player 1 1.4 0", "aim 0.625 0.5 0.25", "mouse");
+            }
+            finally { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
             Assert.Equal("(8,8,4)(0.625,0.625,0.25)08;F", g.Lines("Map2/map.txt")[16]);
         }
 
         // The plate's points moved: staggered rows that still fill every cell of the 2 x 4 grid
-        // (cells from the face's left and top edges), and a point moved out of its cell.
+        // (cells from the face's left and top edges), a point moved out of its cell, and points
+        // past the left or the bottom edge, which are shifted back onto the face.
         [Theory]
         [InlineData("(-0.45,0.25,0.625),(-0.2,0.25,0.625),(0.05,0.25,0.625),(0.3,0.25,0.625),(-0.32,-0.25,0.625),(-0.07,-0.25,0.625),(0.18,-0.25,0.625),(0.43,-0.25,0.625)", "0.55 0.5 -0.25", "(8,8,0)(0.68,0.625,-0.25)08;F")]
         [InlineData("(-0.375,0.25,0.625),(-0.125,0.25,0.625),(0.125,-0.1,0.625),(0.375,0.25,0.625),(-0.375,-0.25,0.625),(-0.125,-0.25,0.625),(0.125,-0.25,0.625),(0.375,-0.25,0.625)", "1.125 0.5 0.25", "(12,8,4)(1.125,0.625,-0.1)08;F")]
+        [InlineData("(-0.625,0.25,0.625),(-0.375,0.25,0.625),(-0.125,0.25,0.625),(0.125,0.25,0.625),(-0.625,-0.25,0.625),(-0.375,-0.25,0.625),(-0.125,-0.25,0.625),(0.125,-0.25,0.625)", "0.7 0.5 0.25", "(10,8,4)(0.625,0.625,0.25)08;F")]
+        [InlineData("(-0.375,0.125,0.625),(-0.125,0.125,0.625),(0.125,0.125,0.625),(0.375,0.125,0.625),(-0.375,-0.625,0.625),(-0.125,-0.625,0.625),(0.125,-0.625,0.625),(0.375,-0.625,0.625)", "0.6 0.5 0", "(8,8,4)(0.625,0.625,0.125)08;F")]
         public void TheCellGridIsUsedOnlyWhenEveryCellHoldsAPoint(string points, string aim, string placed)
         {
             using var g = new Game(d =>

@@ -33,6 +33,24 @@ namespace Tests
         }
 
         [Fact]
+        public void AnElementWithColoursAndTexturesTakesTheMaterialOfBoth()
+        {
+            // With 1000 colours a colour code has three digits: colour 2 and texture 38 ("00238")
+            // are the fourth of the side box's colour-texture pairs.
+            using var g = new Game(d =>
+            {
+                d.UnlockAll();
+                var data = d.Lines("data.txt");
+                data[5] = "1000";
+                d.Write("data.txt", data);
+                d.Write("12.txt", d.Lines("12.txt").Select(l => l == "pas coloriable" ? "coloriable\n[1,2]" : l == "pas texturable" ? "texturable\n[05,38]" : l).ToArray());
+                d.Map("Map3/map.txt", "00-[3,11,3];F", "(3,19,3)(0,2,0)1200238;F");
+            });
+            g.Play(3);
+            Assert.Equal("12_3", Mat("12"));
+        }
+
+        [Fact]
         public void TheTextureToolPutsTheChosenTextureOnAnElementThatTakesIt()
         {
             using var g = Level3();

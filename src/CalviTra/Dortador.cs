@@ -317,6 +317,7 @@ namespace CalviTra
 				}
 				ligneRead=reader.ReadLine();
 			}
+			reader.Close();
 			
 			string[] ids=new string[nbImages]; //les ids à répartir dans le tableau de la prochaine fenêtre
 			// These fixed ids are parsed later as thumbnail indices.

@@ -276,6 +276,7 @@ namespace CalviTraPrinc
 					break;
 				}
 			}
+			SAVEPART.Close();
 			
 			// Gives 6 when no 'B' line was found, and also when the first checked line starts with
 			// 'B'.
@@ -445,6 +446,7 @@ namespace CalviTraPrinc
 				}
 				ligne1 = texte.ReadLine ();
 			}
+			texte.Close ();
 
 			//creer un tableau
 			string[] tabMin = new string[longueurTabMin];

@@ -1,4 +1,5 @@
 using System.Text;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
@@ -1671,12 +1672,12 @@ namespace Jeu {
 						pst.valeur = pst.valeur - line.Length - 1;
 						MyVectInt modif = new MyVectInt (IPP.getX () - precedent.getX (), IPP.getY () - precedent.getY (), IPP.getZ () - precedent.getZ ());
 						Vector3 vectModif = ips.getPosVect() - vectPrecedent;
-						string strIni = "(" + modif.getX ().ToString () + "," + modif.getY ().ToString () + "," + modif.getZ ().ToString () + ")(" + vectModif.x.ToString () + "," + vectModif.y.ToString () + "," + vectModif.z.ToString () + ")"+ips.getId ()+ips.getAttrib()+";";
+						string strIni = "(" + modif.getX ().ToString () + "," + modif.getY ().ToString () + "," + modif.getZ ().ToString () + ")(" + vectModif.x.ToString (CultureInfo.InvariantCulture) + "," + vectModif.y.ToString (CultureInfo.InvariantCulture) + "," + vectModif.z.ToString (CultureInfo.InvariantCulture) + ")"+ips.getId ()+ips.getAttrib()+";";
 						// The following object was relative to the previous one. It is re-based
 						// onto the inserted object so that its absolute position stays the same.
 						MyVectInt posts = new MyVectInt (posDuAnorm.getX () - precedent.getX () - modif.getX (), posDuAnorm.getY () - precedent.getY () - modif.getY (), posDuAnorm.getZ () - precedent.getZ () - modif.getZ ());
 						Vector3 vectPosts = vectPosDuAnorm - vectPrecedent - vectModif;
-						string str2 = "(" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + ")(" + vectPosts.x.ToString () + "," + vectPosts.y.ToString () + "," + vectPosts.z.ToString () + ")" + dtlsO.getIdAttribRot () + ";";
+						string str2 = "(" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + ")(" + vectPosts.x.ToString (CultureInfo.InvariantCulture) + "," + vectPosts.y.ToString (CultureInfo.InvariantCulture) + "," + vectPosts.z.ToString (CultureInfo.InvariantCulture) + ")" + dtlsO.getIdAttribRot () + ";";
 						readFile.Close ();
 						readFile.Dispose ();
 						ReplaceThenWrite (line.Length + 1, str2, strIni);
@@ -1691,14 +1692,14 @@ namespace Jeu {
 					readFile.DiscardBufferedData ();
 					doing = false;
 					if (FonctionsUtiles.MyRead (readFile, pst) == '\n') {
-						string strin = "(" + ips.getPostInt ().getX ().ToString () + "," + ips.getPostInt ().getY ().ToString () + "," + ips.getPostInt ().getZ ().ToString () + ")(" + ips.getPosVect ().x.ToString () + "," + ips.getPosVect ().y.ToString () + "," + ips.getPosVect ().z.ToString () + ")" + ips.getId () + ips.getAttrib () + ";";
+						string strin = "(" + ips.getPostInt ().getX ().ToString () + "," + ips.getPostInt ().getY ().ToString () + "," + ips.getPostInt ().getZ ().ToString () + ")(" + ips.getPosVect ().x.ToString (CultureInfo.InvariantCulture) + "," + ips.getPosVect ().y.ToString (CultureInfo.InvariantCulture) + "," + ips.getPosVect ().z.ToString (CultureInfo.InvariantCulture) + ")" + ips.getId () + ips.getAttrib () + ";";
 						readFile.Close ();
 						readFile.Dispose ();
 						MyWriteMap (strin + "F");
 					} else {
 						MyVectInt modif = new MyVectInt (IPP.getX () - precedent.getX (), IPP.getY () - precedent.getY (), IPP.getZ () - precedent.getZ ());
 						Vector3 vectModif = ips.getPosVect() - vectPrecedent;
-						string strIni = "(" + modif.getX ().ToString () + "," + modif.getY ().ToString () + "," + modif.getZ ().ToString () + ")(" + vectModif.x.ToString () + "," + vectModif.y.ToString () + "," + vectModif.z.ToString () + ")"+ips.getId ()+ips.getAttrib()+";";
+						string strIni = "(" + modif.getX ().ToString () + "," + modif.getY ().ToString () + "," + modif.getZ ().ToString () + ")(" + vectModif.x.ToString (CultureInfo.InvariantCulture) + "," + vectModif.y.ToString (CultureInfo.InvariantCulture) + "," + vectModif.z.ToString (CultureInfo.InvariantCulture) + ")"+ips.getId ()+ips.getAttrib()+";";
 						pst.valeur--;
 						readFile.Close ();
 						readFile.Dispose ();
@@ -1761,7 +1762,7 @@ namespace Jeu {
 						// offset, so the follower keeps its absolute position.
 						MyVectInt at1 = new MyVectInt (dtls2.getPosInt ().getX () + posRel.getX (), dtls2.getPosInt ().getY () + posRel.getY (), dtls2.getPosInt ().getZ () + posRel.getZ ());
 						Vector3 vt1 = dtls2.getPos () + vecPosRel;
-						string s2 = "(" + at1.getX ().ToString () + "," + at1.getY ().ToString () + "," + at1.getZ ().ToString () + ")(" + vt1.x.ToString () + "," + vt1.y.ToString () + "," + vt1.z.ToString () + ")" + dtls2.getIdAttribRot () + ";";
+						string s2 = "(" + at1.getX ().ToString () + "," + at1.getY ().ToString () + "," + at1.getZ ().ToString () + ")(" + vt1.x.ToString (CultureInfo.InvariantCulture) + "," + vt1.y.ToString (CultureInfo.InvariantCulture) + "," + vt1.z.ToString (CultureInfo.InvariantCulture) + ")" + dtls2.getIdAttribRot () + ";";
 						readFile.Close ();
 						readFile.Dispose ();
 						ReplaceThenWrite (line.Length + s.Length + 2, s2, string.Empty);
@@ -2165,7 +2166,7 @@ namespace Jeu {
 							}
 							// Keeps the entry's original relative offsets, so nothing after it
 							// needs re-basing.
-							string str4 = "(" + dtlsO.getPosInt().getX ().ToString () + "," + dtlsO.getPosInt().getY ().ToString () + "," + dtlsO.getPosInt().getZ ().ToString () + ")(" + dtlsO.getPos ().x.ToString () + "," + dtlsO.getPos ().y.ToString () + "," + dtlsO.getPos ().z.ToString () + ")" + idCor + modAtrbts + ";";
+							string str4 = "(" + dtlsO.getPosInt().getX ().ToString () + "," + dtlsO.getPosInt().getY ().ToString () + "," + dtlsO.getPosInt().getZ ().ToString () + ")(" + dtlsO.getPos ().x.ToString (CultureInfo.InvariantCulture) + "," + dtlsO.getPos ().y.ToString (CultureInfo.InvariantCulture) + "," + dtlsO.getPos ().z.ToString (CultureInfo.InvariantCulture) + ")" + idCor + modAtrbts + ";";
 							pst.valeur = pst.valeur - line.Length - 1;
 							readFile.Close ();
 							readFile.Dispose ();

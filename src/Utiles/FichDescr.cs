@@ -70,7 +70,7 @@ namespace Utiles
 		/// </summary>
 		public FichDescr (string id)
 		{
-			StreamReader fichier = new StreamReader (sydenor.SceneMgr.getRessourcesFolder () + id + ".txt") ;
+			using StreamReader fichier = new StreamReader (sydenor.SceneMgr.getRessourcesFolder () + id + ".txt") ;
 			// Two lines are read here and nom keeps only the second, so the first line of the file
 			// is skipped.
 			for (int i = 1 ; i <= 2 ; i++) {
@@ -105,8 +105,8 @@ namespace Utiles
 					string[] erreur = new string[1] ;
 					systemeDeRotation = new SysRot (texte, erreur) ;
 				} else {
-					// int.Parse throws if the count line is not an integer, and the file is then
-					// left open because no reader is closed on that path.
+					// int.Parse throws if the count line is not an integer; the file is still
+					// closed on that path.
 					int taille = int.Parse (fichier.ReadLine ()) ;
 					string[] personalises = new string[taille] ;
 					for (int i = 0 ; i < personalises.Length ; i++) {
@@ -705,7 +705,7 @@ namespace Utiles
 			
 				// cn.txt uses the same block format as the main file. Its reading loop mirrors the
 				// one above, so the two must be changed together.
-				StreamReader fichierCN = new StreamReader (sydenor.SceneMgr.getRessourcesFolder () + "cn.txt") ;
+				using StreamReader fichierCN = new StreamReader (sydenor.SceneMgr.getRessourcesFolder () + "cn.txt") ;
 				texte = fichierCN.ReadLine () ;
 				bool continuer = true ;
 				while (continuer) {
@@ -1436,7 +1436,7 @@ namespace Utiles
 			}
 			if (quelPotentiel != "pas d'excedent") {
 				if (quelPotentiel == "1") {
-					float offset = toiles.x / 2f - minimumX ;
+					float offset = toiles.x * -1f / 2f - minimumX ;
 					for (int i = 0 ; i < positions.Length ; i++) {
 						positions [i] = new Vector3 (positions [i].x + offset, positions [i].y, positions [i].z) ;
 					}
@@ -1480,7 +1480,7 @@ namespace Utiles
 			}
 			if (quelPotentielY != "pas d'excedent") {
 				if (quelPotentielY == "1") {
-					float offset = toiles.y / 2f - minimumY ;
+					float offset = toiles.y * -1f / 2f - minimumY ;
 					for (int i = 0 ; i < positions.Length ; i++) {
 						positions [i] = new Vector3 (positions [i].x, positions [i].y + offset, positions [i].z) ;
 					}

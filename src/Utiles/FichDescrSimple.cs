@@ -45,10 +45,9 @@ namespace Utiles
         public FichDescrSimple(string id)
         {
             //on ouvre le fichier
-            StreamReader objet;
             // The path is the resources folder plus id plus ".txt". The constructor reads this
             // file line by line, so its line order must match the reads below exactly.
-            objet = new StreamReader(SceneMgr.getRessourcesFolder() + id + ".txt"); //on ouvre le fichier
+            using StreamReader objet = new StreamReader(SceneMgr.getRessourcesFolder() + id + ".txt"); //on ouvre le fichier
 
             //on passe l'en-tete
             for (int i = 1; i <= 2; i++)
@@ -834,7 +833,7 @@ namespace Utiles
 
                 //les listes <traitaire de cas different
                 //on l'ouvre
-                StreamReader cn = new StreamReader(SceneMgr.getRessourcesFolder() + "cn.txt");
+                using StreamReader cn = new StreamReader(SceneMgr.getRessourcesFolder() + "cn.txt");
 
                 //on lit id et la pour avancer le curseur au debut des listes proprement dites
                 tampon = cn.ReadLine();

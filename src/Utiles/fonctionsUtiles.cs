@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.IO;
 using Utiles;
 namespace Utiles
@@ -66,11 +67,11 @@ namespace Utiles
 		public static Vector3 vect3FromText (string t)
 		{
 	
-			// Expects "x,y,z" without parentheses; float.Parse follows the current culture's
-			// decimal separator.
+			// Expects "x,y,z" without parentheses, with a point as the decimal separator whatever
+			// the culture.
 			string[] choix = couper (t, ',', 3);
 	
-			return new Vector3 (float.Parse (choix [0]), float.Parse (choix [1]), float.Parse (choix [2]));
+			return new Vector3 (float.Parse (choix [0], CultureInfo.InvariantCulture), float.Parse (choix [1], CultureInfo.InvariantCulture), float.Parse (choix [2], CultureInfo.InvariantCulture));
 		}
 		//_fonction : getLast
 		//_entree : un texte
@@ -546,7 +547,7 @@ namespace Utiles
 		{
 			// data needs six entries in field order; a parse failure throws after the earlier
 			// fields are already set.
-			LIMITE_L = float.Parse (data [0]);
+			LIMITE_L = float.Parse (data [0], CultureInfo.InvariantCulture);
 			MAX_ELEMENTS_GROUPE = int.Parse (data [1]);
 			MAX_POS_REL_LISTES_A_B = int.Parse (data [2]);
 			MAX_GROUPES_REL = int.Parse (data [3]);
@@ -616,9 +617,9 @@ namespace Utiles
 	
 			// store as a Vector3
 			Vector3 result = new Vector3 (
-			                 float.Parse (sArray [0]),
-			                 float.Parse (sArray [1]),
-			                 float.Parse (sArray [2]));
+			                 float.Parse (sArray [0], CultureInfo.InvariantCulture),
+			                 float.Parse (sArray [1], CultureInfo.InvariantCulture),
+			                 float.Parse (sArray [2], CultureInfo.InvariantCulture));
 	
 			return result;
 		}
@@ -833,7 +834,8 @@ namespace Utiles
 				int valLen = value.Length-1;
 				for (int i = 0; i < couSplit.Length; i++) {
 					if (couSplit [i].Length != valLen) {
-						for (int k = 0; k < ((valLen) - couSplit [i].Length); k++) {
+						int aCompleter = valLen - couSplit [i].Length;
+						for (int k = 0; k < aCompleter; k++) {
 							couSplit [i] = "0" + couSplit [i];
 						}
 					}

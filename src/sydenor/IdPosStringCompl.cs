@@ -1,3 +1,4 @@
+using System.Globalization;
 using Utiles;
 namespace sydenor
 {
@@ -43,7 +44,7 @@ namespace sydenor
 					ind++;
 					currChar = dets[ind];
 				}
-				float rotX = float.Parse(currStr);
+				float rotX = float.Parse(currStr, CultureInfo.InvariantCulture);
 				ind++;
 				currChar = dets[ind];
 				currStr = string.Empty;
@@ -54,7 +55,7 @@ namespace sydenor
 					ind++;
 					currChar = dets[ind];
 				}
-				float rotY = float.Parse(currStr);
+				float rotY = float.Parse(currStr, CultureInfo.InvariantCulture);
 				ind++;
 				currChar = dets[ind];
 				currStr = string.Empty;
@@ -65,7 +66,7 @@ namespace sydenor
 					ind++;
 					currChar = dets[ind];
 				}
-				float rotZ = float.Parse(currStr);
+				float rotZ = float.Parse(currStr, CultureInfo.InvariantCulture);
 
 				ind++;
 				id=string.Empty;

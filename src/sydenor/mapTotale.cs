@@ -17,7 +17,7 @@ namespace sydenor
 			// The id width is one less than the digit count of obtenirMaxIdInv(); a maximum of
 			// 1000 gives 4 digits, so ids are read as 3 characters.
 			int nbId = nbMaxCar.Length - 1;
-			StreamReader sr = new StreamReader(path);
+			using StreamReader sr = new StreamReader(path);
 
 			bool murs = false;
 			bool toL = false;
@@ -25,7 +25,7 @@ namespace sydenor
 			string fileContent = string.Empty;
 			//On lit la taille de la map puis on passe jusqu'aux couches :
 			MyVectInt tailleMap = new MyVectInt(sr.ReadLine());
-			while(fileContent != "Couches")
+			while(fileContent != "Couches" && fileContent != null)
 			{
 				fileContent = sr.ReadLine();
 			}
@@ -110,8 +110,8 @@ namespace sydenor
 			sr.ReadLine();
 			sr.ReadLine();
 			fileContent = sr.ReadLine();
-			// The reader is only closed after the cube line is read. An exception earlier in the
-			// constructor leaves it open.
+			// The reader is closed once the cube line is read, or when an exception leaves the
+			// constructor.
 			sr.Close();
 			sr.Dispose();
 			if(fileContent != string.Empty)
