@@ -767,7 +767,7 @@ class DetailsObjets{
 			q++;
 			c=dets[q];
 		}
-		float yobjet=float.Parse(s);
+		float yobjet=float.Parse(s,System.Globalization.CultureInfo.InvariantCulture);
 		q+=1;
 		c=dets[q];
 		s=string.Empty;
@@ -776,7 +776,7 @@ class DetailsObjets{
 			q++;
 			c=dets[q];
 		}
-		float zobjet=float.Parse(s);
+		float zobjet=float.Parse(s,System.Globalization.CultureInfo.InvariantCulture);
 		posObjet= new Vector3(xobjet,yobjet,zobjet);
 
 		string stocke=Utiles.FonctionsUtiles.obtenirJusqu('R',q+1,dets);

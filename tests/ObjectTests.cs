@@ -39,7 +39,7 @@ namespace Tests
             // The lamp may not stand under a cube: (11,11,3) has a cube above it, (11,11,11) has not.
             using var g = Level2("00-[3,11,3];s;00-[0,8,0];00-[8,0,0];F");
             g.Do("click Slot1", "wait 15", "aim 0.5 1 0", "mouse");
-            Assert.Equal("", g.Lines("Map2/map.txt")[16]);
+            Assert.Equal("(8,8,4)(0.625,0.625,0.25)08;(8,0,0)(1,0,0)08;F", g.Lines("Map2/map.txt")[16]);
             g.Do("aim 0.5 1 1", "mouse");
             Assert.Equal("(11,11,11)(1,1,1)04RD;F", g.Lines("Map2/map.txt")[16]);
         }
@@ -60,7 +60,7 @@ namespace Tests
         public void TheAListPointIsTheOneOfTheCellAimedAt()
         {
             // The plate has eight points on a top face, two rows of four: the aim picks the cell.
-            // A culture with a decimal comma still writes map.txt with points.
+            // A culture with a decimal comma still writes and reads map.txt with points.
             using var g = Level2("", "");
             var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
             comma.NumberFormat.NumberDecimalSeparator = ",";
@@ -68,9 +68,11 @@ namespace Tests
             {
                 CultureInfo.CurrentCulture = comma;
                 g.Do("click Slot3", "wait 15", "player 1 1.4 0", "aim 0.625 0.5 0.25", "mouse");
+                Assert.Equal("(8,8,4)(0.625,0.625,0.25)08;F", g.Lines("Map2/map.txt")[16]);
+                g.Do("aim 1.625 0.5 0.25", "mouse");
             }
             finally { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
-            Assert.Equal("(8,8,4)(0.625,0.625,0.25)08;F", g.Lines("Map2/map.txt")[16]);
+            Assert.Equal("(8,8,4)(0.625,0.625,0.25)08;(8,0,0)(1,0,0)08;F", g.Lines("Map2/map.txt")[16]);
         }
 
         // The plate's points moved: staggered rows that still fill every cell of the 2 x 4 grid
