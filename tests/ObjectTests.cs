@@ -39,7 +39,7 @@ namespace Tests
             // The lamp may not stand under a cube: (11,11,3) has a cube above it, (11,11,11) has not.
             using var g = Level2("00-[3,11,3];s;00-[0,8,0];00-[8,0,0];F");
             g.Do("click Slot1", "wait 15", "aim 0.5 1 0", "mouse");
-            Assert.Equal("(8,8,4)(0.625,0.625,0.25)08;(8,0,0)(1,0,0)08;F", g.Lines("Map2/map.txt")[16]);
+            Assert.Equal("", g.Lines("Map2/map.txt")[16]);
             g.Do("aim 0.5 1 1", "mouse");
             Assert.Equal("(11,11,11)(1,1,1)04RD;F", g.Lines("Map2/map.txt")[16]);
         }
