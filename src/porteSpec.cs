@@ -71,9 +71,7 @@ public class porteSpec : MonoBehaviour {
 					if(transform.eulerAngles.y >= 225f && transform.eulerAngles.y <315f){
 						posPar = new Vector3(transform.position.x  , transform.position.y , transform.position.z - 0.5f);
 					}else{
-						if(transform.eulerAngles.y >= 45f && transform.eulerAngles.y <135f){
-							posPar = new Vector3(transform.position.x , transform.position.y , transform.position.z + 0.5f);
-						}
+						posPar = new Vector3(transform.position.x , transform.position.y , transform.position.z + 0.5f);
 					}
 				}
 			}
