@@ -40,28 +40,28 @@ public class ObjBasicScript : MonoBehaviour {
     /// </summary>
     public void whereCanIbe(Utiles.IdPosStruct[] tabParams)
     {
-        Utiles.IdPosStruct ipsemplaceement = tabParams[0];
+        Utiles.IdPosStruct ipsEmplacement = tabParams[0];
         Vector3 forward = tabParams[1].getPosVect();
         string maxIdInv = Utiles.FonctionsUtiles.obtenirMaxIdInv().ToString();
         // The padding widths are one less than the digit counts of the maxima. For example, a
         // maximum of 1000 gives 4 digits and a width of 3.
         int taillemaxid = maxIdInv.Length - 1;
         string colInvi = Utiles.FonctionsUtiles.obtenirMaxColsInv().ToString();
-        int tailletextur = colInvi.Length - 1;
+        int taillemaxcol = colInvi.Length - 1;
         bool fini = false;
 
         Utiles.IdPosStruct ips = null;
         string nomrot = string.Empty;
         Vector3 rotation = new Vector3(0, 0, 0);
 
-        string idinserer = ipsemplaceement.getId();
+        string idinserer = ipsEmplacement.getId();
         Utiles.FichDescr fd = new Utiles.FichDescr(idinserer);
         //RELATION DE FAÇADE
         if (Utiles.FonctionsUtiles.getCN(id) && Utiles.FonctionsUtiles.getCN(idinserer))
         {
             // Both pieces pass getCN, so the new piece goes on the face pointed at. The integer
             // grid moves 8 units per face while world space moves 1.
-            string rf = Utiles.FonctionsUtiles.getOrientation(ipsemplaceement.getPosVect() - transform.position, transform.gameObject.GetComponent<MeshRenderer>().bounds.size);
+            string rf = Utiles.FonctionsUtiles.getOrientation(ipsEmplacement.getPosVect() - transform.position, transform.gameObject.GetComponent<MeshRenderer>().bounds.size);
 
             Utiles.MyVectInt posipr = new Utiles.MyVectInt(0, 0, 0);
             Vector3 pospr = new Vector3(0, 0, 0);
@@ -107,11 +107,11 @@ public class ObjBasicScript : MonoBehaviour {
             Utiles.IdPosStringv2 ipsParRapp;
             if (fd.RmoParRapp(id))
             {
-                ipsParRapp = fd.getPosRelationMO(id, ipsemplaceement.getPosVect(), transform.position, new Utiles.IdPosStruct(Utiles.FonctionsUtiles.getTaille(id), transform.gameObject.GetComponent<MeshRenderer>().bounds.size), forward);
+                ipsParRapp = fd.getPosRelationMO(id, ipsEmplacement.getPosVect(), transform.position, new Utiles.IdPosStruct(Utiles.FonctionsUtiles.getTaille(id), transform.gameObject.GetComponent<MeshRenderer>().bounds.size), forward);
             }
             else
             {
-                ipsParRapp = fd.getPosAglo(id, ipsemplaceement.getPosVect() - transform.position, transform.gameObject.GetComponent<MeshRenderer>().bounds.size, forward, transform.position);
+                ipsParRapp = fd.getPosAglo(id, ipsEmplacement.getPosVect() - transform.position, transform.gameObject.GetComponent<MeshRenderer>().bounds.size, forward, transform.position);
             }
 
             if (ipsParRapp != null)
@@ -135,16 +135,16 @@ public class ObjBasicScript : MonoBehaviour {
             {
                 for (int i = 0; i < nG; i++)
                 {
-                    Utiles.Groupe G = fd.getGroupeLA(i);
-                    // ronphy lists the group elements this piece can act as. A leading -1 means
+                    Utiles.Groupe groupe = fd.getGroupeLA(i);
+                    // numsElem lists the group elements this piece can act as. A leading -1 means
                     // none, and the group is skipped.
-                    int[] ronphy = Jeu.Map.testAppGroupe(new Utiles.IdPosStruct(posInt, id), G);
-                    if (ronphy[0] != -1)
+                    int[] numsElem = Jeu.Map.testAppGroupe(new Utiles.IdPosStruct(posInt, id), groupe);
+                    if (numsElem[0] != -1)
                     { 
-                        for (int j = 0; j < ronphy.Length; j++)
+                        for (int j = 0; j < numsElem.Length; j++)
                         {
-                            int num = ronphy[j];
-                            Utiles.IdPosStringv2 ipsParRapp = fd.getPosRelationMG(num, i, ipsemplaceement.getPosVect(), transform.position, new Utiles.IdPosStruct(Utiles.FonctionsUtiles.getTaille(id), transform.gameObject.GetComponent<MeshRenderer>().bounds.size), forward);
+                            int num = numsElem[j];
+                            Utiles.IdPosStringv2 ipsParRapp = fd.getPosRelationMG(num, i, ipsEmplacement.getPosVect(), transform.position, new Utiles.IdPosStruct(Utiles.FonctionsUtiles.getTaille(id), transform.gameObject.GetComponent<MeshRenderer>().bounds.size), forward);
 
                             if (ipsParRapp != null)
                             {
@@ -153,7 +153,7 @@ public class ObjBasicScript : MonoBehaviour {
                                 rotation = ipsParRapp.getRot();
                                 // The position is rebased through the group element's offset
                                 // rather than straight from ips.
-                                Utiles.IdPosStruct posdiffelem = G.getPosDiffEl(num, ips);
+                                Utiles.IdPosStruct posdiffelem = groupe.getPosDiffEl(num, ips);
                                 Utiles.MyVectInt passage = new Utiles.MyVectInt((posdiffelem.getPostInt().getX() + posInt.getX()), (posdiffelem.getPostInt().getY() + posInt.getY()), (posdiffelem.getPostInt().getZ() + posInt.getZ()));
                                 Vector3 passagepv = (posdiffelem.getPosVect() + transform.position);
                                 ips.setPosInt(passage);
@@ -172,26 +172,26 @@ public class ObjBasicScript : MonoBehaviour {
                                     {
                                         for (int rr = 0; rr < detsOccup.Length; rr++)
                                         {
-                                            Utiles.FichDescrSimple fdsdepinter = new Utiles.FichDescrSimple(ipsemplaceement.getId());
-                                            Utiles.SuperListe slde = fdsdepinter.getListeA(detsOccup[rr].getId());
-                                            Utiles.MyVectInt orbit = new Utiles.MyVectInt(detsOccup[rr].getPostInt().getX() - ips.getPostInt().getX(), detsOccup[rr].getPostInt().getY() - ips.getPostInt().getY(), detsOccup[rr].getPostInt().getZ() - ips.getPostInt().getZ());
-                                            int tmallst = 0;
+                                            Utiles.FichDescrSimple fdsdepinter = new Utiles.FichDescrSimple(ipsEmplacement.getId());
+                                            Utiles.SuperListe listeA = fdsdepinter.getListeA(detsOccup[rr].getId());
+                                            Utiles.MyVectInt decalage = new Utiles.MyVectInt(detsOccup[rr].getPostInt().getX() - ips.getPostInt().getX(), detsOccup[rr].getPostInt().getY() - ips.getPostInt().getY(), detsOccup[rr].getPostInt().getZ() - ips.getPostInt().getZ());
+                                            int tailleListe = 0;
                                             if (fdsdepinter.ListeAParRapp(detsOccup[rr].getId()))
                                             {
-                                                tmallst = slde.getTaille();
+                                                tailleListe = listeA.getTaille();
                                             }
-                                            bool yoops = false;
-                                            for (int hh = 0; hh < tmallst; hh++)
+                                            bool trouve = false;
+                                            for (int hh = 0; hh < tailleListe; hh++)
                                             {
                                                 // SuperListe entries are read from index 1, so hh+1
-                                                // runs from 1 to tmallst.
-                                                if ((slde.getPosIntVect(hh + 1).getPostInt().getX() == orbit.getX()) && (slde.getPosIntVect(hh + 1).getPostInt().getY() == orbit.getY()) && (slde.getPosIntVect(hh + 1).getPostInt().getZ() == orbit.getZ()))
+                                                // runs from 1 to tailleListe.
+                                                if ((listeA.getPosIntVect(hh + 1).getPostInt().getX() == decalage.getX()) && (listeA.getPosIntVect(hh + 1).getPostInt().getY() == decalage.getY()) && (listeA.getPosIntVect(hh + 1).getPostInt().getZ() == decalage.getZ()))
                                                 {
-                                                    yoops = true;
+                                                    trouve = true;
                                                     break;
                                                 }
                                             }
-                                            if (!yoops)
+                                            if (!trouve)
                                             {
                                                 testInterdep = false;
                                                 break;
@@ -206,7 +206,7 @@ public class ObjBasicScript : MonoBehaviour {
                                         // the candidate minus one of its listed offsets, the spot
                                         // is rejected.
                                         string[] tabverif = fd.getIdAyantListeB();
-                                        bool interd = true;
+                                        bool autorise = true;
                                         for (int iii = 0; iii < fd.getNobjListeB(); iii++)
                                         {
                                             Utiles.Liste lb = fd.getListeB(tabverif[iii]);
@@ -216,20 +216,20 @@ public class ObjBasicScript : MonoBehaviour {
                                                 Utiles.MyVectInt passage1 = new Utiles.MyVectInt((ips.getPostInt().getX() + (-1) * vectint.getX()), (ips.getPostInt().getY() + (-1) * vectint.getY()), (ips.getPostInt().getZ() + (-1) * vectint.getZ()));
                                                 if (Jeu.Map.IsThere(new Utiles.IdPosStruct(passage1, tabverif[iii])))
                                                 {
-                                                    interd = false;
+                                                    autorise = false;
                                                     break;
                                                 }
                                             }
-                                            if (!interd)
+                                            if (!autorise)
                                             {
                                                 ips = Utiles.FonctionsUtiles.POSNULL();
                                                 break;
                                             }
                                         }
-                                        if (interd)
+                                        if (autorise)
                                         {
                                             // The stored id is built as an optional colour code
-                                            // padded to tailletextur digits, then an optional
+                                            // padded to taillemaxcol digits, then an optional
                                             // texture code padded to taillemaxid digits, then the
                                             // rotation name. For example, colour "7" at width 3
                                             // gives "007". The first listed option is used, after
@@ -244,7 +244,7 @@ public class ObjBasicScript : MonoBehaviour {
                                                 {
                                                     string[] tabcoul = Utiles.FonctionsUtiles.couper(str, ',', (Utiles.FonctionsUtiles.nombreDans(',', str) + 1));
                                                     tabcoul[0] = tabcoul[0].Substring(1);
-                                                    for (int coucou = 0; coucou < tailletextur - tabcoul[0].Length; coucou++)
+                                                    for (int k = 0; k < taillemaxcol - tabcoul[0].Length; k++)
                                                     {
                                                         newid += "0";
                                                     }
@@ -254,7 +254,7 @@ public class ObjBasicScript : MonoBehaviour {
                                                 {
                                                     str = str.Substring(1);
                                                     str = Utiles.FonctionsUtiles.EnleverFin(str);
-                                                    for (int couc = 0; couc < (tailletextur - str.Length); couc++)
+                                                    for (int k = 0; k < (taillemaxcol - str.Length); k++)
                                                     {
                                                         newid += "0";
                                                     }
@@ -269,7 +269,7 @@ public class ObjBasicScript : MonoBehaviour {
                                                 {
                                                     string[] tabText = Utiles.FonctionsUtiles.couper(str, ',', (Utiles.FonctionsUtiles.nombreDans(',', str)+1));
                                                     tabText[0] = tabText[0].Substring(1);
-                                                    for (int coucou = 0; coucou < taillemaxid - tabText[0].Length; coucou++)
+                                                    for (int k = 0; k < taillemaxid - tabText[0].Length; k++)
                                                     {
                                                         newid += "0";
                                                     }
@@ -279,7 +279,7 @@ public class ObjBasicScript : MonoBehaviour {
                                                 {
                                                     str = str.Substring(1);
                                                     str = Utiles.FonctionsUtiles.EnleverFin(str);
-                                                    for (int couc = 0; couc < (taillemaxid - str.Length); couc++)
+                                                    for (int k = 0; k < (taillemaxid - str.Length); k++)
                                                     {
                                                         newid += "0";
                                                     }
@@ -346,26 +346,26 @@ public class ObjBasicScript : MonoBehaviour {
                                 bool testInterdep=true;
                                                 if (!Utiles.FonctionsUtiles.estNull(detsOccup)){
                                                         for (int rr=0;rr<detsOccup.Length;rr++){
-                        Utiles.FichDescrSimple fdsdepinter = new Utiles.FichDescrSimple(ipsemplaceement.getId());
-                        Utiles.SuperListe slde= fdsdepinter.getListeA(detsOccup[rr].getId());
-                        Utiles.MyVectInt orbit = new Utiles.MyVectInt(
+                        Utiles.FichDescrSimple fdsdepinter = new Utiles.FichDescrSimple(ipsEmplacement.getId());
+                        Utiles.SuperListe listeA= fdsdepinter.getListeA(detsOccup[rr].getId());
+                        Utiles.MyVectInt decalage = new Utiles.MyVectInt(
                             detsOccup[rr].getPostInt().getX() - ips.getPostInt().getX(), 
                             detsOccup[rr].getPostInt().getY() - ips.getPostInt().getY(), 
                             detsOccup[rr].getPostInt().getZ() - ips.getPostInt().getZ());
-                        int tmallst = 0;
+                        int tailleListe = 0;
                         if (fdsdepinter.ListeAParRapp(detsOccup[rr].getId())){
-                            tmallst = slde.getTaille();
+                            tailleListe = listeA.getTaille();
                         }
-                                                        bool yoops=false;
-						for (int hh=0;hh<tmallst;hh++){
-							if ( (slde.getPosIntVect(hh+1).getPostInt().getX()==orbit.getX()) && 
-                                                            (slde.getPosIntVect(hh+1).getPostInt().getY()==orbit.getY()) && 
-                                                            (slde.getPosIntVect(hh+1).getPostInt().getZ()==orbit.getZ()) ){
-								yoops=true;
+                                                        bool trouve=false;
+						for (int hh=0;hh<tailleListe;hh++){
+							if ( (listeA.getPosIntVect(hh+1).getPostInt().getX()==decalage.getX()) && 
+                                                            (listeA.getPosIntVect(hh+1).getPostInt().getY()==decalage.getY()) && 
+                                                            (listeA.getPosIntVect(hh+1).getPostInt().getZ()==decalage.getZ()) ){
+								trouve=true;
 								break;
 							}
 						}
-						if (!yoops){
+						if (!trouve){
 							testInterdep=false;
 							break;
 						}
@@ -376,7 +376,7 @@ public class ObjBasicScript : MonoBehaviour {
                 if (testInterdep)
                 {
                     string[] tabverif = fd.getIdAyantListeB();
-                    bool interd = true;
+                    bool autorise = true;
                     for (int iii = 0; iii < fd.getNobjListeB(); iii++)
                     {
                         Utiles.Liste lb = fd.getListeB(tabverif[iii]);
@@ -386,18 +386,18 @@ public class ObjBasicScript : MonoBehaviour {
                             Utiles.MyVectInt passage = new Utiles.MyVectInt((ips.getPostInt().getX() + (-1) * vectint.getX()), (ips.getPostInt().getY() + (-1) * vectint.getY()), (ips.getPostInt().getZ() + (-1) * vectint.getZ()));
                             if (Jeu.Map.IsThere(new Utiles.IdPosStruct(passage, tabverif[iii])))
                             {
-                                interd = false;
+                                autorise = false;
                                 break;
                             }
                         }
-                        if (!interd)
+                        if (!autorise)
                         {
                             Debug.Log("Champ interdit d'un objet");
                             ips = Utiles.FonctionsUtiles.POSNULL();
                             break;
                         }
                     }
-                    if (interd)
+                    if (autorise)
                     {
                         string newid = string.Empty;
                         //Coloriage...
@@ -408,7 +408,7 @@ public class ObjBasicScript : MonoBehaviour {
                             {
                                 string[] tabcoul = Utiles.FonctionsUtiles.couper(str, ',', (Utiles.FonctionsUtiles.nombreDans(',', str) + 1));
                                 tabcoul[0] = tabcoul[0].Substring(1);
-                                for (int coucou = 0; coucou < tailletextur - tabcoul[0].Length; coucou++)
+                                for (int k = 0; k < taillemaxcol - tabcoul[0].Length; k++)
                                 {
                                     newid += "0";
                                 }
@@ -418,7 +418,7 @@ public class ObjBasicScript : MonoBehaviour {
                             {
                                 str = str.Substring(1);
                                 str = Utiles.FonctionsUtiles.EnleverFin(str);
-                                for (int couc = 0; couc < (tailletextur - str.Length); couc++)
+                                for (int k = 0; k < (taillemaxcol - str.Length); k++)
                                 {
                                     newid += "0";
                                 }
@@ -433,7 +433,7 @@ public class ObjBasicScript : MonoBehaviour {
                             {
                                 string[] tabText = Utiles.FonctionsUtiles.couper(str, ',', (Utiles.FonctionsUtiles.nombreDans(',', str) + 1));
                                 tabText[0] = tabText[0].Substring(1);
-                                for (int coucou = 0; coucou < taillemaxid - tabText[0].Length; coucou++)
+                                for (int k = 0; k < taillemaxid - tabText[0].Length; k++)
                                 {
                                     newid += "0";
                                 }
@@ -443,7 +443,7 @@ public class ObjBasicScript : MonoBehaviour {
                             {
                                 str = str.Substring(1);
                                 str = Utiles.FonctionsUtiles.EnleverFin(str);
-                                for (int couc = 0; couc < taillemaxid - str.Length; couc++)
+                                for (int k = 0; k < taillemaxid - str.Length; k++)
                                 {
                                     newid += "0";
                                 }
@@ -525,13 +525,13 @@ public class ObjBasicScript : MonoBehaviour {
 	}
 	/// <summary>
 	/// Succeeds only if idTexture appears in the piece's allowed texture list. For a colourable
-	/// piece, tailletextur is passed so the colour digits ahead of it can be skipped.
+	/// piece, taillemaxcol is passed so the colour digits ahead of it can be skipped.
 	/// </summary>
 	public bool texturer(string idTexture){
 		string maxIdInv=Utiles.FonctionsUtiles.obtenirMaxIdInv().ToString();
 		int taillemaxid=maxIdInv.Length-1;
 		string colInvi=Utiles.FonctionsUtiles.obtenirMaxColsInv().ToString();
-		int tailletextur=colInvi.Length-1;
+		int taillemaxcol=colInvi.Length-1;
 
 		Utiles.FichDescr fd = new Utiles.FichDescr(id);
 		if (fd.estTexturable()){
@@ -542,7 +542,7 @@ public class ObjBasicScript : MonoBehaviour {
 			for (int i=0;i<coup.Length;i++){
 				if (coup[i]==idTexture){
 					if (fd.estColoriable()){
-						Jeu.Map.modifierAtrbts(new Utiles.IdPosString(id,posInt,idTexture), tailletextur);
+						Jeu.Map.modifierAtrbts(new Utiles.IdPosString(id,posInt,idTexture), taillemaxcol);
 					}
 					else{
 						Jeu.Map.modifierAtrbts(new Utiles.IdPosString(id,posInt,idTexture), 0);
@@ -563,18 +563,18 @@ public class ObjBasicScript : MonoBehaviour {
 			for (int i=0;i<coup.Length;i++){
 				// int.Parse throws on a non-numeric entry in the colour list.
 				if (int.Parse(coup[i])==numCoul){
-					string idiichier=numCoul.ToString();
-					int taille=idiichier.Length;
+					string numTexte=numCoul.ToString();
+					int taille=numTexte.Length;
 					string colInvi=Utiles.FonctionsUtiles.obtenirMaxColsInv().ToString();
 					int taillemaxcol=colInvi.Length-1;
 					int taillecompleter=taillemaxcol-taille;
-					string idiinserer=idiichier;
+					string codeCoul=numTexte;
 					for (int x=0;x<taillecompleter;x++){
 						// Left-pads with zeros to the colour width. For example, 5 with a maximum
 						// of 100 has width 2 and becomes "05".
-						idiinserer="0"+idiinserer;
+						codeCoul="0"+codeCoul;
 					}
-					Jeu.Map.modifierAtrbts(new Utiles.IdPosString(id,posInt,idiinserer), 0);
+					Jeu.Map.modifierAtrbts(new Utiles.IdPosString(id,posInt,codeCoul), 0);
 					return true;
 				}
 			}
