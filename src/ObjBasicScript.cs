@@ -42,12 +42,10 @@ public class ObjBasicScript : MonoBehaviour {
     {
         Utiles.IdPosStruct ipsEmplacement = tabParams[0];
         Vector3 forward = tabParams[1].getPosVect();
-        string maxIdInv = Utiles.FonctionsUtiles.obtenirMaxIdInv().ToString();
         // The padding widths are one less than the digit counts of the maxima. For example, a
         // maximum of 1000 gives 4 digits and a width of 3.
-        int taillemaxid = maxIdInv.Length - 1;
-        string colInvi = Utiles.FonctionsUtiles.obtenirMaxColsInv().ToString();
-        int taillemaxcol = colInvi.Length - 1;
+        int taillemaxid = Utiles.FonctionsUtiles.obtenirMaxIdInv().ToString().Length - 1;
+        int taillemaxcol = Utiles.FonctionsUtiles.obtenirMaxColsInv().ToString().Length - 1;
         bool fini = false;
 
         Utiles.IdPosStruct ips = null;
@@ -528,17 +526,14 @@ public class ObjBasicScript : MonoBehaviour {
 	/// piece, taillemaxcol is passed so the colour digits ahead of it can be skipped.
 	/// </summary>
 	public bool texturer(string idTexture){
-		string maxIdInv=Utiles.FonctionsUtiles.obtenirMaxIdInv().ToString();
-		int taillemaxid=maxIdInv.Length-1;
-		string colInvi=Utiles.FonctionsUtiles.obtenirMaxColsInv().ToString();
-		int taillemaxcol=colInvi.Length-1;
+		int taillemaxid=Utiles.FonctionsUtiles.obtenirMaxIdInv().ToString().Length-1;
+		int taillemaxcol=Utiles.FonctionsUtiles.obtenirMaxColsInv().ToString().Length-1;
 
 		Utiles.FichDescr fd = new Utiles.FichDescr(id);
 		if (fd.estTexturable()){
-			string str= fd.getStringTextures();
-			string str2= Utiles.FonctionsUtiles.getLast(str,1);
-			str2=Utiles.FonctionsUtiles.EnleverFin(str2);
-			string[] coup = Utiles.FonctionsUtiles.couper(str2,',',(Utiles.FonctionsUtiles.nombreDans(',',str2)+1));
+			string liste= Utiles.FonctionsUtiles.getLast(fd.getStringTextures(),1);
+			liste=Utiles.FonctionsUtiles.EnleverFin(liste);
+			string[] coup = Utiles.FonctionsUtiles.couper(liste,',',(Utiles.FonctionsUtiles.nombreDans(',',liste)+1));
 			for (int i=0;i<coup.Length;i++){
 				if (coup[i]==idTexture){
 					if (fd.estColoriable()){
@@ -556,17 +551,15 @@ public class ObjBasicScript : MonoBehaviour {
 	public bool colorier(int numCoul){
 		Utiles.FichDescr fd = new Utiles.FichDescr(id);
 		if (fd.estColoriable()){
-			string str= fd.getStringCouleurs();
-			string str2= Utiles.FonctionsUtiles.getLast(str,1);
-			str2=Utiles.FonctionsUtiles.EnleverFin(str2);
-			string[] coup = Utiles.FonctionsUtiles.couper(str2,',',(Utiles.FonctionsUtiles.nombreDans(',',str2)+1));
+			string liste= Utiles.FonctionsUtiles.getLast(fd.getStringCouleurs(),1);
+			liste=Utiles.FonctionsUtiles.EnleverFin(liste);
+			string[] coup = Utiles.FonctionsUtiles.couper(liste,',',(Utiles.FonctionsUtiles.nombreDans(',',liste)+1));
 			for (int i=0;i<coup.Length;i++){
 				// int.Parse throws on a non-numeric entry in the colour list.
 				if (int.Parse(coup[i])==numCoul){
 					string numTexte=numCoul.ToString();
 					int taille=numTexte.Length;
-					string colInvi=Utiles.FonctionsUtiles.obtenirMaxColsInv().ToString();
-					int taillemaxcol=colInvi.Length-1;
+					int taillemaxcol=Utiles.FonctionsUtiles.obtenirMaxColsInv().ToString().Length-1;
 					int taillecompleter=taillemaxcol-taille;
 					string codeCoul=numTexte;
 					for (int x=0;x<taillecompleter;x++){
@@ -618,8 +611,7 @@ class DetailsCube{
 	/// missing ',' or ']' runs past the end and throws.
 	/// </summary>
 	public DetailsCube(string det){
-		string maxIdInv=Utiles.FonctionsUtiles.obtenirMaxIdInv().ToString();
-		int taillemaxid=maxIdInv.Length-1;
+		int taillemaxid=Utiles.FonctionsUtiles.obtenirMaxIdInv().ToString().Length-1;
 		int taillecomplet=taillemaxid+2;
 		char temp=det[taillecomplet];
 		string tempStg=string.Empty;
