@@ -612,43 +612,43 @@ class DetailsCube{
 	/// </summary>
 	public DetailsCube(string det){
 		int taillemaxid=Utiles.FonctionsUtiles.obtenirMaxIdInv().ToString().Length-1;
-		int taillecomplet=taillemaxid+2;
-		char temp=det[taillecomplet];
+		int index=taillemaxid+2;
+		char temp=det[index];
 		string tempStg=string.Empty;
 		while(temp!=','){
 			tempStg+=temp;
-			taillecomplet++;
-			temp=det[taillecomplet];
+			index++;
+			temp=det[index];
 		}
 		x=int.Parse(tempStg);
-		taillecomplet++;
-		temp=det[taillecomplet];
+		index++;
+		temp=det[index];
 		tempStg=string.Empty;
 		while (temp !=','){
 			tempStg+=temp;
-			taillecomplet++;
-			temp=det[taillecomplet];
+			index++;
+			temp=det[index];
 		}
 		y=int.Parse(tempStg);
-		taillecomplet++;
-		temp=det[taillecomplet];
+		index++;
+		temp=det[index];
 		tempStg=string.Empty;
 		while(temp!=']'){
 			tempStg+=temp;
-			taillecomplet++;
-			temp=det[taillecomplet];
+			index++;
+			temp=det[index];
 		}
 		z=int.Parse(tempStg);
 
                 string TextColInv=string.Empty; 
-		if (taillecomplet<det.Length-1){
-			taillecomplet++;
-			temp=det[taillecomplet];
+		if (index<det.Length-1){
+			index++;
+			temp=det[index];
 			tempStg=string.Empty;
-			while (taillecomplet<det.Length-1){
+			while (index<det.Length-1){
 				tempStg+=temp;
-				taillecomplet++;
-				temp=det[taillecomplet];
+				index++;
+				temp=det[index];
 			}
                         tempStg+=temp;
                         TextColInv=tempStg;
