@@ -270,13 +270,13 @@ public class Constructeur : MonoBehaviour
         data.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 
         // List that will hold return results.
-        List<RaycastResult> raysastResults = new List<RaycastResult>();
+        List<RaycastResult> raycastResults = new List<RaycastResult>();
 
-        // Place all UI button results into raysastResults list.
-        EventSystem.current.RaycastAll(data, raysastResults);
+        // Place all UI button results into raycastResults list.
+        EventSystem.current.RaycastAll(data, raycastResults);
 
         // If the list isn't empty we are over a UI gameObject.
-        return raysastResults.Count > 0;
+        return raycastResults.Count > 0;
     }
 
     // Met à jour l'état des outils pouvant être utilisés ou non.
@@ -364,15 +364,15 @@ public class Constructeur : MonoBehaviour
                     if(idObjet!=string.Empty&&FonctionsUtiles.getNature(idObjet)=="objet")
                     {
                         // Information sur l'objet.
-                        IdPosStruct[] val=new IdPosStruct[2];
+                        IdPosStruct[] tabParams=new IdPosStruct[2];
                         // The first entry carries the hit point and the id to place. The second
                         // carries the player camera position in its vector part.
-                        val[0]=new IdPosStruct(hit.point,idObjet);
-                        val[1]=new IdPosStruct(new MyVectInt(0,0,0),cameraJoueur.transform.position);
+                        tabParams[0]=new IdPosStruct(hit.point,idObjet);
+                        tabParams[1]=new IdPosStruct(new MyVectInt(0,0,0),cameraJoueur.transform.position);
                         // SendMessage calls whereCanIbe synchronously, so anything it sends back
                         // through YouCanBe or YouCanBeRot is already in IcanBe and IcanBeRot when
                         // they are read just below.
-                        hit.transform.gameObject.SendMessage("whereCanIbe",val);
+                        hit.transform.gameObject.SendMessage("whereCanIbe",tabParams);
                         // Si l'élément peut être crée, on le crée.
                         if(!FonctionsUtiles.estNull(IcanBe))
                             {
@@ -414,10 +414,10 @@ public class Constructeur : MonoBehaviour
                     if(idObjet!=string.Empty&&FonctionsUtiles.getNature(idObjet)=="objet")
                     {
                         // Information sur l'objet.
-                        IdPosStruct[] val=new IdPosStruct[2];
-                        val[0]=new IdPosStruct(hit.point,idObjet);
-                        val[1]=new IdPosStruct(new MyVectInt(0,0,0),cameraJoueur.transform.position);
-                        hit.transform.gameObject.SendMessage("whereCanIbe",val);
+                        IdPosStruct[] tabParams=new IdPosStruct[2];
+                        tabParams[0]=new IdPosStruct(hit.point,idObjet);
+                        tabParams[1]=new IdPosStruct(new MyVectInt(0,0,0),cameraJoueur.transform.position);
+                        hit.transform.gameObject.SendMessage("whereCanIbe",tabParams);
                         // Si l'élément peut être crée, on le crée.
                         if(!FonctionsUtiles.estNull(IcanBe))
                         {
@@ -1211,10 +1211,10 @@ public class Constructeur : MonoBehaviour
         // reset and hidden.
         while(Barre.rectTransform.position.x<fondBarre.rectTransform.position.x-1)
         {
-            float vit=vitesse*Time.deltaTime;
-            Barre.rectTransform.sizeDelta=new Vector2(Barre.rectTransform.sizeDelta.x+vit,Barre.rectTransform.sizeDelta.y);
+            float avance=vitesse*Time.deltaTime;
+            Barre.rectTransform.sizeDelta=new Vector2(Barre.rectTransform.sizeDelta.x+avance,Barre.rectTransform.sizeDelta.y);
             // Half of the growth, so the left edge stays fixed while the bar widens.
-            Barre.rectTransform.localPosition=new Vector3(Barre.rectTransform.localPosition.x+vit/2,Barre.rectTransform.localPosition.y,Barre.rectTransform.localPosition.z);
+            Barre.rectTransform.localPosition=new Vector3(Barre.rectTransform.localPosition.x+avance/2,Barre.rectTransform.localPosition.y,Barre.rectTransform.localPosition.z);
             yield return null;
         }
         // Restores the pose saved in Start and hides the bar. Update starts a new one on the next
@@ -1253,12 +1253,12 @@ public class Constructeur : MonoBehaviour
             // attribute is passed whole to getNumMat below.
             if(att.Length==intTaille+colsTaille)
             {
-                string atts1=string.Empty;
+                string codeCoul=string.Empty;
                 for(int i=0;i<colsTaille;i++)
                 {
-                    atts1+=att[i];
+                    codeCoul+=att[i];
                 }
-                g.GetComponent<Renderer>().material=compMan.getMaterial(ips.getId(),FonctionsUtiles.getNumMat(ips.getId(),atts1));
+                g.GetComponent<Renderer>().material=compMan.getMaterial(ips.getId(),FonctionsUtiles.getNumMat(ips.getId(),codeCoul));
             }
             else
             {
@@ -1268,18 +1268,18 @@ public class Constructeur : MonoBehaviour
                 // coloriable" marks the object as texturable. StreamReader throws
                 // FileNotFoundException if the file is absent.
                 System.IO.StreamReader fich=new System.IO.StreamReader(sydenor.SceneMgr.getRessourcesFolder()+ips.getId()+".txt");
-                bool exit=true;
-                string s=string.Empty;
-                while(exit)
+                bool continuer=true;
+                string ligne=string.Empty;
+                while(continuer)
                 {
-                    s=fich.ReadLine();
-                    if(s=="pas coloriable")
+                    ligne=fich.ReadLine();
+                    if(ligne=="pas coloriable")
                     {
                         texture="texturable";
                     }
-                    if(s==null)
+                    if(ligne==null)
                     {
-                        exit=false;
+                        continuer=false;
                     }
                 }
                 fich.Close();
