@@ -95,7 +95,6 @@ public class Constructeur : MonoBehaviour
     private GameObject highHitPrec;
     // Facteur pour les raycasts.
     private float factDivCHHeight=2;
-    // Ajout comp Manager
     public CompManager compMan;
 
     // Al'initialisation.
@@ -1026,8 +1025,7 @@ public class Constructeur : MonoBehaviour
                 TClick=Time.time;
                 // A release before T_COURT is a short click. A release between T_COURT and T_LONG
                 // triggers nothing. Any release also ends a long click and resets the timers.
-                float diff=TClick-tDebutClick;
-                if(diff<T_COURT)
+                if(TClick-tDebutClick<T_COURT)
                 {
                     // Il s'agit d'un clic (court).
                     click=true;
@@ -1234,13 +1232,11 @@ public class Constructeur : MonoBehaviour
     public GameObject CreerCN(IdPosString ips)
     {
         // Création des materiaux pour les attributs, coin, marche et fenetres.
-        string ints=FonctionsUtiles.obtenirMaxIdInv().ToString();
         // Field widths are taken from the largest id and color count, minus one digit. Example: a
         // max id of 120 gives intTaille 2, and 10 colors give colsTaille 1. A 3-character
         // attribute is then cut to its first character as the color code.
-        int intTaille=ints.Length-1;
-        string cols=FonctionsUtiles.obtenirMaxColsInv().ToString();
-        int colsTaille=cols.Length-1;
+        int intTaille=FonctionsUtiles.obtenirMaxIdInv().ToString().Length-1;
+        int colsTaille=FonctionsUtiles.obtenirMaxColsInv().ToString().Length-1;
         // Converts a grid cell to world space in steps of 1/8 with an offset of 3. Cell x=11 gives
         // 1.0, cell x=3 gives 0, and cell x=0 gives -0.375.
         Vector3 nouv=new Vector3((ips.getPostInt().getX()-3)/8.0f,(ips.getPostInt().getY()-3)/8.0f,(ips.getPostInt().getZ()-3)/8.0f);
@@ -1285,13 +1281,11 @@ public class Constructeur : MonoBehaviour
                 fich.Close();
                 if(texture=="coloriable")
                 {
-                    string coul=att;
-                    g.GetComponent<Renderer>().material=compMan.getMaterial(ips.getId(),FonctionsUtiles.getNumMat(ips.getId(),coul));
+                    g.GetComponent<Renderer>().material=compMan.getMaterial(ips.getId(),FonctionsUtiles.getNumMat(ips.getId(),att));
                 }
                 else
                 {
-                    string coul=att;
-                    g.GetComponent<Renderer>().material=compMan.getMaterial(ips.getId(),FonctionsUtiles.getNumMat(ips.getId(),coul));
+                    g.GetComponent<Renderer>().material=compMan.getMaterial(ips.getId(),FonctionsUtiles.getNumMat(ips.getId(),att));
                 }
             }
         }
