@@ -60,13 +60,13 @@ public class SceneMgrGame : MonoBehaviour {
 		// "dec", each game start lowers the counter, and when it reaches "0" the state becomes
 		// "block" and stops further decrements. Throws if the file has fewer than two lines or
 		// line 0 is not an integer.
-		string[] fff = System.IO.File.ReadAllLines(sydenor.SceneMgr.getRessourcesFolder()+"others.txt");
-		if(fff[1]=="dec"){
-			fff[0]=(int.Parse(fff[0])-1).ToString();
-			if(fff[0]=="0"){
-				fff[1]="block";
+		string[] others = System.IO.File.ReadAllLines(sydenor.SceneMgr.getRessourcesFolder()+"others.txt");
+		if(others[1]=="dec"){
+			others[0]=(int.Parse(others[0])-1).ToString();
+			if(others[0]=="0"){
+				others[1]="block";
 			}
-			System.IO.File.WriteAllLines(sydenor.SceneMgr.getRessourcesFolder()+"others.txt",fff);
+			System.IO.File.WriteAllLines(sydenor.SceneMgr.getRessourcesFolder()+"others.txt",others);
 		}
 
 		if(sydenor.SceneMgr.getNombrePartiesJouees()==1){
