@@ -207,10 +207,10 @@ public class SceneMgrGame : MonoBehaviour {
 				
 				// Reverses the split-screen scaling. If petitFovComp is 40 and getFovG() is 60, a
 				// split FOV of 40 becomes 40 / 40 * 60 = 60 for the full view.
-				float tmp = (princCam.fieldOfView / petitFovComp) * sydenor.SceneMgr.getParamsStruct().getFovG();
+				float nouveauFov = (princCam.fieldOfView / petitFovComp) * sydenor.SceneMgr.getParamsStruct().getFovG();
 				
-				princCam.fieldOfView = tmp;
-				modeleCam.fieldOfView = tmp;
+				princCam.fieldOfView = nouveauFov;
+				modeleCam.fieldOfView = nouveauFov;
 			}
 
 			barreSepH.SetActive(false);
@@ -250,10 +250,10 @@ public class SceneMgrGame : MonoBehaviour {
 			// Scales the saved field of view into the half-height view. With getChampDeVision()
 			// 60, getFovG() 60 and petitFovComp 40, this gives 60 / 60 * 40 = 40. getFovG() must
 			// be non-zero.
-			float tmp = (sydenor.SceneMgr.getParamsStruct().getChampDeVision() / sydenor.SceneMgr.getParamsStruct().getFovG()) * petitFovComp;
+			float nouveauFov = (sydenor.SceneMgr.getParamsStruct().getChampDeVision() / sydenor.SceneMgr.getParamsStruct().getFovG()) * petitFovComp;
 
-			princCam.fieldOfView = tmp;
-			modeleCam.fieldOfView = tmp;
+			princCam.fieldOfView = nouveauFov;
+			modeleCam.fieldOfView = nouveauFov;
 			
 			barreSepH.SetActive(true);
 			
@@ -278,11 +278,11 @@ public class SceneMgrGame : MonoBehaviour {
 				// Width and height both use the same percentage, so the preview is a corner box of
 				// pourcentageEcrGD_longueur percent of each screen dimension, anchored top-left
 				// here.
-				float tmp = pourcentageEcrGD_longueur/100.0f;
+				float largeurMod = pourcentageEcrGD_longueur/100.0f;
 				
-				float tmp2 = pourcentageEcrGD_longueur/100.0f;
+				float hauteurMod = pourcentageEcrGD_longueur/100.0f;
 				
-				modeleCam.rect = new Rect(0,1-tmp2,tmp,tmp2);
+				modeleCam.rect = new Rect(0,1-hauteurMod,largeurMod,hauteurMod);
 				princCam.rect = new Rect(0,0,1,1);
 
 				float proportions = (Screen.width / (Screen.height/2f));
@@ -290,10 +290,10 @@ public class SceneMgrGame : MonoBehaviour {
 				float petitFovComp = valsFOVComp[0];
 				// Same reverse scaling as the full-screen case, since the main camera goes back to
 				// the whole screen while the preview only overlays a corner.
-				float tmp5 = (princCam.fieldOfView / petitFovComp) * sydenor.SceneMgr.getParamsStruct().getFovG();
+				float nouveauFov = (princCam.fieldOfView / petitFovComp) * sydenor.SceneMgr.getParamsStruct().getFovG();
 				
-				princCam.fieldOfView = tmp5;
-				modeleCam.fieldOfView = tmp5;
+				princCam.fieldOfView = nouveauFov;
+				modeleCam.fieldOfView = nouveauFov;
 				
 				barreSepH.SetActive(false);
 				
@@ -319,10 +319,10 @@ public class SceneMgrGame : MonoBehaviour {
 				float proportions = (Screen.width / (Screen.height/2f));
 				float[] valsFOVComp = Utiles.FonctionsUtiles.getFOVComp(proportions);
 				float petitFovComp = valsFOVComp[0];
-				float tmp5 = (sydenor.SceneMgr.getParamsStruct().getChampDeVision() / sydenor.SceneMgr.getParamsStruct().getFovG()) * petitFovComp;
+				float nouveauFov = (sydenor.SceneMgr.getParamsStruct().getChampDeVision() / sydenor.SceneMgr.getParamsStruct().getFovG()) * petitFovComp;
 				
-				princCam.fieldOfView = tmp5;
-				modeleCam.fieldOfView = tmp5;
+				princCam.fieldOfView = nouveauFov;
+				modeleCam.fieldOfView = nouveauFov;
 				
 				barreSepH.SetActive(true);
 				
@@ -345,21 +345,21 @@ public class SceneMgrGame : MonoBehaviour {
 				
 				barreBas.anchoredPosition = new Vector2(barreBas.anchoredPosition.x,288.2f);
 
-				float tmp = pourcentageEcrGD_longueur/100.0f;
+				float largeurMod = pourcentageEcrGD_longueur/100.0f;
 				
-				float tmp2 = pourcentageEcrGD_longueur/100.0f;
+				float hauteurMod = pourcentageEcrGD_longueur/100.0f;
 				
 				// Same box anchored to the top-right corner.
-				modeleCam.rect = new Rect(1.0f-tmp,1.0f-tmp2,tmp,tmp2);
+				modeleCam.rect = new Rect(1.0f-largeurMod,1.0f-hauteurMod,largeurMod,hauteurMod);
 				princCam.rect = new Rect (0,0,1,1);
 
 				float proportions = (Screen.width / (Screen.height/2f));
 				float[] valsFOVComp = Utiles.FonctionsUtiles.getFOVComp(proportions);
 				float petitFovComp = valsFOVComp[0];
-				float tmp5 = (princCam.fieldOfView / petitFovComp) * sydenor.SceneMgr.getParamsStruct().getFovG();
+				float nouveauFov = (princCam.fieldOfView / petitFovComp) * sydenor.SceneMgr.getParamsStruct().getFovG();
 				
-				princCam.fieldOfView = tmp5;
-				modeleCam.fieldOfView = tmp5;
+				princCam.fieldOfView = nouveauFov;
+				modeleCam.fieldOfView = nouveauFov;
 
 				barreSepH.SetActive(false);
 				
@@ -385,10 +385,10 @@ public class SceneMgrGame : MonoBehaviour {
 				float proportions = (Screen.width / (Screen.height/2f));
 				float[] valsFOVComp = Utiles.FonctionsUtiles.getFOVComp(proportions);
 				float petitFovComp = valsFOVComp[0];
-				float tmp5 = (sydenor.SceneMgr.getParamsStruct().getChampDeVision() / sydenor.SceneMgr.getParamsStruct().getFovG()) * petitFovComp;
+				float nouveauFov = (sydenor.SceneMgr.getParamsStruct().getChampDeVision() / sydenor.SceneMgr.getParamsStruct().getFovG()) * petitFovComp;
 				
-				princCam.fieldOfView = tmp5;
-				modeleCam.fieldOfView = tmp5;
+				princCam.fieldOfView = nouveauFov;
+				modeleCam.fieldOfView = nouveauFov;
 				
 				barreSepH.SetActive(true);
 				
