@@ -449,10 +449,10 @@ public class SceneMgrGame : MonoBehaviour {
 					}
 				}
 				
-				bool parVal1 = fenParametres.transform.GetChild(0).transform.GetChild(0).GetComponent<UnityEngine.UI.Toggle>().isOn;
-				bool parVal2 = fenParametres.transform.GetChild(1).transform.GetChild(0).GetComponent<UnityEngine.UI.Toggle>().isOn;
+				bool son = fenParametres.transform.GetChild(0).transform.GetChild(0).GetComponent<UnityEngine.UI.Toggle>().isOn;
+				bool autoJump = fenParametres.transform.GetChild(1).transform.GetChild(0).GetComponent<UnityEngine.UI.Toggle>().isOn;
 
-				if(parVal2){
+				if(autoJump){
 					princCam.transform.parent.GetComponent<CharacterController>().stepOffset = 0.8f;
 					princCam.transform.parent.GetComponent<CharacterController>().slopeLimit = 90f;
 				}
@@ -461,34 +461,34 @@ public class SceneMgrGame : MonoBehaviour {
 					princCam.transform.parent.GetComponent<CharacterController>().slopeLimit = 45f;
 				}
 
-				float parVal3 = fenParametres.transform.GetChild(2).transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value;
-				float parVal4 = 0;
+				float sensibilite = fenParametres.transform.GetChild(2).transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value;
+				float champDeVision = 0;
 
 				if(sydenor.SceneMgr.getEcranCnf() != "milieu"){
-					parVal4 = fenParametres.transform.GetChild(3).transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value;
+					champDeVision = fenParametres.transform.GetChild(3).transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value;
 				}
 				else{
 					// In "milieu" the slider spans the compensated range, so its value is mapped
 					// back through minValue to the saved scale. A value of 50 with minValue 40 and
 					// getFovG() 60 saves 50 / 40 * 60 = 75.
-					parVal4 = (fenParametres.transform.GetChild(3).transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value 
+					champDeVision = (fenParametres.transform.GetChild(3).transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value 
 				           / fenParametres.transform.GetChild(3).transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().minValue)
 						* sydenor.SceneMgr.getParamsStruct().getFovG();
 				}
 
-				string parVal5ObjOuOutil = string.Empty;
+				string objetOuOutil = string.Empty;
 
 				if(fenParametres.transform.GetChild(4).transform.GetChild(0).GetComponent<UnityEngine.UI.Toggle>().isOn){
-					parVal5ObjOuOutil = "objet";
+					objetOuOutil = "objet";
 				}
 				else if(fenParametres.transform.GetChild(4).transform.GetChild(1).GetComponent<UnityEngine.UI.Toggle>().isOn){
-					parVal5ObjOuOutil = "outil";
+					objetOuOutil = "outil";
 				}
 				else{
-					parVal5ObjOuOutil = "none";
+					objetOuOutil = "none";
 				}
 				
-				sydenor.ParamsStruct par = new sydenor.ParamsStruct(parVal1,parVal2,parVal3,parVal4,parVal5ObjOuOutil);
+				sydenor.ParamsStruct par = new sydenor.ParamsStruct(son,autoJump,sensibilite,champDeVision,objetOuOutil);
 				
 				sydenor.SceneMgr.setParametres(par);
 				
