@@ -49,7 +49,7 @@ public class SceneMgrEnd : MonoBehaviour {
 			if(finNextLvl[0] == 'B')
 			{
 				boutNextLevel.SetActive(false);
-				panel_MainM_Cont_Delete.GetComponent<RectTransform>().localPosition = new Vector3(0.13f*(float)Screen.width, panel_MainM_Cont_Delete.GetComponent<RectTransform>().localPosition.y, panel_MainM_Cont_Delete.GetComponent<RectTransform>().localPosition.z);
+				panel_MainM_Cont_Delete.GetComponent<RectTransform>().localPosition = new Vector3(0.13f*Screen.width, panel_MainM_Cont_Delete.GetComponent<RectTransform>().localPosition.y, panel_MainM_Cont_Delete.GetComponent<RectTransform>().localPosition.z);
 			}
 		}
 		if (SceneMgr.getResConf().aTilReussi())
