@@ -42,11 +42,11 @@ public class SceneMgrEnd : MonoBehaviour {
 			panel_MainM_Cont_Delete.GetComponent<RectTransform>().localPosition = new Vector3(0f, panel_MainM_Cont_Delete.GetComponent<RectTransform>().localPosition.y, panel_MainM_Cont_Delete.GetComponent<RectTransform>().localPosition.z);
 		}else
 		{
-			string finNextLvl = SceneMgr.getFileSaveLine(SceneMgr.getLvl() + 1);
+			string ligneSaveNivSuiv = SceneMgr.getFileSaveLine(SceneMgr.getLvl() + 1);
 			// A save line starting with 'B' for the next level hides the next-level button. The
 			// remaining panel is then shifted right by 13% of the screen width, not centred as it
 			// is on the last level.
-			if(finNextLvl[0] == 'B')
+			if(ligneSaveNivSuiv[0] == 'B')
 			{
 				boutNextLevel.SetActive(false);
 				panel_MainM_Cont_Delete.GetComponent<RectTransform>().localPosition = new Vector3(0.13f*Screen.width, panel_MainM_Cont_Delete.GetComponent<RectTransform>().localPosition.y, panel_MainM_Cont_Delete.GetComponent<RectTransform>().localPosition.z);
@@ -78,10 +78,10 @@ public class SceneMgrEnd : MonoBehaviour {
 			ImageEtoiles.GetComponent<Image>().sprite = SpritesEtoiles[5];
 		}
 		//On récupère le nmbre de correction possible via FileSave:
-		string finLvl = SceneMgr.getFileSaveLine(SceneMgr.getLvl());
+		string ligneSaveNiv = SceneMgr.getFileSaveLine(SceneMgr.getLvl());
 		// The remaining-correction count is the single digit at index 4 of the level's save line,
 		// so it is limited to 0-9.
-		nbCorr = int.Parse(string.Empty + finLvl[4]);
+		nbCorr = int.Parse(string.Empty + ligneSaveNiv[4]);
 		if(nbCorr > 0)
 		{
 			// correctBulles is indexed by count-1, so it needs as many sprites as the largest
