@@ -53,7 +53,7 @@ public class porteSpec : MonoBehaviour {
 		rotating = true;
 		
 		
-		GameObject empt = new GameObject();
+		GameObject pivot = new GameObject();
 		
 		
 		
@@ -78,9 +78,9 @@ public class porteSpec : MonoBehaviour {
 			
 		}
 		
-		empt.transform.position = posPar;
+		pivot.transform.position = posPar;
 		
-		transform.parent = empt.transform;
+		transform.parent = pivot.transform;
 		float rotSub = 0f ;
 		
 		// Each frame adds vitesseRot*deltaTime, the last one only what is left of degreRot. With
@@ -88,15 +88,15 @@ public class porteSpec : MonoBehaviour {
 		while(rotSub < degreRot){
 			
 			float pas = Mathf.Min(vitesseRot * Time.deltaTime, degreRot - rotSub);
-			empt.transform.eulerAngles = new Vector3(0 , empt.transform.eulerAngles.y + pas , 0);
+			pivot.transform.eulerAngles = new Vector3(0 , pivot.transform.eulerAngles.y + pas , 0);
 			rotSub += pas ;
 			yield return null;
 		}
 		
 		// Detaching first keeps the door from being destroyed with the pivot. The door is left
 		// with no parent.
-		empt.transform.DetachChildren();
-		Destroy(empt);
+		pivot.transform.DetachChildren();
+		Destroy(pivot);
 		
 		rotating = false;
 	}
@@ -105,22 +105,22 @@ public class porteSpec : MonoBehaviour {
 	IEnumerator fermer(){
 		rotating = true;
 		
-		GameObject empt = new GameObject();
-		empt.transform.position = posPar;
+		GameObject pivot = new GameObject();
+		pivot.transform.position = posPar;
 		
-		transform.parent = empt.transform;
+		transform.parent = pivot.transform;
 		
 		float rotSub = 0f ;
 		
 		while(rotSub < degreRot){
 			
 			float pas = Mathf.Min(vitesseRot * Time.deltaTime, degreRot - rotSub);
-			empt.transform.eulerAngles = new Vector3(0 , empt.transform.eulerAngles.y - pas , 0);
+			pivot.transform.eulerAngles = new Vector3(0 , pivot.transform.eulerAngles.y - pas , 0);
 			rotSub += pas ;
 			yield return null;
 		}
-		empt.transform.DetachChildren();
-		Destroy(empt);
+		pivot.transform.DetachChildren();
+		Destroy(pivot);
 		
 		rotating = false;
 	}
