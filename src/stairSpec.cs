@@ -16,7 +16,7 @@ public class stairSpec : MonoBehaviour {
 	public void maj(){
 		// This is read before any branch runs. For id "28" the variant comes from the material the
 		// piece had on entry, and the end of this method replaces that material.
-		string mat = GetComponent<Renderer>().sharedMaterial.name;
+		string nomMat = GetComponent<Renderer>().sharedMaterial.name;
 		// forme records the last mesh chosen: 1 is straight, and 2 and 3 are the two corner
 		// shapes. Only the id "28" material lookup at the end reads it. It stays 1 when no branch
 		// sets it.
@@ -521,11 +521,11 @@ public class stairSpec : MonoBehaviour {
 			// The three base names count as variant 0. Any other name must end in a digit or
 			// int.Parse throws a FormatException. Only the last character is read, so a two-digit
 			// ending contributes just its final digit.
-			if (mat == "28" || mat == "28v2" || mat == "28v3"){
+			if (nomMat == "28" || nomMat == "28v2" || nomMat == "28v3"){
 				sorte = "0";
 			}
 			else{
-				sorte = string.Empty + mat[mat.Length - 1];
+				sorte = string.Empty + nomMat[nomMat.Length - 1];
 			}
 			
 			int nMat = 0;
@@ -551,7 +551,7 @@ public class stairSpec : MonoBehaviour {
 	/// rotations and check order match maj branch for branch.
 	/// </summary>
 	public void majMod(){
-		string mat = GetComponent<Renderer>().sharedMaterial.name;
+		string nomMat = GetComponent<Renderer>().sharedMaterial.name;
 		int forme = 1;
 		Utiles.MyVectInt posChk1 = new Utiles.MyVectInt (0,0,0);
 		Utiles.MyVectInt posChk2 = new Utiles.MyVectInt (0,0,0);
@@ -1022,11 +1022,11 @@ public class stairSpec : MonoBehaviour {
 		if (id == "28"){
 			string sorte = string.Empty;
 			
-			if (mat == "28" || mat == "28v2" || mat == "28v3"){
+			if (nomMat == "28" || nomMat == "28v2" || nomMat == "28v3"){
 				sorte = "0";
 			}
 			else{
-				sorte = string.Empty + mat[mat.Length - 1];
+				sorte = string.Empty + nomMat[nomMat.Length - 1];
 			}
 			
 			int nMat = 0;
