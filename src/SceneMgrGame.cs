@@ -60,13 +60,13 @@ public class SceneMgrGame : MonoBehaviour {
 		// "dec", each game start lowers the counter, and when it reaches "0" the state becomes
 		// "block" and stops further decrements. Throws if the file has fewer than two lines or
 		// line 0 is not an integer.
-		string[] fff = System.IO.File.ReadAllLines(sydenor.SceneMgr.getRessourcesFolder()+"others.txt");
-		if(fff[1]=="dec"){
-			fff[0]=(int.Parse(fff[0])-1).ToString();
-			if(fff[0]=="0"){
-				fff[1]="block";
+		string[] others = System.IO.File.ReadAllLines(sydenor.SceneMgr.getRessourcesFolder()+"others.txt");
+		if(others[1]=="dec"){
+			others[0]=(int.Parse(others[0])-1).ToString();
+			if(others[0]=="0"){
+				others[1]="block";
 			}
-			System.IO.File.WriteAllLines(sydenor.SceneMgr.getRessourcesFolder()+"others.txt",fff);
+			System.IO.File.WriteAllLines(sydenor.SceneMgr.getRessourcesFolder()+"others.txt",others);
 		}
 
 		if(sydenor.SceneMgr.getNombrePartiesJouees()==1){
@@ -207,10 +207,10 @@ public class SceneMgrGame : MonoBehaviour {
 				
 				// Reverses the split-screen scaling. If petitFovComp is 40 and getFovG() is 60, a
 				// split FOV of 40 becomes 40 / 40 * 60 = 60 for the full view.
-				float tmp = (princCam.fieldOfView / petitFovComp) * sydenor.SceneMgr.getParamsStruct().getFovG();
+				float nouveauFov = (princCam.fieldOfView / petitFovComp) * sydenor.SceneMgr.getParamsStruct().getFovG();
 				
-				princCam.fieldOfView = tmp;
-				modeleCam.fieldOfView = tmp;
+				princCam.fieldOfView = nouveauFov;
+				modeleCam.fieldOfView = nouveauFov;
 			}
 
 			barreSepH.SetActive(false);
@@ -250,10 +250,10 @@ public class SceneMgrGame : MonoBehaviour {
 			// Scales the saved field of view into the half-height view. With getChampDeVision()
 			// 60, getFovG() 60 and petitFovComp 40, this gives 60 / 60 * 40 = 40. getFovG() must
 			// be non-zero.
-			float tmp = (sydenor.SceneMgr.getParamsStruct().getChampDeVision() / sydenor.SceneMgr.getParamsStruct().getFovG()) * petitFovComp;
+			float nouveauFov = (sydenor.SceneMgr.getParamsStruct().getChampDeVision() / sydenor.SceneMgr.getParamsStruct().getFovG()) * petitFovComp;
 
-			princCam.fieldOfView = tmp;
-			modeleCam.fieldOfView = tmp;
+			princCam.fieldOfView = nouveauFov;
+			modeleCam.fieldOfView = nouveauFov;
 			
 			barreSepH.SetActive(true);
 			
@@ -278,11 +278,11 @@ public class SceneMgrGame : MonoBehaviour {
 				// Width and height both use the same percentage, so the preview is a corner box of
 				// pourcentageEcrGD_longueur percent of each screen dimension, anchored top-left
 				// here.
-				float tmp = pourcentageEcrGD_longueur/100.0f;
+				float largeurMod = pourcentageEcrGD_longueur/100.0f;
 				
-				float tmp2 = pourcentageEcrGD_longueur/100.0f;
+				float hauteurMod = pourcentageEcrGD_longueur/100.0f;
 				
-				modeleCam.rect = new Rect(0,1-tmp2,tmp,tmp2);
+				modeleCam.rect = new Rect(0,1-hauteurMod,largeurMod,hauteurMod);
 				princCam.rect = new Rect(0,0,1,1);
 
 				float proportions = (Screen.width / (Screen.height/2f));
@@ -290,10 +290,10 @@ public class SceneMgrGame : MonoBehaviour {
 				float petitFovComp = valsFOVComp[0];
 				// Same reverse scaling as the full-screen case, since the main camera goes back to
 				// the whole screen while the preview only overlays a corner.
-				float tmp5 = (princCam.fieldOfView / petitFovComp) * sydenor.SceneMgr.getParamsStruct().getFovG();
+				float nouveauFov = (princCam.fieldOfView / petitFovComp) * sydenor.SceneMgr.getParamsStruct().getFovG();
 				
-				princCam.fieldOfView = tmp5;
-				modeleCam.fieldOfView = tmp5;
+				princCam.fieldOfView = nouveauFov;
+				modeleCam.fieldOfView = nouveauFov;
 				
 				barreSepH.SetActive(false);
 				
@@ -319,10 +319,10 @@ public class SceneMgrGame : MonoBehaviour {
 				float proportions = (Screen.width / (Screen.height/2f));
 				float[] valsFOVComp = Utiles.FonctionsUtiles.getFOVComp(proportions);
 				float petitFovComp = valsFOVComp[0];
-				float tmp5 = (sydenor.SceneMgr.getParamsStruct().getChampDeVision() / sydenor.SceneMgr.getParamsStruct().getFovG()) * petitFovComp;
+				float nouveauFov = (sydenor.SceneMgr.getParamsStruct().getChampDeVision() / sydenor.SceneMgr.getParamsStruct().getFovG()) * petitFovComp;
 				
-				princCam.fieldOfView = tmp5;
-				modeleCam.fieldOfView = tmp5;
+				princCam.fieldOfView = nouveauFov;
+				modeleCam.fieldOfView = nouveauFov;
 				
 				barreSepH.SetActive(true);
 				
@@ -345,21 +345,21 @@ public class SceneMgrGame : MonoBehaviour {
 				
 				barreBas.anchoredPosition = new Vector2(barreBas.anchoredPosition.x,288.2f);
 
-				float tmp = pourcentageEcrGD_longueur/100.0f;
+				float largeurMod = pourcentageEcrGD_longueur/100.0f;
 				
-				float tmp2 = pourcentageEcrGD_longueur/100.0f;
+				float hauteurMod = pourcentageEcrGD_longueur/100.0f;
 				
 				// Same box anchored to the top-right corner.
-				modeleCam.rect = new Rect(1.0f-tmp,1.0f-tmp2,tmp,tmp2);
+				modeleCam.rect = new Rect(1.0f-largeurMod,1.0f-hauteurMod,largeurMod,hauteurMod);
 				princCam.rect = new Rect (0,0,1,1);
 
 				float proportions = (Screen.width / (Screen.height/2f));
 				float[] valsFOVComp = Utiles.FonctionsUtiles.getFOVComp(proportions);
 				float petitFovComp = valsFOVComp[0];
-				float tmp5 = (princCam.fieldOfView / petitFovComp) * sydenor.SceneMgr.getParamsStruct().getFovG();
+				float nouveauFov = (princCam.fieldOfView / petitFovComp) * sydenor.SceneMgr.getParamsStruct().getFovG();
 				
-				princCam.fieldOfView = tmp5;
-				modeleCam.fieldOfView = tmp5;
+				princCam.fieldOfView = nouveauFov;
+				modeleCam.fieldOfView = nouveauFov;
 
 				barreSepH.SetActive(false);
 				
@@ -385,10 +385,10 @@ public class SceneMgrGame : MonoBehaviour {
 				float proportions = (Screen.width / (Screen.height/2f));
 				float[] valsFOVComp = Utiles.FonctionsUtiles.getFOVComp(proportions);
 				float petitFovComp = valsFOVComp[0];
-				float tmp5 = (sydenor.SceneMgr.getParamsStruct().getChampDeVision() / sydenor.SceneMgr.getParamsStruct().getFovG()) * petitFovComp;
+				float nouveauFov = (sydenor.SceneMgr.getParamsStruct().getChampDeVision() / sydenor.SceneMgr.getParamsStruct().getFovG()) * petitFovComp;
 				
-				princCam.fieldOfView = tmp5;
-				modeleCam.fieldOfView = tmp5;
+				princCam.fieldOfView = nouveauFov;
+				modeleCam.fieldOfView = nouveauFov;
 				
 				barreSepH.SetActive(true);
 				
@@ -449,10 +449,10 @@ public class SceneMgrGame : MonoBehaviour {
 					}
 				}
 				
-				bool parVal1 = fenParametres.transform.GetChild(0).transform.GetChild(0).GetComponent<UnityEngine.UI.Toggle>().isOn;
-				bool parVal2 = fenParametres.transform.GetChild(1).transform.GetChild(0).GetComponent<UnityEngine.UI.Toggle>().isOn;
+				bool son = fenParametres.transform.GetChild(0).transform.GetChild(0).GetComponent<UnityEngine.UI.Toggle>().isOn;
+				bool autoJump = fenParametres.transform.GetChild(1).transform.GetChild(0).GetComponent<UnityEngine.UI.Toggle>().isOn;
 
-				if(parVal2){
+				if(autoJump){
 					princCam.transform.parent.GetComponent<CharacterController>().stepOffset = 0.8f;
 					princCam.transform.parent.GetComponent<CharacterController>().slopeLimit = 90f;
 				}
@@ -461,34 +461,34 @@ public class SceneMgrGame : MonoBehaviour {
 					princCam.transform.parent.GetComponent<CharacterController>().slopeLimit = 45f;
 				}
 
-				float parVal3 = fenParametres.transform.GetChild(2).transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value;
-				float parVal4 = 0;
+				float sensibilite = fenParametres.transform.GetChild(2).transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value;
+				float champDeVision = 0;
 
 				if(sydenor.SceneMgr.getEcranCnf() != "milieu"){
-					parVal4 = fenParametres.transform.GetChild(3).transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value;
+					champDeVision = fenParametres.transform.GetChild(3).transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value;
 				}
 				else{
 					// In "milieu" the slider spans the compensated range, so its value is mapped
 					// back through minValue to the saved scale. A value of 50 with minValue 40 and
 					// getFovG() 60 saves 50 / 40 * 60 = 75.
-					parVal4 = (fenParametres.transform.GetChild(3).transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value 
+					champDeVision = (fenParametres.transform.GetChild(3).transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().value 
 				           / fenParametres.transform.GetChild(3).transform.GetChild(0).GetComponent<UnityEngine.UI.Slider>().minValue)
 						* sydenor.SceneMgr.getParamsStruct().getFovG();
 				}
 
-				string parVal5ObjOuOutil = string.Empty;
+				string objetOuOutil = string.Empty;
 
 				if(fenParametres.transform.GetChild(4).transform.GetChild(0).GetComponent<UnityEngine.UI.Toggle>().isOn){
-					parVal5ObjOuOutil = "objet";
+					objetOuOutil = "objet";
 				}
 				else if(fenParametres.transform.GetChild(4).transform.GetChild(1).GetComponent<UnityEngine.UI.Toggle>().isOn){
-					parVal5ObjOuOutil = "outil";
+					objetOuOutil = "outil";
 				}
 				else{
-					parVal5ObjOuOutil = "none";
+					objetOuOutil = "none";
 				}
 				
-				sydenor.ParamsStruct par = new sydenor.ParamsStruct(parVal1,parVal2,parVal3,parVal4,parVal5ObjOuOutil);
+				sydenor.ParamsStruct par = new sydenor.ParamsStruct(son,autoJump,sensibilite,champDeVision,objetOuOutil);
 				
 				sydenor.SceneMgr.setParametres(par);
 				
