@@ -33,7 +33,7 @@ public class swiper : MonoBehaviour
 	
 	void Update()
 	{
-        bool gooo = false;
+        bool toucheValide = false;
         int touchNum = 1000;
 		// With one touch, it is used unless its fingerId is excluded. With several touches, touch
 		// 0 is used unless it is the excluded finger, then touch 1.
@@ -41,25 +41,25 @@ public class swiper : MonoBehaviour
         {
             if (Input.GetTouch(0).fingerId != idToNotCheck)
             {
-                gooo = true;
+                toucheValide = true;
                 touchNum = 0;
             }
         }
 		else if (Input.touchCount > 1 && canSwip)
         {
 			if (Input.GetTouch (0).fingerId == idToNotCheck) {
-				gooo = true;
+				toucheValide = true;
 				touchNum = 1;
 			}
 			else
 			{
-                     gooo = true;
+                     toucheValide = true;
 				touchNum = 0;
 			}
         }
 
 
-		if (gooo) {
+		if (toucheValide) {
 			if (Input.GetTouch (touchNum).phase == TouchPhase.Began) {
 				firstpoint = Input.GetTouch (touchNum).position;
 				// Angles are stored at touch start, so each move is measured from the start point
