@@ -8,8 +8,8 @@ public class swiper : MonoBehaviour
     private Vector3 secondpoint;
     private float xAngle;
     private float yAngle;
-    private float xAngTemp;
-    private float yAngTemp;
+    private float xAngDebut;
+    private float yAngDebut;
 
 	public GameObject cam;
 
@@ -64,15 +64,15 @@ public class swiper : MonoBehaviour
 				firstpoint = Input.GetTouch (touchNum).position;
 				// Angles are stored at touch start, so each move is measured from the start point
 				// instead of accumulating.
-				xAngTemp = xAngle;
-				yAngTemp = yAngle;
+				xAngDebut = xAngle;
+				yAngDebut = yAngle;
 			}
 
 			if (Input.GetTouch (touchNum).phase == TouchPhase.Moved) {
 				secondpoint = Input.GetTouch (touchNum).position;
 				// Dragging the full screen height gives 90 degrees of pitch. Dragging the full
 				// width gives 180 degrees of yaw, so half the width gives 90 degrees.
-				yAngle = yAngTemp - (secondpoint.y - firstpoint.y) * 90.0f / Screen.height;
+				yAngle = yAngDebut - (secondpoint.y - firstpoint.y) * 90.0f / Screen.height;
 				if (yAngle < 0) {
 					yAngle += 360;
 				}
@@ -83,9 +83,9 @@ public class swiper : MonoBehaviour
 				// Between 90 and 270 degrees of pitch the camera is upside down, so the horizontal
 				// drag is inverted to keep the view following the finger.
 				if (yAngle > 90 && yAngle < 270) {
-					xAngle = xAngTemp - (secondpoint.x - firstpoint.x) * 180.0f / Screen.width;
+					xAngle = xAngDebut - (secondpoint.x - firstpoint.x) * 180.0f / Screen.width;
 				} else {
-					xAngle = xAngTemp + (secondpoint.x - firstpoint.x) * 180.0f / Screen.width;
+					xAngle = xAngDebut + (secondpoint.x - firstpoint.x) * 180.0f / Screen.width;
 				}
 
 				if (xAngle < 0) {
