@@ -21,7 +21,7 @@ public class flyManager : MonoBehaviour {
 	
 	private bool entree;
 	
-	private float jsp;
+	private float vitesseSautInit;
 	
 	private bool canFly = true;
 	
@@ -30,7 +30,7 @@ public class flyManager : MonoBehaviour {
 		upBut.SetActive(false);
 		downBut.SetActive(false);
 		// The inspector jump speed is kept so that leaving flight can restore it.
-		jsp = cameraFP.m_JumpSpeed ;
+		vitesseSautInit = cameraFP.m_JumpSpeed ;
 	}
 	
 	// Update is called once per frame
@@ -52,7 +52,7 @@ public class flyManager : MonoBehaviour {
 			
 			
 			cameraFP.m_GravityMultiplier = 2f;
-			cameraFP.m_JumpSpeed = jsp;
+			cameraFP.m_JumpSpeed = vitesseSautInit;
 			cameraFP.m_StickToGroundForce = 10f ;
 			
 			// Going back to a solid collider lets it block movement again.
