@@ -18,15 +18,15 @@ public class JoyRotBlocker : MonoBehaviour {
 	void Update () 
 	{
 
-		List<RaycastResult> l = IsPointerOverUIObject ();
+		List<RaycastResult> uiSousDoigt = IsPointerOverUIObject ();
 
 		// Uses the mouse position, which Unity maps to the single touch, to find the topmost UI
 		// element under it.
-		if (Input.touchCount == 1 && l.Count>0)
+		if (Input.touchCount == 1 && uiSousDoigt.Count>0)
 		{
 			// UI hits are compared by object name, so another object with the same name also
 			// counts as the joystick.
-			if (l [0].gameObject.transform.name == transform.name) 
+			if (uiSousDoigt [0].gameObject.transform.name == transform.name) 
 			{
 				
 				swp.GetComponent<swiper> ().setIdToNotCheck (Input.GetTouch (0).fingerId);
@@ -36,10 +36,10 @@ public class JoyRotBlocker : MonoBehaviour {
 
 		if (Input.touchCount == 2) 
 		{
-			List<RaycastResult> l2 = IsPointerTwoOverUIObject ();
-			if (l2.Count > 0) 
+			List<RaycastResult> uiSousDoigt2 = IsPointerTwoOverUIObject ();
+			if (uiSousDoigt2.Count > 0) 
 			{
-				if (l2 [0].gameObject.transform.name == transform.name) 
+				if (uiSousDoigt2 [0].gameObject.transform.name == transform.name) 
 				{
 					// The second finger's id is excluded from swiping so the joystick finger does
 					// not rotate the camera.
