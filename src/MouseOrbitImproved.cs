@@ -45,7 +45,7 @@ public class MouseOrbitImproved : MonoBehaviour {
    // orbits; at distance 5 and speed 120, one unit of mouse movement adds 12 degrees.
    x += Input.GetAxis("Mouse X") * xSpeed * distance * 0.02f;
                 y -= Input.GetAxis("Mouse Y") * ySpeed * 0.02f;    y = ClampAngle(y, yMinLimit, yMaxLimit);
-                  Quaternion inter = Quaternion.Euler(y, x, 0);     
+                  Quaternion rotation = Quaternion.Euler(y, x, 0);     
             // Each scroll step changes distance by 5 times the axis value, and the result always
             // stays within distanceMin and distanceMax.
             distance = Mathf.Clamp(distance - Input.GetAxis("Mouse ScrollWheel") * 5, distanceMin, distanceMax);   
@@ -60,8 +60,8 @@ public class MouseOrbitImproved : MonoBehaviour {
                   Vector3 negDistance = new Vector3(0.0f, 0.0f, -distance);           
                  // Places the camera distance units behind the target along the rotated view
                  // direction.
-                 Vector3 position = inter * negDistance + target.position;                 
-                 transform.rotation = inter;                   
+                 Vector3 position = rotation * negDistance + target.position;                 
+                 transform.rotation = rotation;                   
                  transform.position = position;             
              }
              
