@@ -30,10 +30,9 @@ public class MouseLook : MonoBehaviour {
 			// from flipping over the top or bottom.
 			rotX = Mathf.Clamp (rotX, -clampAngle, clampAngle);
 			
-		Quaternion localRotation=Quaternion.Euler(rotX, rotY, 0.0f);
 			// Roll is always zero, and the rotation is set in world space even though it was read
 			// from the local rotation.
-			transform.rotation = localRotation;
+			transform.rotation = Quaternion.Euler(rotX, rotY, 0.0f);
 
 		}
 }
