@@ -141,11 +141,11 @@ namespace Utiles
 				while (continuer) {
 				
 					string idCourant = texte ;
-					string debutB = fichier.ReadLine () ;
+					string typeLA = fichier.ReadLine () ;
 				
 					// "LA - vide" means this object has no A lists. Otherwise its id is stored at
 					// index nObjetsA, so idAyantListeA and listesA stay aligned by index.
-					if (debutB != "LA - vide") {
+					if (typeLA != "LA - vide") {
 					
 						idAyantListeA [nObjetsA] = idCourant ;
 						// The line after the A-list header is skipped without being read.
@@ -174,7 +174,7 @@ namespace Utiles
 									rots [i] = string.Empty ;
 								}
 								haut.setListeRot (rots) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringHaut) ;
 								haut = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvHaut)) ;
 								haut.setListeRot (lar.getListeString ()) ;
@@ -216,7 +216,7 @@ namespace Utiles
 									rots [i] = string.Empty ;
 								}
 								bas.setListeRot (rots) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringBas) ;
 								bas = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvBas)) ;
 								bas.setListeRot (lar.getListeString ()) ;
@@ -253,7 +253,7 @@ namespace Utiles
 									rots [i] = string.Empty ;
 								}
 								gauche.setListeRot (rots) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringGauche) ;
 								gauche = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvGauche)) ;
 								gauche.setListeRot (lar.getListeString ()) ;
@@ -290,7 +290,7 @@ namespace Utiles
 									rots [i] = string.Empty ;
 								}
 								droite.setListeRot (rots) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringDroite) ;
 								droite = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvDroite)) ;
 								droite.setListeRot (lar.getListeString ()) ;
@@ -327,7 +327,7 @@ namespace Utiles
 									rots [i] = string.Empty ;
 								}
 								devant.setListeRot (rots) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringDevant) ;
 								devant = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvDevant)) ;
 								devant.setListeRot (lar.getListeString ()) ;
@@ -364,7 +364,7 @@ namespace Utiles
 									rots [i] = string.Empty ;
 								}
 								derriere.setListeRot (rots) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringDerriere) ;
 								derriere = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvDerriere)) ;
 								derriere.setListeRot (lar.getListeString ()) ;
@@ -711,9 +711,9 @@ namespace Utiles
 				while (continuer) {
 				
 					string idCourant = texte ;
-					string debutB = fichierCN.ReadLine () ;
+					string typeLA = fichierCN.ReadLine () ;
 				
-					if (debutB != "LA - vide") {
+					if (typeLA != "LA - vide") {
 					
 						idAyantListeA [nObjetsA] = idCourant ;
 						fichierCN.ReadLine () ;
@@ -733,7 +733,7 @@ namespace Utiles
 									rotss [i] = string.Empty ;
 								}
 								haut.setListeRot (rotss) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringHaut) ;
 								haut = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvHaut)) ;
 								haut.setListeRot (lar.getListeString ()) ;
@@ -771,7 +771,7 @@ namespace Utiles
 									rotss [i] = string.Empty ;
 								}
 								bas.setListeRot (rotss) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringBas) ;
 								bas = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvBas)) ;
 								bas.setListeRot (lar.getListeString ()) ;
@@ -808,7 +808,7 @@ namespace Utiles
 									rotss [i] = string.Empty ;
 								}
 								gauche.setListeRot (rotss) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringGauche) ;
 								gauche = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvGauche)) ;
 								gauche.setListeRot (lar.getListeString ()) ;
@@ -845,7 +845,7 @@ namespace Utiles
 									rotss [i] = string.Empty ;
 								}
 								droite.setListeRot (rotss) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringDroite) ;
 								droite = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvDroite)) ;
 								droite.setListeRot (lar.getListeString ()) ;
@@ -882,7 +882,7 @@ namespace Utiles
 									rotss [i] = string.Empty ;
 								}
 								devant.setListeRot (rotss) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringDevant) ;
 								devant = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvDevant)) ;
 								devant.setListeRot (lar.getListeString ()) ;
@@ -919,7 +919,7 @@ namespace Utiles
 									rotss [i] = string.Empty ;
 								}
 								derriere.setListeRot (rotss) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringDerriere) ;
 								derriere = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvDerriere)) ;
 								derriere.setListeRot (lar.getListeString ()) ;
