@@ -613,15 +613,15 @@ namespace Utiles
 					// Each group takes a name line and an LA header. A non-empty group adds one
 					// skipped line, the integer positions, the float positions and another skipped
 					// line. Every group, empty or not, ends with one more skipped line.
-					for (int haha = 0 ; haha < NBGroupes ; haha++) {
+					for (int numGroupe = 0 ; numGroupe < NBGroupes ; numGroupe++) {
 					
-						string ligne0 = fichier.ReadLine () ;
-						string ligne1 = fichier.ReadLine () ;
+						string idGroupe = fichier.ReadLine () ;
+						string typeLA = fichier.ReadLine () ;
 					
-						if (ligne1 != "LA - vide") {
+						if (typeLA != "LA - vide") {
 							// Only groups with an A list are counted, so group indices here differ
 							// from their order in the file whenever an empty group appears.
-							groupeAyantA [nGroupesAyantA] = new Groupe (ligne0) ;
+							groupeAyantA [nGroupesAyantA] = new Groupe (idGroupe) ;
 						
 							fichier.ReadLine () ;
 						
@@ -631,9 +631,8 @@ namespace Utiles
 
 
 							// Group lists get no rotation array, unlike the per-object faces.
-							ListeAssociee ListeA = new ListeAssociee (lesPositionsEnt, lesPositionsVect) ;
 						
-							listesAGroupes [nGroupesAyantA] = ListeA ;
+							listesAGroupes [nGroupesAyantA] = new ListeAssociee (lesPositionsEnt, lesPositionsVect) ;
                             nGroupesAyantA++;
 
 							fichier.ReadLine () ;
@@ -1130,13 +1129,13 @@ namespace Utiles
 				
 					int NBGroupes = int.Parse (fichierCN.ReadLine ()) ;
 				
-					for (int haha = 0 ; haha < NBGroupes ; haha++) {
+					for (int numGroupe = 0 ; numGroupe < NBGroupes ; numGroupe++) {
 					
-						string ligne0 = fichierCN.ReadLine () ;
-						string ligne1 = fichierCN.ReadLine () ;
+						string idGroupe = fichierCN.ReadLine () ;
+						string typeLA = fichierCN.ReadLine () ;
 					
-						if (ligne1 != "LA - vide") {
-							groupeAyantA [nGroupesAyantA] = new Groupe (ligne0) ;
+						if (typeLA != "LA - vide") {
+							groupeAyantA [nGroupesAyantA] = new Groupe (idGroupe) ;
 						
 							fichierCN.ReadLine () ;
 						
@@ -1145,9 +1144,8 @@ namespace Utiles
 							ListeVect3 lesPositionsVect = new ListeVect3 (fichierCN.ReadLine ()) ;
 
 
-							ListeAssociee ListeA = new ListeAssociee (lesPositionsEnt, lesPositionsVect) ;
 						
-							listesAGroupes [nGroupesAyantA] = ListeA ;
+							listesAGroupes [nGroupesAyantA] = new ListeAssociee (lesPositionsEnt, lesPositionsVect) ;
                             nGroupesAyantA++;
 
 							fichierCN.ReadLine () ;
