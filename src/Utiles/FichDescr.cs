@@ -418,15 +418,15 @@ namespace Utiles
 							// The B list that the other object holds towards this object is
 							// negated on every axis. For example, (1,0,-2) becomes (-1,0,2).
 							Liste listInv = fichInv.getListeB (id) ;
-							string alist = "L=C{" ;
+							string texteListe = "L=C{" ;
 							for (int i = 0 ; i < listInv.getTaille () ; i++) {
 								MyVectInt vInt = listInv.getElement (i) ;
-								alist += "(" + (-1 * vInt.getX ()).ToString () + "," + (-1 * vInt.getY ()).ToString () + "," + (-1 * vInt.getZ ()).ToString () + ")" ;
-								alist += "," ;
+								texteListe += "(" + (-1 * vInt.getX ()).ToString () + "," + (-1 * vInt.getY ()).ToString () + "," + (-1 * vInt.getZ ()).ToString () + ")" ;
+								texteListe += "," ;
 							}
-							alist = FonctionsUtiles.EnleverFin (alist) ;
+							texteListe = FonctionsUtiles.EnleverFin (texteListe) ;
 						
-							listesB [nObjetsB] = new Liste (alist) ;
+							listesB [nObjetsB] = new Liste (texteListe) ;
                             nObjetsB++;
                         } else { 
                             // The line after the B header is skipped. The next line is either a
@@ -958,15 +958,15 @@ namespace Utiles
 							FichDescrSimple fichInv = new FichDescrSimple (idCourant) ;
 						
 							Liste listInv = fichInv.getListeB (id) ;
-							string alist = "L=C{" ;
+							string texteListe = "L=C{" ;
 							for (int i = 0 ; i < listInv.getTaille () ; i++) {
 								MyVectInt vInt = listInv.getElement (i) ;
-								alist += "(" + (-1 * vInt.getX ()).ToString () + "," + (-1 * vInt.getY ()).ToString () + "," + (-1 * vInt.getZ ()).ToString () + ")" ;
-								alist += "," ;
+								texteListe += "(" + (-1 * vInt.getX ()).ToString () + "," + (-1 * vInt.getY ()).ToString () + "," + (-1 * vInt.getZ ()).ToString () + ")" ;
+								texteListe += "," ;
 							}
-							alist = FonctionsUtiles.EnleverFin (alist) ;
+							texteListe = FonctionsUtiles.EnleverFin (texteListe) ;
 						
-							listesB [nObjetsB] = new Liste (alist) ;
+							listesB [nObjetsB] = new Liste (texteListe) ;
                             nObjetsB++;
                         } else {
                             fichierCN.ReadLine ();
