@@ -439,7 +439,7 @@ namespace Utiles
                                 // Parsing starts after a fixed 8-character prefix. Separators of 3
                                 // and 5 characters are then skipped between vectors, so the exact
                                 // punctuation of the line must match these offsets.
-                                int indexLire = 0 + 8;
+                                int indexLire = 8;
                                 char lu = texte [indexLire];
                                 int nx = FonctionsUtiles.nombreDans (')', texte) / 2;
                                 MyVectInt[] tableauDep = new MyVectInt[nx];
@@ -974,7 +974,7 @@ namespace Utiles
 
 
                             if (texte [0] == 'p') {
-                                int indexLire = 0+8;
+                                int indexLire = 8;
                                 char lu = texte [indexLire];
                                 int nx = FonctionsUtiles.nombreDans (')', texte) / 2;
                                 MyVectInt[] tableauDep = new MyVectInt[nx];
