@@ -433,7 +433,7 @@ namespace Utiles
                             // compact "p" description or the first of six face lines.
                             fichier.ReadLine () ;
                             texte = fichier.ReadLine () ;
-                            // A line starting with 'p' lists (start)(extent) pairs. nx is half the
+                            // A line starting with 'p' lists (start)(extent) pairs. nPoutres is half the
                             // number of ')' characters, which is one per pair.
                             if (texte [0] == 'p') {
                                 // Parsing starts after a fixed 8-character prefix. Separators of 3
@@ -441,11 +441,11 @@ namespace Utiles
                                 // punctuation of the line must match these offsets.
                                 int indexLire = 8;
                                 char lu = texte [indexLire];
-                                int nx = FonctionsUtiles.nombreDans (')', texte) / 2;
-                                MyVectInt[] tableauDep = new MyVectInt[nx];
-                                MyVectInt[] tableauEtendue = new MyVectInt[nx];
+                                int nPoutres = FonctionsUtiles.nombreDans (')', texte) / 2;
+                                MyVectInt[] tableauDep = new MyVectInt[nPoutres];
+                                MyVectInt[] tableauEtendue = new MyVectInt[nPoutres];
                                 int total = 0;
-                                for (int i = 0; i < nx; i++) {
+                                for (int i = 0; i < nPoutres; i++) {
                                     indexLire++;
                                     lu = texte [indexLire];
                                     string stringDep = string.Empty;
@@ -463,7 +463,7 @@ namespace Utiles
                                         lu = texte [indexLire];
                                     }
                                     indexLire += 5;
-                                    if (indexLire < nx) {
+                                    if (indexLire < nPoutres) {
                                         lu = texte [indexLire];
                                     }
                                     MyVectInt vDep = new MyVectInt (stringDep);
@@ -487,7 +487,7 @@ namespace Utiles
                                 // inner. For example, start (0,0,2) with extent (3,0,2) gives x
                                 // 0..2 and z 2..3.
                                 listesB [nObjetsB] = new Liste (total);
-                                for (int p = 0; p < nx; p++) {
+                                for (int p = 0; p < nPoutres; p++) {
                                     if (tableauEtendue [p].getX () == 0) {
                                         for (int y = 0; y < tableauEtendue [p].getY (); y++) {
                                             for (int z = 0; z < tableauEtendue [p].getZ (); z++) {
@@ -976,11 +976,11 @@ namespace Utiles
                             if (texte [0] == 'p') {
                                 int indexLire = 8;
                                 char lu = texte [indexLire];
-                                int nx = FonctionsUtiles.nombreDans (')', texte) / 2;
-                                MyVectInt[] tableauDep = new MyVectInt[nx];
-                                MyVectInt[] tableauEtendue = new MyVectInt[nx];
+                                int nPoutres = FonctionsUtiles.nombreDans (')', texte) / 2;
+                                MyVectInt[] tableauDep = new MyVectInt[nPoutres];
+                                MyVectInt[] tableauEtendue = new MyVectInt[nPoutres];
                                 int total = 0;
-                                for (int i = 0; i < nx; i++) {
+                                for (int i = 0; i < nPoutres; i++) {
                                     indexLire ++;
                                     lu = texte [indexLire];
                                     string stringDep = string.Empty;
@@ -998,7 +998,7 @@ namespace Utiles
                                         lu = texte [indexLire];
                                     }
                                     indexLire += 5;
-                                    if (indexLire < nx) {
+                                    if (indexLire < nPoutres) {
                                         lu = texte [indexLire];
                                     }
                                     MyVectInt vDep = new MyVectInt (stringDep);
@@ -1014,7 +1014,7 @@ namespace Utiles
                                     }
                                 }
                                 listesB [nObjetsB] = new Liste (total);
-                                for (int p = 0; p < nx; p++) {
+                                for (int p = 0; p < nPoutres; p++) {
                                     if (tableauEtendue [p].getX () == 0) {
                                         for (int y = 0; y < tableauEtendue [p].getY (); y++) {
                                             for (int z = 0; z < tableauEtendue [p].getZ (); z++) {
