@@ -1620,13 +1620,13 @@ namespace Utiles
 					}
 					// The index found is in positions order, which is the order needed for
 					// getElement and getNRot.
-					int nique = 0 ;
+					int indexPoint = 0 ;
 					for (int i = 0 ; i < positions.Length ; i++) {
 						if (positions [i].x > cases [caseAChanger].get1 ().x) {
 							if (positions [i].x < cases [caseAChanger].get2 ().x) {
 								if (positions [i].y > cases [caseAChanger].get2 ().y) {
 									if (positions [i].y < cases [caseAChanger].get1 ().y) {
-										nique = i ;
+										indexPoint = i ;
 										break ;
 									}
 								}
@@ -1636,17 +1636,17 @@ namespace Utiles
 					// The face rotations are brought back to this face's orientation before one is
 					// read, since the face itself comes from getListeAss (orientation).
 					listeInt.setOrientToNormal (orientation) ;
-					string rotation = listeInt.getNRot (nique) ;
-					string ptdr = rotation ;
+					string rotation = listeInt.getNRot (indexPoint) ;
+					string rotationLue = rotation ;
 					Vector3 afaire = new Vector3 (0f, 0f, 0f) ;
-					if (ptdr != string.Empty) {
+					if (rotationLue != string.Empty) {
 					
 						// A rotation containing ',' lists alternatives. One is chosen from the
 						// player's position relative to the clicked object, then converted to the
 						// custom naming when the scheme is "personnalise".
-						if (FonctionsUtiles.stringContient (ptdr, ',')) {
+						if (FonctionsUtiles.stringContient (rotationLue, ',')) {
 						
-							rotation = FonctionsUtiles.getNomRotByChoix (posJoueur, posObclick, ptdr) ;
+							rotation = FonctionsUtiles.getNomRotByChoix (posJoueur, posObclick, rotationLue) ;
 							if (systemeDeRotation.getTypeSr () == "personnalise") {
 								rotation = FonctionsUtiles.ConvRotNormtoPers (rotation) ;
 							}
@@ -1656,7 +1656,7 @@ namespace Utiles
 							afaire = systemeDeRotation.getRot (rotation) ;
 						}
 					}
-					return new IdPosStringv2 (string.Empty, listeInt.getListeEntiers ().getElement (nique), listeInt.getListeVect ().getElement (nique), afaire, rotation) ;
+					return new IdPosStringv2 (string.Empty, listeInt.getListeEntiers ().getElement (indexPoint), listeInt.getListeVect ().getElement (indexPoint), afaire, rotation) ;
 				}
 			}
 		
@@ -1740,13 +1740,13 @@ namespace Utiles
 				}
 			}
 			// If no point lies inside the chosen cell, point 0 is returned.
-			int nique2 = 0 ;
+			int indexPoint2 = 0 ;
 			for (int i = 0 ; i < positions.Length ; i++) {
 				if (positions [i].x > cases [caseAChanger2].get1 ().x) {
 					if (positions [i].x < cases [caseAChanger2].get2 ().x) {
 						if (positions [i].y > cases [caseAChanger2].get1 ().y) {
 							if (positions [i].y < cases [caseAChanger2].get2 ().y) {
-								nique2 = i ;
+								indexPoint2 = i ;
 								break ;
 							}
 						}
@@ -1754,14 +1754,14 @@ namespace Utiles
 				}
 			}
 			listeInt.setOrientToNormal (orientation) ;
-			string rotation2 = listeInt.getNRot (nique2) ;
-			string ptdr2 = rotation2 ;
+			string rotation2 = listeInt.getNRot (indexPoint2) ;
+			string rotationLue2 = rotation2 ;
 			Vector3 afaire2 = new Vector3 (0f, 0f, 0f) ;
-			if (ptdr2 != string.Empty) {
+			if (rotationLue2 != string.Empty) {
 			
-				if (FonctionsUtiles.stringContient (ptdr2, ',')) {
+				if (FonctionsUtiles.stringContient (rotationLue2, ',')) {
 				
-					rotation2 = FonctionsUtiles.getNomRotByChoix (posJoueur, posObclick, ptdr2) ;
+					rotation2 = FonctionsUtiles.getNomRotByChoix (posJoueur, posObclick, rotationLue2) ;
 					if (systemeDeRotation.getTypeSr () == "personnalise") {
 						rotation2 = FonctionsUtiles.ConvRotNormtoPers (rotation2) ;
 					}
@@ -1773,7 +1773,7 @@ namespace Utiles
 			}
 		
 		
-			return new IdPosStringv2 (string.Empty, listeInt.getListeEntiers ().getElement (nique2), listeInt.getListeVect ().getElement (nique2), afaire2, rotation2) ;
+			return new IdPosStringv2 (string.Empty, listeInt.getListeEntiers ().getElement (indexPoint2), listeInt.getListeVect ().getElement (indexPoint2), afaire2, rotation2) ;
 		}
 
 
