@@ -1552,7 +1552,7 @@ namespace Utiles
 			
 
 
-			bool izz = false ;
+			bool grilleRemplie = false ;
 
 			Cellule[] cases = new Cellule[positionsTrierX.Length] ;
 			for (int i = 0 ; i < cases.Length ; i++) {
@@ -1563,28 +1563,28 @@ namespace Utiles
 			// dimensions come from getDivNombres. The larger count goes along the longer side of
 			// the face.
 			if (FonctionsUtiles.estImpair (positionsTrierX.Length)) {
-				izz = false ;
+				grilleRemplie = false ;
 			} else {
-				int[] divisiblesDe4 = FonctionsUtiles.getDivNombres (positionsTrierX.Length) ;
+				int[] dimGrille = FonctionsUtiles.getDivNombres (positionsTrierX.Length) ;
 				if (toiles.x >= toiles.y) {
 		
-					for (int x = 0 ; x < divisiblesDe4 [1] ; x++) {
-						for (int y = 0 ; y < divisiblesDe4 [0] ; y++) {
-							cases [y * divisiblesDe4 [1] + x].set1 (new Vector2 (toiles.x / divisiblesDe4 [1] * x - toiles.x / 2f, -1f * (toiles.y / divisiblesDe4 [0] * y) + toiles.y / 2f)) ;
-							cases [y * divisiblesDe4 [1] + x].set2 (new Vector2 (toiles.x / divisiblesDe4 [1] * (x + 1) - toiles.x / 2f, -1f * (toiles.y / divisiblesDe4 [0] * (y + 1)) + toiles.y / 2f)) ;
+					for (int x = 0 ; x < dimGrille [1] ; x++) {
+						for (int y = 0 ; y < dimGrille [0] ; y++) {
+							cases [y * dimGrille [1] + x].set1 (new Vector2 (toiles.x / dimGrille [1] * x - toiles.x / 2f, -1f * (toiles.y / dimGrille [0] * y) + toiles.y / 2f)) ;
+							cases [y * dimGrille [1] + x].set2 (new Vector2 (toiles.x / dimGrille [1] * (x + 1) - toiles.x / 2f, -1f * (toiles.y / dimGrille [0] * (y + 1)) + toiles.y / 2f)) ;
 						}
 					}
 				} else {
-					for (int x = 0 ; x < divisiblesDe4 [0] ; x++) {
-						for (int y = 0 ; y < divisiblesDe4 [1] ; y++) {
-							cases [y * divisiblesDe4 [0] + x].set1 (new Vector2 (toiles.x / divisiblesDe4 [0] * x - toiles.x / 2f, -1f * (toiles.y / divisiblesDe4 [1] * y) + toiles.y / 2f)) ;
-							cases [y * divisiblesDe4 [0] + x].set2 (new Vector2 (toiles.x / divisiblesDe4 [0] * (x + 1) - toiles.x / 2f, -1f * (toiles.y / divisiblesDe4 [1] * (y + 1)) + toiles.y / 2f)) ;
+					for (int x = 0 ; x < dimGrille [0] ; x++) {
+						for (int y = 0 ; y < dimGrille [1] ; y++) {
+							cases [y * dimGrille [0] + x].set1 (new Vector2 (toiles.x / dimGrille [0] * x - toiles.x / 2f, -1f * (toiles.y / dimGrille [1] * y) + toiles.y / 2f)) ;
+							cases [y * dimGrille [0] + x].set2 (new Vector2 (toiles.x / dimGrille [0] * (x + 1) - toiles.x / 2f, -1f * (toiles.y / dimGrille [1] * (y + 1)) + toiles.y / 2f)) ;
 						}
 					}
 				}
 				// The grid is used only if every cell contains at least one point. The first empty
-				// cell leaves izz false and switches to the column split below.
-				izz = true ;
+				// cell leaves grilleRemplie false and switches to the column split below.
+				grilleRemplie = true ;
 				for (int i = 0 ; i < cases.Length ; i++) {
 					bool trouve = false ;
 					for (int j = 0 ; j < positionsTrierX.Length ; j++) {
@@ -1600,11 +1600,11 @@ namespace Utiles
 						}
 					}
 					if (!trouve) {
-						izz = false ;
+						grilleRemplie = false ;
 						break ;
 					}
 				}
-				if (izz) {
+				if (grilleRemplie) {
 					int caseAChanger = 0 ;
 					for (int i = 0 ; i < cases.Length ; i++) {
 						if (positionV20Cote.x > cases [i].get1 ().x) {
