@@ -1834,12 +1834,12 @@ namespace Utiles
 			// at the top. For example, an extent of 2 gives x cells -0.125..0 and 0..0.125.
 			for (int y = 0 ; y < etendues.getY () ; y++) {
 				for (int x = 0 ; x < etendues.getX () ; x++) {
-					float xxx = -1f * etendues.getX () / 16f + x / 8f ;
-					float yyy = etendues.getY () / 16f - y / 8f ;
-					float xxx2 = -1f * etendues.getX () / 16f + (x + 1) / 8f ;
-					float yyy2 = etendues.getY () / 16f - (y + 1) / 8f ;
+					float x1 = -1f * etendues.getX () / 16f + x / 8f ;
+					float y1 = etendues.getY () / 16f - y / 8f ;
+					float x2 = -1f * etendues.getX () / 16f + (x + 1) / 8f ;
+					float y2 = etendues.getY () / 16f - (y + 1) / 8f ;
 				
-					cases [y * etendues.getX () + x] = new Cellule (new Vector2 (xxx, yyy), new Vector2 (xxx2, yyy2)) ;
+					cases [y * etendues.getX () + x] = new Cellule (new Vector2 (x1, y1), new Vector2 (x2, y2)) ;
 				}
 			}
 		
@@ -1960,12 +1960,12 @@ namespace Utiles
 			int index2 = -1 ;
 			for (int y = 0 ; y < etendues.getY () ; y++) {
 				for (int x = 0 ; x < etendues.getX () ; x++) {
-					float xxx = -1f * etendues.getX () / 16f + x / 8f ;
-					float yyy = etendues.getY () / 16f - y / 8f ;
-					float xxx2 = -1f * etendues.getX () / 16f + (x + 1) / 8f ;
-					float yyy2 = etendues.getY () / 16f - (y + 1) / 8f ;
+					float x1 = -1f * etendues.getX () / 16f + x / 8f ;
+					float y1 = etendues.getY () / 16f - y / 8f ;
+					float x2 = -1f * etendues.getX () / 16f + (x + 1) / 8f ;
+					float y2 = etendues.getY () / 16f - (y + 1) / 8f ;
 				
-					cases [y * etendues.getX () + x] = new Cellule (new Vector2 (xxx, yyy), new Vector2 (xxx2, yyy2)) ;
+					cases [y * etendues.getX () + x] = new Cellule (new Vector2 (x1, y1), new Vector2 (x2, y2)) ;
 				}
 			}
 		
