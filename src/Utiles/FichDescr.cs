@@ -1790,46 +1790,46 @@ namespace Utiles
 			Vector3 workingSpace = posClick - posObClique ;
 			string orientation = FonctionsUtiles.getOrientation (workingSpace, taille.getPosVect ()) ;
 		
-			int index1 = 0 ;
+			int numFace = 0 ;
 			Vector2 posModified = new Vector2 (0f, 0f) ;
 			Cellule[] cases = new Cellule[1] ;
 			MyVectInt etendues = new MyVectInt (0, 0, 0) ;
 			if (orientation == "haut") {
 				// Face codes run 1 to 6 in the order top, bottom, left, right, front, back, offset
 				// by six per group index. For example, index 2 on the left face gives 15.
-				index1 = index * 6 + 1 ;
+				numFace = index * 6 + 1 ;
 				posModified = new Vector2 (workingSpace.x, workingSpace.z) ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getZ ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getZ (), 0) ;
 			} else if (orientation == "bas") {
 				posModified = new Vector2 (-1f * workingSpace.x, workingSpace.z) ;
-				index1 = index * 6 + 2 ;
+				numFace = index * 6 + 2 ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getZ ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getZ (), 0) ;
 			} else if (orientation == "gauche") {
 				posModified = new Vector2 (-1f * workingSpace.z, workingSpace.y) ;
-				index1 = index * 6 + 3 ;
+				numFace = index * 6 + 3 ;
 				cases = new Cellule[taille.getPostInt ().getZ () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getZ (), taille.getPostInt ().getY (), 0) ;
 			} else if (orientation == "droite") {
 				posModified = new Vector2 (workingSpace.z, workingSpace.y) ;
-				index1 = index * 6 + 4 ;
+				numFace = index * 6 + 4 ;
 				cases = new Cellule[taille.getPostInt ().getZ () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getZ (), taille.getPostInt ().getY (), 0) ;
 			} else if (orientation == "devant") {
 				posModified = new Vector2 (-1f * workingSpace.x, workingSpace.y) ;
-				index1 = index * 6 + 5 ;
+				numFace = index * 6 + 5 ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getY (), 0) ;
 			} else if (orientation == "derriere") {
 				posModified = new Vector2 (workingSpace.x, workingSpace.y) ;
-				index1 = index * 6 + 6 ;
+				numFace = index * 6 + 6 ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getY (), 0) ;
 			}
 		
 		
-			int index2 = -1 ;
+			int numCellule = -1 ;
 			// Each grid unit is 1/8 wide and the grid is centred on the face, with rows starting
 			// at the top. For example, an extent of 2 gives x cells -0.125..0 and 0..0.125.
 			for (int y = 0 ; y < etendues.getY () ; y++) {
@@ -1850,17 +1850,17 @@ namespace Utiles
 					if (posModified.x < cases [i].get2 ().x) {
 						if (posModified.y < cases [i].get1 ().y) {
 							if (posModified.y > cases [i].get2 ().y) {
-								index2 = i + 1 ;
+								numCellule = i + 1 ;
 								break ;
 							}
 						}
 					}
 				}
 			}
-			if (index2 == -1) {
+			if (numCellule == -1) {
 				return null ;
 			}
-			IdPosStringv2 recup = rmg [indexDuGroupe].getIdPos (index1, index2, systemeDeRotation, posJoueur, posObClique) ;
+			IdPosStringv2 recup = rmg [indexDuGroupe].getIdPos (numFace, numCellule, systemeDeRotation, posJoueur, posObClique) ;
 			return recup ;
 		}
 
@@ -1907,49 +1907,49 @@ namespace Utiles
 		{
 			Vector3 workingSpace = posClick - posObClique ;
 			string idTemp = id ;
-			int indexTemp = 0 ;
+			int indexRmo = 0 ;
 			if (id == "cn" || FonctionsUtiles.getCN (id)) {
 				idTemp = "cn" ;
 			}
 			for (int i = 0 ; i < nObjRmo ; i++) {
 				if (idAyantRmo [i] == idTemp) {
-					indexTemp = i ;
+					indexRmo = i ;
 				}
 			}
 			string orientation = FonctionsUtiles.getOrientation (workingSpace, taille.getPosVect ()) ;
 		
-			int index1 = 0 ;
+			int numFace = 0 ;
 			Vector2 posModified = new Vector2 (0f, 0f) ;
 			Cellule[] cases = new Cellule[1] ;
 			MyVectInt etendues = new MyVectInt (0, 0, 0) ;
 			if (orientation == "haut") {
-				index1 = 1 ;
+				numFace = 1 ;
 				posModified = new Vector2 (workingSpace.x, workingSpace.z) ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getZ ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getZ (), 0) ;
 			} else if (orientation == "bas") {
 				posModified = new Vector2 (-1f * workingSpace.x, workingSpace.z) ;
-				index1 = 2 ;
+				numFace = 2 ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getZ ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getZ (), 0) ;
 			} else if (orientation == "gauche") {
 				posModified = new Vector2 (-1f * workingSpace.z, workingSpace.y) ;
-				index1 = 3 ;
+				numFace = 3 ;
 				cases = new Cellule[taille.getPostInt ().getZ () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getZ (), taille.getPostInt ().getY (), 0) ;
 			} else if (orientation == "droite") {
 				posModified = new Vector2 (workingSpace.z, workingSpace.y) ;
-				index1 = 4 ;
+				numFace = 4 ;
 				cases = new Cellule[taille.getPostInt ().getZ () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getZ (), taille.getPostInt ().getY (), 0) ;
 			} else if (orientation == "devant") {
 				posModified = new Vector2 (-1f * workingSpace.x, workingSpace.y) ;
-				index1 = 5 ;
+				numFace = 5 ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getY (), 0) ;
 			} else if (orientation == "derriere") {
 				posModified = new Vector2 (workingSpace.x, workingSpace.y) ;
-				index1 = 6 ;
+				numFace = 6 ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getY (), 0) ;
 			}
@@ -1957,7 +1957,7 @@ namespace Utiles
 		
 			// The grid matches getPosRelationMG: 1/8 per unit, centred, rows from the top, cells
 			// numbered from 1.
-			int index2 = -1 ;
+			int numCellule = -1 ;
 			for (int y = 0 ; y < etendues.getY () ; y++) {
 				for (int x = 0 ; x < etendues.getX () ; x++) {
 					float x1 = -1f * etendues.getX () / 16f + x / 8f ;
@@ -1974,17 +1974,17 @@ namespace Utiles
 					if (posModified.x < cases [i].get2 ().x) {
 						if (posModified.y < cases [i].get1 ().y) {
 							if (posModified.y > cases [i].get2 ().y) {
-								index2 = i + 1 ;
+								numCellule = i + 1 ;
 								break ;
 							}
 						}
 					}
 				}
 			}
-			if (index2 == -1) {
+			if (numCellule == -1) {
 				return null ;
 			}
-			IdPosStringv2 recup = rmo [indexTemp].getIdPos (index1, index2, systemeDeRotation, posJoueur, posObClique) ;
+			IdPosStringv2 recup = rmo [indexRmo].getIdPos (numFace, numCellule, systemeDeRotation, posJoueur, posObClique) ;
 			return recup ;
 		}
 	}
