@@ -1860,8 +1860,7 @@ namespace Utiles
 			if (numCellule == -1) {
 				return null ;
 			}
-			IdPosStringv2 recup = rmg [indexDuGroupe].getIdPos (numFace, numCellule, systemeDeRotation, posJoueur, posObClique) ;
-			return recup ;
+			return rmg [indexDuGroupe].getIdPos (numFace, numCellule, systemeDeRotation, posJoueur, posObClique) ;
 		}
 
 
@@ -1984,8 +1983,7 @@ namespace Utiles
 			if (numCellule == -1) {
 				return null ;
 			}
-			IdPosStringv2 recup = rmo [indexRmo].getIdPos (numFace, numCellule, systemeDeRotation, posJoueur, posObClique) ;
-			return recup ;
+			return rmo [indexRmo].getIdPos (numFace, numCellule, systemeDeRotation, posJoueur, posObClique) ;
 		}
 	}
 }
