@@ -1249,12 +1249,12 @@ namespace Utiles
 		/// </summary>
 		public bool ListeAParRapp (string id)
 		{
-			string idTemp = id ;
+			string idCherche = id ;
 			if (id == "cn" || FonctionsUtiles.getCN (id)) {
-				idTemp = "cn" ;
+				idCherche = "cn" ;
 			}
 			for (int i = 0 ; i < nObjetsA ; i++) {
-				if (idAyantListeA [i] == idTemp) {
+				if (idAyantListeA [i] == idCherche) {
 					return true ;
 				}
 			}
@@ -1263,12 +1263,12 @@ namespace Utiles
 
 		public bool ListeBParRapp (string id)
 		{
-			string idTemp = id ;
+			string idCherche = id ;
 			if (id == "cn" || FonctionsUtiles.getCN (id)) {
-				idTemp = "cn" ;
+				idCherche = "cn" ;
 			}
 			for (int i = 0 ; i < nObjetsB ; i++) {
-				if (idAyantListeB [i] == idTemp) {
+				if (idAyantListeB [i] == idCherche) {
 					return true ;
 				}
 			}
@@ -1297,13 +1297,13 @@ namespace Utiles
 		/// </summary>
 		public SuperListe getListeA (string id)
 		{
-			string idTemp = id ;
+			string idCherche = id ;
 			if (id == "cn" || FonctionsUtiles.getCN (id)) {
-				idTemp = "cn" ;
+				idCherche = "cn" ;
 			}
 			int i = 0 ;
 			for (int j = 0 ; j < nObjetsA ; j++) {
-				if (idAyantListeA [j] == idTemp) {
+				if (idAyantListeA [j] == idCherche) {
 					i = j ;
 				}
 			}
@@ -1316,15 +1316,15 @@ namespace Utiles
 		/// </summary>
 		public Liste getListeB (string id)
 		{
-			string idTemp = id ;
+			string idCherche = id ;
 
 
 			if (id == "cn" || FonctionsUtiles.getCN (id)) {
-				idTemp = "cn" ;
+				idCherche = "cn" ;
 			}
 			int i = 0 ;
 			for (int j = 0 ; j < nObjetsB ; j++) {
-				if (idAyantListeB [j] == idTemp) {
+				if (idAyantListeB [j] == idCherche) {
 					i = j ;
 				}
 			}
@@ -1886,12 +1886,12 @@ namespace Utiles
 		/// </summary>
 		public bool RmoParRapp (string idToCheck)
 		{
-			string idTemp = idToCheck ;
+			string idCherche = idToCheck ;
 			if (idToCheck == "cn" || FonctionsUtiles.getCN (idToCheck)) {
-				idTemp = "cn" ;
+				idCherche = "cn" ;
 			}
 			for (int i = 0 ; i < nObjRmo ; i++) {
-				if (idAyantRmo [i] == idTemp) {
+				if (idAyantRmo [i] == idCherche) {
 					return true ;
 				}
 			}
@@ -1905,13 +1905,13 @@ namespace Utiles
 		public IdPosStringv2 getPosRelationMO (string id, Vector3 posClick, Vector3 posObClique, IdPosStruct taille, Vector3 posJoueur)
 		{
 			Vector3 workingSpace = posClick - posObClique ;
-			string idTemp = id ;
+			string idCherche = id ;
 			int indexRmo = 0 ;
 			if (id == "cn" || FonctionsUtiles.getCN (id)) {
-				idTemp = "cn" ;
+				idCherche = "cn" ;
 			}
 			for (int i = 0 ; i < nObjRmo ; i++) {
-				if (idAyantRmo [i] == idTemp) {
+				if (idAyantRmo [i] == idCherche) {
 					indexRmo = i ;
 				}
 			}
