@@ -573,8 +573,8 @@ namespace Utiles
                             if (tampon[0] == 'p')
                             {
                                 //cest une liste poutre
-                                int tmp = 8;
-                                char cTmp = tampon[tmp];
+                                int indexLire = 8;
+                                char lu = tampon[indexLire];
                                 int nPoutres = Utiles.FonctionsUtiles.nombreDans(')', tampon) / 2;
 
                                 MyVectInt[] posPp = new MyVectInt[nPoutres];
@@ -586,32 +586,32 @@ namespace Utiles
                                 for (int i = 0; i < nPoutres; i++)
                                 {
                                     //pour POPOC de POintOrigineCoin
-                                    tmp++;
-                                    cTmp = tampon[tmp];
+                                    indexLire++;
+                                    lu = tampon[indexLire];
                                     string posFirstPoint = string.Empty;
-                                    while (cTmp != ')')
+                                    while (lu != ')')
                                     {
-                                        posFirstPoint += cTmp;
-                                        tmp++;
-                                        cTmp = tampon[tmp];
+                                        posFirstPoint += lu;
+                                        indexLire++;
+                                        lu = tampon[indexLire];
                                     }
 
                                     //position des dimensions POvalDim 
-                                    tmp += 3;
-                                    cTmp = tampon[tmp];
+                                    indexLire += 3;
+                                    lu = tampon[indexLire];
                                     string posDimensions = string.Empty;
-                                    while (cTmp != ')')
+                                    while (lu != ')')
                                     {
-                                        posDimensions += cTmp;
-                                        tmp++;
-                                        cTmp = tampon[tmp];
+                                        posDimensions += lu;
+                                        indexLire++;
+                                        lu = tampon[indexLire];
                                     }
 
                                     //on avence le curseur pour le prochain tour
-                                    tmp += 5;
-                                    if (tmp < nPoutres)
+                                    indexLire += 5;
+                                    if (indexLire < nPoutres)
                                     {
-                                        cTmp = tampon[tmp];
+                                        lu = tampon[indexLire];
                                     }
 
                                     //on transforme les strings en vecteurs
@@ -1264,8 +1264,8 @@ namespace Utiles
                             if (tampon[0] == 'p')
                             {
                                 //cest une liste poutre
-                                int tmp = 8;
-                                char cTmp = tampon[tmp];
+                                int indexLire = 8;
+                                char lu = tampon[indexLire];
                                 int nPoutres = Utiles.FonctionsUtiles.nombreDans(')', tampon) / 2;
 
                                 MyVectInt[] posPp = new MyVectInt[nPoutres];
@@ -1277,32 +1277,32 @@ namespace Utiles
                                 for (int i = 0; i < nPoutres; i++)
                                 {
                                     //pour POPOC de POintOrigineCoin
-                                    tmp++;
-                                    cTmp = tampon[tmp];
+                                    indexLire++;
+                                    lu = tampon[indexLire];
                                     string posFirstPoint = string.Empty;
-                                    while (cTmp != ')')
+                                    while (lu != ')')
                                     {
-                                        posFirstPoint += cTmp;
-                                        tmp++;
-                                        cTmp = tampon[tmp];
+                                        posFirstPoint += lu;
+                                        indexLire++;
+                                        lu = tampon[indexLire];
                                     }
 
                                     //position des dimensions POvalDim 
-                                    tmp += 3;
-                                    cTmp = tampon[tmp];
+                                    indexLire += 3;
+                                    lu = tampon[indexLire];
                                     string posDimensions = string.Empty;
-                                    while (cTmp != ')')
+                                    while (lu != ')')
                                     {
-                                        posDimensions += cTmp;
-                                        tmp++;
-                                        cTmp = tampon[tmp];
+                                        posDimensions += lu;
+                                        indexLire++;
+                                        lu = tampon[indexLire];
                                     }
 
                                     //on avence le curseur pour le prochain tour
-                                    tmp += 5;
-                                    if (tmp < nPoutres)
+                                    indexLire += 5;
+                                    if (indexLire < nPoutres)
                                     {
-                                        cTmp = tampon[tmp];
+                                        lu = tampon[indexLire];
                                     }
 
                                     //on transforme les strings en vecteurs
