@@ -84,22 +84,22 @@ namespace Utiles
                 // "personnalise".
                 if (tampon == "inexistant")
                 {
-                    string[] ah = new string[1];
-                    systemeDeRotation = new SysRot(tampon, ah);
+                    string[] rots = new string[1];
+                    systemeDeRotation = new SysRot(tampon, rots);
                 }
                 else if (tampon == "normal")
                 {
-                    string[] ah = new string[1];
-                    systemeDeRotation = new SysRot(tampon, ah);
+                    string[] rots = new string[1];
+                    systemeDeRotation = new SysRot(tampon, rots);
                 }
                 else
                 {
-                    string[] ah = new string[int.Parse(objet.ReadLine())];
-                    for (int i = 0; i < ah.Length; i++)
+                    string[] rots = new string[int.Parse(objet.ReadLine())];
+                    for (int i = 0; i < rots.Length; i++)
                     {
-                        ah[i] = objet.ReadLine();
+                        rots[i] = objet.ReadLine();
                     }
-                    systemeDeRotation = new SysRot("personnalise", ah);
+                    systemeDeRotation = new SysRot("personnalise", rots);
                 }
 
                 //tout le reste
@@ -118,8 +118,8 @@ namespace Utiles
                 // Each pass of this loop reads one sensor block: id, list A, list B, relation
                 // line, then a line that either starts the next sensor id or ends with
                 // "Oui"/"Non".
-                bool c = true;
-                while (c)
+                bool continuer = true;
+                while (continuer)
                 {
                     //id capteur auquel ce rapporte LA
                     string idCapteur = tampon;
@@ -810,7 +810,7 @@ namespace Utiles
                     // line that ends the list.
                     if (tampon == "Oui" || tampon == "Non")
                     {
-                        c = false;
+                        continuer = false;
                     }
                 }//fin bool
             }//fin du if cube normal
@@ -819,8 +819,8 @@ namespace Utiles
                 //pour cube normal
                 dimensions = new MyVectInt(8, 8, 8);
                 posCubeGravite = new MyVectInt(4, 4, 4);
-                string[] ah = new string[1];
-                systemeDeRotation = new SysRot("inexistant", ah);
+                string[] rots = new string[1];
+                systemeDeRotation = new SysRot("inexistant", rots);
 
                 //on instancie avec les limites 
                 idAyantListeA = new string[limite];
@@ -839,8 +839,8 @@ namespace Utiles
                 tampon = cn.ReadLine();
 
 
-                bool c = true;
-                while (c)
+                bool continuer = true;
+                while (continuer)
                 {
                     //id capteur auquel ce rapporte LA
                     string idCapteur = tampon;
@@ -1493,7 +1493,7 @@ namespace Utiles
                     tampon = cn.ReadLine();
                     if (tampon == "Oui" || tampon == "Non")
                     {
-                        c = false;
+                        continuer = false;
                     }
                 }//fin bool
 
