@@ -547,16 +547,16 @@ namespace Utiles
                             // is not itself an inverse pointing back here; two inverses referring
                             // to each other would load without end.
                             Liste listeBinverse = fd.getListeB(id);
-                            string texto = "L=C{";
+                            string texteListe = "L=C{";
                             for (int i = 0; i < listeBinverse.getTaille(); i++)
                             {
                                 MyVectInt posElement = listeBinverse.getElement(i);
-                                texto += "(" + (-1 * posElement.getX()).ToString() + "," + (-1 * posElement.getY()).ToString() + "," + (-1 * posElement.getZ()).ToString() + ")";
-                                texto += ",";
+                                texteListe += "(" + (-1 * posElement.getX()).ToString() + "," + (-1 * posElement.getY()).ToString() + "," + (-1 * posElement.getZ()).ToString() + ")";
+                                texteListe += ",";
                             }
                             // This strips the trailing comma added by the loop.
-                            texto = Utiles.FonctionsUtiles.EnleverFin(texto);
-                            listesB[nObjetsB] = new Liste(texto);
+                            texteListe = Utiles.FonctionsUtiles.EnleverFin(texteListe);
+                            listesB[nObjetsB] = new Liste(texteListe);
                             nObjetsB++;
                         }
                         else
@@ -1240,15 +1240,15 @@ namespace Utiles
                             //LB inverse d'un capteur independant
                             FichDescrSimple fd = new FichDescrSimple(idCapteur);
                             Liste listeBinverse = fd.getListeB(id);
-                            string texto = "L=C{";
+                            string texteListe = "L=C{";
                             for (int i = 0; i < listeBinverse.getTaille(); i++)
                             {
                                 MyVectInt posElement = listeBinverse.getElement(i);
-                                texto += "(" + (-1 * posElement.getX()).ToString() + "," + (-1 * posElement.getY()).ToString() + "," + (-1 * posElement.getZ()).ToString() + ")";
-                                texto += ",";
+                                texteListe += "(" + (-1 * posElement.getX()).ToString() + "," + (-1 * posElement.getY()).ToString() + "," + (-1 * posElement.getZ()).ToString() + ")";
+                                texteListe += ",";
                             }
-                            texto = Utiles.FonctionsUtiles.EnleverFin(texto);
-                            listesB[nObjetsB] = new Liste(texto);
+                            texteListe = Utiles.FonctionsUtiles.EnleverFin(texteListe);
+                            listesB[nObjetsB] = new Liste(texteListe);
                             nObjetsB++;
                         }
                         else
