@@ -779,10 +779,10 @@ namespace Utiles
                                     LBDer = new Liste(idEDer);
                                 }
 
-                                SuperListeEnt test = new SuperListeEnt(LBH, LBB, LBG, LBD, LBDev, LBDer);
+                                SuperListeEnt aAjouter = new SuperListeEnt(LBH, LBB, LBG, LBD, LBDev, LBDer);
 
 
-                                listesB[nObjetsB] = Utiles.FonctionsUtiles.ConvToListe(test);
+                                listesB[nObjetsB] = Utiles.FonctionsUtiles.ConvToListe(aAjouter);
 
                                 nObjetsB++;
 
@@ -1466,10 +1466,10 @@ namespace Utiles
                                     LBDer = new Liste(idEDer);
                                 }
 
-                                SuperListeEnt test = new SuperListeEnt(LBH, LBB, LBG, LBD, LBDev, LBDer);
+                                SuperListeEnt aAjouter = new SuperListeEnt(LBH, LBB, LBG, LBD, LBDev, LBDer);
 
 
-                                listesB[nObjetsB] = Utiles.FonctionsUtiles.ConvToListe(test);
+                                listesB[nObjetsB] = Utiles.FonctionsUtiles.ConvToListe(aAjouter);
 
                                 nObjetsB++;
 
@@ -1521,15 +1521,15 @@ namespace Utiles
         //pour verifier que la liste a ete mis
         public bool ListeAParRapp(string id)
         {
-            string test = id;
+            string idCherche = id;
             if (id == "cn" || Utiles.FonctionsUtiles.getCN(id))
             {
-                test = "cn";
+                idCherche = "cn";
             }
 
             for (int i = 0; i < nObjetsA; i++)
             {
-                if (idAyantListeA[i] == test)
+                if (idAyantListeA[i] == idCherche)
                 {
                     return true;
                 }
@@ -1546,15 +1546,15 @@ namespace Utiles
 
         public bool ListeBParRapp(string id)
         {
-            string test = id;
+            string idCherche = id;
             if (id == "cn" || Utiles.FonctionsUtiles.getCN(id))
             {
-                test = "cn";
+                idCherche = "cn";
             }
 
             for (int i = 0; i < nObjetsB; i++)
             {
-                if (idAyantListeB[i] == test)
+                if (idAyantListeB[i] == idCherche)
                 {
                     return true;
                 }
@@ -1565,16 +1565,16 @@ namespace Utiles
 
         public SuperListe getListeA(string id)
         {
-            string test = id;
+            string idCherche = id;
             if (id == "cn" || Utiles.FonctionsUtiles.getCN(id))
             {
-                test = "cn";
+                idCherche = "cn";
             }
 
             int index = 0;
             for (int i = 0; i < nObjetsA; i++)
             {
-                if (idAyantListeA[i] == test)
+                if (idAyantListeA[i] == idCherche)
                 {
                     index = i;
                 }
@@ -1584,16 +1584,16 @@ namespace Utiles
 
         public Liste getListeB(string id)
         {
-            string test = id;
+            string idCherche = id;
             if (id == "cn" || Utiles.FonctionsUtiles.getCN(id))
             {
-                test = "cn";
+                idCherche = "cn";
             }
 
             int index = 0;
             for (int i = 0; i < nObjetsB; i++)
             {
-                if (idAyantListeB[i] == test)
+                if (idAyantListeB[i] == idCherche)
                 {
                     index = i;
                 }
@@ -1625,15 +1625,15 @@ namespace Utiles
 
         public bool RmoParRapp(string idToCheck)
         {
-            string test = idToCheck;
+            string idCherche = idToCheck;
             if (idToCheck == "cn" || Utiles.FonctionsUtiles.getCN(idToCheck))
             {
-                test = "cn";
+                idCherche = "cn";
             }
 
             for (int i = 0; i < nObjRmo; i++)
             {
-                if (idAyantRmo[i] == test)
+                if (idAyantRmo[i] == idCherche)
                 {
                     return true;
                 }
@@ -1651,18 +1651,18 @@ namespace Utiles
         {
             //position du clic relative a l'objet clique
             Vector3 posRelClick = posClick - posObClique;
-            string test = id;
+            string idCherche = id;
             int indexRmo = 0;
             if (id == "cn" || Utiles.FonctionsUtiles.getCN(id))
             {
-                test = "cn";
+                idCherche = "cn";
             }
 
             // The last matching entry wins. If nothing matches, index 0 is used, so the caller
             // should check RmoParRapp first.
             for (int i = 0; i < nObjRmo; i++)
             {
-                if (idAyantRmo[i] == test)
+                if (idAyantRmo[i] == idCherche)
                 {
                     indexRmo = i;
                 }
