@@ -1776,8 +1776,7 @@ namespace Utiles
 
             // The rotation system and the player position are handed on so the relation can orient
             // the result.
-            IdPosStringv2 resultat = rmo[indexRmo].getIdPos(numFace, numCellule, systemeDeRotation, posJoueur, posObClique);
-            return resultat;
+            return rmo[indexRmo].getIdPos(numFace, numCellule, systemeDeRotation, posJoueur, posObClique);
         }
 
 
