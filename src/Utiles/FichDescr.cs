@@ -99,11 +99,11 @@ namespace Utiles
 				// "personnalise".
 				texte = fichier.ReadLine () ;
 				if (texte == "inexistant") {
-					string[] erreur = new string[1] ;
-					systemeDeRotation = new SysRot (texte, erreur) ;
+					string[] rots = new string[1] ;
+					systemeDeRotation = new SysRot (texte, rots) ;
 				} else if (texte == "normal") {
-					string[] erreur = new string[1] ;
-					systemeDeRotation = new SysRot (texte, erreur) ;
+					string[] rots = new string[1] ;
+					systemeDeRotation = new SysRot (texte, rots) ;
 				} else {
 					// int.Parse throws if the count line is not an integer; the file is still
 					// closed on that path.
