@@ -657,8 +657,8 @@ namespace Utiles
                                             {
                                                 // Cells run from the corner point in the positive
                                                 // direction along the two non-zero axes.
-                                                MyVectInt posADd = new MyVectInt(posPp[i].getX(), posPp[i].getY() + cptY, posPp[i].getZ() + cptZ);
-                                                listesB[nObjetsB].ajouter(posADd);
+                                                MyVectInt posAjout = new MyVectInt(posPp[i].getX(), posPp[i].getY() + cptY, posPp[i].getZ() + cptZ);
+                                                listesB[nObjetsB].ajouter(posAjout);
                                             }
                                         }
 
@@ -670,8 +670,8 @@ namespace Utiles
                                         {
                                             for (int cptZ = 0; cptZ < dimPp[i].getZ(); cptZ++)
                                             {
-                                                MyVectInt posADd = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY(), posPp[i].getZ() + cptZ);
-                                                listesB[nObjetsB].ajouter(posADd);
+                                                MyVectInt posAjout = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY(), posPp[i].getZ() + cptZ);
+                                                listesB[nObjetsB].ajouter(posAjout);
                                             }
                                         }
 
@@ -683,8 +683,8 @@ namespace Utiles
                                         {
                                             for (int cptY = 0; cptY < dimPp[i].getY(); cptY++)
                                             {
-                                                MyVectInt posADd = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY() + cptY, posPp[i].getZ());
-                                                listesB[nObjetsB].ajouter(posADd);
+                                                MyVectInt posAjout = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY() + cptY, posPp[i].getZ());
+                                                listesB[nObjetsB].ajouter(posAjout);
                                             }
                                         }
 
@@ -1346,8 +1346,8 @@ namespace Utiles
                                         {
                                             for (int cptZ = 0; cptZ < dimPp[i].getZ(); cptZ++)
                                             {
-                                                MyVectInt posADd = new MyVectInt(posPp[i].getX(), posPp[i].getY() + cptY, posPp[i].getZ() + cptZ);
-                                                listesB[nObjetsB].ajouter(posADd);
+                                                MyVectInt posAjout = new MyVectInt(posPp[i].getX(), posPp[i].getY() + cptY, posPp[i].getZ() + cptZ);
+                                                listesB[nObjetsB].ajouter(posAjout);
                                             }
                                         }
 
@@ -1359,8 +1359,8 @@ namespace Utiles
                                         {
                                             for (int cptZ = 0; cptZ < dimPp[i].getZ(); cptZ++)
                                             {
-                                                MyVectInt posADd = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY(), posPp[i].getZ() + cptZ);
-                                                listesB[nObjetsB].ajouter(posADd);
+                                                MyVectInt posAjout = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY(), posPp[i].getZ() + cptZ);
+                                                listesB[nObjetsB].ajouter(posAjout);
                                             }
                                         }
 
@@ -1372,8 +1372,8 @@ namespace Utiles
                                         {
                                             for (int cptY = 0; cptY < dimPp[i].getY(); cptY++)
                                             {
-                                                MyVectInt posADd = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY() + cptY, posPp[i].getZ());
-                                                listesB[nObjetsB].ajouter(posADd);
+                                                MyVectInt posAjout = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY() + cptY, posPp[i].getZ());
+                                                listesB[nObjetsB].ajouter(posAjout);
                                             }
                                         }
 
