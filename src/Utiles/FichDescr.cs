@@ -99,11 +99,11 @@ namespace Utiles
 				// "personnalise".
 				texte = fichier.ReadLine () ;
 				if (texte == "inexistant") {
-					string[] erreur = new string[1] ;
-					systemeDeRotation = new SysRot (texte, erreur) ;
+					string[] rots = new string[1] ;
+					systemeDeRotation = new SysRot (texte, rots) ;
 				} else if (texte == "normal") {
-					string[] erreur = new string[1] ;
-					systemeDeRotation = new SysRot (texte, erreur) ;
+					string[] rots = new string[1] ;
+					systemeDeRotation = new SysRot (texte, rots) ;
 				} else {
 					// int.Parse throws if the count line is not an integer; the file is still
 					// closed on that path.
@@ -141,11 +141,11 @@ namespace Utiles
 				while (continuer) {
 				
 					string idCourant = texte ;
-					string debutB = fichier.ReadLine () ;
+					string typeLA = fichier.ReadLine () ;
 				
 					// "LA - vide" means this object has no A lists. Otherwise its id is stored at
 					// index nObjetsA, so idAyantListeA and listesA stay aligned by index.
-					if (debutB != "LA - vide") {
+					if (typeLA != "LA - vide") {
 					
 						idAyantListeA [nObjetsA] = idCourant ;
 						// The line after the A-list header is skipped without being read.
@@ -174,7 +174,7 @@ namespace Utiles
 									rots [i] = string.Empty ;
 								}
 								haut.setListeRot (rots) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringHaut) ;
 								haut = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvHaut)) ;
 								haut.setListeRot (lar.getListeString ()) ;
@@ -216,7 +216,7 @@ namespace Utiles
 									rots [i] = string.Empty ;
 								}
 								bas.setListeRot (rots) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringBas) ;
 								bas = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvBas)) ;
 								bas.setListeRot (lar.getListeString ()) ;
@@ -253,7 +253,7 @@ namespace Utiles
 									rots [i] = string.Empty ;
 								}
 								gauche.setListeRot (rots) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringGauche) ;
 								gauche = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvGauche)) ;
 								gauche.setListeRot (lar.getListeString ()) ;
@@ -290,7 +290,7 @@ namespace Utiles
 									rots [i] = string.Empty ;
 								}
 								droite.setListeRot (rots) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringDroite) ;
 								droite = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvDroite)) ;
 								droite.setListeRot (lar.getListeString ()) ;
@@ -327,7 +327,7 @@ namespace Utiles
 									rots [i] = string.Empty ;
 								}
 								devant.setListeRot (rots) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringDevant) ;
 								devant = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvDevant)) ;
 								devant.setListeRot (lar.getListeString ()) ;
@@ -364,7 +364,7 @@ namespace Utiles
 									rots [i] = string.Empty ;
 								}
 								derriere.setListeRot (rots) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringDerriere) ;
 								derriere = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvDerriere)) ;
 								derriere.setListeRot (lar.getListeString ()) ;
@@ -418,34 +418,34 @@ namespace Utiles
 							// The B list that the other object holds towards this object is
 							// negated on every axis. For example, (1,0,-2) becomes (-1,0,2).
 							Liste listInv = fichInv.getListeB (id) ;
-							string alist = "L=C{" ;
+							string texteListe = "L=C{" ;
 							for (int i = 0 ; i < listInv.getTaille () ; i++) {
 								MyVectInt vInt = listInv.getElement (i) ;
-								alist += "(" + (-1 * vInt.getX ()).ToString () + "," + (-1 * vInt.getY ()).ToString () + "," + (-1 * vInt.getZ ()).ToString () + ")" ;
-								alist += "," ;
+								texteListe += "(" + (-1 * vInt.getX ()).ToString () + "," + (-1 * vInt.getY ()).ToString () + "," + (-1 * vInt.getZ ()).ToString () + ")" ;
+								texteListe += "," ;
 							}
-							alist = FonctionsUtiles.EnleverFin (alist) ;
+							texteListe = FonctionsUtiles.EnleverFin (texteListe) ;
 						
-							listesB [nObjetsB] = new Liste (alist) ;
+							listesB [nObjetsB] = new Liste (texteListe) ;
                             nObjetsB++;
                         } else { 
                             // The line after the B header is skipped. The next line is either a
                             // compact "p" description or the first of six face lines.
                             fichier.ReadLine () ;
                             texte = fichier.ReadLine () ;
-                            // A line starting with 'p' lists (start)(extent) pairs. nx is half the
+                            // A line starting with 'p' lists (start)(extent) pairs. nPoutres is half the
                             // number of ')' characters, which is one per pair.
                             if (texte [0] == 'p') {
                                 // Parsing starts after a fixed 8-character prefix. Separators of 3
                                 // and 5 characters are then skipped between vectors, so the exact
                                 // punctuation of the line must match these offsets.
-                                int indexLire = 0 + 8;
+                                int indexLire = 8;
                                 char lu = texte [indexLire];
-                                int nx = FonctionsUtiles.nombreDans (')', texte) / 2;
-                                MyVectInt[] tableauDep = new MyVectInt[nx];
-                                MyVectInt[] tableauEtendue = new MyVectInt[nx];
+                                int nPoutres = FonctionsUtiles.nombreDans (')', texte) / 2;
+                                MyVectInt[] tableauDep = new MyVectInt[nPoutres];
+                                MyVectInt[] tableauEtendue = new MyVectInt[nPoutres];
                                 int total = 0;
-                                for (int i = 0; i < nx; i++) {
+                                for (int i = 0; i < nPoutres; i++) {
                                     indexLire++;
                                     lu = texte [indexLire];
                                     string stringDep = string.Empty;
@@ -463,7 +463,7 @@ namespace Utiles
                                         lu = texte [indexLire];
                                     }
                                     indexLire += 5;
-                                    if (indexLire < nx) {
+                                    if (indexLire < nPoutres) {
                                         lu = texte [indexLire];
                                     }
                                     MyVectInt vDep = new MyVectInt (stringDep);
@@ -487,7 +487,7 @@ namespace Utiles
                                 // inner. For example, start (0,0,2) with extent (3,0,2) gives x
                                 // 0..2 and z 2..3.
                                 listesB [nObjetsB] = new Liste (total);
-                                for (int p = 0; p < nx; p++) {
+                                for (int p = 0; p < nPoutres; p++) {
                                     if (tableauEtendue [p].getX () == 0) {
                                         for (int y = 0; y < tableauEtendue [p].getY (); y++) {
                                             for (int z = 0; z < tableauEtendue [p].getZ (); z++) {
@@ -613,15 +613,15 @@ namespace Utiles
 					// Each group takes a name line and an LA header. A non-empty group adds one
 					// skipped line, the integer positions, the float positions and another skipped
 					// line. Every group, empty or not, ends with one more skipped line.
-					for (int haha = 0 ; haha < NBGroupes ; haha++) {
+					for (int numGroupe = 0 ; numGroupe < NBGroupes ; numGroupe++) {
 					
-						string ligne0 = fichier.ReadLine () ;
-						string ligne1 = fichier.ReadLine () ;
+						string idGroupe = fichier.ReadLine () ;
+						string typeLA = fichier.ReadLine () ;
 					
-						if (ligne1 != "LA - vide") {
+						if (typeLA != "LA - vide") {
 							// Only groups with an A list are counted, so group indices here differ
 							// from their order in the file whenever an empty group appears.
-							groupeAyantA [nGroupesAyantA] = new Groupe (ligne0) ;
+							groupeAyantA [nGroupesAyantA] = new Groupe (idGroupe) ;
 						
 							fichier.ReadLine () ;
 						
@@ -631,9 +631,8 @@ namespace Utiles
 
 
 							// Group lists get no rotation array, unlike the per-object faces.
-							ListeAssociee ListeA = new ListeAssociee (lesPositionsEnt, lesPositionsVect) ;
 						
-							listesAGroupes [nGroupesAyantA] = ListeA ;
+							listesAGroupes [nGroupesAyantA] = new ListeAssociee (lesPositionsEnt, lesPositionsVect) ;
                             nGroupesAyantA++;
 
 							fichier.ReadLine () ;
@@ -711,9 +710,9 @@ namespace Utiles
 				while (continuer) {
 				
 					string idCourant = texte ;
-					string debutB = fichierCN.ReadLine () ;
+					string typeLA = fichierCN.ReadLine () ;
 				
-					if (debutB != "LA - vide") {
+					if (typeLA != "LA - vide") {
 					
 						idAyantListeA [nObjetsA] = idCourant ;
 						fichierCN.ReadLine () ;
@@ -733,7 +732,7 @@ namespace Utiles
 									rotss [i] = string.Empty ;
 								}
 								haut.setListeRot (rotss) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringHaut) ;
 								haut = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvHaut)) ;
 								haut.setListeRot (lar.getListeString ()) ;
@@ -771,7 +770,7 @@ namespace Utiles
 									rotss [i] = string.Empty ;
 								}
 								bas.setListeRot (rotss) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringBas) ;
 								bas = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvBas)) ;
 								bas.setListeRot (lar.getListeString ()) ;
@@ -808,7 +807,7 @@ namespace Utiles
 									rotss [i] = string.Empty ;
 								}
 								gauche.setListeRot (rotss) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringGauche) ;
 								gauche = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvGauche)) ;
 								gauche.setListeRot (lar.getListeString ()) ;
@@ -845,7 +844,7 @@ namespace Utiles
 									rotss [i] = string.Empty ;
 								}
 								droite.setListeRot (rotss) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringDroite) ;
 								droite = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvDroite)) ;
 								droite.setListeRot (lar.getListeString ()) ;
@@ -882,7 +881,7 @@ namespace Utiles
 									rotss [i] = string.Empty ;
 								}
 								devant.setListeRot (rotss) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringDevant) ;
 								devant = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvDevant)) ;
 								devant.setListeRot (lar.getListeString ()) ;
@@ -919,7 +918,7 @@ namespace Utiles
 									rotss [i] = string.Empty ;
 								}
 								derriere.setListeRot (rotss) ;
-							} else if (debutB == "LA - rotations inscrites") {
+							} else if (typeLA == "LA - rotations inscrites") {
 								ListeAndRot lar = new ListeAndRot (stringDerriere) ;
 								derriere = new ListeAssociee (lar.getListe (), new ListeVect3 (stringvDerriere)) ;
 								derriere.setListeRot (lar.getListeString ()) ;
@@ -959,15 +958,15 @@ namespace Utiles
 							FichDescrSimple fichInv = new FichDescrSimple (idCourant) ;
 						
 							Liste listInv = fichInv.getListeB (id) ;
-							string alist = "L=C{" ;
+							string texteListe = "L=C{" ;
 							for (int i = 0 ; i < listInv.getTaille () ; i++) {
 								MyVectInt vInt = listInv.getElement (i) ;
-								alist += "(" + (-1 * vInt.getX ()).ToString () + "," + (-1 * vInt.getY ()).ToString () + "," + (-1 * vInt.getZ ()).ToString () + ")" ;
-								alist += "," ;
+								texteListe += "(" + (-1 * vInt.getX ()).ToString () + "," + (-1 * vInt.getY ()).ToString () + "," + (-1 * vInt.getZ ()).ToString () + ")" ;
+								texteListe += "," ;
 							}
-							alist = FonctionsUtiles.EnleverFin (alist) ;
+							texteListe = FonctionsUtiles.EnleverFin (texteListe) ;
 						
-							listesB [nObjetsB] = new Liste (alist) ;
+							listesB [nObjetsB] = new Liste (texteListe) ;
                             nObjetsB++;
                         } else {
                             fichierCN.ReadLine ();
@@ -975,13 +974,13 @@ namespace Utiles
 
 
                             if (texte [0] == 'p') {
-                                int indexLire = 0+8;
+                                int indexLire = 8;
                                 char lu = texte [indexLire];
-                                int nx = FonctionsUtiles.nombreDans (')', texte) / 2;
-                                MyVectInt[] tableauDep = new MyVectInt[nx];
-                                MyVectInt[] tableauEtendue = new MyVectInt[nx];
+                                int nPoutres = FonctionsUtiles.nombreDans (')', texte) / 2;
+                                MyVectInt[] tableauDep = new MyVectInt[nPoutres];
+                                MyVectInt[] tableauEtendue = new MyVectInt[nPoutres];
                                 int total = 0;
-                                for (int i = 0; i < nx; i++) {
+                                for (int i = 0; i < nPoutres; i++) {
                                     indexLire ++;
                                     lu = texte [indexLire];
                                     string stringDep = string.Empty;
@@ -999,7 +998,7 @@ namespace Utiles
                                         lu = texte [indexLire];
                                     }
                                     indexLire += 5;
-                                    if (indexLire < nx) {
+                                    if (indexLire < nPoutres) {
                                         lu = texte [indexLire];
                                     }
                                     MyVectInt vDep = new MyVectInt (stringDep);
@@ -1015,7 +1014,7 @@ namespace Utiles
                                     }
                                 }
                                 listesB [nObjetsB] = new Liste (total);
-                                for (int p = 0; p < nx; p++) {
+                                for (int p = 0; p < nPoutres; p++) {
                                     if (tableauEtendue [p].getX () == 0) {
                                         for (int y = 0; y < tableauEtendue [p].getY (); y++) {
                                             for (int z = 0; z < tableauEtendue [p].getZ (); z++) {
@@ -1130,13 +1129,13 @@ namespace Utiles
 				
 					int NBGroupes = int.Parse (fichierCN.ReadLine ()) ;
 				
-					for (int haha = 0 ; haha < NBGroupes ; haha++) {
+					for (int numGroupe = 0 ; numGroupe < NBGroupes ; numGroupe++) {
 					
-						string ligne0 = fichierCN.ReadLine () ;
-						string ligne1 = fichierCN.ReadLine () ;
+						string idGroupe = fichierCN.ReadLine () ;
+						string typeLA = fichierCN.ReadLine () ;
 					
-						if (ligne1 != "LA - vide") {
-							groupeAyantA [nGroupesAyantA] = new Groupe (ligne0) ;
+						if (typeLA != "LA - vide") {
+							groupeAyantA [nGroupesAyantA] = new Groupe (idGroupe) ;
 						
 							fichierCN.ReadLine () ;
 						
@@ -1145,9 +1144,8 @@ namespace Utiles
 							ListeVect3 lesPositionsVect = new ListeVect3 (fichierCN.ReadLine ()) ;
 
 
-							ListeAssociee ListeA = new ListeAssociee (lesPositionsEnt, lesPositionsVect) ;
 						
-							listesAGroupes [nGroupesAyantA] = ListeA ;
+							listesAGroupes [nGroupesAyantA] = new ListeAssociee (lesPositionsEnt, lesPositionsVect) ;
                             nGroupesAyantA++;
 
 							fichierCN.ReadLine () ;
@@ -1251,12 +1249,12 @@ namespace Utiles
 		/// </summary>
 		public bool ListeAParRapp (string id)
 		{
-			string idTemp = id ;
+			string idCherche = id ;
 			if (id == "cn" || FonctionsUtiles.getCN (id)) {
-				idTemp = "cn" ;
+				idCherche = "cn" ;
 			}
 			for (int i = 0 ; i < nObjetsA ; i++) {
-				if (idAyantListeA [i] == idTemp) {
+				if (idAyantListeA [i] == idCherche) {
 					return true ;
 				}
 			}
@@ -1265,12 +1263,12 @@ namespace Utiles
 
 		public bool ListeBParRapp (string id)
 		{
-			string idTemp = id ;
+			string idCherche = id ;
 			if (id == "cn" || FonctionsUtiles.getCN (id)) {
-				idTemp = "cn" ;
+				idCherche = "cn" ;
 			}
 			for (int i = 0 ; i < nObjetsB ; i++) {
-				if (idAyantListeB [i] == idTemp) {
+				if (idAyantListeB [i] == idCherche) {
 					return true ;
 				}
 			}
@@ -1299,13 +1297,13 @@ namespace Utiles
 		/// </summary>
 		public SuperListe getListeA (string id)
 		{
-			string idTemp = id ;
+			string idCherche = id ;
 			if (id == "cn" || FonctionsUtiles.getCN (id)) {
-				idTemp = "cn" ;
+				idCherche = "cn" ;
 			}
 			int i = 0 ;
 			for (int j = 0 ; j < nObjetsA ; j++) {
-				if (idAyantListeA [j] == idTemp) {
+				if (idAyantListeA [j] == idCherche) {
 					i = j ;
 				}
 			}
@@ -1318,15 +1316,15 @@ namespace Utiles
 		/// </summary>
 		public Liste getListeB (string id)
 		{
-			string idTemp = id ;
+			string idCherche = id ;
 
 
 			if (id == "cn" || FonctionsUtiles.getCN (id)) {
-				idTemp = "cn" ;
+				idCherche = "cn" ;
 			}
 			int i = 0 ;
 			for (int j = 0 ; j < nObjetsB ; j++) {
-				if (idAyantListeB [j] == idTemp) {
+				if (idAyantListeB [j] == idCherche) {
 					i = j ;
 				}
 			}
@@ -1554,7 +1552,7 @@ namespace Utiles
 			
 
 
-			bool izz = false ;
+			bool grilleRemplie = false ;
 
 			Cellule[] cases = new Cellule[positionsTrierX.Length] ;
 			for (int i = 0 ; i < cases.Length ; i++) {
@@ -1565,28 +1563,28 @@ namespace Utiles
 			// dimensions come from getDivNombres. The larger count goes along the longer side of
 			// the face.
 			if (FonctionsUtiles.estImpair (positionsTrierX.Length)) {
-				izz = false ;
+				grilleRemplie = false ;
 			} else {
-				int[] divisiblesDe4 = FonctionsUtiles.getDivNombres (positionsTrierX.Length) ;
+				int[] dimGrille = FonctionsUtiles.getDivNombres (positionsTrierX.Length) ;
 				if (toiles.x >= toiles.y) {
 		
-					for (int x = 0 ; x < divisiblesDe4 [1] ; x++) {
-						for (int y = 0 ; y < divisiblesDe4 [0] ; y++) {
-							cases [y * divisiblesDe4 [1] + x].set1 (new Vector2 (toiles.x / divisiblesDe4 [1] * x - toiles.x / 2f, -1f * (toiles.y / divisiblesDe4 [0] * y) + toiles.y / 2f)) ;
-							cases [y * divisiblesDe4 [1] + x].set2 (new Vector2 (toiles.x / divisiblesDe4 [1] * (x + 1) - toiles.x / 2f, -1f * (toiles.y / divisiblesDe4 [0] * (y + 1)) + toiles.y / 2f)) ;
+					for (int x = 0 ; x < dimGrille [1] ; x++) {
+						for (int y = 0 ; y < dimGrille [0] ; y++) {
+							cases [y * dimGrille [1] + x].set1 (new Vector2 (toiles.x / dimGrille [1] * x - toiles.x / 2f, -1f * (toiles.y / dimGrille [0] * y) + toiles.y / 2f)) ;
+							cases [y * dimGrille [1] + x].set2 (new Vector2 (toiles.x / dimGrille [1] * (x + 1) - toiles.x / 2f, -1f * (toiles.y / dimGrille [0] * (y + 1)) + toiles.y / 2f)) ;
 						}
 					}
 				} else {
-					for (int x = 0 ; x < divisiblesDe4 [0] ; x++) {
-						for (int y = 0 ; y < divisiblesDe4 [1] ; y++) {
-							cases [y * divisiblesDe4 [0] + x].set1 (new Vector2 (toiles.x / divisiblesDe4 [0] * x - toiles.x / 2f, -1f * (toiles.y / divisiblesDe4 [1] * y) + toiles.y / 2f)) ;
-							cases [y * divisiblesDe4 [0] + x].set2 (new Vector2 (toiles.x / divisiblesDe4 [0] * (x + 1) - toiles.x / 2f, -1f * (toiles.y / divisiblesDe4 [1] * (y + 1)) + toiles.y / 2f)) ;
+					for (int x = 0 ; x < dimGrille [0] ; x++) {
+						for (int y = 0 ; y < dimGrille [1] ; y++) {
+							cases [y * dimGrille [0] + x].set1 (new Vector2 (toiles.x / dimGrille [0] * x - toiles.x / 2f, -1f * (toiles.y / dimGrille [1] * y) + toiles.y / 2f)) ;
+							cases [y * dimGrille [0] + x].set2 (new Vector2 (toiles.x / dimGrille [0] * (x + 1) - toiles.x / 2f, -1f * (toiles.y / dimGrille [1] * (y + 1)) + toiles.y / 2f)) ;
 						}
 					}
 				}
 				// The grid is used only if every cell contains at least one point. The first empty
-				// cell leaves izz false and switches to the column split below.
-				izz = true ;
+				// cell leaves grilleRemplie false and switches to the column split below.
+				grilleRemplie = true ;
 				for (int i = 0 ; i < cases.Length ; i++) {
 					bool trouve = false ;
 					for (int j = 0 ; j < positionsTrierX.Length ; j++) {
@@ -1602,11 +1600,11 @@ namespace Utiles
 						}
 					}
 					if (!trouve) {
-						izz = false ;
+						grilleRemplie = false ;
 						break ;
 					}
 				}
-				if (izz) {
+				if (grilleRemplie) {
 					int caseAChanger = 0 ;
 					for (int i = 0 ; i < cases.Length ; i++) {
 						if (positionV20Cote.x > cases [i].get1 ().x) {
@@ -1622,13 +1620,13 @@ namespace Utiles
 					}
 					// The index found is in positions order, which is the order needed for
 					// getElement and getNRot.
-					int nique = 0 ;
+					int indexPoint = 0 ;
 					for (int i = 0 ; i < positions.Length ; i++) {
 						if (positions [i].x > cases [caseAChanger].get1 ().x) {
 							if (positions [i].x < cases [caseAChanger].get2 ().x) {
 								if (positions [i].y > cases [caseAChanger].get2 ().y) {
 									if (positions [i].y < cases [caseAChanger].get1 ().y) {
-										nique = i ;
+										indexPoint = i ;
 										break ;
 									}
 								}
@@ -1638,17 +1636,17 @@ namespace Utiles
 					// The face rotations are brought back to this face's orientation before one is
 					// read, since the face itself comes from getListeAss (orientation).
 					listeInt.setOrientToNormal (orientation) ;
-					string rotation = listeInt.getNRot (nique) ;
-					string ptdr = rotation ;
+					string rotation = listeInt.getNRot (indexPoint) ;
+					string rotationLue = rotation ;
 					Vector3 afaire = new Vector3 (0f, 0f, 0f) ;
-					if (ptdr != string.Empty) {
+					if (rotationLue != string.Empty) {
 					
 						// A rotation containing ',' lists alternatives. One is chosen from the
 						// player's position relative to the clicked object, then converted to the
 						// custom naming when the scheme is "personnalise".
-						if (FonctionsUtiles.stringContient (ptdr, ',')) {
+						if (FonctionsUtiles.stringContient (rotationLue, ',')) {
 						
-							rotation = FonctionsUtiles.getNomRotByChoix (posJoueur, posObclick, ptdr) ;
+							rotation = FonctionsUtiles.getNomRotByChoix (posJoueur, posObclick, rotationLue) ;
 							if (systemeDeRotation.getTypeSr () == "personnalise") {
 								rotation = FonctionsUtiles.ConvRotNormtoPers (rotation) ;
 							}
@@ -1658,7 +1656,7 @@ namespace Utiles
 							afaire = systemeDeRotation.getRot (rotation) ;
 						}
 					}
-					return new IdPosStringv2 (string.Empty, listeInt.getListeEntiers ().getElement (nique), listeInt.getListeVect ().getElement (nique), afaire, rotation) ;
+					return new IdPosStringv2 (string.Empty, listeInt.getListeEntiers ().getElement (indexPoint), listeInt.getListeVect ().getElement (indexPoint), afaire, rotation) ;
 				}
 			}
 		
@@ -1742,13 +1740,13 @@ namespace Utiles
 				}
 			}
 			// If no point lies inside the chosen cell, point 0 is returned.
-			int nique2 = 0 ;
+			int indexPoint2 = 0 ;
 			for (int i = 0 ; i < positions.Length ; i++) {
 				if (positions [i].x > cases [caseAChanger2].get1 ().x) {
 					if (positions [i].x < cases [caseAChanger2].get2 ().x) {
 						if (positions [i].y > cases [caseAChanger2].get1 ().y) {
 							if (positions [i].y < cases [caseAChanger2].get2 ().y) {
-								nique2 = i ;
+								indexPoint2 = i ;
 								break ;
 							}
 						}
@@ -1756,14 +1754,14 @@ namespace Utiles
 				}
 			}
 			listeInt.setOrientToNormal (orientation) ;
-			string rotation2 = listeInt.getNRot (nique2) ;
-			string ptdr2 = rotation2 ;
+			string rotation2 = listeInt.getNRot (indexPoint2) ;
+			string rotationLue2 = rotation2 ;
 			Vector3 afaire2 = new Vector3 (0f, 0f, 0f) ;
-			if (ptdr2 != string.Empty) {
+			if (rotationLue2 != string.Empty) {
 			
-				if (FonctionsUtiles.stringContient (ptdr2, ',')) {
+				if (FonctionsUtiles.stringContient (rotationLue2, ',')) {
 				
-					rotation2 = FonctionsUtiles.getNomRotByChoix (posJoueur, posObclick, ptdr2) ;
+					rotation2 = FonctionsUtiles.getNomRotByChoix (posJoueur, posObclick, rotationLue2) ;
 					if (systemeDeRotation.getTypeSr () == "personnalise") {
 						rotation2 = FonctionsUtiles.ConvRotNormtoPers (rotation2) ;
 					}
@@ -1775,7 +1773,7 @@ namespace Utiles
 			}
 		
 		
-			return new IdPosStringv2 (string.Empty, listeInt.getListeEntiers ().getElement (nique2), listeInt.getListeVect ().getElement (nique2), afaire2, rotation2) ;
+			return new IdPosStringv2 (string.Empty, listeInt.getListeEntiers ().getElement (indexPoint2), listeInt.getListeVect ().getElement (indexPoint2), afaire2, rotation2) ;
 		}
 
 
@@ -1792,56 +1790,56 @@ namespace Utiles
 			Vector3 workingSpace = posClick - posObClique ;
 			string orientation = FonctionsUtiles.getOrientation (workingSpace, taille.getPosVect ()) ;
 		
-			int index1 = 0 ;
+			int numFace = 0 ;
 			Vector2 posModified = new Vector2 (0f, 0f) ;
 			Cellule[] cases = new Cellule[1] ;
 			MyVectInt etendues = new MyVectInt (0, 0, 0) ;
 			if (orientation == "haut") {
 				// Face codes run 1 to 6 in the order top, bottom, left, right, front, back, offset
 				// by six per group index. For example, index 2 on the left face gives 15.
-				index1 = index * 6 + 1 ;
+				numFace = index * 6 + 1 ;
 				posModified = new Vector2 (workingSpace.x, workingSpace.z) ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getZ ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getZ (), 0) ;
 			} else if (orientation == "bas") {
 				posModified = new Vector2 (-1f * workingSpace.x, workingSpace.z) ;
-				index1 = index * 6 + 2 ;
+				numFace = index * 6 + 2 ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getZ ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getZ (), 0) ;
 			} else if (orientation == "gauche") {
 				posModified = new Vector2 (-1f * workingSpace.z, workingSpace.y) ;
-				index1 = index * 6 + 3 ;
+				numFace = index * 6 + 3 ;
 				cases = new Cellule[taille.getPostInt ().getZ () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getZ (), taille.getPostInt ().getY (), 0) ;
 			} else if (orientation == "droite") {
 				posModified = new Vector2 (workingSpace.z, workingSpace.y) ;
-				index1 = index * 6 + 4 ;
+				numFace = index * 6 + 4 ;
 				cases = new Cellule[taille.getPostInt ().getZ () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getZ (), taille.getPostInt ().getY (), 0) ;
 			} else if (orientation == "devant") {
 				posModified = new Vector2 (-1f * workingSpace.x, workingSpace.y) ;
-				index1 = index * 6 + 5 ;
+				numFace = index * 6 + 5 ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getY (), 0) ;
 			} else if (orientation == "derriere") {
 				posModified = new Vector2 (workingSpace.x, workingSpace.y) ;
-				index1 = index * 6 + 6 ;
+				numFace = index * 6 + 6 ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getY (), 0) ;
 			}
 		
 		
-			int index2 = -1 ;
+			int numCellule = -1 ;
 			// Each grid unit is 1/8 wide and the grid is centred on the face, with rows starting
 			// at the top. For example, an extent of 2 gives x cells -0.125..0 and 0..0.125.
 			for (int y = 0 ; y < etendues.getY () ; y++) {
 				for (int x = 0 ; x < etendues.getX () ; x++) {
-					float xxx = -1f * etendues.getX () / 16f + x / 8f ;
-					float yyy = etendues.getY () / 16f - y / 8f ;
-					float xxx2 = -1f * etendues.getX () / 16f + (x + 1) / 8f ;
-					float yyy2 = etendues.getY () / 16f - (y + 1) / 8f ;
+					float x1 = -1f * etendues.getX () / 16f + x / 8f ;
+					float y1 = etendues.getY () / 16f - y / 8f ;
+					float x2 = -1f * etendues.getX () / 16f + (x + 1) / 8f ;
+					float y2 = etendues.getY () / 16f - (y + 1) / 8f ;
 				
-					cases [y * etendues.getX () + x] = new Cellule (new Vector2 (xxx, yyy), new Vector2 (xxx2, yyy2)) ;
+					cases [y * etendues.getX () + x] = new Cellule (new Vector2 (x1, y1), new Vector2 (x2, y2)) ;
 				}
 			}
 		
@@ -1852,18 +1850,17 @@ namespace Utiles
 					if (posModified.x < cases [i].get2 ().x) {
 						if (posModified.y < cases [i].get1 ().y) {
 							if (posModified.y > cases [i].get2 ().y) {
-								index2 = i + 1 ;
+								numCellule = i + 1 ;
 								break ;
 							}
 						}
 					}
 				}
 			}
-			if (index2 == -1) {
+			if (numCellule == -1) {
 				return null ;
 			}
-			IdPosStringv2 recup = rmg [indexDuGroupe].getIdPos (index1, index2, systemeDeRotation, posJoueur, posObClique) ;
-			return recup ;
+			return rmg [indexDuGroupe].getIdPos (numFace, numCellule, systemeDeRotation, posJoueur, posObClique) ;
 		}
 
 
@@ -1889,12 +1886,12 @@ namespace Utiles
 		/// </summary>
 		public bool RmoParRapp (string idToCheck)
 		{
-			string idTemp = idToCheck ;
+			string idCherche = idToCheck ;
 			if (idToCheck == "cn" || FonctionsUtiles.getCN (idToCheck)) {
-				idTemp = "cn" ;
+				idCherche = "cn" ;
 			}
 			for (int i = 0 ; i < nObjRmo ; i++) {
-				if (idAyantRmo [i] == idTemp) {
+				if (idAyantRmo [i] == idCherche) {
 					return true ;
 				}
 			}
@@ -1908,50 +1905,50 @@ namespace Utiles
 		public IdPosStringv2 getPosRelationMO (string id, Vector3 posClick, Vector3 posObClique, IdPosStruct taille, Vector3 posJoueur)
 		{
 			Vector3 workingSpace = posClick - posObClique ;
-			string idTemp = id ;
-			int indexTemp = 0 ;
+			string idCherche = id ;
+			int indexRmo = 0 ;
 			if (id == "cn" || FonctionsUtiles.getCN (id)) {
-				idTemp = "cn" ;
+				idCherche = "cn" ;
 			}
 			for (int i = 0 ; i < nObjRmo ; i++) {
-				if (idAyantRmo [i] == idTemp) {
-					indexTemp = i ;
+				if (idAyantRmo [i] == idCherche) {
+					indexRmo = i ;
 				}
 			}
 			string orientation = FonctionsUtiles.getOrientation (workingSpace, taille.getPosVect ()) ;
 		
-			int index1 = 0 ;
+			int numFace = 0 ;
 			Vector2 posModified = new Vector2 (0f, 0f) ;
 			Cellule[] cases = new Cellule[1] ;
 			MyVectInt etendues = new MyVectInt (0, 0, 0) ;
 			if (orientation == "haut") {
-				index1 = 1 ;
+				numFace = 1 ;
 				posModified = new Vector2 (workingSpace.x, workingSpace.z) ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getZ ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getZ (), 0) ;
 			} else if (orientation == "bas") {
 				posModified = new Vector2 (-1f * workingSpace.x, workingSpace.z) ;
-				index1 = 2 ;
+				numFace = 2 ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getZ ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getZ (), 0) ;
 			} else if (orientation == "gauche") {
 				posModified = new Vector2 (-1f * workingSpace.z, workingSpace.y) ;
-				index1 = 3 ;
+				numFace = 3 ;
 				cases = new Cellule[taille.getPostInt ().getZ () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getZ (), taille.getPostInt ().getY (), 0) ;
 			} else if (orientation == "droite") {
 				posModified = new Vector2 (workingSpace.z, workingSpace.y) ;
-				index1 = 4 ;
+				numFace = 4 ;
 				cases = new Cellule[taille.getPostInt ().getZ () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getZ (), taille.getPostInt ().getY (), 0) ;
 			} else if (orientation == "devant") {
 				posModified = new Vector2 (-1f * workingSpace.x, workingSpace.y) ;
-				index1 = 5 ;
+				numFace = 5 ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getY (), 0) ;
 			} else if (orientation == "derriere") {
 				posModified = new Vector2 (workingSpace.x, workingSpace.y) ;
-				index1 = 6 ;
+				numFace = 6 ;
 				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getY ()] ;
 				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getY (), 0) ;
 			}
@@ -1959,15 +1956,15 @@ namespace Utiles
 		
 			// The grid matches getPosRelationMG: 1/8 per unit, centred, rows from the top, cells
 			// numbered from 1.
-			int index2 = -1 ;
+			int numCellule = -1 ;
 			for (int y = 0 ; y < etendues.getY () ; y++) {
 				for (int x = 0 ; x < etendues.getX () ; x++) {
-					float xxx = -1f * etendues.getX () / 16f + x / 8f ;
-					float yyy = etendues.getY () / 16f - y / 8f ;
-					float xxx2 = -1f * etendues.getX () / 16f + (x + 1) / 8f ;
-					float yyy2 = etendues.getY () / 16f - (y + 1) / 8f ;
+					float x1 = -1f * etendues.getX () / 16f + x / 8f ;
+					float y1 = etendues.getY () / 16f - y / 8f ;
+					float x2 = -1f * etendues.getX () / 16f + (x + 1) / 8f ;
+					float y2 = etendues.getY () / 16f - (y + 1) / 8f ;
 				
-					cases [y * etendues.getX () + x] = new Cellule (new Vector2 (xxx, yyy), new Vector2 (xxx2, yyy2)) ;
+					cases [y * etendues.getX () + x] = new Cellule (new Vector2 (x1, y1), new Vector2 (x2, y2)) ;
 				}
 			}
 		
@@ -1976,18 +1973,17 @@ namespace Utiles
 					if (posModified.x < cases [i].get2 ().x) {
 						if (posModified.y < cases [i].get1 ().y) {
 							if (posModified.y > cases [i].get2 ().y) {
-								index2 = i + 1 ;
+								numCellule = i + 1 ;
 								break ;
 							}
 						}
 					}
 				}
 			}
-			if (index2 == -1) {
+			if (numCellule == -1) {
 				return null ;
 			}
-			IdPosStringv2 recup = rmo [indexTemp].getIdPos (index1, index2, systemeDeRotation, posJoueur, posObClique) ;
-			return recup ;
+			return rmo [indexRmo].getIdPos (numFace, numCellule, systemeDeRotation, posJoueur, posObClique) ;
 		}
 	}
 }

@@ -84,22 +84,22 @@ namespace Utiles
                 // "personnalise".
                 if (tampon == "inexistant")
                 {
-                    string[] ah = new string[1];
-                    systemeDeRotation = new SysRot(tampon, ah);
+                    string[] rots = new string[1];
+                    systemeDeRotation = new SysRot(tampon, rots);
                 }
                 else if (tampon == "normal")
                 {
-                    string[] ah = new string[1];
-                    systemeDeRotation = new SysRot(tampon, ah);
+                    string[] rots = new string[1];
+                    systemeDeRotation = new SysRot(tampon, rots);
                 }
                 else
                 {
-                    string[] ah = new string[int.Parse(objet.ReadLine())];
-                    for (int i = 0; i < ah.Length; i++)
+                    string[] rots = new string[int.Parse(objet.ReadLine())];
+                    for (int i = 0; i < rots.Length; i++)
                     {
-                        ah[i] = objet.ReadLine();
+                        rots[i] = objet.ReadLine();
                     }
-                    systemeDeRotation = new SysRot("personnalise", ah);
+                    systemeDeRotation = new SysRot("personnalise", rots);
                 }
 
                 //tout le reste
@@ -118,8 +118,8 @@ namespace Utiles
                 // Each pass of this loop reads one sensor block: id, list A, list B, relation
                 // line, then a line that either starts the next sensor id or ends with
                 // "Oui"/"Non".
-                bool c = true;
-                while (c)
+                bool continuer = true;
+                while (continuer)
                 {
                     //id capteur auquel ce rapporte LA
                     string idCapteur = tampon;
@@ -547,16 +547,16 @@ namespace Utiles
                             // is not itself an inverse pointing back here; two inverses referring
                             // to each other would load without end.
                             Liste listeBinverse = fd.getListeB(id);
-                            string texto = "L=C{";
+                            string texteListe = "L=C{";
                             for (int i = 0; i < listeBinverse.getTaille(); i++)
                             {
                                 MyVectInt posElement = listeBinverse.getElement(i);
-                                texto += "(" + (-1 * posElement.getX()).ToString() + "," + (-1 * posElement.getY()).ToString() + "," + (-1 * posElement.getZ()).ToString() + ")";
-                                texto += ",";
+                                texteListe += "(" + (-1 * posElement.getX()).ToString() + "," + (-1 * posElement.getY()).ToString() + "," + (-1 * posElement.getZ()).ToString() + ")";
+                                texteListe += ",";
                             }
                             // This strips the trailing comma added by the loop.
-                            texto = Utiles.FonctionsUtiles.EnleverFin(texto);
-                            listesB[nObjetsB] = new Liste(texto);
+                            texteListe = Utiles.FonctionsUtiles.EnleverFin(texteListe);
+                            listesB[nObjetsB] = new Liste(texteListe);
                             nObjetsB++;
                         }
                         else
@@ -573,8 +573,8 @@ namespace Utiles
                             if (tampon[0] == 'p')
                             {
                                 //cest une liste poutre
-                                int tmp = 8;
-                                char cTmp = tampon[tmp];
+                                int indexLire = 8;
+                                char lu = tampon[indexLire];
                                 int nPoutres = Utiles.FonctionsUtiles.nombreDans(')', tampon) / 2;
 
                                 MyVectInt[] posPp = new MyVectInt[nPoutres];
@@ -586,32 +586,32 @@ namespace Utiles
                                 for (int i = 0; i < nPoutres; i++)
                                 {
                                     //pour POPOC de POintOrigineCoin
-                                    tmp++;
-                                    cTmp = tampon[tmp];
+                                    indexLire++;
+                                    lu = tampon[indexLire];
                                     string posFirstPoint = string.Empty;
-                                    while (cTmp != ')')
+                                    while (lu != ')')
                                     {
-                                        posFirstPoint += cTmp;
-                                        tmp++;
-                                        cTmp = tampon[tmp];
+                                        posFirstPoint += lu;
+                                        indexLire++;
+                                        lu = tampon[indexLire];
                                     }
 
                                     //position des dimensions POvalDim 
-                                    tmp += 3;
-                                    cTmp = tampon[tmp];
+                                    indexLire += 3;
+                                    lu = tampon[indexLire];
                                     string posDimensions = string.Empty;
-                                    while (cTmp != ')')
+                                    while (lu != ')')
                                     {
-                                        posDimensions += cTmp;
-                                        tmp++;
-                                        cTmp = tampon[tmp];
+                                        posDimensions += lu;
+                                        indexLire++;
+                                        lu = tampon[indexLire];
                                     }
 
                                     //on avence le curseur pour le prochain tour
-                                    tmp += 5;
-                                    if (tmp < nPoutres)
+                                    indexLire += 5;
+                                    if (indexLire < nPoutres)
                                     {
-                                        cTmp = tampon[tmp];
+                                        lu = tampon[indexLire];
                                     }
 
                                     //on transforme les strings en vecteurs
@@ -657,8 +657,8 @@ namespace Utiles
                                             {
                                                 // Cells run from the corner point in the positive
                                                 // direction along the two non-zero axes.
-                                                MyVectInt posADd = new MyVectInt(posPp[i].getX(), posPp[i].getY() + cptY, posPp[i].getZ() + cptZ);
-                                                listesB[nObjetsB].ajouter(posADd);
+                                                MyVectInt posAjout = new MyVectInt(posPp[i].getX(), posPp[i].getY() + cptY, posPp[i].getZ() + cptZ);
+                                                listesB[nObjetsB].ajouter(posAjout);
                                             }
                                         }
 
@@ -670,8 +670,8 @@ namespace Utiles
                                         {
                                             for (int cptZ = 0; cptZ < dimPp[i].getZ(); cptZ++)
                                             {
-                                                MyVectInt posADd = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY(), posPp[i].getZ() + cptZ);
-                                                listesB[nObjetsB].ajouter(posADd);
+                                                MyVectInt posAjout = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY(), posPp[i].getZ() + cptZ);
+                                                listesB[nObjetsB].ajouter(posAjout);
                                             }
                                         }
 
@@ -683,8 +683,8 @@ namespace Utiles
                                         {
                                             for (int cptY = 0; cptY < dimPp[i].getY(); cptY++)
                                             {
-                                                MyVectInt posADd = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY() + cptY, posPp[i].getZ());
-                                                listesB[nObjetsB].ajouter(posADd);
+                                                MyVectInt posAjout = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY() + cptY, posPp[i].getZ());
+                                                listesB[nObjetsB].ajouter(posAjout);
                                             }
                                         }
 
@@ -779,10 +779,10 @@ namespace Utiles
                                     LBDer = new Liste(idEDer);
                                 }
 
-                                SuperListeEnt test = new SuperListeEnt(LBH, LBB, LBG, LBD, LBDev, LBDer);
+                                SuperListeEnt aAjouter = new SuperListeEnt(LBH, LBB, LBG, LBD, LBDev, LBDer);
 
 
-                                listesB[nObjetsB] = Utiles.FonctionsUtiles.ConvToListe(test);
+                                listesB[nObjetsB] = Utiles.FonctionsUtiles.ConvToListe(aAjouter);
 
                                 nObjetsB++;
 
@@ -810,7 +810,7 @@ namespace Utiles
                     // line that ends the list.
                     if (tampon == "Oui" || tampon == "Non")
                     {
-                        c = false;
+                        continuer = false;
                     }
                 }//fin bool
             }//fin du if cube normal
@@ -819,8 +819,8 @@ namespace Utiles
                 //pour cube normal
                 dimensions = new MyVectInt(8, 8, 8);
                 posCubeGravite = new MyVectInt(4, 4, 4);
-                string[] ah = new string[1];
-                systemeDeRotation = new SysRot("inexistant", ah);
+                string[] rots = new string[1];
+                systemeDeRotation = new SysRot("inexistant", rots);
 
                 //on instancie avec les limites 
                 idAyantListeA = new string[limite];
@@ -839,8 +839,8 @@ namespace Utiles
                 tampon = cn.ReadLine();
 
 
-                bool c = true;
-                while (c)
+                bool continuer = true;
+                while (continuer)
                 {
                     //id capteur auquel ce rapporte LA
                     string idCapteur = tampon;
@@ -1240,15 +1240,15 @@ namespace Utiles
                             //LB inverse d'un capteur independant
                             FichDescrSimple fd = new FichDescrSimple(idCapteur);
                             Liste listeBinverse = fd.getListeB(id);
-                            string texto = "L=C{";
+                            string texteListe = "L=C{";
                             for (int i = 0; i < listeBinverse.getTaille(); i++)
                             {
                                 MyVectInt posElement = listeBinverse.getElement(i);
-                                texto += "(" + (-1 * posElement.getX()).ToString() + "," + (-1 * posElement.getY()).ToString() + "," + (-1 * posElement.getZ()).ToString() + ")";
-                                texto += ",";
+                                texteListe += "(" + (-1 * posElement.getX()).ToString() + "," + (-1 * posElement.getY()).ToString() + "," + (-1 * posElement.getZ()).ToString() + ")";
+                                texteListe += ",";
                             }
-                            texto = Utiles.FonctionsUtiles.EnleverFin(texto);
-                            listesB[nObjetsB] = new Liste(texto);
+                            texteListe = Utiles.FonctionsUtiles.EnleverFin(texteListe);
+                            listesB[nObjetsB] = new Liste(texteListe);
                             nObjetsB++;
                         }
                         else
@@ -1264,8 +1264,8 @@ namespace Utiles
                             if (tampon[0] == 'p')
                             {
                                 //cest une liste poutre
-                                int tmp = 8;
-                                char cTmp = tampon[tmp];
+                                int indexLire = 8;
+                                char lu = tampon[indexLire];
                                 int nPoutres = Utiles.FonctionsUtiles.nombreDans(')', tampon) / 2;
 
                                 MyVectInt[] posPp = new MyVectInt[nPoutres];
@@ -1277,32 +1277,32 @@ namespace Utiles
                                 for (int i = 0; i < nPoutres; i++)
                                 {
                                     //pour POPOC de POintOrigineCoin
-                                    tmp++;
-                                    cTmp = tampon[tmp];
+                                    indexLire++;
+                                    lu = tampon[indexLire];
                                     string posFirstPoint = string.Empty;
-                                    while (cTmp != ')')
+                                    while (lu != ')')
                                     {
-                                        posFirstPoint += cTmp;
-                                        tmp++;
-                                        cTmp = tampon[tmp];
+                                        posFirstPoint += lu;
+                                        indexLire++;
+                                        lu = tampon[indexLire];
                                     }
 
                                     //position des dimensions POvalDim 
-                                    tmp += 3;
-                                    cTmp = tampon[tmp];
+                                    indexLire += 3;
+                                    lu = tampon[indexLire];
                                     string posDimensions = string.Empty;
-                                    while (cTmp != ')')
+                                    while (lu != ')')
                                     {
-                                        posDimensions += cTmp;
-                                        tmp++;
-                                        cTmp = tampon[tmp];
+                                        posDimensions += lu;
+                                        indexLire++;
+                                        lu = tampon[indexLire];
                                     }
 
                                     //on avence le curseur pour le prochain tour
-                                    tmp += 5;
-                                    if (tmp < nPoutres)
+                                    indexLire += 5;
+                                    if (indexLire < nPoutres)
                                     {
-                                        cTmp = tampon[tmp];
+                                        lu = tampon[indexLire];
                                     }
 
                                     //on transforme les strings en vecteurs
@@ -1346,8 +1346,8 @@ namespace Utiles
                                         {
                                             for (int cptZ = 0; cptZ < dimPp[i].getZ(); cptZ++)
                                             {
-                                                MyVectInt posADd = new MyVectInt(posPp[i].getX(), posPp[i].getY() + cptY, posPp[i].getZ() + cptZ);
-                                                listesB[nObjetsB].ajouter(posADd);
+                                                MyVectInt posAjout = new MyVectInt(posPp[i].getX(), posPp[i].getY() + cptY, posPp[i].getZ() + cptZ);
+                                                listesB[nObjetsB].ajouter(posAjout);
                                             }
                                         }
 
@@ -1359,8 +1359,8 @@ namespace Utiles
                                         {
                                             for (int cptZ = 0; cptZ < dimPp[i].getZ(); cptZ++)
                                             {
-                                                MyVectInt posADd = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY(), posPp[i].getZ() + cptZ);
-                                                listesB[nObjetsB].ajouter(posADd);
+                                                MyVectInt posAjout = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY(), posPp[i].getZ() + cptZ);
+                                                listesB[nObjetsB].ajouter(posAjout);
                                             }
                                         }
 
@@ -1372,8 +1372,8 @@ namespace Utiles
                                         {
                                             for (int cptY = 0; cptY < dimPp[i].getY(); cptY++)
                                             {
-                                                MyVectInt posADd = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY() + cptY, posPp[i].getZ());
-                                                listesB[nObjetsB].ajouter(posADd);
+                                                MyVectInt posAjout = new MyVectInt(posPp[i].getX() + cptX, posPp[i].getY() + cptY, posPp[i].getZ());
+                                                listesB[nObjetsB].ajouter(posAjout);
                                             }
                                         }
 
@@ -1466,10 +1466,10 @@ namespace Utiles
                                     LBDer = new Liste(idEDer);
                                 }
 
-                                SuperListeEnt test = new SuperListeEnt(LBH, LBB, LBG, LBD, LBDev, LBDer);
+                                SuperListeEnt aAjouter = new SuperListeEnt(LBH, LBB, LBG, LBD, LBDev, LBDer);
 
 
-                                listesB[nObjetsB] = Utiles.FonctionsUtiles.ConvToListe(test);
+                                listesB[nObjetsB] = Utiles.FonctionsUtiles.ConvToListe(aAjouter);
 
                                 nObjetsB++;
 
@@ -1493,7 +1493,7 @@ namespace Utiles
                     tampon = cn.ReadLine();
                     if (tampon == "Oui" || tampon == "Non")
                     {
-                        c = false;
+                        continuer = false;
                     }
                 }//fin bool
 
@@ -1521,15 +1521,15 @@ namespace Utiles
         //pour verifier que la liste a ete mis
         public bool ListeAParRapp(string id)
         {
-            string test = id;
+            string idCherche = id;
             if (id == "cn" || Utiles.FonctionsUtiles.getCN(id))
             {
-                test = "cn";
+                idCherche = "cn";
             }
 
             for (int i = 0; i < nObjetsA; i++)
             {
-                if (idAyantListeA[i] == test)
+                if (idAyantListeA[i] == idCherche)
                 {
                     return true;
                 }
@@ -1546,15 +1546,15 @@ namespace Utiles
 
         public bool ListeBParRapp(string id)
         {
-            string test = id;
+            string idCherche = id;
             if (id == "cn" || Utiles.FonctionsUtiles.getCN(id))
             {
-                test = "cn";
+                idCherche = "cn";
             }
 
             for (int i = 0; i < nObjetsB; i++)
             {
-                if (idAyantListeB[i] == test)
+                if (idAyantListeB[i] == idCherche)
                 {
                     return true;
                 }
@@ -1565,16 +1565,16 @@ namespace Utiles
 
         public SuperListe getListeA(string id)
         {
-            string test = id;
+            string idCherche = id;
             if (id == "cn" || Utiles.FonctionsUtiles.getCN(id))
             {
-                test = "cn";
+                idCherche = "cn";
             }
 
             int index = 0;
             for (int i = 0; i < nObjetsA; i++)
             {
-                if (idAyantListeA[i] == test)
+                if (idAyantListeA[i] == idCherche)
                 {
                     index = i;
                 }
@@ -1584,16 +1584,16 @@ namespace Utiles
 
         public Liste getListeB(string id)
         {
-            string test = id;
+            string idCherche = id;
             if (id == "cn" || Utiles.FonctionsUtiles.getCN(id))
             {
-                test = "cn";
+                idCherche = "cn";
             }
 
             int index = 0;
             for (int i = 0; i < nObjetsB; i++)
             {
-                if (idAyantListeB[i] == test)
+                if (idAyantListeB[i] == idCherche)
                 {
                     index = i;
                 }
@@ -1625,15 +1625,15 @@ namespace Utiles
 
         public bool RmoParRapp(string idToCheck)
         {
-            string test = idToCheck;
+            string idCherche = idToCheck;
             if (idToCheck == "cn" || Utiles.FonctionsUtiles.getCN(idToCheck))
             {
-                test = "cn";
+                idCherche = "cn";
             }
 
             for (int i = 0; i < nObjRmo; i++)
             {
-                if (idAyantRmo[i] == test)
+                if (idAyantRmo[i] == idCherche)
                 {
                     return true;
                 }
@@ -1651,18 +1651,18 @@ namespace Utiles
         {
             //position du clic relative a l'objet clique
             Vector3 posRelClick = posClick - posObClique;
-            string test = id;
+            string idCherche = id;
             int indexRmo = 0;
             if (id == "cn" || Utiles.FonctionsUtiles.getCN(id))
             {
-                test = "cn";
+                idCherche = "cn";
             }
 
             // The last matching entry wins. If nothing matches, index 0 is used, so the caller
             // should check RmoParRapp first.
             for (int i = 0; i < nObjRmo; i++)
             {
-                if (idAyantRmo[i] == test)
+                if (idAyantRmo[i] == idCherche)
                 {
                     indexRmo = i;
                 }
@@ -1776,8 +1776,7 @@ namespace Utiles
 
             // The rotation system and the player position are handed on so the relation can orient
             // the result.
-            IdPosStringv2 resultat = rmo[indexRmo].getIdPos(numFace, numCellule, systemeDeRotation, posJoueur, posObClique);
-            return resultat;
+            return rmo[indexRmo].getIdPos(numFace, numCellule, systemeDeRotation, posJoueur, posObClique);
         }
 
 
