@@ -125,24 +125,24 @@ namespace smanag{
 			
 			// Neighbours sit 8 grid units away at the same Y. Pieces above or below are not
 			// refreshed.
-			int contenu = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX() , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()+8  )  );
-			if(contenu != -1){
-				stairs[contenu].GetComponent<stairSpec>().majMod();
+			int indVoisin = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX() , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()+8  )  );
+			if(indVoisin != -1){
+				stairs[indVoisin].GetComponent<stairSpec>().majMod();
 			}
 			
-			contenu = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX() , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()-8  )  );
-			if(contenu != -1){
-				stairs[contenu].GetComponent<stairSpec>().majMod();
+			indVoisin = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX() , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()-8  )  );
+			if(indVoisin != -1){
+				stairs[indVoisin].GetComponent<stairSpec>().majMod();
 			}
 			
-			contenu = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX()+8 , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()  )  );
-			if(contenu != -1){
-				stairs[contenu].GetComponent<stairSpec>().majMod();
+			indVoisin = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX()+8 , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()  )  );
+			if(indVoisin != -1){
+				stairs[indVoisin].GetComponent<stairSpec>().majMod();
 			}
 			
-			contenu = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX()-8 , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()  )  );
-			if(contenu != -1){
-				stairs[contenu].GetComponent<stairSpec>().majMod();
+			indVoisin = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX()-8 , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()  )  );
+			if(indVoisin != -1){
+				stairs[indVoisin].GetComponent<stairSpec>().majMod();
 			}
 			
 		}
@@ -153,34 +153,34 @@ namespace smanag{
 		/// removed before neighbours refresh, so they no longer find it.
 		/// </summary>
 		public static void enlever(GameObject ob){
-			int pos = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX() , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()));
+			int ind = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX() , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()));
 			
 			
 			// All three lists are removed together to keep their indices aligned.
-			stairs.RemoveAt(pos);
-			posStairs.RemoveAt(pos);
-			nomConfRot.RemoveAt(pos);
+			stairs.RemoveAt(ind);
+			posStairs.RemoveAt(ind);
+			nomConfRot.RemoveAt(ind);
 			
 			
 			
-			int contenu = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX() , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()+8  )  );
-			if(contenu != -1){
-				stairs[contenu].GetComponent<stairSpec>().majMod();
+			int indVoisin = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX() , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()+8  )  );
+			if(indVoisin != -1){
+				stairs[indVoisin].GetComponent<stairSpec>().majMod();
 			}
 			
-			contenu = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX() , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()-8  )  );
-			if(contenu != -1){
-				stairs[contenu].GetComponent<stairSpec>().majMod();
+			indVoisin = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX() , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()-8  )  );
+			if(indVoisin != -1){
+				stairs[indVoisin].GetComponent<stairSpec>().majMod();
 			}
 			
-			contenu = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX()+8 , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()  )  );
-			if(contenu != -1){
-				stairs[contenu].GetComponent<stairSpec>().majMod();
+			indVoisin = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX()+8 , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()  )  );
+			if(indVoisin != -1){
+				stairs[indVoisin].GetComponent<stairSpec>().majMod();
 			}
 			
-			contenu = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX()-8 , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()  )  );
-			if(contenu != -1){
-				stairs[contenu].GetComponent<stairSpec>().majMod();
+			indVoisin = contient(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX()-8 , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()  )  );
+			if(indVoisin != -1){
+				stairs[indVoisin].GetComponent<stairSpec>().majMod();
 			}
 			
 		}
@@ -226,26 +226,26 @@ namespace smanag{
 		/// </summary>
 		public static Material getMat(int forme , string id){
 			
-			int val = 0 ;
+			int ind = 0 ;
 			
 			for(int i = 0 ; i < idsSta.Length ; i ++){
 				
 				if(id == idsSta[i]){
-					val = i ;
+					ind = i ;
 					break;
 				}
 				
 			}
 			
 			if(forme == 1){
-				return matsf1Sta[val];
+				return matsf1Sta[ind];
 			}
 			
 			if(forme == 2){
-				return matsf2Sta[val];
+				return matsf2Sta[ind];
 			}
 			
-			return matsf3Sta[val];
+			return matsf3Sta[ind];
 			
 		}
 		

@@ -118,25 +118,25 @@ namespace smanag
 			posStairs.RemoveAt (ind);
 			nomConfRot.RemoveAt (ind);
 
-			int ind2;
-			ind2 = contient (new Utiles.MyVectInt (ob.GetComponent<ObjBasicScript> ().getPosInt ().getX (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getY (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getZ () + 8));
-			if (ind2 != -1) {
-				stairs [ind2].GetComponent<stairSpec> ().maj ();
+			int indVoisin;
+			indVoisin = contient (new Utiles.MyVectInt (ob.GetComponent<ObjBasicScript> ().getPosInt ().getX (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getY (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getZ () + 8));
+			if (indVoisin != -1) {
+				stairs [indVoisin].GetComponent<stairSpec> ().maj ();
 			}
 
-			ind2 = contient (new Utiles.MyVectInt (ob.GetComponent<ObjBasicScript> ().getPosInt ().getX (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getY (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getZ () - 8));
-			if (ind2 != -1) {
-				stairs [ind2].GetComponent<stairSpec> ().maj ();
+			indVoisin = contient (new Utiles.MyVectInt (ob.GetComponent<ObjBasicScript> ().getPosInt ().getX (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getY (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getZ () - 8));
+			if (indVoisin != -1) {
+				stairs [indVoisin].GetComponent<stairSpec> ().maj ();
 			}
 
-			ind2 = contient (new Utiles.MyVectInt (ob.GetComponent<ObjBasicScript> ().getPosInt ().getX () + 8, ob.GetComponent<ObjBasicScript> ().getPosInt ().getY (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getZ ()));
-			if (ind2 != -1) {
-				stairs [ind2].GetComponent<stairSpec> ().maj ();
+			indVoisin = contient (new Utiles.MyVectInt (ob.GetComponent<ObjBasicScript> ().getPosInt ().getX () + 8, ob.GetComponent<ObjBasicScript> ().getPosInt ().getY (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getZ ()));
+			if (indVoisin != -1) {
+				stairs [indVoisin].GetComponent<stairSpec> ().maj ();
 			}
 
-			ind2 = contient (new Utiles.MyVectInt (ob.GetComponent<ObjBasicScript> ().getPosInt ().getX () - 8, ob.GetComponent<ObjBasicScript> ().getPosInt ().getY (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getZ ()));
-			if (ind2 != -1) {
-				stairs [ind2].GetComponent<stairSpec> ().maj ();
+			indVoisin = contient (new Utiles.MyVectInt (ob.GetComponent<ObjBasicScript> ().getPosInt ().getX () - 8, ob.GetComponent<ObjBasicScript> ().getPosInt ().getY (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getZ ()));
+			if (indVoisin != -1) {
+				stairs [indVoisin].GetComponent<stairSpec> ().maj ();
 			}
 
 		}
