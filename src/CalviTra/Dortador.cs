@@ -168,38 +168,37 @@ namespace CalviTra
 			// For each bar slot in order, a fixed-width id is read; one starting with 'n' marks an
 			// empty slot.
 			for(int i=0;i<nObjBarre + nOutilBarre;i++){ 
-				string val=string.Empty;
+				string idCase=string.Empty;
 				for(int j=0;j<l_maxId;j++){
-					val+=ligne[indexLigne];
+					idCase+=ligne[indexLigne];
 					indexLigne++;
 				}
-				if(val[0]!='n'){ //ce n'est pas un objet destiné aux boutons non-initialisés
-					boutonBar[i].SendMessage("changerId",val);
+				if(idCase[0]!='n'){ //ce n'est pas un objet destiné aux boutons non-initialisés
+					boutonBar[i].SendMessage("changerId",idCase);
 				}
 				else{
 					boutonBar[i].SendMessage("changerId",string.Empty);
 				}
 			}
-            int indLigne = indexLigne;
 
 			
 			// One character after the bar ids is skipped; the rest holds three comma-separated bar
 			// positions: the selected item, the selected tool, and the texture slot.
-			string objSel=FonctionsUtiles.getLast(ligne,indLigne+1); //la dernière ligne
+			string objSel=FonctionsUtiles.getLast(ligne,indexLigne+1); //la dernière ligne
 
 
 
-			string[] idsSelInit=FonctionsUtiles.couper(objSel,',',3);//les valeurs dans le fichier sont séparées par des virgules
+			string[] posSelInit=FonctionsUtiles.couper(objSel,',',3);//les valeurs dans le fichier sont séparées par des virgules
 			string[] idsSelDePart=new string[3]; //un tableau de trois id
-			int poscase=int.Parse(idsSelInit[0]);
+			int poscase=int.Parse(posSelInit[0]);
 			numObjSel=poscase;
 			boutonBar[poscase].SendMessage("selectionner",true); //on met ça sélectionné, c'est le premier appelé donc aucun risque de ne pas être sélectionné à la fin
 			idsSelDePart[0]=boutonBar[poscase].GetComponent<ScriptBouton>().getId(); //on prend l'id du bouton à poscase
-			poscase=int.Parse(idsSelInit[1]);
+			poscase=int.Parse(posSelInit[1]);
 			numOutSel=poscase;
 			boutonBar[poscase].SendMessage("selectionner",true); //on met ça sélectionné, c'est le premier appelé donc aucun risque de ne pas être sélectionné à la fin
 			idsSelDePart[1]=boutonBar[poscase].GetComponent<ScriptBouton>().getId(); //on prend l'id du bouton à poscase
-			poscase=int.Parse(idsSelInit[2]);
+			poscase=int.Parse(posSelInit[2]);
 			// The texture position is only used for its id and is not selected.
 			idsSelDePart[2]=boutonBar[poscase].GetComponent<ScriptBouton>().getId(); //on prend l'id du bouton à poscase, vu que c'est texture
 
