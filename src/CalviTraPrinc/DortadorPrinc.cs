@@ -68,9 +68,9 @@ namespace CalviTraPrinc
 		void selInv (string[] nid)
 		{
 			string id = nid[1];
-			int appel = int.Parse(nid[0]);
+			int numCase = int.Parse(nid[0]);
 
-			if(appel < nObjInv)//objet
+			if(numCase < nObjInv)//objet
 			{
 				// An empty id means an empty slot, so the preview is cleared instead.
 				if(id != string.Empty)
@@ -153,9 +153,9 @@ namespace CalviTraPrinc
 		public void MyStart ()
 		{
 			MiniaturesStatic = new Sprite[Miniatures.Length];
-			for(int i5 =0; i5 < Miniatures.Length; i5++)
+			for(int i =0; i < Miniatures.Length; i++)
 			{
-				MiniaturesStatic[i5] = Miniatures[i5];
+				MiniaturesStatic[i] = Miniatures[i];
 			}
 			transparentStatic = transparent;
 
@@ -163,13 +163,13 @@ namespace CalviTraPrinc
 
 			inventaire.SetActive (true);
 			
-			string majId = Utiles.FonctionsUtiles.obtenirMaxIdInv().ToString();
-			int i3 = majId.Length-1;
+			string maxId = Utiles.FonctionsUtiles.obtenirMaxIdInv().ToString();
+			int l_maxId = maxId.Length-1;
 			
 			// Slot numbers are global: items use 0..nObjInv-1 and tools follow from nObjInv.
-			for(int i4=0; i4< nObjInv+nOutInv; i4++)
+			for(int i=0; i< nObjInv+nOutInv; i++)
 			{
-				boutonInv[i4].SendMessage("changeNum" , i4);
+				boutonInv[i].SendMessage("changeNum" , i);
 			}
 
 			string cheminRess = smp.getMode();
@@ -184,29 +184,29 @@ namespace CalviTraPrinc
 
 			StreamReader invFichier = new StreamReader (cheminRess + "Map" + smp.getNombreNiveaux() + "/inventaire.txt");
 			//on vide le texte
-			string t = string.Empty;
-			int i = 0;
-			int i2 = 0;
+			string ligne = string.Empty;
+			int iObj = 0;
+			int iTool = 0;
 			//on rempli le texte avec le premier objet
-			t = invFichier.ReadLine ();
+			ligne = invFichier.ReadLine ();
 			string lignetype = string.Empty;
-			while (t != null)
+			while (ligne != null)
 			{
 				//on ai un objet du texte
-				StreamReader texte = new StreamReader (cheminRess + t + ".txt");
+				StreamReader texte = new StreamReader (cheminRess + ligne + ".txt");
 				
 				lignetype = texte.ReadLine ();
 				// "objet" and "texture" entries go to the items tab and every other type goes to
 				// tools. Item entries must not exceed nObjInv, or they run into the tool slots.
 				if(lignetype == "objet" || lignetype == "texture")
 				{
-					boutonInv[i].SendMessage("changerId" , t);
-					i++;
+					boutonInv[iObj].SendMessage("changerId" , ligne);
+					iObj++;
 				}
 				else
 				{
-					boutonInv[i2+nObjInv].SendMessage("changerId" , t);
-					i2++;
+					boutonInv[iTool+nObjInv].SendMessage("changerId" , ligne);
+					iTool++;
 				}
 				
 				
@@ -215,16 +215,16 @@ namespace CalviTraPrinc
 				
 				
 				
-				t = invFichier.ReadLine ();
+				ligne = invFichier.ReadLine ();
 			}
 			//remettre les items de l'inventaire au depart
-			for(; i < nObjInv; i++)
+			for(; iObj < nObjInv; iObj++)
 			{
-				boutonInv[i].SendMessage("changerId" , string.Empty);
+				boutonInv[iObj].SendMessage("changerId" , string.Empty);
 			}
-			for(; i2 < nOutInv; i2++)
+			for(; iTool < nOutInv; iTool++)
 			{
-				boutonInv[i2+nObjInv].SendMessage("changerId" , string.Empty);
+				boutonInv[iTool+nObjInv].SendMessage("changerId" , string.Empty);
 			}
 			
 			
