@@ -234,49 +234,49 @@ namespace CalviTraPrinc
 			//debloques
 			allDeb = false;
 			
-			StreamReader INVA = new StreamReader(cheminRess + "Map" + smp.getNombreNiveaux() + "/inventaire.txt");
-			string INVAT = INVA.ReadLine();
+			StreamReader invObsFichier = new StreamReader(cheminRess + "Map" + smp.getNombreNiveaux() + "/inventaire.txt");
+			string ligneObs = invObsFichier.ReadLine();
 			
-			string tab3 = INVAT;
+			string chaineObs = ligneObs;
 
-			INVAT = INVA.ReadLine();
+			ligneObs = invObsFichier.ReadLine();
 			
-			while(INVAT != null)
+			while(ligneObs != null)
 			{
-				tab3+=",";
-				tab3+=INVAT;
+				chaineObs+=",";
+				chaineObs+=ligneObs;
 				
-				INVAT = INVA.ReadLine();
+				ligneObs = invObsFichier.ReadLine();
 			}
 			
 			// Splits on commas, giving commas+1 ids, one per line of the file.
-			string[] idObserves = Utiles.FonctionsUtiles.couper(tab3,',',Utiles.FonctionsUtiles.nombreDans(',',tab3)+1);
+			string[] idObserves = Utiles.FonctionsUtiles.couper(chaineObs,',',Utiles.FonctionsUtiles.nombreDans(',',chaineObs)+1);
 			
 
 			
-			INVA.Close();
-			INVA.Dispose();
+			invObsFichier.Close();
+			invObsFichier.Dispose();
 
 			int numNivMaxObserve = 0;
-			StreamReader SAVEPART = new StreamReader(cheminRess+"save.txt");
+			StreamReader saveFichier = new StreamReader(cheminRess+"save.txt");
 			
-			string lignetes = SAVEPART.ReadLine();
+			string ligneSave = saveFichier.ReadLine();
 			
-			lignetes = SAVEPART.ReadLine();
+			ligneSave = saveFichier.ReadLine();
 			
-			// Skips two lines, then checks the next six. The first one starting with 'B' at i6
-			// gives level i6-1, e.g. the third gives 2. Each line read must be non-empty.
-			for(int i6 = 1; 7 > i6; i6++)
+			// Skips two lines, then checks the next six. The first one starting with 'B' at numLigne
+			// gives level numLigne-1, e.g. the third gives 2. Each line read must be non-empty.
+			for(int numLigne = 1; 7 > numLigne; numLigne++)
 			{
-				lignetes = SAVEPART.ReadLine();
+				ligneSave = saveFichier.ReadLine();
 				
-				if(lignetes[0] == 'B')
+				if(ligneSave[0] == 'B')
 				{
-					numNivMaxObserve = i6-1;
+					numNivMaxObserve = numLigne-1;
 					break;
 				}
 			}
-			SAVEPART.Close();
+			saveFichier.Close();
 			
 			// Gives 6 when no 'B' line was found, and also when the first checked line starts with
 			// 'B'.
@@ -286,27 +286,27 @@ namespace CalviTraPrinc
 			}
 			
 			
-			StreamReader INVB = new StreamReader(cheminRess + "Map" + numNivMaxObserve + "/inventaire.txt");
-			string INVBT = INVB.ReadLine();
+			StreamReader invDebFichier = new StreamReader(cheminRess + "Map" + numNivMaxObserve + "/inventaire.txt");
+			string ligneDeb = invDebFichier.ReadLine();
 			
-			string tab4 = INVBT;
+			string chaineDeb = ligneDeb;
 			
-			INVBT = INVB.ReadLine();
+			ligneDeb = invDebFichier.ReadLine();
 			
-			while(INVBT != null)
+			while(ligneDeb != null)
 			{
-				tab4+=",";
-				tab4+=INVBT;
+				chaineDeb+=",";
+				chaineDeb+=ligneDeb;
 				
-				INVBT = INVB.ReadLine();
+				ligneDeb = invDebFichier.ReadLine();
 			}
 			
-			string[] idDebloque = Utiles.FonctionsUtiles.couper(tab4,',',Utiles.FonctionsUtiles.nombreDans(',',tab4)+1);
+			string[] idDebloque = Utiles.FonctionsUtiles.couper(chaineDeb,',',Utiles.FonctionsUtiles.nombreDans(',',chaineDeb)+1);
 			
 			
 			
-			INVB.Close();
-			INVB.Dispose();
+			invDebFichier.Close();
+			invDebFichier.Dispose();
 			
 			// Each level's list is assumed to contain the lower levels' ids, so equal counts mean
 			// nothing is locked.
@@ -319,26 +319,26 @@ namespace CalviTraPrinc
 				
 				tabIdBloqu = new string[idObserves.Length - idDebloque.Length];
 				
-				for(int i7=0; i7 < tabIdBloqu.Length; i7++)
+				for(int iBloqu=0; iBloqu < tabIdBloqu.Length; iBloqu++)
 				{
-					for(int i8 = 0; i8 < idObserves.Length; i8++)
+					for(int iObs = 0; iObs < idObserves.Length; iObs++)
 					{
-						bool ices = false;
-						for(int i9 = 0; i9 < idDebloque.Length; i9++)
+						bool debloque = false;
+						for(int iDeb = 0; iDeb < idDebloque.Length; iDeb++)
 						{
-							if(idObserves[i8] == idDebloque[i9])
+							if(idObserves[iObs] == idDebloque[iDeb])
 							{
-								ices = true;
+								debloque = true;
 								break;
 							}
 						}
 						
-						if(!ices)
+						if(!debloque)
 						{
-							tabIdBloqu[i7] = idObserves[i8];
+							tabIdBloqu[iBloqu] = idObserves[iObs];
 							// Overwrites the id with one already unlocked, so the next pass skips
 							// it. For example, observed a,b,c,d with a,b unlocked gives c,d.
-							idObserves[i8] = idDebloque[0];
+							idObserves[iObs] = idDebloque[0];
 							break;
 						}
 					}
@@ -348,33 +348,33 @@ namespace CalviTraPrinc
 				tabNumNivs = new string[tabIdBloqu.Length];
 				
 				
-				for(int i7=0; i7 < tabIdBloqu.Length; i7++)
+				for(int iBloqu=0; iBloqu < tabIdBloqu.Length; iBloqu++)
 				{
 					// The first later level whose list has the id is the one that unlocks it. If
 					// no level has it, its entry stays null.
-					for(int i8 = numNivMaxObserve+1; i8 < smp.getNombreNiveaux()+1; i8++)
+					for(int numNiv = numNivMaxObserve+1; numNiv < smp.getNombreNiveaux()+1; numNiv++)
 					{
-						StreamReader INVC = new StreamReader(cheminRess + "Map" + i8 + "/inventaire.txt");
-						string INVCT = INVC.ReadLine();
+						StreamReader invNivFichier = new StreamReader(cheminRess + "Map" + numNiv + "/inventaire.txt");
+						string ligneNiv = invNivFichier.ReadLine();
 						
-						bool ices = true;
+						bool absent = true;
 						
-						while(INVCT != null)
+						while(ligneNiv != null)
 						{
-							if(tabIdBloqu[i7] == INVCT)
+							if(tabIdBloqu[iBloqu] == ligneNiv)
 							{
-								ices = false;
-								tabNumNivs[i7] = i8.ToString();
+								absent = false;
+								tabNumNivs[iBloqu] = numNiv.ToString();
 								break;
 							}
 							
-							INVCT = INVC.ReadLine();
+							ligneNiv = invNivFichier.ReadLine();
 						}
 						
-						INVC.Close();
-						INVC.Dispose();
+						invNivFichier.Close();
+						invNivFichier.Dispose();
 						
-						if(!ices)
+						if(!absent)
 						{
 							break;
 						}
