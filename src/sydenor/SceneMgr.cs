@@ -64,18 +64,18 @@ namespace sydenor
                     for (; (dplt + i.ToString()).Length < carMaxGroupes; dplt += "0") ;
                     toExt[i] = "Ressources/groupes/" + dplt + i.ToString() + ".txt";
                 }
-                int zero = 0;
+                int decalage = 0;
                 // chemins pour chaque fichier .txt de chaque niveau a decopier sur le telephone
                 for (int i = 0; i < nombreNiveaux; i++)
                 {
-                    // zero grows by 4 each pass, so level i fills slots nGroupes + 5i to nGroupes
+                    // decalage grows by 4 each pass, so level i fills slots nGroupes + 5i to nGroupes
                     // + 5i + 4. With 3 groups, level 0 takes 3 to 7 and level 1 takes 8 to 12.
-                    toExt[i + nGroupes + zero] = "Ressources/Map" + (i + 1) + "/correction.txt";
-                    toExt[i + nGroupes + zero + 1] = "Ressources/Map" + (i + 1) + "/initial.txt";
-                    toExt[i + nGroupes + zero + 2] = "Ressources/Map" + (i + 1) + "/inventaire.txt";
-                    toExt[i + nGroupes + zero + 3] = "Ressources/Map" + (i + 1) + "/map.txt";
-                    toExt[i + nGroupes + zero + 4] = "Ressources/Map" + (i + 1) + "/modele.txt";
-                    zero += 4;
+                    toExt[i + nGroupes + decalage] = "Ressources/Map" + (i + 1) + "/correction.txt";
+                    toExt[i + nGroupes + decalage + 1] = "Ressources/Map" + (i + 1) + "/initial.txt";
+                    toExt[i + nGroupes + decalage + 2] = "Ressources/Map" + (i + 1) + "/inventaire.txt";
+                    toExt[i + nGroupes + decalage + 3] = "Ressources/Map" + (i + 1) + "/map.txt";
+                    toExt[i + nGroupes + decalage + 4] = "Ressources/Map" + (i + 1) + "/modele.txt";
+                    decalage += 4;
                 }
 
                 // chemins pour chaque fichier .txt d'element a decopier sur le telephone
@@ -227,9 +227,9 @@ namespace sydenor
                 csgaNum = 3;
                 return true;
             }
-            // The integer Random.Range excludes its upper bound, so US is 1, 2 or 3.
-            int US = UnityEngine.Random.Range(1, 4);
-            if (US == 1) //1/3
+            // The integer Random.Range excludes its upper bound, so tirage is 1, 2 or 3.
+            int tirage = UnityEngine.Random.Range(1, 4);
+            if (tirage == 1) //1/3
             {
                 csgaNum = 3;
                 return true;
@@ -249,8 +249,8 @@ namespace sydenor
                 cspaNum = 3;
                 return true;
             }
-            int US = UnityEngine.Random.Range(1, 4);
-            if (US == 1) //1/3
+            int tirage = UnityEngine.Random.Range(1, 4);
+            if (tirage == 1) //1/3
             {
                 cspaNum = 3;
                 return true;
@@ -304,9 +304,9 @@ namespace sydenor
                 // added.
                 if (Utiles.FonctionsUtiles.nombreDans(',', informations[2]) == 4)
                 {
-                    string[] br = Utiles.FonctionsUtiles.couper(informations[2], ',', 5);
-                    string[] brMod = {br[1], br[2], br[3], br[4], sceneName};
-                    informations[2] = string.Empty + brMod[0] + "," + brMod[1] + "," + brMod[2] + "," + brMod[3] + "," + brMod[4];
+                    string[] scenes = Utiles.FonctionsUtiles.couper(informations[2], ',', 5);
+                    string[] scenesMod = {scenes[1], scenes[2], scenes[3], scenes[4], sceneName};
+                    informations[2] = string.Empty + scenesMod[0] + "," + scenesMod[1] + "," + scenesMod[2] + "," + scenesMod[3] + "," + scenesMod[4];
                 }
                 else
                 {
@@ -573,9 +573,9 @@ namespace sydenor
                 // missing from the map counts as one error.
                 mapTotale mp = new mapTotale(lvlFolder+"map.txt");
                 mapTotale md = new mapTotale(lvlFolder+"modele.txt");
-                int nNdAPa = md.getNombreEL(); // le nombre d'element attendu
+                int nElModele = md.getNombreEL(); // le nombre d'element attendu
                 int nErCom = 0;
-                for (int i = 0; i < nNdAPa; i++)
+                for (int i = 0; i < nElModele; i++)
                 {
                     if (!mp.isIn(md.getElement(i)))
                     {
@@ -600,7 +600,7 @@ namespace sydenor
                 int nElInit = mpi.getNombreEL();
                 // Only the elements the player had to add count toward the percentage. Example:
                 // model 20, initial 10, 1 error give 100 * (10 - 1) / 10 = 90.
-                int nElCor = nNdAPa - nElInit;
+                int nElCor = nElModele - nElInit;
                 // If the model and the initial map have the same number of elements, this float
                 // division is by zero and gives infinity or NaN, not an exception; a NaN result
                 // fails every comparison below.
@@ -641,10 +641,10 @@ namespace sydenor
                         modifSaveFile(3, 1, 'D');
                     }else{
                         for(int n = 0; n < nombreNiveaux; n++){
-                            int lvl2 = n + 1;
-                            string saveSMol = getFileSaveLine(lvl2);
-                            if(saveSMol[0] == 'B'){
-                                modifSaveFile(lvl2, 1, 'D');
+                            int numNiv = n + 1;
+                            string ligneSave = getFileSaveLine(numNiv);
+                            if(ligneSave[0] == 'B'){
+                                modifSaveFile(numNiv, 1, 'D');
                                 break;
                             }
                         }
@@ -668,10 +668,10 @@ namespace sydenor
                 if(mode == "mobile"){
                     Application.OpenURL("market://details?id=com.example.puzzlegame");
                 }
-                string[] sv = System.IO.File.ReadAllLines(getRessourcesFolder() + "others.txt");
-                sv[0] = "15"; // si le nombre d'utilisation du bouton est depasse 15, on met quand meme dans le menu vote (en cas d'erreur)
-                sv[1] = "block";
-                System.IO.File.WriteAllLines(getRessourcesFolder() + "others.txt", sv);
+                string[] othlines = System.IO.File.ReadAllLines(getRessourcesFolder() + "others.txt");
+                othlines[0] = "15"; // si le nombre d'utilisation du bouton est depasse 15, on met quand meme dans le menu vote (en cas d'erreur)
+                othlines[1] = "block";
+                System.IO.File.WriteAllLines(getRessourcesFolder() + "others.txt", othlines);
             }else if(sceneAct == "game" && fonction == "info"){
                 menuPrec = menuAct;
                 menuAct = "info";
@@ -711,23 +711,23 @@ namespace sydenor
         {
             string[] lines = System.IO.File.ReadAllLines(getRessourcesFolder() + "save.txt");
             string ligneAMod = lines[lvlAMod + 1];
-            int idtomod = 0;
+            int posAMod = 0;
             if (idMod == 2)
             {
-                idtomod = 2;
+                posAMod = 2;
             }
             else if (idMod == 3)
             {
-                idtomod = 4;
+                posAMod = 4;
             }
             else if(idMod == 4)
             {
-                idtomod = 6;
+                posAMod = 6;
             }
             StringBuilder sb = new StringBuilder(ligneAMod);
             // The line must be long enough to hold the chosen position, or the StringBuilder
             // throws.
-            sb[idtomod] = nouvVal;
+            sb[posAMod] = nouvVal;
             ligneAMod = sb.ToString();
             lines[lvlAMod + 1] = ligneAMod;
             System.IO.File.WriteAllLines(getRessourcesFolder() + "save.txt", lines);
@@ -737,8 +737,7 @@ namespace sydenor
         {
             string[] lines = System.IO.File.ReadAllLines(getRessourcesFolder() + "save.txt");
             // Uses the same offset of one line as modifSaveFile.
-            string ligne = lines[niveau + 1];
-            return ligne;
+            return lines[niveau + 1];
         }
 
         public static ResConfiguration getResConf()
@@ -762,10 +761,10 @@ namespace sydenor
             return ecranConfGame;
         }
 
-        public static void setEcranConf(string nec)
+        public static void setEcranConf(string nouvEcran)
         {
-            // on change l'ecran config par l'ecran nec
-            ecranConfGame = nec;
+            // on change l'ecran config par l'ecran nouvEcran
+            ecranConfGame = nouvEcran;
         }
 
         public static void RequestInterstitial()
