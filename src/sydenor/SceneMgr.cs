@@ -832,32 +832,32 @@ namespace sydenor
             fovG = fovs[0];
             fovD = fovs[2];
             champDeVision = fovs[1];
-            bool doit = false;
+            bool ecrireDefaut = false;
             string recu = reader.ReadLine();
             if(recu != "pas encore"){
-                float tmp = champDeVision;
+                float champDefaut = champDeVision;
                 champDeVision = float.Parse(recu);
                 // A stored value outside the range for this screen is replaced by the default.
                 if(champDeVision > fovD || champDeVision < fovG){
-                    champDeVision = tmp;
+                    champDeVision = champDefaut;
                 }
             }else{
                 // On first use the computed default is written back to the file below.
-                doit = true;
+                ecrireDefaut = true;
             }
-            string nbJet = reader.ReadLine();
+            string ligneObjOut = reader.ReadLine();
             // 1 means "objet" and 0 "outil"; any other number gives "none".
-            if (Int32.Parse(nbJet) == 1)
+            if (Int32.Parse(ligneObjOut) == 1)
             {
                 objetOuOutil = "objet";
-            }else if(Int32.Parse(nbJet) == 0){
+            }else if(Int32.Parse(ligneObjOut) == 0){
                 objetOuOutil = "outil";
             }else{
                 objetOuOutil = "none";
             }
             reader.Close();
             reader.Dispose();
-            if(doit){
+            if(ecrireDefaut){
                 reader = new StreamReader(pathParams);
                 string[] lines = new string[5];
                 for(int i = 0; i < 5; i++){
@@ -868,12 +868,12 @@ namespace sydenor
                 lines[3] = champDeVision.ToString();
                 reader.Close();
                 reader.Dispose();
-                StreamWriter writer2 = new StreamWriter(pathParams);
+                StreamWriter writer = new StreamWriter(pathParams);
                 for(int i = 0; i < 5; i++){
-                    writer2.WriteLine(lines[i]);
+                    writer.WriteLine(lines[i]);
                 }
-                writer2.Close();
-                writer2.Dispose();
+                writer.Close();
+                writer.Dispose();
             }
         }
 
