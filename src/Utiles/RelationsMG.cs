@@ -13,7 +13,7 @@ namespace Utiles
 		private Vector3[] posVect;
 		private string[] rot;
 		private int nbFacesInserees=0;
-		private int MAX_ELEMENTS_GROUP = FonctionsUtiles.obtenirMaxEementsGroupe ();
+		private int MAX_ELEMENTS_GROUP = FonctionsUtiles.obtenirMaxElementsGroupe ();
 		
 		public RelationsMG(string texte)
 		{

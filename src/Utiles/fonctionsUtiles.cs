@@ -30,10 +30,10 @@ namespace Utiles
 			string[] res = new string[s];
 			int i = 0;
 			for (int x = 0; x < s; x++) {
-				string temp = string.Empty;
+				string morceau = string.Empty;
 				char lettre = t [i];
 				while (lettre != c) {
-					temp += lettre;
+					morceau += lettre;
 					i++;
 					if (i != t.Length) {
 						lettre = t [i];
@@ -42,7 +42,7 @@ namespace Utiles
 					}
 				}
 				i++;
-				res [x] = temp;
+				res [x] = morceau;
 	
 			}
 			return res;
@@ -69,9 +69,9 @@ namespace Utiles
 	
 			// Expects "x,y,z" without parentheses, with a point as the decimal separator whatever
 			// the culture.
-			string[] choix = couper (t, ',', 3);
+			string[] composantes = couper (t, ',', 3);
 	
-			return new Vector3 (float.Parse (choix [0], CultureInfo.InvariantCulture), float.Parse (choix [1], CultureInfo.InvariantCulture), float.Parse (choix [2], CultureInfo.InvariantCulture));
+			return new Vector3 (float.Parse (composantes [0], CultureInfo.InvariantCulture), float.Parse (composantes [1], CultureInfo.InvariantCulture), float.Parse (composantes [2], CultureInfo.InvariantCulture));
 		}
 		//_fonction : getLast
 		//_entree : un texte
@@ -343,9 +343,9 @@ namespace Utiles
 			StreamReader sr = new StreamReader (sydenor.SceneMgr.getRessourcesFolder ()+id+".txt");
 			sr.ReadLine ();
 			sr.ReadLine ();
-			string mvi = sr.ReadLine ();
+			string typeObjet = sr.ReadLine ();
 			sr.Close ();
-			if (mvi == "cube normal") {
+			if (typeObjet == "cube normal") {
 				sr.Close ();
 				return true;
 			}
@@ -360,22 +360,22 @@ namespace Utiles
 			// Returns the line after "special", "non" when "pas special" comes first, and the
 			// empty string when neither appears.
 			StreamReader sr = new StreamReader (sydenor.SceneMgr.getRessourcesFolder ()+id+".txt");
-			string test = string.Empty;
-			string liste = string.Empty;
-			test = sr.ReadLine ();
-			while (test != null) {
-				if (test == "special") {
-					liste = sr.ReadLine ();
+			string ligne = string.Empty;
+			string special = string.Empty;
+			ligne = sr.ReadLine ();
+			while (ligne != null) {
+				if (ligne == "special") {
+					special = sr.ReadLine ();
 					break;
 				}
-				if (test == "pas special") {
-					liste = "non";
+				if (ligne == "pas special") {
+					special = "non";
 					break;
 				}
-				test = sr.ReadLine ();
+				ligne = sr.ReadLine ();
 			}
 			sr.Close ();
-			return liste;
+			return special;
 		}
 		//_fonction : estNull
 		//_entree : un id avec position
@@ -453,9 +453,9 @@ namespace Utiles
 					orientation = "derriere";
 				}
 
-				Liste tempListe = sle.getListe (orientation);
-				for (int i = 0; i < tempListe.getTaille (); i++) {
-					MyVectInt v = getReorientVectInt (tempListe.getElement (i), orientation);
+				Liste listeFace = sle.getListe (orientation);
+				for (int i = 0; i < listeFace.getTaille (); i++) {
+					MyVectInt v = getReorientVectInt (listeFace.getElement (i), orientation);
 					liste += "(" + v.getX ().ToString () + "," + v.getY ().ToString () + "," + v.getZ ().ToString () + ")";
 					liste += ",";
 				}
@@ -560,7 +560,7 @@ namespace Utiles
 			return LIMITE_L;
 		}
 
-		public static int obtenirMaxEementsGroupe ()
+		public static int obtenirMaxElementsGroupe ()
 		{
 			return MAX_ELEMENTS_GROUPE;
 		}
@@ -652,7 +652,7 @@ namespace Utiles
 			tabChaineRot [4] = "RDev";
 			tabChaineRot [5] = "RDer";
 			// Codes outside the six are ignored; at least one known code must be present, or
-			// premier_indice stays -1.
+			// meilleur_indice stays -1.
 			string[] rotationPossibles = couper (choixRot, ',', nombreDans (',', choixRot) + 1);
 			
 			bool[] rotPoss = new bool[6];
@@ -686,8 +686,8 @@ namespace Utiles
 			tabDist [3] = p.x - posObjet.x;
 			tabDist [4] = p.z - posObjet.z;
 			tabDist [5] = -1 * (p.z - posObjet.z);
-			int premier_indice = -1;
-			float premier_dist = 0;
+			int meilleur_indice = -1;
+			float meilleure_dist = 0;
 
 			// on regarde si le premier Raycast a RH, puis les indices suivant si le raycast est plus haut que le premier RH
 
@@ -699,18 +699,18 @@ namespace Utiles
 				// on regarde si le raycast est affiché
 				if (rotPoss [i]) {
 					// s'il n'y a pas de premier raycast affiché, on le stock
-					if (premier_indice == -1) {
-						premier_indice = i;
-						premier_dist = tabDist [i];
+					if (meilleur_indice == -1) {
+						meilleur_indice = i;
+						meilleure_dist = tabDist [i];
 					}
 					// s'il y a un premier raycast déjà affiché, on compare avec celui là
-					if (tabDist [i] > premier_dist) {
-						premier_indice = i;
-						premier_dist = tabDist [i];
+					if (tabDist [i] > meilleure_dist) {
+						meilleur_indice = i;
+						meilleure_dist = tabDist [i];
 					}
 				}
 			}
-			return tabChaineRot [premier_indice];
+			return tabChaineRot [meilleur_indice];
 		}
 		//_fonction : ConvRotNormtoPers
 		//_entree : un nom de rotation
@@ -751,16 +751,14 @@ namespace Utiles
 		public static string RemoveInv (string texte)
 		{
 			// Removes every "-i" anywhere in the text, not only a trailing one.
-			string res = texte.Replace ("-i", string.Empty);
-			return res;
+			return texte.Replace ("-i", string.Empty);
 		}
 		//_fonction : RemoveInd
 		//_entree : un texte
 		//_sortie : tout ce qui se trouve avant “-x” du texte entré
 		public static string RemoveInd (string texte)
 		{
-			string res = texte.Replace ("-x", string.Empty);
-			return res;
+			return texte.Replace ("-x", string.Empty);
 		}
 		//_fonction : getNumMat
 		//_entree : un id
@@ -776,32 +774,32 @@ namespace Utiles
 				return 1;
 			}
 
-			string coliable = string.Empty;
+			string coloriable = string.Empty;
 			string texturable = string.Empty;
 
 			StreamReader sr = new StreamReader (sydenor.SceneMgr.getRessourcesFolder ()+id+".txt");
-			bool test = true;
-			string temp = string.Empty;
+			bool continuer = true;
+			string ligne = string.Empty;
 			// Reads to the end of the file; if a field appears twice, the later one wins.
-			while (test) {
-				temp = sr.ReadLine ();
-				if (temp == "texturable") {
+			while (continuer) {
+				ligne = sr.ReadLine ();
+				if (ligne == "texturable") {
 					texturable = sr.ReadLine ();
-				} else if (temp == "coloriable") {
-					coliable = sr.ReadLine ();
+				} else if (ligne == "coloriable") {
+					coloriable = sr.ReadLine ();
 				}
-				if (temp == null) {
-					test = false;
+				if (ligne == null) {
+					continuer = false;
 				}
 			}
 			sr.Close ();
 			sr.Dispose ();
-			if ((coliable != string.Empty) && texturable == string.Empty) {
+			if ((coloriable != string.Empty) && texturable == string.Empty) {
 				// Strips one enclosing character at each end before splitting on commas.
-				coliable = coliable.Substring (1);
-				coliable = coliable.Remove (coliable.Length - 1);
+				coloriable = coloriable.Substring (1);
+				coloriable = coloriable.Remove (coloriable.Length - 1);
 
-				string[] couSplit = couper (coliable, ',', nombreDans (',', coliable) + 1);
+				string[] couSplit = couper (coloriable, ',', nombreDans (',', coloriable) + 1);
 				// Position of the value equal to texte, or 0 when none matches.
 				int val_retour = 0;
 				for (int i = 0; i < couSplit.Length; i++) {
@@ -811,7 +809,7 @@ namespace Utiles
 					}
 				}
 				return val_retour;
-			} else if (texturable != string.Empty && coliable == string.Empty) {
+			} else if (texturable != string.Empty && coloriable == string.Empty) {
 				texturable = texturable.Substring (1);
 				texturable = texturable.Remove (texturable.Length - 1);
 
@@ -825,13 +823,13 @@ namespace Utiles
 				}
 				return val_retour_tex;
 			} else {
-				coliable = coliable.Substring (1);
-				coliable = coliable.Remove (coliable.Length - 1);
+				coloriable = coloriable.Substring (1);
+				coloriable = coloriable.Remove (coloriable.Length - 1);
 
-				string[] couSplit = couper (coliable, ',', nombreDans (',', coliable) + 1);
+				string[] couSplit = couper (coloriable, ',', nombreDans (',', coloriable) + 1);
 				// on rajoute les 0 au début pour que ça soit homogène
-				string value = obtenirMaxColsInv().ToString();
-				int valLen = value.Length-1;
+				string texteMaxCols = obtenirMaxColsInv().ToString();
+				int valLen = texteMaxCols.Length-1;
 				for (int i = 0; i < couSplit.Length; i++) {
 					if (couSplit [i].Length != valLen) {
 						int aCompleter = valLen - couSplit [i].Length;
