@@ -15,7 +15,7 @@ namespace Utiles
 			//parcour du fichier (du repertoire actuel)
 			StreamReader file = new StreamReader (SceneMgr.getRessourcesFolder()+"groupes/"+id+".txt");
 			//lecture du nom
-			string aRet = file.ReadLine();
+			string ligne = file.ReadLine();
 			//lecture du nbre d'elements
 			nElements = int.Parse (file.ReadLine());
 			//on initiallise ce qu'il faut
@@ -36,10 +36,10 @@ namespace Utiles
 				ipos[i+1] = new IdPosStruct(new MyVectInt(0,0,0),new Vector3(0.0f,0.0f,0.0f));
 				ipos[i+1].setId(file.ReadLine());
 			//On lit la ligne avec des parenthèses dedans pour savoir si l'élément au dessus est un connecteur si oui alors on fait plus simple
-				aRet = file.ReadLine();
+				ligne = file.ReadLine();
 				// A line starting with 'l' gives a link number instead of explicit coordinates;
 				// any other line is followed by a second line that holds the Vector3 position.
-				if(aRet[0] == 'l')
+				if(ligne[0] == 'l')
 				{//si c'est le cas ou si c'est le premier element du groupe alors on utilise les connneceurs plus simples
 					// Between two connectors the link number maps straight to a unit step: 1 and 2
 					// on Y, 3 and 4 on X, 5 and 6 on Z. The integer grid uses 8 units per world
@@ -47,9 +47,9 @@ namespace Utiles
 					if(ipos[i].getId() == "cn" && ipos[i+1].getId() == "cn")
 					{
 				//castage en int de numero du connecteur
-					string aRet2 = FonctionsUtiles.getLast(aRet, 4);
-					aRet2 = FonctionsUtiles.EnleverFin(aRet2);
-					int val = int.Parse(aRet2);
+					string texteLien = FonctionsUtiles.getLast(ligne, 4);
+					texteLien = FonctionsUtiles.EnleverFin(texteLien);
+					int val = int.Parse(texteLien);
 					MyVectInt maPosInt = new MyVectInt(0,0,0);
 					Vector3 maPosVect = new Vector3 (0.0f, 0.0f, 0.0f ) ;
 					// A link number outside 1..6 leaves the offset at zero, so the element sits on
@@ -101,14 +101,14 @@ namespace Utiles
 						//par exemple si on a C2 on va chercher le ss de 02 pour le mettre sur C4 de l'ss list de C2
 						//et si l'ss list de 02 pointe vers C4 on va pouvoir effectuer
 						SuperListe ss = ficDS.getListeA(ipos[i].getId());
-						//on aura donc comme aRet le texte avec les liste de l'element precedent "sans sa rot evidement"
-						string str = FonctionsUtiles.getLast(aRet, 4);
-						str = FonctionsUtiles.EnleverFin(str);
-						int val = int.Parse(str);
+						//on aura donc comme ligne le texte avec les liste de l'element precedent "sans sa rot evidement"
+						string texteLien = FonctionsUtiles.getLast(ligne, 4);
+						texteLien = FonctionsUtiles.EnleverFin(texteLien);
+						int val = int.Parse(texteLien);
 						//On recupere le idposstruct de la position car c'est ce contenu que l'on veut stocker
-						IdPosStruct recumdt = ss.getPosIntVect(val);
-						ipos[i+1].setPosInt(recumdt.getPostInt());
-						ipos[i+1].setPosVect(recumdt.getPosVect());
+						IdPosStruct posRelative = ss.getPosIntVect(val);
+						ipos[i+1].setPosInt(posRelative.getPostInt());
+						ipos[i+1].setPosVect(posRelative.getPosVect());
 					}
 
 
@@ -116,14 +116,14 @@ namespace Utiles
 				else
 				{
 					//sinon on passe a la ligne suivante et c'est simple :
-					string aRet2 = FonctionsUtiles.getLast(aRet, 1);
-					aRet2 = FonctionsUtiles.EnleverFin(aRet2);
-					MyVectInt newpos = new MyVectInt(aRet2);
+					string texteInt = FonctionsUtiles.getLast(ligne, 1);
+					texteInt = FonctionsUtiles.EnleverFin(texteInt);
+					MyVectInt newpos = new MyVectInt(texteInt);
 					// This branch reads one more line than the link branch, so each element takes
 					// two lines in the file.
-					string aRet3 = FonctionsUtiles.getLast(file.ReadLine(), 1);
-					aRet3 = FonctionsUtiles.EnleverFin(aRet3);
-					Vector3 newposVect = FonctionsUtiles.vect3FromText(aRet3);
+					string texteVect = FonctionsUtiles.getLast(file.ReadLine(), 1);
+					texteVect = FonctionsUtiles.EnleverFin(texteVect);
+					Vector3 newposVect = FonctionsUtiles.vect3FromText(texteVect);
 					ipos [i+1].setPosInt(newpos);
 					ipos [i+1].setPosVect(newposVect);
 				}
@@ -155,18 +155,18 @@ namespace Utiles
 			if(index > 1)
 			{//si ce n'est pas le second element
 				//On etablit la variable a retourner comme le resultat du sommes des vecteurs du premier element au precedent element
-				IdPosStruct aRet = new IdPosStruct (ipos[1].getPostInt(),ipos[1].getPosVect());
+				IdPosStruct somme = new IdPosStruct (ipos[1].getPostInt(),ipos[1].getPosVect());
 				// Example: with offsets e1=(8,0,0), e2=(0,8,0) and index 2, the sum is (8,8,0),
 				// and that sum is subtracted from idpGr.
 				for(int i=1; i<index; i++)
 				{
 					//On somme a ce vecteur le foutu vect suivant jusqu'a atteindre le precedent element
-					aRet.setPosInt(new MyVectInt(aRet.getPostInt().getX()+ipos[i+1].getPostInt().getX(),aRet.getPostInt().getY()+ipos[i+1].getPostInt().getY(),aRet.getPostInt().getZ()+ipos[i+1].getPostInt().getZ()));
-					aRet.setPosVect(aRet.getPosVect()+ipos[i+1].getPosVect());
+					somme.setPosInt(new MyVectInt(somme.getPostInt().getX()+ipos[i+1].getPostInt().getX(),somme.getPostInt().getY()+ipos[i+1].getPostInt().getY(),somme.getPostInt().getZ()+ipos[i+1].getPostInt().getZ()));
+					somme.setPosVect(somme.getPosVect()+ipos[i+1].getPosVect());
 				}
 				//on soustrait cette somme au vecteur du joueur -la somme des premiers elements
-				MyVectInt aRetint = new MyVectInt (idpGr.getPostInt().getX()-aRet.getPostInt().getX(),idpGr.getPostInt().getY()-aRet.getPostInt().getY(),idpGr.getPostInt().getZ()-aRet.getPostInt().getZ());
-				Vector3 aRetVect =  idpGr.getPosVect()-aRet.getPosVect();
+				MyVectInt aRetint = new MyVectInt (idpGr.getPostInt().getX()-somme.getPostInt().getX(),idpGr.getPostInt().getY()-somme.getPostInt().getY(),idpGr.getPostInt().getZ()-somme.getPostInt().getZ());
+				Vector3 aRetVect =  idpGr.getPosVect()-somme.getPosVect();
 
 				return new IdPosStruct (aRetint,aRetVect);
 
@@ -205,9 +205,9 @@ namespace Utiles
 		public MyVectInt getPosDiff(int index, int index2)
 		{
 			//Si i2 > i alors on met tout le tralala "inverse"
-			bool mememot = false ;
+			bool inverse = false ;
 			if (index < index2) {
-				mememot = true;
+				inverse = true;
 				int temp = index;
 				index=index2;
 				index2=temp;
@@ -218,7 +218,7 @@ namespace Utiles
 				aRet = new MyVectInt(aRet.getX()+getElement(i).getPostInt().getX(),aRet.getY()+getElement(i).getPostInt().getY(),aRet.getZ()+getElement(i).getPostInt().getZ());
 				}
 				//si c'etair inversé en debut on format tout :
-				if(mememot)
+				if(inverse)
 				{//le resultat doit être multiplié par -1
 					aRet = new MyVectInt(-1*aRet.getX(),-1*aRet.getY(),-1*aRet.getZ());
 				}
