@@ -36,14 +36,14 @@ namespace Utiles
 				string texteIm = string.Empty;
 				// Each rule ends at '}'. The text must end with '}', otherwise the inner scan
 				// reads past the end and throws.
-				char chem = texte[idtexte];
-				while(chem != '}')
+				char lettre = texte[idtexte];
+				while(lettre != '}')
 				{
-					texteIm+=chem;
+					texteIm+=lettre;
 					idtexte++;
-					chem = texte[idtexte];					
+					lettre = texte[idtexte];					
 				}
-				texteIm+=chem;
+				texteIm+=lettre;
 				if(idtexte == texte.Length-1)
 				{
 					boucle = false ;									
@@ -89,19 +89,17 @@ namespace Utiles
 				microFaces[nbFacesInserees]=new Ensemble(elements[1]);
 				string txtRecence=FonctionsUtiles.getLast(elements[2],1);
 				txtRecence = FonctionsUtiles.EnleverFin(txtRecence);
-				MyVectInt mysInt = new MyVectInt(txtRecence);
-				posEnt[nbFacesInserees] = mysInt;
+				posEnt[nbFacesInserees] = new MyVectInt(txtRecence);
 				txtRecence=FonctionsUtiles.getLast(elements[3],1);
 				txtRecence = FonctionsUtiles.EnleverFin(txtRecence);
-				Vector3 mysVect = FonctionsUtiles.vect3FromText(txtRecence);
-				posVect[nbFacesInserees]=mysVect;
+				posVect[nbFacesInserees]=FonctionsUtiles.vect3FromText(txtRecence);
 				nbFacesInserees++;
 				
 			}
 		}		
 		
 		//Recup la pos diff associée et id associée à partir du numero de face ID pas util ici
-		public IdPosStringv2 getIdPos(int numFace, int numMF,SysRot srot, Vector3 posJoueur, Vector3 posObclique)
+		public IdPosStringv2 getIdPos(int numFace, int numMF,SysRot srot, Vector3 posJoueur, Vector3 posOblique)
 		{
 			// The first rule whose face and sub-face both match wins, so order in the text gives
 			// priority.
@@ -116,7 +114,7 @@ namespace Utiles
 					// converted before lookup.
 					if(rott != string.Empty && FonctionsUtiles.stringContient (rot[i],','))
 					{//si rot n'est ni vide ni unidirectionnel alors on calcul en fonction de la pos du joueur la meilleure route
-						rott = FonctionsUtiles.getNomRotByChoix(posJoueur,posObclique, rot[i]);
+						rott = FonctionsUtiles.getNomRotByChoix(posJoueur,posOblique, rot[i]);
 						//si c'est la config personnalisé on convertie
 						if(srot.getTypeSr() == "personnalise")
 						{

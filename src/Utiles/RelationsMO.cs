@@ -34,14 +34,14 @@ namespace Utiles
 				//lire tout le texte jusqu"a }
 				string texteIm = string.Empty;
 				// The text must end with '}', otherwise the scan runs past the end and throws.
-				char chem = texte[idtexte];
-				while(chem != '}')
+				char lettre = texte[idtexte];
+				while(lettre != '}')
 				{
-					texteIm+=chem;
+					texteIm+=lettre;
 					idtexte++;
-					chem = texte[idtexte];					
+					lettre = texte[idtexte];					
 				}
-				texteIm+=chem;
+				texteIm+=lettre;
 				if(idtexte == texte.Length-1)
 				{
 					boucle = false ;									
@@ -85,19 +85,17 @@ namespace Utiles
 				microFaces[nbFacesInserees]=new Ensemble(elements[1]);
 				string txtRecence=FonctionsUtiles.getLast(elements[2],1);
 				txtRecence = FonctionsUtiles.EnleverFin(txtRecence);
-				MyVectInt mysInt = new MyVectInt(txtRecence);
-				posEnt[nbFacesInserees] = mysInt;
+				posEnt[nbFacesInserees] = new MyVectInt(txtRecence);
 				txtRecence=FonctionsUtiles.getLast(elements[3],1);
 				txtRecence = FonctionsUtiles.EnleverFin(txtRecence);
-				Vector3 mysVect = FonctionsUtiles.vect3FromText(txtRecence);
-				posVect[nbFacesInserees]=mysVect;
+				posVect[nbFacesInserees]=FonctionsUtiles.vect3FromText(txtRecence);
 				nbFacesInserees++;
 				
 			}
 		}		
 		
 		//Recup la pos diff associée et id associée à partir du numero de face ID pas util ici
-		public IdPosStringv2 getIdPos(int numFace, int numMF,SysRot srot, Vector3 posJoueur, Vector3 posObclique)
+		public IdPosStringv2 getIdPos(int numFace, int numMF,SysRot srot, Vector3 posJoueur, Vector3 posOblique)
 		{
 			// Matching works as in RelationsMG: the first matching rule wins.
 			for(int i=0; i < nbFacesInserees; i++)
@@ -110,7 +108,7 @@ namespace Utiles
 					// single name is looked up directly.
 					if(rott != string.Empty && FonctionsUtiles.stringContient (rot[i],','))
 					{//si rot n'est ni vide ni unidirectionnel alors on calcul en fonction de la pos du joueur la meilleure route
-						rott = FonctionsUtiles.getNomRotByChoix(posJoueur,posObclique, rot[i]);
+						rott = FonctionsUtiles.getNomRotByChoix(posJoueur,posOblique, rot[i]);
 						//si c'est la config personnalisé on convertie
 						if(srot.getTypeSr() == "personnalise")
 						{
