@@ -30,12 +30,12 @@ namespace Utiles
 			// Only the sixth line of the file selects the rotation system; the first five lines
 			// are read and discarded.
 			StreamReader reader = new StreamReader (SceneMgr.getRessourcesFolder() + id + ".txt");
-			string l = string.Empty; 
+			string typeSysteme = string.Empty; 
 			for(int i=0;i<6;i++)
 			{
-				l = reader.ReadLine ();
+				typeSysteme = reader.ReadLine ();
 			}
-			if (l=="personnalise") 
+			if (typeSysteme=="personnalise") 
 			{
 				// In a custom file the next line holds the count n, followed by exactly n lines of
 				// the form name-vector.
@@ -45,20 +45,20 @@ namespace Utiles
 				nomRot = new string[n];
 				for (int i = 0; i < n; i++) 
 				{
-					string temp = reader.ReadLine ();
+					string ligne = reader.ReadLine ();
 					// The part up to the dash is the name; its length plus two is the offset
 					// passed to getLast for the vector text.
-					string t_nom = FonctionsUtiles.obtenirJusqu ('-', 0, temp);
+					string t_nom = FonctionsUtiles.obtenirJusqu ('-', 0, ligne);
 					int t_nom_lgth = t_nom.Length;
 					t_nom_lgth =t_nom_lgth+2;
 					// Drops the last character of the name part before storing it.
 					t_nom = t_nom.Remove (t_nom.Length - 1);
 					nomRot [i] = t_nom;
-					string t_nom2 = FonctionsUtiles.getLast (temp, t_nom_lgth);
-					rots [i] = FonctionsUtiles.StringToVector3 (t_nom2);
+					string t_vect = FonctionsUtiles.getLast (ligne, t_nom_lgth);
+					rots [i] = FonctionsUtiles.StringToVector3 (t_vect);
 				}
 			} 
-			else if (l == "normal") 
+			else if (typeSysteme == "normal") 
 			{
 				n = 6; 
 				type = "normal";
@@ -132,14 +132,14 @@ namespace Utiles
 				nomRot = new string[n];
 				for (int i = 0; i < n;i++) 
 				{
-					string temp = tab [i];
-					string t_nom = FonctionsUtiles.obtenirJusqu ('-', 0, temp);
+					string ligne = tab [i];
+					string t_nom = FonctionsUtiles.obtenirJusqu ('-', 0, ligne);
 					int t_nom_lgth = t_nom.Length;
 					t_nom_lgth =t_nom_lgth+2;
 					t_nom = t_nom.Remove (t_nom.Length - 1);
 					nomRot [i] = t_nom;
-					string t_nom2 =  FonctionsUtiles.getLast (temp, t_nom_lgth);
-					rots [i] = FonctionsUtiles.StringToVector3 (t_nom2);
+					string t_vect =  FonctionsUtiles.getLast (ligne, t_nom_lgth);
+					rots [i] = FonctionsUtiles.StringToVector3 (t_vect);
 				}
 			}
 		}
