@@ -40,19 +40,19 @@ namespace Utiles
 			// The id is always the first two characters, so the text must hold at least two;
 			// shorter text throws.
 			id = string.Empty+texte[0]+texte[1];
-			string aRet = FonctionsUtiles.getLast (texte, 4);
+			string reste = FonctionsUtiles.getLast (texte, 4);
 			// A trailing ']' means the text has no attribute part; otherwise whatever follows the
 			// first ']' becomes the attribute.
-			if(aRet[aRet.Length-1] == ']')
+			if(reste[reste.Length-1] == ']')
 			{
-				posInt = new MyVectInt (FonctionsUtiles.EnleverFin (aRet));
+				posInt = new MyVectInt (FonctionsUtiles.EnleverFin (reste));
 				attrib = string.Empty;
 			}
 			else
 			{
-				string[] vtcRet = FonctionsUtiles.couper(aRet, ']', 2) ;
-				posInt = new MyVectInt (vtcRet[0])  ;
-				attrib = vtcRet[1];
+				string[] morceaux = FonctionsUtiles.couper(reste, ']', 2) ;
+				posInt = new MyVectInt (morceaux[0])  ;
+				attrib = morceaux[1];
 			}
 
 		}

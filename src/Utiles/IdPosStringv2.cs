@@ -50,19 +50,19 @@ namespace Utiles
 		{
 			// The first two characters are the id, so the text needs at least two characters.
 			id = string.Empty+texte[0]+texte[1];
-			string aRet = FonctionsUtiles.getLast (texte, 4);
+			string reste = FonctionsUtiles.getLast (texte, 4);
 			// A trailing ']' means there is no rotation name. Otherwise the text after the first
 			// ']' is the rotation name.
-			if(aRet[aRet.Length-1] == ']')
+			if(reste[reste.Length-1] == ']')
 			{
-				posInt = new MyVectInt (FonctionsUtiles.EnleverFin (aRet));
+				posInt = new MyVectInt (FonctionsUtiles.EnleverFin (reste));
 				nomRot = string.Empty;
 			}
 			else
 			{
-				string[] vtcRet = FonctionsUtiles.couper(aRet, ']', 2) ;
-				posInt = new MyVectInt (vtcRet[0])  ;
-				nomRot = vtcRet[1];
+				string[] morceaux = FonctionsUtiles.couper(reste, ']', 2) ;
+				posInt = new MyVectInt (morceaux[0])  ;
+				nomRot = morceaux[1];
 			}
 			
 		}

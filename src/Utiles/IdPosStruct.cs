@@ -14,8 +14,8 @@ namespace Utiles{
 		public IdPosStruct (string texte){
 			// Text needs at least two characters.
 			this.id = string.Empty + texte [0] + texte [1];
-			string b = FonctionsUtiles.getLast (texte, 4);
-			posInt = new MyVectInt(FonctionsUtiles.EnleverFin(b));
+			string texteInt = FonctionsUtiles.getLast (texte, 4);
+			posInt = new MyVectInt(FonctionsUtiles.EnleverFin(texteInt));
 		}
 		public IdPosStruct(MyVectInt pi, string ident){
 			this.posInt = pi;
@@ -65,11 +65,11 @@ namespace Utiles{
 		/// Needs posInt set on both sides, which the Vector3 constructor does not do.
 		/// </summary>
 		public override bool Equals(object obj){
-			IdPosStruct b = obj as IdPosStruct;
-			if (b == null) {
+			IdPosStruct autre = obj as IdPosStruct;
+			if (autre == null) {
 				return false;
 			}
-			if (posInt.getX () == b.getPostInt().getX () && posInt.getY () == b.getPostInt().getY () && posInt.getZ () == b.getPostInt().getZ()) {
+			if (posInt.getX () == autre.getPostInt().getX () && posInt.getY () == autre.getPostInt().getY () && posInt.getZ () == autre.getPostInt().getZ()) {
 				return true;
 			} else {
 				return false;
