@@ -24,8 +24,8 @@ namespace Utiles
 		{
 			// Flattens a chunk coordinate to x*Y*Z + y*Z + z. With a 4x4x4 map, (1,2,3) gives
 			// 16+8+3 = 27.
-			long el2 = el.getX() * tMap.getY() * tMap.getZ() + el.getY() * tMap.getZ() + el.getZ();
-			conteneur.Add (el2);
+			long code = el.getX() * tMap.getY() * tMap.getZ() + el.getY() * tMap.getZ() + el.getZ();
+			conteneur.Add (code);
 		}
 		/// <summary>
 		/// Removes the element.
@@ -34,8 +34,8 @@ namespace Utiles
 		public void RemoveElement(MyVectInt el)
 		{
 			// Must match the encoding in addElement.
-			long el2 = el.getX() * tMap.getY() * tMap.getZ() + el.getY() * tMap.getZ() + el.getZ();
-			conteneur.Remove (el2);
+			long code = el.getX() * tMap.getY() * tMap.getZ() + el.getY() * tMap.getZ() + el.getZ();
+			conteneur.Remove (code);
 		}
 
 		public int getNombreEl()
@@ -50,9 +50,9 @@ namespace Utiles
 		public bool contient(MyVectInt el)
 		{
 			// Same flattening as addElement, so membership checks agree with stored values.
-			long el2 = el.getX()*tMap.getY()*tMap.getZ() + el.getY() * tMap.getZ() + el.getZ();
+			long code = el.getX()*tMap.getY()*tMap.getZ() + el.getY() * tMap.getZ() + el.getZ();
 
-			return conteneur.Contains (el2);
+			return conteneur.Contains (code);
 		}
 	}
 }
