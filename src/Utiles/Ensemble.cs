@@ -21,9 +21,9 @@ namespace Utiles
 				// A bracketed list "[a,b,c]" has one more value than it has commas. Anything else
 				// must be a single integer.
 				int nb = FonctionsUtiles.nombreDans(',',texte)+1;
-				string str = FonctionsUtiles.getLast(texte,1);
-				str = FonctionsUtiles.EnleverFin(str);
-				string[] listemf = FonctionsUtiles.couper(str,',',nb);
+				string contenu = FonctionsUtiles.getLast(texte,1);
+				contenu = FonctionsUtiles.EnleverFin(contenu);
+				string[] listemf = FonctionsUtiles.couper(contenu,',',nb);
 				mfs = new int[nb];
 				for(int i=0;i<nb;i++)
 				{

@@ -20,10 +20,10 @@ namespace Utiles
 		public MyVectInt (string texte)
 		{
 			// Expects "x,y,z" integers without parentheses.
-			string[] choix = FonctionsUtiles.couper (texte, ',', 3);
-			x = int.Parse (choix [0]);
-			y = int.Parse (choix [1]);
-			z = int.Parse (choix [2]);
+			string[] composantes = FonctionsUtiles.couper (texte, ',', 3);
+			x = int.Parse (composantes [0]);
+			y = int.Parse (composantes [1]);
+			z = int.Parse (composantes [2]);
 		}
 	
 		public int getX ()
