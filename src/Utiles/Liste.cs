@@ -38,15 +38,14 @@ namespace Utiles
 			lst = new MyVectInt[size];
 			int index = 5;
 			for (int i=0; i<size; i++) {
-				string temp = string.Empty;
+				string texteVect = string.Empty;
 				char lettre = t [index];
 				while (lettre != ')') {
-					temp += lettre;
+					texteVect += lettre;
 					index++;
 					lettre = t [index];
 				}
-				MyVectInt myvect = new MyVectInt (temp);
-				lst [i] = myvect;
+				lst [i] = new MyVectInt (texteVect);
 				index += 3;
 			}
 		}

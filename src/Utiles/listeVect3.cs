@@ -26,15 +26,14 @@ namespace Utiles
 			lst = new Vector3[size];
 			int index = 5;
 			for (int i=0; i<size; i++) {
-				string temp = string.Empty;
+				string texteVect = string.Empty;
 				char lettre = t [index];
 				while (lettre != ')') {
-					temp += lettre;
+					texteVect += lettre;
 					index++;
 					lettre = t [index];
 				}
-				Vector3 myvect = FonctionsUtiles.vect3FromText (temp);
-				lst [i] = myvect;
+				lst [i] = FonctionsUtiles.vect3FromText (texteVect);
 				index += 3;
 			}
 			

@@ -104,12 +104,10 @@ namespace Utiles
 			Vector3 posVect = listeAss.getListeVect ().getElement (index);
 	
 			// The stored entry goes through the face's reorientation again before it is returned.
-			MyVectInt posInt2 = FonctionsUtiles.getReorientVectInt (posInt, nomOrient);
-			Vector3 posVect2 = FonctionsUtiles.getReorientVect3 (posVect, nomOrient);
+			MyVectInt posIntOrientee = FonctionsUtiles.getReorientVectInt (posInt, nomOrient);
+			Vector3 posVectOrientee = FonctionsUtiles.getReorientVect3 (posVect, nomOrient);
 
-			IdPosStruct retour = new IdPosStruct (posInt2, posVect2);
-	
-			return retour;
+			return new IdPosStruct (posIntOrientee, posVectOrientee);
 		}
 	
 		public int getTaille ()
