@@ -11,8 +11,7 @@ namespace sydenor
 		//Constructeur : On passe en parametre une simple ligne du fichier.
 		public IdPosStringCompl(string dets, MyVectInt posPrec, string attribsPrec, string idPrec)
 		{
-			string nbMaxCar = FonctionsUtiles.obtenirMaxIdInv().ToString();
-			int nbCar = nbMaxCar.Length - 1;
+			int nbCar = FonctionsUtiles.obtenirMaxIdInv().ToString().Length - 1;
 			//On détecte le format de la ligne.
 			if(dets[0]=='(')
 			{
@@ -88,46 +87,46 @@ namespace sydenor
 				dets = FonctionsUtiles.RemoveInv(dets); dets = FonctionsUtiles.RemoveInd(dets);
 				//on lit l'id
 				int indice = 0;
-				char cha = dets[indice];
-				string stri = string.Empty;
-				while (cha != '-')
+				char currChar = dets[indice];
+				string currStr = string.Empty;
+				while (currChar != '-')
 				{
-					stri += cha;
+					currStr += currChar;
 					indice++;
-					cha = dets[indice];
+					currChar = dets[indice];
 				}
-				id = stri;
+				id = currStr;
 				// This skips "-[" after the id.
 				indice += 2;
-				cha = dets[indice];
-				stri = string.Empty;
-				while (cha != ',')
+				currChar = dets[indice];
+				currStr = string.Empty;
+				while (currChar != ',')
 				{
-					stri += cha;
+					currStr += currChar;
 					indice++;
-					cha = dets[indice];
+					currChar = dets[indice];
 				}
-				int posX = int.Parse(stri) + posPrec.getX();
+				int posX = int.Parse(currStr) + posPrec.getX();
 				indice++;
-				cha = dets[indice];
-				stri = string.Empty;
-				while (cha != ',')
+				currChar = dets[indice];
+				currStr = string.Empty;
+				while (currChar != ',')
 				{
-					stri += cha;
+					currStr += currChar;
 					indice++;
-					cha = dets[indice];
+					currChar = dets[indice];
 				}
-				int posY = int.Parse(stri) + posPrec.getY();
+				int posY = int.Parse(currStr) + posPrec.getY();
 				indice++;
-				cha = dets[indice];
-				stri = string.Empty;
-				while (cha != ']')
+				currChar = dets[indice];
+				currStr = string.Empty;
+				while (currChar != ']')
 				{
-					stri += cha;
+					currStr += currChar;
 					indice++;
-					cha = dets[indice];
+					currChar = dets[indice];
 				}
-				int posZ = int.Parse(stri) + posPrec.getZ();
+				int posZ = int.Parse(currStr) + posPrec.getZ();
 				pInt = new MyVectInt(posX, posY, posZ);
 				indice++;
 				attribs = string.Empty;
