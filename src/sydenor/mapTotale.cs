@@ -13,32 +13,31 @@ namespace sydenor
 		public mapTotale(string path)
 		{
 			//On récupère le nombre de caractères représentant un id.
-			string nbMaxCar = FonctionsUtiles.obtenirMaxIdInv().ToString();
 			// The id width is one less than the digit count of obtenirMaxIdInv(); a maximum of
 			// 1000 gives 4 digits, so ids are read as 3 characters.
-			int nbId = nbMaxCar.Length - 1;
+			int nbCarId = FonctionsUtiles.obtenirMaxIdInv().ToString().Length - 1;
 			using StreamReader sr = new StreamReader(path);
 
 			bool murs = false;
 			bool toL = false;
 			bool cub = false;
-			string fileContent = string.Empty;
+			string ligne = string.Empty;
 			//On lit la taille de la map puis on passe jusqu'aux couches :
 			MyVectInt tailleMap = new MyVectInt(sr.ReadLine());
-			while(fileContent != "Couches" && fileContent != null)
+			while(ligne != "Couches" && ligne != null)
 			{
-				fileContent = sr.ReadLine();
+				ligne = sr.ReadLine();
 			}
 			//On lit les murs.
 			sr.ReadLine();
-			fileContent = sr.ReadLine();
+			ligne = sr.ReadLine();
 			string[] allMur = new string[1];
 			int nbMurT = 0;
-			if (fileContent != string.Empty)
+			if (ligne != string.Empty)
 			{
 				murs = true;
-				int nbMurPrec = FonctionsUtiles.nombreDans(';', fileContent);
-				string[] tabMurPrec = FonctionsUtiles.couper(fileContent, ';', nbMurPrec + 1);
+				int nbMurPrec = FonctionsUtiles.nombreDans(';', ligne);
+				string[] tabMurPrec = FonctionsUtiles.couper(ligne, ';', nbMurPrec + 1);
 				// One wall entry is made for every 8x8 cell of the map per listed wall, so a 32x24
 				// map with 2 walls gives 4*3*2 = 24 entries. Sizes that are not multiples of 8
 				// lose their remainder.
@@ -61,7 +60,7 @@ namespace sydenor
 					}
 					string id = string.Empty;
 					indice++;
-					for (int j = 0; j < nbId; j++)
+					for (int j = 0; j < nbCarId; j++)
 					{
 						id += murPrec[indice];
 						indice++;
@@ -94,14 +93,14 @@ namespace sydenor
 			sr.ReadLine();
 			sr.ReadLine();
 			sr.ReadLine();
-			fileContent = sr.ReadLine();
-			if (fileContent != string.Empty)
+			ligne = sr.ReadLine();
+			if (ligne != string.Empty)
 			{
 				toL = true;
-				nbToLT = FonctionsUtiles.nombreDans(';', fileContent);
+				nbToLT = FonctionsUtiles.nombreDans(';', ligne);
 				// The last segment after the final ';' is split off but never copied, because
 				// nbToLT counts separators, not segments.
-				allToL = FonctionsUtiles.couper(fileContent, ';', nbToLT + 1);
+				allToL = FonctionsUtiles.couper(ligne, ';', nbToLT + 1);
 			}
 			//On lit les cubes.
 			string[] allCub = new string[1];
@@ -109,16 +108,16 @@ namespace sydenor
 			sr.ReadLine();
 			sr.ReadLine();
 			sr.ReadLine();
-			fileContent = sr.ReadLine();
+			ligne = sr.ReadLine();
 			// The reader is closed once the cube line is read, or when an exception leaves the
 			// constructor.
 			sr.Close();
 			sr.Dispose();
-			if(fileContent != string.Empty)
+			if(ligne != string.Empty)
 			{
 				cub = true;
-				nbCubT = FonctionsUtiles.nombreDans(';', fileContent);
-				allCub = FonctionsUtiles.couper(fileContent, ';', nbCubT + 1);
+				nbCubT = FonctionsUtiles.nombreDans(';', ligne);
+				allCub = FonctionsUtiles.couper(ligne, ';', nbCubT + 1);
 			}
 			//On remplit le tableau.
 			if(!toL && !cub && !murs)
