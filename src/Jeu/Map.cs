@@ -105,7 +105,7 @@ namespace Jeu {
 			List<int> lst = new List<int> ();
 			lst.Add (-1);
 
-			int val = 0;
+			int nbTrouves = 0;
 
 			// A cube id may also match a group slot whose id is the generic "cn", so any cube kind
 			// fits that slot.
@@ -135,9 +135,9 @@ namespace Jeu {
 						}
 					}
 					if (isIt) {
-						if (val == 0) {
+						if (nbTrouves == 0) {
 							lst [0] = i;
-							val++;
+							nbTrouves++;
 						} else {
 							lst.Add (i);
 						}
@@ -199,15 +199,15 @@ namespace Jeu {
 		/// </summary>
 		public static IdPosStruct[] Checkheurt(IdPosStruct idposentiere, IdPosStruct except){
 
-			int val = 0;
+			int nbPosCN = 0;
 
 			MyVectInt tailleEntiere = FonctionsUtiles.getTaille (idposentiere.getId ());
 			MyVectInt tailleCN = FonctionsUtiles.getTaille ("00");
 			// Along each axis, two boxes overlap at (a + b - 1) relative placements. Example: a
 			// 2x2x2 object against a 1x1x1 cube gives 2*2*2 = 8 positions to test.
-			val = (tailleEntiere.getX () + tailleCN.getX () - 1) * (tailleEntiere.getY () + tailleCN.getY () - 1) * (tailleEntiere.getZ () + tailleCN.getZ () - 1);
+			nbPosCN = (tailleEntiere.getX () + tailleCN.getX () - 1) * (tailleEntiere.getY () + tailleCN.getY () - 1) * (tailleEntiere.getZ () + tailleCN.getZ () - 1);
 
-			MyVectInt[] poss = new MyVectInt[val];
+			MyVectInt[] poss = new MyVectInt[nbPosCN];
 
 			for (int i = 0; i < tailleEntiere.getY () + tailleCN.getY () - 1; i++) {
 				for (int j = 0; j < tailleEntiere.getX () + tailleCN.getX () - 1; j++) {
@@ -220,8 +220,8 @@ namespace Jeu {
 				}
 			}
 
-			bool[] b = new bool[poss.Length];
-			int q = 0;
+			bool[] heurteCN = new bool[poss.Length];
+			int nbCN = 0;
 			for (int i = 0; i < poss.Length; i++) {
 				if (IsACNThere (poss [i])) {
 					// The except position is skipped only when except is itself a cube. An object
@@ -230,51 +230,51 @@ namespace Jeu {
 						if (poss [i].getX () == except.getPostInt().getX () &&
 							poss [i].getY () == except.getPostInt().getY () &&
 							poss [i].getZ () == except.getPostInt().getZ ()) {
-							b [i] = false;
+							heurteCN [i] = false;
 						} else {
-							q++;
-							b [i] = true;
+							nbCN++;
+							heurteCN [i] = true;
 						}
 					}
 					else{
-						q++;
-						b [i] = true;
+						nbCN++;
+						heurteCN [i] = true;
 					}
 				} else {
-					b [i] = false;
+					heurteCN [i] = false;
 				}
 			}
 
 
-			MyVectInt[] posss;
+			MyVectInt[] posCNHeurtes;
 
-			if (q > 0) {
-				posss = new MyVectInt[q];
+			if (nbCN > 0) {
+				posCNHeurtes = new MyVectInt[nbCN];
 				int t = 0;
 
 				for (int i = 0; i < poss.Length; i++) {
-					if (b [i]) {
-						posss [t] = poss [i];
+					if (heurteCN [i]) {
+						posCNHeurtes [t] = poss [i];
 						t++;
 					}
 				}
 			} else {
-				// A one-slot placeholder. Its content is never read, because q stays 0 and the
+				// A one-slot placeholder. Its content is never read, because nbCN stays 0 and the
 				// copy below is skipped.
-				posss = new MyVectInt[1];
+				posCNHeurtes = new MyVectInt[1];
 			}
 
 			// First pass only sums the sizes so that idposs can be allocated once. The second pass
 			// must walk the same non-cube inventory in the same order.
-			int val2 = 0;
+			int nbPosObj = 0;
 			for (int i = 0; i < nObjInv; i++) {
 				if (!FonctionsUtiles.getCN (idObjetsInv [i])) {
 					MyVectInt tailleObject = FonctionsUtiles.getTaille (idObjetsInv[i]);
-					val2 = val2 + (tailleEntiere.getX() + tailleObject.getX()-1) * (tailleEntiere.getY() + tailleObject.getY()-1) * (tailleEntiere.getZ() + tailleObject.getZ()-1);
+					nbPosObj = nbPosObj + (tailleEntiere.getX() + tailleObject.getX()-1) * (tailleEntiere.getY() + tailleObject.getY()-1) * (tailleEntiere.getZ() + tailleObject.getZ()-1);
 				}
 			}
 
-			IdPosStruct[] idposs = new IdPosStruct[val2];
+			IdPosStruct[] idposs = new IdPosStruct[nbPosObj];
 			int cumulTailles = 0;
 			int j2 = 0;
 			for (int i = 0; i < nObjInv; i++) {
@@ -294,8 +294,8 @@ namespace Jeu {
 				}
 			}
 
-			bool[] d = new bool[idposs.Length];
-		int g = 0;
+			bool[] heurteObj = new bool[idposs.Length];
+		int nbObj = 0;
 			for (int i = 0; i < idposs.Length; i++) {
 				if (IsThere (idposs [i])) {
 					// For objects, except must match on both id and position. Another object at
@@ -304,43 +304,43 @@ namespace Jeu {
 						idposs [i].getPostInt().getX () == except.getPostInt().getX () &&
 						idposs [i].getPostInt().getY () == except.getPostInt().getY () &&
 						idposs [i].getPostInt().getZ () == except.getPostInt().getZ ()){
-						d [i] = false;
+						heurteObj [i] = false;
 					} else {
-						d [i] = true;
-						g++;
+						heurteObj [i] = true;
+						nbObj++;
 					}
 				} else {
-					d [i] = false;
+					heurteObj [i] = false;
 				}
 			}
 
-			IdPosStruct[] postionss;
-			if (g > 0) {
-				postionss = new IdPosStruct[g];
+			IdPosStruct[] objHeurtes;
+			if (nbObj > 0) {
+				objHeurtes = new IdPosStruct[nbObj];
 				int k = 0;
 				for (int i = 0; i < idposs.Length; i++) {
-					if (d [i]) {
-						postionss [k] = idposs[i];
+					if (heurteObj [i]) {
+						objHeurtes [k] = idposs[i];
 						k++;
 					}
 				}
 			} else {
-				postionss = new IdPosStruct[1];
+				objHeurtes = new IdPosStruct[1];
 			}
 
 			// Cubes first, then objects. Callers can rely on that order.
-			int nbr = q + g;
+			int nbr = nbCN + nbObj;
 
 			if (nbr > 0) {
 				IdPosStruct[] tot = new IdPosStruct[nbr];
-				if (q > 0) {
-					for (int i = 0; i < q; i++) {
-						tot [i] = new IdPosStruct (posss [i], "cn");
+				if (nbCN > 0) {
+					for (int i = 0; i < nbCN; i++) {
+						tot [i] = new IdPosStruct (posCNHeurtes [i], "cn");
 					}
 				}
-				if (g > 0) {
-					for (int i = 0; i < g; i++) {
-						tot [q + i] = postionss [i];
+				if (nbObj > 0) {
+					for (int i = 0; i < nbObj; i++) {
+						tot [nbCN + i] = objHeurtes [i];
 					}
 				}
 				return tot;
