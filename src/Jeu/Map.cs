@@ -518,18 +518,18 @@ namespace Jeu {
 						}
 						// The following entry was relative to deltaSupPos. It is re-based onto the
 						// new explicit entry so that its absolute position stays the same.
-						MyVectInt posts = new MyVectInt (posDuCN.getX () - deltaSupPos.getX () - modif.getX (), posDuCN.getY () - deltaSupPos.getY () - modif.getY (), posDuCN.getZ () - deltaSupPos.getZ () - modif.getZ ());
-						string str2 = line + ";";
+						MyVectInt posSuivant = new MyVectInt (posDuCN.getX () - deltaSupPos.getX () - modif.getX (), posDuCN.getY () - deltaSupPos.getY () - modif.getY (), posDuCN.getZ () - deltaSupPos.getZ () - modif.getZ ());
+						string strSuivant = line + ";";
 						// A following entry that was "s" keeps its text, because "s" is taken
 						// relative to the previous decoded cube.
 						if (cnString != "s;") {
-							str2 =  id + "-[" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + "]" + atrbts + ";";
+							strSuivant =  id + "-[" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + "]" + atrbts + ";";
 						}
 						readFile.Close ();
 						readFile.Dispose ();
 						// Rewrites the following entry and inserts the new one in front of it in a
 						// single pass.
-						ReplaceThenWrite (line.Length + 1, str2, cnString);
+						ReplaceThenWrite (line.Length + 1, strSuivant, cnString);
 						doing = false;
 					}
 
@@ -543,14 +543,14 @@ namespace Jeu {
 							modif = new MyVectInt (posAjout.getX () - deltaSupPos.getX (), posAjout.getY () - deltaSupPos.getY (), posAjout.getZ () - deltaSupPos.getZ ());
 							cnString = cn.getId () + "-[" + modif.getX ().ToString () + "," + modif.getY ().ToString () + "," + modif.getZ ().ToString () + "]" + cn.getAttrib () + ";";
 						}
-						MyVectInt posts = new MyVectInt (posDuCN.getX () - deltaSupPos.getX () - modif.getX (), posDuCN.getY () - deltaSupPos.getY () - modif.getY (), posDuCN.getZ () - deltaSupPos.getZ () - modif.getZ ());
-						string str2 = line + ";";
+						MyVectInt posSuivant = new MyVectInt (posDuCN.getX () - deltaSupPos.getX () - modif.getX (), posDuCN.getY () - deltaSupPos.getY () - modif.getY (), posDuCN.getZ () - deltaSupPos.getZ () - modif.getZ ());
+						string strSuivant = line + ";";
 						if (cnString != "s;") {
-							str2 =  id + "-[" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + "]" + atrbts + ";";
+							strSuivant =  id + "-[" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + "]" + atrbts + ";";
 						}
 						readFile.Close ();
 						readFile.Dispose ();
-						ReplaceThenWrite (line.Length + 1, str2, cnString);
+						ReplaceThenWrite (line.Length + 1, strSuivant, cnString);
 						doing = false;
 					}
 
@@ -564,14 +564,14 @@ namespace Jeu {
 							modif = new MyVectInt (posAjout.getX () - deltaSupPos.getX (), posAjout.getY () - deltaSupPos.getY (), posAjout.getZ () - deltaSupPos.getZ ());
 							cnString = cn.getId () + "-[" + modif.getX ().ToString () + "," + modif.getY ().ToString () + "," + modif.getZ ().ToString () + "]" + cn.getAttrib () + ";";
 						}
-						MyVectInt posts = new MyVectInt (posDuCN.getX () - deltaSupPos.getX () - modif.getX (), posDuCN.getY () - deltaSupPos.getY () - modif.getY (), posDuCN.getZ () - deltaSupPos.getZ () - modif.getZ ());
-						string str2 = line + ";";
+						MyVectInt posSuivant = new MyVectInt (posDuCN.getX () - deltaSupPos.getX () - modif.getX (), posDuCN.getY () - deltaSupPos.getY () - modif.getY (), posDuCN.getZ () - deltaSupPos.getZ () - modif.getZ ());
+						string strSuivant = line + ";";
 						if (cnString != "s;") {
-							str2 =  id + "-[" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + "]" + atrbts + ";";
+							strSuivant =  id + "-[" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + "]" + atrbts + ";";
 						}
 						readFile.Close ();
 						readFile.Dispose ();
-						ReplaceThenWrite (line.Length + 1, str2, cnString);
+						ReplaceThenWrite (line.Length + 1, strSuivant, cnString);
 						doing = false;
 					}
 						
@@ -631,7 +631,7 @@ namespace Jeu {
 
 			// The six face neighbours, 8 units away. A neighbour is returned only if it exists in
 			// the file and is now enclosed on all six sides.
-			bool[] visibilite = new bool[6];
+			bool[] caches = new bool[6];
 			IdPosString[] positions = new IdPosString[6];
 			positions [0] = IsCNTherePartCN (new MyVectInt (cn.getPostInt().getX (), cn.getPostInt().getY () + 8, cn.getPostInt().getZ ()));
 			positions [1] = IsCNTherePartCN (new MyVectInt (cn.getPostInt().getX (), cn.getPostInt().getY () - 8, cn.getPostInt().getZ ()));
@@ -640,21 +640,21 @@ namespace Jeu {
 			positions [4] = IsCNTherePartCN (new MyVectInt (cn.getPostInt().getX (), cn.getPostInt().getY (), cn.getPostInt().getZ () + 8));
 			positions [5] = IsCNTherePartCN (new MyVectInt (cn.getPostInt().getX (), cn.getPostInt().getY (), cn.getPostInt().getZ () - 8));
 
-			int val = 0;
+			int nbCaches = 0;
 			for (int i = 0; i < 6; i++) {
 				if(!FonctionsUtiles.estNull(positions [i]) && CNestCache(positions [i].getPostInt())){
-					val++;
-					visibilite [i] = true;
+					nbCaches++;
+					caches [i] = true;
 				} else {
-					visibilite [i] = false;
+					caches [i] = false;
 				}
 			}
 
-			if (val > 0) {
-				IdPosString[] returnVal = new IdPosString[val];
+			if (nbCaches > 0) {
+				IdPosString[] returnVal = new IdPosString[nbCaches];
 				int j = 0;
 				for (int i = 0; i < 6; i++) {
-					if (visibilite [i]) {
+					if (caches [i]) {
 						returnVal [j] = positions [i];
 						j++;
 					}
@@ -1955,12 +1955,12 @@ namespace Jeu {
 								// the removed entry's offset so that its absolute position stays
 								// the same.
 								MyVectInt posRel = new MyVectInt (dtls2.getX () + (posDuCN.getX () - deltaSupPos.getX ()), dtls2.getY () + (posDuCN.getY () - deltaSupPos.getY ()), dtls2.getZ () + (posDuCN.getZ () - deltaSupPos.getZ ()));
-								string strRpl = string.Empty;
+								string id2 = string.Empty;
 								for (int i = 0; i < carMaxId; i++) {
-									strRpl = strRpl + s [i];
+									id2 = id2 + s [i];
 								}
 								string atrbts2 = dtls2.obtenirAttribWIndest ();
-								string strRpl2 = strRpl + "-[" + posRel.getX () + "," + posRel.getY () + "," + posRel.getZ () + "]" + atrbts2 + ";";
+								string strRpl2 = id2 + "-[" + posRel.getX () + "," + posRel.getY () + "," + posRel.getZ () + "]" + atrbts2 + ";";
 								pst.valeur = pst.valeur - s.Length - line.Length - 2;
 								readFile.Close ();
 								readFile.Dispose ();
@@ -2044,7 +2044,7 @@ namespace Jeu {
 				}
 			}
 
-			bool[] visibilite = new bool[6];
+			bool[] invisibles = new bool[6];
 			IdPosString[] positions = new IdPosString[6];
 			// Only existing neighbours are checked, so that an empty cell is not read from the
 			// file.
@@ -2079,21 +2079,21 @@ namespace Jeu {
 				positions [5] = FonctionsUtiles.POSSTRINGNULL ();
 			}
 
-			int val = 0;
+			int nbInvisibles = 0;
 			for (int i = 0; i < 6; i++) {
 				if(FonctionsUtiles.estNull(positions [i])){
-					visibilite [i] = false;
+					invisibles [i] = false;
 				} else {
-					val++;
-					visibilite [i] = true;
+					nbInvisibles++;
+					invisibles [i] = true;
 				}
 			}
 
-			if (val > 0) {
-				IdPosString[] returnVal = new IdPosString[val];
+			if (nbInvisibles > 0) {
+				IdPosString[] returnVal = new IdPosString[nbInvisibles];
 				int j = 0;
 				for (int i = 0; i < 6; i++) {
-					if (visibilite [i]) {
+					if (invisibles [i]) {
 						returnVal [j] = positions [i];
 						j++;
 					}
