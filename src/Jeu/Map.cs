@@ -1245,32 +1245,32 @@ namespace Jeu {
 			if (line != string.Empty) {
 				// Cell centres sit at 8*n + 3, so the layer number is (y - 3) / 8. Example: y = 19
 				// gives layer 2.
-				int cheq = (pos.getY () - 3) / 8;
+				int numCouche = (pos.getY () - 3) / 8;
 				int indice = 0;
 				for (int i = 0; i < FonctionsUtiles.nombreDans (';', line); i++) {
-					string touche = string.Empty;
+					string entree = string.Empty;
 					char c = line [indice];
 					while (c != ';') {
-						touche += c;
+						entree += c;
 						indice++;
 						c = line [indice];
 					}
-					string[] tad = FonctionsUtiles.couper (touche, ',', 2);
-					int nb = int.Parse (tad [0]);
-					if (nb == cheq) {
+					string[] champs = FonctionsUtiles.couper (entree, ',', 2);
+					int nb = int.Parse (champs [0]);
+					if (nb == numCouche) {
 						readFile.Close ();
 						readFile.Dispose ();
 						// A layer entry ending in "-i" means every cube of that layer is hidden. A
 						// layer entry without it means the cube is visible.
-						if (""+tad [1] [tad [1].Length-2] + tad [1] [tad [1].Length-1] == "-i") {
-							string tos = FonctionsUtiles.EnleverFin (FonctionsUtiles.EnleverFin (tad [1]));
-							tos = tos.Substring (carMaxId);
-							tos = tos+";o"+nb.ToString();
+						if (""+champs [1] [champs [1].Length-2] + champs [1] [champs [1].Length-1] == "-i") {
+							string atrbtsCouche = FonctionsUtiles.EnleverFin (FonctionsUtiles.EnleverFin (champs [1]));
+							atrbtsCouche = atrbtsCouche.Substring (carMaxId);
+							atrbtsCouche = atrbtsCouche+";o"+nb.ToString();
 							string id = string.Empty;
 							for (int j = 0; j < carMaxId; j++) {
-								id += tad [1] [j];
+								id += champs [1] [j];
 							}
-							return new IdPosString (id, pos, tos);
+							return new IdPosString (id, pos, atrbtsCouche);
 						} else {
 							return FonctionsUtiles.POSSTRINGNULL ();
 						}
@@ -1369,23 +1369,23 @@ namespace Jeu {
 			int indice = 0;
 
 			for (int i = 0; i < FonctionsUtiles.nombreDans (';', line); i++) {
-				string touche = string.Empty;
+				string entree = string.Empty;
 				char c = line [indice];
 				while (c != ';') {
-					touche += c;
+					entree += c;
 					indice++;
 					c = line [indice];
 				}
-				string[] tad = FonctionsUtiles.couper (touche, ',', 2);
-				int nb = int.Parse (tad [0]);
+				string[] champs = FonctionsUtiles.couper (entree, ',', 2);
+				int nb = int.Parse (champs [0]);
 				if (nb == numCouche) {
-					id = tad [1];
-					pst.valeur = refPlus + (indice - touche.Length);
-					int longTot = touche.Length + 1;
+					id = champs [1];
+					pst.valeur = refPlus + (indice - entree.Length);
+					int longTot = entree.Length + 1;
 					// When this is the only entry on the line, the 'F' after it is removed as
 					// well.
-					if (line.Length == touche.Length + 2) {
-						longTot = touche.Length + 2;
+					if (line.Length == entree.Length + 2) {
+						longTot = entree.Length + 2;
 					}
 					// The layer line got shorter, so the start of the cube section moves back by
 					// the same amount.
@@ -1872,22 +1872,22 @@ namespace Jeu {
 			}
 			line = FonctionsUtiles.MyReadLine (readFile, pst);
 			if (line != string.Empty) {
-				int cheq = (pos.getY () - 3) / 8;
+				int numCouche = (pos.getY () - 3) / 8;
 				int indice = 0;
 				for (int i = 0; i < FonctionsUtiles.nombreDans (';', line); i++) {
-					string touche = string.Empty;
+					string entree = string.Empty;
 					char c = line [indice];
 					while (c != ';') {
-						touche += c;
+						entree += c;
 						indice++;
 						c = line [indice];
 					}
-					string[] tad = FonctionsUtiles.couper (touche, ',', 2);
-					int nb = int.Parse (tad [0]);
-					if (nb == cheq) {
+					string[] champs = FonctionsUtiles.couper (entree, ',', 2);
+					int nb = int.Parse (champs [0]);
+					if (nb == numCouche) {
 						readFile.Close ();
 						readFile.Dispose ();
-						DemantelerCouche (cheq);
+						DemantelerCouche (numCouche);
 						pst.valeur = 0;
 						break;
 					}
@@ -2192,22 +2192,22 @@ namespace Jeu {
 				line = FonctionsUtiles.MyReadLine (readFile, pst);
 				line = FonctionsUtiles.MyReadLine (readFile, pst);
 				if (line != string.Empty) {
-					int cheq = (cubeCherche.getY () - 3) / 8;
+					int numCouche = (cubeCherche.getY () - 3) / 8;
 					int indice = 0;
 					for (int i = 0; i < FonctionsUtiles.nombreDans (';', line); i++) {
-						string touche = string.Empty;
+						string entree = string.Empty;
 						char c = line [indice];
 						while (c != ';') {
-							touche += c;
+							entree += c;
 							indice++;
 							c = line [indice];
 						}
-						string[] tad = FonctionsUtiles.couper (touche, ',', 2);
-						int nb = int.Parse (tad [0]);
-						if (nb == cheq) {
+						string[] champs = FonctionsUtiles.couper (entree, ',', 2);
+						int nb = int.Parse (champs [0]);
+						if (nb == numCouche) {
 							readFile.Close ();
 							readFile.Dispose ();
-							DemantelerCouche (cheq);
+							DemantelerCouche (numCouche);
 							pst.valeur = 0;
 							break;
 						}
