@@ -1365,7 +1365,7 @@ namespace Jeu {
 			long refPlus = pst.valeur;
 			line = FonctionsUtiles.MyReadLine (readFile, pst);
 			long refPlusUn = pst.valeur;
-			string id = string.Empty;
+			string idAtrbts = string.Empty;
 			int indice = 0;
 
 			for (int i = 0; i < FonctionsUtiles.nombreDans (';', line); i++) {
@@ -1379,7 +1379,7 @@ namespace Jeu {
 				string[] champs = FonctionsUtiles.couper (entree, ',', 2);
 				int nb = int.Parse (champs [0]);
 				if (nb == numCouche) {
-					id = champs [1];
+					idAtrbts = champs [1];
 					pst.valeur = refPlus + (indice - entree.Length);
 					int longTot = entree.Length + 1;
 					// When this is the only entry on the line, the 'F' after it is removed as
@@ -1410,12 +1410,12 @@ namespace Jeu {
 			readFile.DiscardBufferedData ();
 			//Pointeur au débu des maps
 
-			string idAt = string.Empty;
+			string idCouche = string.Empty;
 			for (int i = 0; i < carMaxId; i++) {
-				idAt = idAt + id [i];
+				idCouche = idCouche + idAtrbts [i];
 			}
 
-			string sDeRef = id.Substring (carMaxId);
+			string atrbtsCouche = idAtrbts.Substring (carMaxId);
 
 			// First cell of the layer: x = 3, z = 3, y = 8 * layer + 3.
 			MyVectInt posDebCouche = new MyVectInt (3, 8*numCouche+3, 3);
@@ -1456,14 +1456,14 @@ namespace Jeu {
 						// 3 = 27. The entry that follows the generated layer is re-based on that
 						// last explicit position.
 						MyVectInt posFinCouche = new MyVectInt (8*(mapSize.getX ()/8 - 1) + 3, posDebCouche.getY (), 3);
-						MyVectInt posts = new MyVectInt (posDuCN.getX () - posFinCouche.getX (), posDuCN.getY () - posFinCouche.getY (), posDuCN.getZ () - posFinCouche.getZ ());
-						string str1 = idcn + "-[" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + "]" + atrbts + ";";
+						MyVectInt posSuivant = new MyVectInt (posDuCN.getX () - posFinCouche.getX (), posDuCN.getY () - posFinCouche.getY (), posDuCN.getZ () - posFinCouche.getZ ());
+						string strSuivant = idcn + "-[" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + "]" + atrbts + ";";
 						// The layer is inserted relative to deltaSupPos, so the first generated
 						// entry fits the chain of relative offsets before it.
-						string str2 = genererCouche (new IdPosString (idAt, modif, sDeRef));
+						string strCouche = genererCouche (new IdPosString (idCouche, modif, atrbtsCouche));
 						readFile.Close ();
 						readFile.Dispose ();
-						ReplaceThenWrite (line.Length + 1, str1, str2);
+						ReplaceThenWrite (line.Length + 1, strSuivant, strCouche);
 						doing = false;
 					}
 
@@ -1472,12 +1472,12 @@ namespace Jeu {
 
 						MyVectInt modif = new MyVectInt (posDebCouche.getX () - deltaSupPos.getX (), posDebCouche.getY () - deltaSupPos.getY (), posDebCouche.getZ () - deltaSupPos.getZ ());
 						MyVectInt posFinCouche = new MyVectInt (8*(mapSize.getX ()/8 - 1) + 3, posDebCouche.getY (), 3);
-						MyVectInt posts = new MyVectInt (posDuCN.getX () - posFinCouche.getX (), posDuCN.getY () - posFinCouche.getY (), posDuCN.getZ () - posFinCouche.getZ ());
-						string str1 = idcn + "-[" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + "]" + atrbts + ";";
-						string str2 = genererCouche (new IdPosString (idAt, modif, sDeRef));
+						MyVectInt posSuivant = new MyVectInt (posDuCN.getX () - posFinCouche.getX (), posDuCN.getY () - posFinCouche.getY (), posDuCN.getZ () - posFinCouche.getZ ());
+						string strSuivant = idcn + "-[" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + "]" + atrbts + ";";
+						string strCouche = genererCouche (new IdPosString (idCouche, modif, atrbtsCouche));
 						readFile.Close ();
 						readFile.Dispose ();
-						ReplaceThenWrite (line.Length + 1, str1, str2);
+						ReplaceThenWrite (line.Length + 1, strSuivant, strCouche);
 						doing = false;
 					}
 
@@ -1486,12 +1486,12 @@ namespace Jeu {
 
 						MyVectInt modif = new MyVectInt (posDebCouche.getX () - deltaSupPos.getX (), posDebCouche.getY () - deltaSupPos.getY (), posDebCouche.getZ () - deltaSupPos.getZ ());
 						MyVectInt posFinCouche = new MyVectInt (8*(mapSize.getX ()/8 - 1) + 3, posDebCouche.getY (), 3);
-						MyVectInt posts = new MyVectInt (posDuCN.getX () - posFinCouche.getX (), posDuCN.getY () - posFinCouche.getY (), posDuCN.getZ () - posFinCouche.getZ ());
-						string str1 = idcn + "-[" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + "]" + atrbts + ";";
-						string str2 = genererCouche (new IdPosString (idAt, modif, sDeRef));
+						MyVectInt posSuivant = new MyVectInt (posDuCN.getX () - posFinCouche.getX (), posDuCN.getY () - posFinCouche.getY (), posDuCN.getZ () - posFinCouche.getZ ());
+						string strSuivant = idcn + "-[" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + "]" + atrbts + ";";
+						string strCouche = genererCouche (new IdPosString (idCouche, modif, atrbtsCouche));
 						readFile.Close ();
 						readFile.Dispose ();
-						ReplaceThenWrite (line.Length + 1, str1, str2);
+						ReplaceThenWrite (line.Length + 1, strSuivant, strCouche);
 						doing = false;
 					}
 
@@ -1516,7 +1516,7 @@ namespace Jeu {
 					if (FonctionsUtiles.MyRead (readFile, pst) == '\n') {
 						// An empty section gets the layer with absolute coordinates and closes it
 						// with 'F'.
-						string str = genererCouche (new IdPosString (idAt, posDebCouche, sDeRef));
+						string str = genererCouche (new IdPosString (idCouche, posDebCouche, atrbtsCouche));
 						str = str + "F";
 						readFile.Close ();
 						readFile.Dispose ();
@@ -1525,7 +1525,7 @@ namespace Jeu {
 						pst.valeur--;
 						readFile.Close ();
 						readFile.Dispose ();
-						string str = genererCouche (new IdPosString (idAt, new MyVectInt(posDebCouche.getX () - deltaSupPos.getX (), posDebCouche.getY () - deltaSupPos.getY (), posDebCouche.getZ () - deltaSupPos.getZ ()), sDeRef));
+						string str = genererCouche (new IdPosString (idCouche, new MyVectInt(posDebCouche.getX () - deltaSupPos.getX (), posDebCouche.getY () - deltaSupPos.getY (), posDebCouche.getZ () - deltaSupPos.getZ ()), atrbtsCouche));
 						MyWriteMap (str);
 					}
 				}
