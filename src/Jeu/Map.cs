@@ -1675,12 +1675,12 @@ namespace Jeu {
 						string strIni = "(" + modif.getX ().ToString () + "," + modif.getY ().ToString () + "," + modif.getZ ().ToString () + ")(" + vectModif.x.ToString (CultureInfo.InvariantCulture) + "," + vectModif.y.ToString (CultureInfo.InvariantCulture) + "," + vectModif.z.ToString (CultureInfo.InvariantCulture) + ")"+ips.getId ()+ips.getAttrib()+";";
 						// The following object was relative to the previous one. It is re-based
 						// onto the inserted object so that its absolute position stays the same.
-						MyVectInt posts = new MyVectInt (posDuAnorm.getX () - precedent.getX () - modif.getX (), posDuAnorm.getY () - precedent.getY () - modif.getY (), posDuAnorm.getZ () - precedent.getZ () - modif.getZ ());
-						Vector3 vectPosts = vectPosDuAnorm - vectPrecedent - vectModif;
-						string str2 = "(" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + ")(" + vectPosts.x.ToString (CultureInfo.InvariantCulture) + "," + vectPosts.y.ToString (CultureInfo.InvariantCulture) + "," + vectPosts.z.ToString (CultureInfo.InvariantCulture) + ")" + dtlsO.getIdAttribRot () + ";";
+						MyVectInt posSuivant = new MyVectInt (posDuAnorm.getX () - precedent.getX () - modif.getX (), posDuAnorm.getY () - precedent.getY () - modif.getY (), posDuAnorm.getZ () - precedent.getZ () - modif.getZ ());
+						Vector3 vectSuivant = vectPosDuAnorm - vectPrecedent - vectModif;
+						string strSuivant = "(" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + ")(" + vectSuivant.x.ToString (CultureInfo.InvariantCulture) + "," + vectSuivant.y.ToString (CultureInfo.InvariantCulture) + "," + vectSuivant.z.ToString (CultureInfo.InvariantCulture) + ")" + dtlsO.getIdAttribRot () + ";";
 						readFile.Close ();
 						readFile.Dispose ();
-						ReplaceThenWrite (line.Length + 1, str2, strIni);
+						ReplaceThenWrite (line.Length + 1, strSuivant, strIni);
 					}
 				} else {
 					pst.valeur -= 6;
@@ -1743,12 +1743,12 @@ namespace Jeu {
 				vectPosDuAnorm = dtlsO.getPos ();
 				vectPosDuAnorm = vectPosDuAnorm + vectPrecedent;
 
-				string idAtr = string.Empty;
+				string idLigne = string.Empty;
 				for (int i = 0; i < carMaxId; i++) {
-					idAtr = idAtr + dtlsO.getIdAttribRot ()[i];
+					idLigne = idLigne + dtlsO.getIdAttribRot ()[i];
 				}
 
-				if (posDuAnorm.getY () == IPP.getY () && posDuAnorm.getX () == IPP.getX () && posDuAnorm.getZ () == IPP.getZ () && idAtr == ip.getId()) {
+				if (posDuAnorm.getY () == IPP.getY () && posDuAnorm.getX () == IPP.getX () && posDuAnorm.getZ () == IPP.getZ () && idLigne == ip.getId()) {
 					doing = false;
 					pst.valeur = pst.valeur - line.Length - 1;
 					long pstRed = pst.valeur;
@@ -1760,12 +1760,12 @@ namespace Jeu {
 						Vector3 vecPosRel = vectPosDuAnorm - vectPrecedent;
 						// The follower's relative offset is added to the removed entry's own
 						// offset, so the follower keeps its absolute position.
-						MyVectInt at1 = new MyVectInt (dtls2.getPosInt ().getX () + posRel.getX (), dtls2.getPosInt ().getY () + posRel.getY (), dtls2.getPosInt ().getZ () + posRel.getZ ());
-						Vector3 vt1 = dtls2.getPos () + vecPosRel;
-						string s2 = "(" + at1.getX ().ToString () + "," + at1.getY ().ToString () + "," + at1.getZ ().ToString () + ")(" + vt1.x.ToString (CultureInfo.InvariantCulture) + "," + vt1.y.ToString (CultureInfo.InvariantCulture) + "," + vt1.z.ToString (CultureInfo.InvariantCulture) + ")" + dtls2.getIdAttribRot () + ";";
+						MyVectInt posSuivant = new MyVectInt (dtls2.getPosInt ().getX () + posRel.getX (), dtls2.getPosInt ().getY () + posRel.getY (), dtls2.getPosInt ().getZ () + posRel.getZ ());
+						Vector3 vectSuivant = dtls2.getPos () + vecPosRel;
+						string strSuivant = "(" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + ")(" + vectSuivant.x.ToString (CultureInfo.InvariantCulture) + "," + vectSuivant.y.ToString (CultureInfo.InvariantCulture) + "," + vectSuivant.z.ToString (CultureInfo.InvariantCulture) + ")" + dtls2.getIdAttribRot () + ";";
 						readFile.Close ();
 						readFile.Dispose ();
-						ReplaceThenWrite (line.Length + s.Length + 2, s2, string.Empty);
+						ReplaceThenWrite (line.Length + s.Length + 2, strSuivant, string.Empty);
 					} else {
 						pst.valeur = pstRed;
 						// When the removed object was the first entry of the section and nothing
@@ -2132,16 +2132,15 @@ namespace Jeu {
 					posDeLaLigne.setX (posDeLaLigne.getX () + precedent.getX ());
 					posDeLaLigne.setY (posDeLaLigne.getY () + precedent.getY ());
 					posDeLaLigne.setZ (posDeLaLigne.getZ () + precedent.getZ ());
-					string idAtrbtsRot = string.Empty;
+					string idLigne = string.Empty;
 					for (int i = 0; i < carMaxId; i++) {
-						idAtrbtsRot = idAtrbtsRot + dtlsO.getIdAttribRot()[i];
+						idLigne = idLigne + dtlsO.getIdAttribRot()[i];
 					}
 					// Objects must match on both position and id, because several objects can
 					// share a grid position.
-					if (posDeLaLigne.getY () == IPP.getY () && posDeLaLigne.getX () == IPP.getX () && posDeLaLigne.getZ () == IPP.getZ () && ips.getId() == idAtrbtsRot) {
+					if (posDeLaLigne.getY () == IPP.getY () && posDeLaLigne.getX () == IPP.getX () && posDeLaLigne.getZ () == IPP.getZ () && ips.getId() == idLigne) {
 						doing = false;
-						string atrbts = dtlsO.getIdAttribRot ();
-						string rawAtrbts = atrbts.Substring (idAtrbtsRot.Length);
+						string rawAtrbts = dtlsO.getIdAttribRot ().Substring (idLigne.Length);
 						string modAtrbts = string.Empty;
 						string chkAtrbts = string.Empty;
 						int indice = posAt;
