@@ -1832,28 +1832,28 @@ namespace Jeu {
 		/// and args[1] holds single cubes. An empty string gives the null array.
 		/// </summary>
 		private void ConfigurerInvInit(string[] args){
-			string cn = args [0];
-			string s = args [1];
+			string couches = args [0];
+			string cubes = args [1];
 
-			if (cn == string.Empty) {
+			if (couches == string.Empty) {
 				tabCouchesInv = FonctionsUtiles.TABSTRINGNULL ();
 			} else {
-				int val = FonctionsUtiles.nombreDans (';', cn) + 1;
+				int val = FonctionsUtiles.nombreDans (';', couches) + 1;
 				tabCouchesInv = new IdPosString[val];
-				string[] tmp = FonctionsUtiles.couper (cn, ';', val);
+				string[] entrees = FonctionsUtiles.couper (couches, ';', val);
 				for (int i = 0; i < tabCouchesInv.Length; i++) {
-					tabCouchesInv [i] = new IdPosString (tmp [i]);
+					tabCouchesInv [i] = new IdPosString (entrees [i]);
 				}
 			}
 
-			if (s == string.Empty) {
+			if (cubes == string.Empty) {
 				tabCNsInv = FonctionsUtiles.TABSTRINGNULL ();
 			} else {
-				int val = FonctionsUtiles.nombreDans (';', s) + 1;
+				int val = FonctionsUtiles.nombreDans (';', cubes) + 1;
 				tabCNsInv = new IdPosString[val];
-				string[] tmp = FonctionsUtiles.couper (s, ';', val);
+				string[] entrees = FonctionsUtiles.couper (cubes, ';', val);
 				for (int i = 0; i < tabCNsInv.Length; i++) {
-					tabCNsInv [i] = new IdPosString (tmp [i]);
+					tabCNsInv [i] = new IdPosString (entrees [i]);
 				}
 			}
 		}
@@ -2417,24 +2417,24 @@ namespace Jeu {
 		/// objects. A layer entry fills every grid cell of its Y, at 8*j + 3 and 8*k + 3.
 		/// </summary>
 		private void ConfigurerTabPerf(string[] args){
-			string cns = args [0];
-			string invis = args [1];
+			string couches = args [0];
+			string cubes = args [1];
 			string objs = args [2];
 
 			StreamReader readFile = new StreamReader (sydenor.SceneMgr.getLevelFolder () + "map.txt");
-			MyVectInt mapsze = new MyVectInt (readFile.ReadLine ());
-			tabCNsPerf = new ObjContainer (mapsze);
-			tabCNsPerfPos = new CNsContainer (mapsze);
-			tabObjPerf = new ObjContainer (mapsze);
+			MyVectInt tailleMap = new MyVectInt (readFile.ReadLine ());
+			tabCNsPerf = new ObjContainer (tailleMap);
+			tabCNsPerfPos = new CNsContainer (tailleMap);
+			tabObjPerf = new ObjContainer (tailleMap);
 			readFile.Close ();
 
-			if (cns != string.Empty) {
-				int val = FonctionsUtiles.nombreDans (';', cns) + 1;
-				string[] tab = FonctionsUtiles.couper (cns, ';', val);
+			if (couches != string.Empty) {
+				int val = FonctionsUtiles.nombreDans (';', couches) + 1;
+				string[] tab = FonctionsUtiles.couper (couches, ';', val);
 				for (int i = 0; i < val; i++) {
 					IdPosStruct ip = new IdPosStruct (tab [i]);
-					for (int j = 0; j < mapsze.getX ()/8; j++) {
-						for (int k = 0; k < mapsze.getZ ()/8; k++) {
+					for (int j = 0; j < tailleMap.getX ()/8; j++) {
+						for (int k = 0; k < tailleMap.getZ ()/8; k++) {
 							tabCNsPerfPos.addElement (new MyVectInt (j * 8 + 3, ip.getPostInt().getY (), k * 8 + 3));
 							tabCNsPerf.addElement (new IdPosStruct (new MyVectInt (j * 8 + 3, ip.getPostInt().getY (), k * 8 + 3), ip.getId ()));
 						}
@@ -2442,9 +2442,9 @@ namespace Jeu {
 				}
 			}
 
-			if (invis != string.Empty) {
-				int val = FonctionsUtiles.nombreDans (';', invis) + 1;
-				string[] tab = FonctionsUtiles.couper (invis, ';', val);
+			if (cubes != string.Empty) {
+				int val = FonctionsUtiles.nombreDans (';', cubes) + 1;
+				string[] tab = FonctionsUtiles.couper (cubes, ';', val);
 				for (int i = 0; i < val; i++) {
 					IdPosStruct ip = new IdPosStruct (tab [i]);
 					tabCNsPerf.addElement (ip);
