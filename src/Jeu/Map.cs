@@ -2493,8 +2493,8 @@ namespace Jeu {
 			}
 		}
 
-		public static void setPathMath(string npm){
-			pathMap = npm;
+		public static void setPathMath(string nouveauChemin){
+			pathMap = nouveauChemin;
 		}
 
 		/// <summary>
