@@ -105,7 +105,7 @@ namespace Jeu {
 			List<int> lst = new List<int> ();
 			lst.Add (-1);
 
-			int val = 0;
+			int nbTrouves = 0;
 
 			// A cube id may also match a group slot whose id is the generic "cn", so any cube kind
 			// fits that slot.
@@ -135,9 +135,9 @@ namespace Jeu {
 						}
 					}
 					if (isIt) {
-						if (val == 0) {
+						if (nbTrouves == 0) {
 							lst [0] = i;
-							val++;
+							nbTrouves++;
 						} else {
 							lst.Add (i);
 						}
@@ -199,15 +199,15 @@ namespace Jeu {
 		/// </summary>
 		public static IdPosStruct[] Checkheurt(IdPosStruct idposentiere, IdPosStruct except){
 
-			int val = 0;
+			int nbPosCN = 0;
 
 			MyVectInt tailleEntiere = FonctionsUtiles.getTaille (idposentiere.getId ());
 			MyVectInt tailleCN = FonctionsUtiles.getTaille ("00");
 			// Along each axis, two boxes overlap at (a + b - 1) relative placements. Example: a
 			// 2x2x2 object against a 1x1x1 cube gives 2*2*2 = 8 positions to test.
-			val = (tailleEntiere.getX () + tailleCN.getX () - 1) * (tailleEntiere.getY () + tailleCN.getY () - 1) * (tailleEntiere.getZ () + tailleCN.getZ () - 1);
+			nbPosCN = (tailleEntiere.getX () + tailleCN.getX () - 1) * (tailleEntiere.getY () + tailleCN.getY () - 1) * (tailleEntiere.getZ () + tailleCN.getZ () - 1);
 
-			MyVectInt[] poss = new MyVectInt[val];
+			MyVectInt[] poss = new MyVectInt[nbPosCN];
 
 			for (int i = 0; i < tailleEntiere.getY () + tailleCN.getY () - 1; i++) {
 				for (int j = 0; j < tailleEntiere.getX () + tailleCN.getX () - 1; j++) {
@@ -220,8 +220,8 @@ namespace Jeu {
 				}
 			}
 
-			bool[] b = new bool[poss.Length];
-			int q = 0;
+			bool[] heurteCN = new bool[poss.Length];
+			int nbCN = 0;
 			for (int i = 0; i < poss.Length; i++) {
 				if (IsACNThere (poss [i])) {
 					// The except position is skipped only when except is itself a cube. An object
@@ -230,51 +230,51 @@ namespace Jeu {
 						if (poss [i].getX () == except.getPostInt().getX () &&
 							poss [i].getY () == except.getPostInt().getY () &&
 							poss [i].getZ () == except.getPostInt().getZ ()) {
-							b [i] = false;
+							heurteCN [i] = false;
 						} else {
-							q++;
-							b [i] = true;
+							nbCN++;
+							heurteCN [i] = true;
 						}
 					}
 					else{
-						q++;
-						b [i] = true;
+						nbCN++;
+						heurteCN [i] = true;
 					}
 				} else {
-					b [i] = false;
+					heurteCN [i] = false;
 				}
 			}
 
 
-			MyVectInt[] posss;
+			MyVectInt[] posCNHeurtes;
 
-			if (q > 0) {
-				posss = new MyVectInt[q];
+			if (nbCN > 0) {
+				posCNHeurtes = new MyVectInt[nbCN];
 				int t = 0;
 
 				for (int i = 0; i < poss.Length; i++) {
-					if (b [i]) {
-						posss [t] = poss [i];
+					if (heurteCN [i]) {
+						posCNHeurtes [t] = poss [i];
 						t++;
 					}
 				}
 			} else {
-				// A one-slot placeholder. Its content is never read, because q stays 0 and the
+				// A one-slot placeholder. Its content is never read, because nbCN stays 0 and the
 				// copy below is skipped.
-				posss = new MyVectInt[1];
+				posCNHeurtes = new MyVectInt[1];
 			}
 
 			// First pass only sums the sizes so that idposs can be allocated once. The second pass
 			// must walk the same non-cube inventory in the same order.
-			int val2 = 0;
+			int nbPosObj = 0;
 			for (int i = 0; i < nObjInv; i++) {
 				if (!FonctionsUtiles.getCN (idObjetsInv [i])) {
 					MyVectInt tailleObject = FonctionsUtiles.getTaille (idObjetsInv[i]);
-					val2 = val2 + (tailleEntiere.getX() + tailleObject.getX()-1) * (tailleEntiere.getY() + tailleObject.getY()-1) * (tailleEntiere.getZ() + tailleObject.getZ()-1);
+					nbPosObj = nbPosObj + (tailleEntiere.getX() + tailleObject.getX()-1) * (tailleEntiere.getY() + tailleObject.getY()-1) * (tailleEntiere.getZ() + tailleObject.getZ()-1);
 				}
 			}
 
-			IdPosStruct[] idposs = new IdPosStruct[val2];
+			IdPosStruct[] idposs = new IdPosStruct[nbPosObj];
 			int cumulTailles = 0;
 			int j2 = 0;
 			for (int i = 0; i < nObjInv; i++) {
@@ -294,8 +294,8 @@ namespace Jeu {
 				}
 			}
 
-			bool[] d = new bool[idposs.Length];
-		int g = 0;
+			bool[] heurteObj = new bool[idposs.Length];
+		int nbObj = 0;
 			for (int i = 0; i < idposs.Length; i++) {
 				if (IsThere (idposs [i])) {
 					// For objects, except must match on both id and position. Another object at
@@ -304,43 +304,43 @@ namespace Jeu {
 						idposs [i].getPostInt().getX () == except.getPostInt().getX () &&
 						idposs [i].getPostInt().getY () == except.getPostInt().getY () &&
 						idposs [i].getPostInt().getZ () == except.getPostInt().getZ ()){
-						d [i] = false;
+						heurteObj [i] = false;
 					} else {
-						d [i] = true;
-						g++;
+						heurteObj [i] = true;
+						nbObj++;
 					}
 				} else {
-					d [i] = false;
+					heurteObj [i] = false;
 				}
 			}
 
-			IdPosStruct[] postionss;
-			if (g > 0) {
-				postionss = new IdPosStruct[g];
+			IdPosStruct[] objHeurtes;
+			if (nbObj > 0) {
+				objHeurtes = new IdPosStruct[nbObj];
 				int k = 0;
 				for (int i = 0; i < idposs.Length; i++) {
-					if (d [i]) {
-						postionss [k] = idposs[i];
+					if (heurteObj [i]) {
+						objHeurtes [k] = idposs[i];
 						k++;
 					}
 				}
 			} else {
-				postionss = new IdPosStruct[1];
+				objHeurtes = new IdPosStruct[1];
 			}
 
 			// Cubes first, then objects. Callers can rely on that order.
-			int nbr = q + g;
+			int nbr = nbCN + nbObj;
 
 			if (nbr > 0) {
 				IdPosStruct[] tot = new IdPosStruct[nbr];
-				if (q > 0) {
-					for (int i = 0; i < q; i++) {
-						tot [i] = new IdPosStruct (posss [i], "cn");
+				if (nbCN > 0) {
+					for (int i = 0; i < nbCN; i++) {
+						tot [i] = new IdPosStruct (posCNHeurtes [i], "cn");
 					}
 				}
-				if (g > 0) {
-					for (int i = 0; i < g; i++) {
-						tot [q + i] = postionss [i];
+				if (nbObj > 0) {
+					for (int i = 0; i < nbObj; i++) {
+						tot [nbCN + i] = objHeurtes [i];
 					}
 				}
 				return tot;
@@ -518,18 +518,18 @@ namespace Jeu {
 						}
 						// The following entry was relative to deltaSupPos. It is re-based onto the
 						// new explicit entry so that its absolute position stays the same.
-						MyVectInt posts = new MyVectInt (posDuCN.getX () - deltaSupPos.getX () - modif.getX (), posDuCN.getY () - deltaSupPos.getY () - modif.getY (), posDuCN.getZ () - deltaSupPos.getZ () - modif.getZ ());
-						string str2 = line + ";";
+						MyVectInt posSuivant = new MyVectInt (posDuCN.getX () - deltaSupPos.getX () - modif.getX (), posDuCN.getY () - deltaSupPos.getY () - modif.getY (), posDuCN.getZ () - deltaSupPos.getZ () - modif.getZ ());
+						string strSuivant = line + ";";
 						// A following entry that was "s" keeps its text, because "s" is taken
 						// relative to the previous decoded cube.
 						if (cnString != "s;") {
-							str2 =  id + "-[" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + "]" + atrbts + ";";
+							strSuivant =  id + "-[" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + "]" + atrbts + ";";
 						}
 						readFile.Close ();
 						readFile.Dispose ();
 						// Rewrites the following entry and inserts the new one in front of it in a
 						// single pass.
-						ReplaceThenWrite (line.Length + 1, str2, cnString);
+						ReplaceThenWrite (line.Length + 1, strSuivant, cnString);
 						doing = false;
 					}
 
@@ -543,14 +543,14 @@ namespace Jeu {
 							modif = new MyVectInt (posAjout.getX () - deltaSupPos.getX (), posAjout.getY () - deltaSupPos.getY (), posAjout.getZ () - deltaSupPos.getZ ());
 							cnString = cn.getId () + "-[" + modif.getX ().ToString () + "," + modif.getY ().ToString () + "," + modif.getZ ().ToString () + "]" + cn.getAttrib () + ";";
 						}
-						MyVectInt posts = new MyVectInt (posDuCN.getX () - deltaSupPos.getX () - modif.getX (), posDuCN.getY () - deltaSupPos.getY () - modif.getY (), posDuCN.getZ () - deltaSupPos.getZ () - modif.getZ ());
-						string str2 = line + ";";
+						MyVectInt posSuivant = new MyVectInt (posDuCN.getX () - deltaSupPos.getX () - modif.getX (), posDuCN.getY () - deltaSupPos.getY () - modif.getY (), posDuCN.getZ () - deltaSupPos.getZ () - modif.getZ ());
+						string strSuivant = line + ";";
 						if (cnString != "s;") {
-							str2 =  id + "-[" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + "]" + atrbts + ";";
+							strSuivant =  id + "-[" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + "]" + atrbts + ";";
 						}
 						readFile.Close ();
 						readFile.Dispose ();
-						ReplaceThenWrite (line.Length + 1, str2, cnString);
+						ReplaceThenWrite (line.Length + 1, strSuivant, cnString);
 						doing = false;
 					}
 
@@ -564,14 +564,14 @@ namespace Jeu {
 							modif = new MyVectInt (posAjout.getX () - deltaSupPos.getX (), posAjout.getY () - deltaSupPos.getY (), posAjout.getZ () - deltaSupPos.getZ ());
 							cnString = cn.getId () + "-[" + modif.getX ().ToString () + "," + modif.getY ().ToString () + "," + modif.getZ ().ToString () + "]" + cn.getAttrib () + ";";
 						}
-						MyVectInt posts = new MyVectInt (posDuCN.getX () - deltaSupPos.getX () - modif.getX (), posDuCN.getY () - deltaSupPos.getY () - modif.getY (), posDuCN.getZ () - deltaSupPos.getZ () - modif.getZ ());
-						string str2 = line + ";";
+						MyVectInt posSuivant = new MyVectInt (posDuCN.getX () - deltaSupPos.getX () - modif.getX (), posDuCN.getY () - deltaSupPos.getY () - modif.getY (), posDuCN.getZ () - deltaSupPos.getZ () - modif.getZ ());
+						string strSuivant = line + ";";
 						if (cnString != "s;") {
-							str2 =  id + "-[" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + "]" + atrbts + ";";
+							strSuivant =  id + "-[" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + "]" + atrbts + ";";
 						}
 						readFile.Close ();
 						readFile.Dispose ();
-						ReplaceThenWrite (line.Length + 1, str2, cnString);
+						ReplaceThenWrite (line.Length + 1, strSuivant, cnString);
 						doing = false;
 					}
 						
@@ -631,7 +631,7 @@ namespace Jeu {
 
 			// The six face neighbours, 8 units away. A neighbour is returned only if it exists in
 			// the file and is now enclosed on all six sides.
-			bool[] visibilite = new bool[6];
+			bool[] caches = new bool[6];
 			IdPosString[] positions = new IdPosString[6];
 			positions [0] = IsCNTherePartCN (new MyVectInt (cn.getPostInt().getX (), cn.getPostInt().getY () + 8, cn.getPostInt().getZ ()));
 			positions [1] = IsCNTherePartCN (new MyVectInt (cn.getPostInt().getX (), cn.getPostInt().getY () - 8, cn.getPostInt().getZ ()));
@@ -640,21 +640,21 @@ namespace Jeu {
 			positions [4] = IsCNTherePartCN (new MyVectInt (cn.getPostInt().getX (), cn.getPostInt().getY (), cn.getPostInt().getZ () + 8));
 			positions [5] = IsCNTherePartCN (new MyVectInt (cn.getPostInt().getX (), cn.getPostInt().getY (), cn.getPostInt().getZ () - 8));
 
-			int val = 0;
+			int nbCaches = 0;
 			for (int i = 0; i < 6; i++) {
 				if(!FonctionsUtiles.estNull(positions [i]) && CNestCache(positions [i].getPostInt())){
-					val++;
-					visibilite [i] = true;
+					nbCaches++;
+					caches [i] = true;
 				} else {
-					visibilite [i] = false;
+					caches [i] = false;
 				}
 			}
 
-			if (val > 0) {
-				IdPosString[] returnVal = new IdPosString[val];
+			if (nbCaches > 0) {
+				IdPosString[] returnVal = new IdPosString[nbCaches];
 				int j = 0;
 				for (int i = 0; i < 6; i++) {
-					if (visibilite [i]) {
+					if (caches [i]) {
 						returnVal [j] = positions [i];
 						j++;
 					}
@@ -1245,32 +1245,32 @@ namespace Jeu {
 			if (line != string.Empty) {
 				// Cell centres sit at 8*n + 3, so the layer number is (y - 3) / 8. Example: y = 19
 				// gives layer 2.
-				int cheq = (pos.getY () - 3) / 8;
+				int numCouche = (pos.getY () - 3) / 8;
 				int indice = 0;
 				for (int i = 0; i < FonctionsUtiles.nombreDans (';', line); i++) {
-					string touche = string.Empty;
+					string entree = string.Empty;
 					char c = line [indice];
 					while (c != ';') {
-						touche += c;
+						entree += c;
 						indice++;
 						c = line [indice];
 					}
-					string[] tad = FonctionsUtiles.couper (touche, ',', 2);
-					int nb = int.Parse (tad [0]);
-					if (nb == cheq) {
+					string[] champs = FonctionsUtiles.couper (entree, ',', 2);
+					int nb = int.Parse (champs [0]);
+					if (nb == numCouche) {
 						readFile.Close ();
 						readFile.Dispose ();
 						// A layer entry ending in "-i" means every cube of that layer is hidden. A
 						// layer entry without it means the cube is visible.
-						if (""+tad [1] [tad [1].Length-2] + tad [1] [tad [1].Length-1] == "-i") {
-							string tos = FonctionsUtiles.EnleverFin (FonctionsUtiles.EnleverFin (tad [1]));
-							tos = tos.Substring (carMaxId);
-							tos = tos+";o"+nb.ToString();
+						if (""+champs [1] [champs [1].Length-2] + champs [1] [champs [1].Length-1] == "-i") {
+							string atrbtsCouche = FonctionsUtiles.EnleverFin (FonctionsUtiles.EnleverFin (champs [1]));
+							atrbtsCouche = atrbtsCouche.Substring (carMaxId);
+							atrbtsCouche = atrbtsCouche+";o"+nb.ToString();
 							string id = string.Empty;
 							for (int j = 0; j < carMaxId; j++) {
-								id += tad [1] [j];
+								id += champs [1] [j];
 							}
-							return new IdPosString (id, pos, tos);
+							return new IdPosString (id, pos, atrbtsCouche);
 						} else {
 							return FonctionsUtiles.POSSTRINGNULL ();
 						}
@@ -1365,27 +1365,27 @@ namespace Jeu {
 			long refPlus = pst.valeur;
 			line = FonctionsUtiles.MyReadLine (readFile, pst);
 			long refPlusUn = pst.valeur;
-			string id = string.Empty;
+			string idAtrbts = string.Empty;
 			int indice = 0;
 
 			for (int i = 0; i < FonctionsUtiles.nombreDans (';', line); i++) {
-				string touche = string.Empty;
+				string entree = string.Empty;
 				char c = line [indice];
 				while (c != ';') {
-					touche += c;
+					entree += c;
 					indice++;
 					c = line [indice];
 				}
-				string[] tad = FonctionsUtiles.couper (touche, ',', 2);
-				int nb = int.Parse (tad [0]);
+				string[] champs = FonctionsUtiles.couper (entree, ',', 2);
+				int nb = int.Parse (champs [0]);
 				if (nb == numCouche) {
-					id = tad [1];
-					pst.valeur = refPlus + (indice - touche.Length);
-					int longTot = touche.Length + 1;
+					idAtrbts = champs [1];
+					pst.valeur = refPlus + (indice - entree.Length);
+					int longTot = entree.Length + 1;
 					// When this is the only entry on the line, the 'F' after it is removed as
 					// well.
-					if (line.Length == touche.Length + 2) {
-						longTot = touche.Length + 2;
+					if (line.Length == entree.Length + 2) {
+						longTot = entree.Length + 2;
 					}
 					// The layer line got shorter, so the start of the cube section moves back by
 					// the same amount.
@@ -1410,12 +1410,12 @@ namespace Jeu {
 			readFile.DiscardBufferedData ();
 			//Pointeur au débu des maps
 
-			string idAt = string.Empty;
+			string idCouche = string.Empty;
 			for (int i = 0; i < carMaxId; i++) {
-				idAt = idAt + id [i];
+				idCouche = idCouche + idAtrbts [i];
 			}
 
-			string sDeRef = id.Substring (carMaxId);
+			string atrbtsCouche = idAtrbts.Substring (carMaxId);
 
 			// First cell of the layer: x = 3, z = 3, y = 8 * layer + 3.
 			MyVectInt posDebCouche = new MyVectInt (3, 8*numCouche+3, 3);
@@ -1456,14 +1456,14 @@ namespace Jeu {
 						// 3 = 27. The entry that follows the generated layer is re-based on that
 						// last explicit position.
 						MyVectInt posFinCouche = new MyVectInt (8*(mapSize.getX ()/8 - 1) + 3, posDebCouche.getY (), 3);
-						MyVectInt posts = new MyVectInt (posDuCN.getX () - posFinCouche.getX (), posDuCN.getY () - posFinCouche.getY (), posDuCN.getZ () - posFinCouche.getZ ());
-						string str1 = idcn + "-[" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + "]" + atrbts + ";";
+						MyVectInt posSuivant = new MyVectInt (posDuCN.getX () - posFinCouche.getX (), posDuCN.getY () - posFinCouche.getY (), posDuCN.getZ () - posFinCouche.getZ ());
+						string strSuivant = idcn + "-[" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + "]" + atrbts + ";";
 						// The layer is inserted relative to deltaSupPos, so the first generated
 						// entry fits the chain of relative offsets before it.
-						string str2 = genererCouche (new IdPosString (idAt, modif, sDeRef));
+						string strCouche = genererCouche (new IdPosString (idCouche, modif, atrbtsCouche));
 						readFile.Close ();
 						readFile.Dispose ();
-						ReplaceThenWrite (line.Length + 1, str1, str2);
+						ReplaceThenWrite (line.Length + 1, strSuivant, strCouche);
 						doing = false;
 					}
 
@@ -1472,12 +1472,12 @@ namespace Jeu {
 
 						MyVectInt modif = new MyVectInt (posDebCouche.getX () - deltaSupPos.getX (), posDebCouche.getY () - deltaSupPos.getY (), posDebCouche.getZ () - deltaSupPos.getZ ());
 						MyVectInt posFinCouche = new MyVectInt (8*(mapSize.getX ()/8 - 1) + 3, posDebCouche.getY (), 3);
-						MyVectInt posts = new MyVectInt (posDuCN.getX () - posFinCouche.getX (), posDuCN.getY () - posFinCouche.getY (), posDuCN.getZ () - posFinCouche.getZ ());
-						string str1 = idcn + "-[" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + "]" + atrbts + ";";
-						string str2 = genererCouche (new IdPosString (idAt, modif, sDeRef));
+						MyVectInt posSuivant = new MyVectInt (posDuCN.getX () - posFinCouche.getX (), posDuCN.getY () - posFinCouche.getY (), posDuCN.getZ () - posFinCouche.getZ ());
+						string strSuivant = idcn + "-[" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + "]" + atrbts + ";";
+						string strCouche = genererCouche (new IdPosString (idCouche, modif, atrbtsCouche));
 						readFile.Close ();
 						readFile.Dispose ();
-						ReplaceThenWrite (line.Length + 1, str1, str2);
+						ReplaceThenWrite (line.Length + 1, strSuivant, strCouche);
 						doing = false;
 					}
 
@@ -1486,12 +1486,12 @@ namespace Jeu {
 
 						MyVectInt modif = new MyVectInt (posDebCouche.getX () - deltaSupPos.getX (), posDebCouche.getY () - deltaSupPos.getY (), posDebCouche.getZ () - deltaSupPos.getZ ());
 						MyVectInt posFinCouche = new MyVectInt (8*(mapSize.getX ()/8 - 1) + 3, posDebCouche.getY (), 3);
-						MyVectInt posts = new MyVectInt (posDuCN.getX () - posFinCouche.getX (), posDuCN.getY () - posFinCouche.getY (), posDuCN.getZ () - posFinCouche.getZ ());
-						string str1 = idcn + "-[" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + "]" + atrbts + ";";
-						string str2 = genererCouche (new IdPosString (idAt, modif, sDeRef));
+						MyVectInt posSuivant = new MyVectInt (posDuCN.getX () - posFinCouche.getX (), posDuCN.getY () - posFinCouche.getY (), posDuCN.getZ () - posFinCouche.getZ ());
+						string strSuivant = idcn + "-[" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + "]" + atrbts + ";";
+						string strCouche = genererCouche (new IdPosString (idCouche, modif, atrbtsCouche));
 						readFile.Close ();
 						readFile.Dispose ();
-						ReplaceThenWrite (line.Length + 1, str1, str2);
+						ReplaceThenWrite (line.Length + 1, strSuivant, strCouche);
 						doing = false;
 					}
 
@@ -1516,7 +1516,7 @@ namespace Jeu {
 					if (FonctionsUtiles.MyRead (readFile, pst) == '\n') {
 						// An empty section gets the layer with absolute coordinates and closes it
 						// with 'F'.
-						string str = genererCouche (new IdPosString (idAt, posDebCouche, sDeRef));
+						string str = genererCouche (new IdPosString (idCouche, posDebCouche, atrbtsCouche));
 						str = str + "F";
 						readFile.Close ();
 						readFile.Dispose ();
@@ -1525,7 +1525,7 @@ namespace Jeu {
 						pst.valeur--;
 						readFile.Close ();
 						readFile.Dispose ();
-						string str = genererCouche (new IdPosString (idAt, new MyVectInt(posDebCouche.getX () - deltaSupPos.getX (), posDebCouche.getY () - deltaSupPos.getY (), posDebCouche.getZ () - deltaSupPos.getZ ()), sDeRef));
+						string str = genererCouche (new IdPosString (idCouche, new MyVectInt(posDebCouche.getX () - deltaSupPos.getX (), posDebCouche.getY () - deltaSupPos.getY (), posDebCouche.getZ () - deltaSupPos.getZ ()), atrbtsCouche));
 						MyWriteMap (str);
 					}
 				}
@@ -1675,12 +1675,12 @@ namespace Jeu {
 						string strIni = "(" + modif.getX ().ToString () + "," + modif.getY ().ToString () + "," + modif.getZ ().ToString () + ")(" + vectModif.x.ToString (CultureInfo.InvariantCulture) + "," + vectModif.y.ToString (CultureInfo.InvariantCulture) + "," + vectModif.z.ToString (CultureInfo.InvariantCulture) + ")"+ips.getId ()+ips.getAttrib()+";";
 						// The following object was relative to the previous one. It is re-based
 						// onto the inserted object so that its absolute position stays the same.
-						MyVectInt posts = new MyVectInt (posDuAnorm.getX () - precedent.getX () - modif.getX (), posDuAnorm.getY () - precedent.getY () - modif.getY (), posDuAnorm.getZ () - precedent.getZ () - modif.getZ ());
-						Vector3 vectPosts = vectPosDuAnorm - vectPrecedent - vectModif;
-						string str2 = "(" + posts.getX ().ToString () + "," + posts.getY ().ToString () + "," + posts.getZ ().ToString () + ")(" + vectPosts.x.ToString (CultureInfo.InvariantCulture) + "," + vectPosts.y.ToString (CultureInfo.InvariantCulture) + "," + vectPosts.z.ToString (CultureInfo.InvariantCulture) + ")" + dtlsO.getIdAttribRot () + ";";
+						MyVectInt posSuivant = new MyVectInt (posDuAnorm.getX () - precedent.getX () - modif.getX (), posDuAnorm.getY () - precedent.getY () - modif.getY (), posDuAnorm.getZ () - precedent.getZ () - modif.getZ ());
+						Vector3 vectSuivant = vectPosDuAnorm - vectPrecedent - vectModif;
+						string strSuivant = "(" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + ")(" + vectSuivant.x.ToString (CultureInfo.InvariantCulture) + "," + vectSuivant.y.ToString (CultureInfo.InvariantCulture) + "," + vectSuivant.z.ToString (CultureInfo.InvariantCulture) + ")" + dtlsO.getIdAttribRot () + ";";
 						readFile.Close ();
 						readFile.Dispose ();
-						ReplaceThenWrite (line.Length + 1, str2, strIni);
+						ReplaceThenWrite (line.Length + 1, strSuivant, strIni);
 					}
 				} else {
 					pst.valeur -= 6;
@@ -1743,12 +1743,12 @@ namespace Jeu {
 				vectPosDuAnorm = dtlsO.getPos ();
 				vectPosDuAnorm = vectPosDuAnorm + vectPrecedent;
 
-				string idAtr = string.Empty;
+				string idLigne = string.Empty;
 				for (int i = 0; i < carMaxId; i++) {
-					idAtr = idAtr + dtlsO.getIdAttribRot ()[i];
+					idLigne = idLigne + dtlsO.getIdAttribRot ()[i];
 				}
 
-				if (posDuAnorm.getY () == IPP.getY () && posDuAnorm.getX () == IPP.getX () && posDuAnorm.getZ () == IPP.getZ () && idAtr == ip.getId()) {
+				if (posDuAnorm.getY () == IPP.getY () && posDuAnorm.getX () == IPP.getX () && posDuAnorm.getZ () == IPP.getZ () && idLigne == ip.getId()) {
 					doing = false;
 					pst.valeur = pst.valeur - line.Length - 1;
 					long pstRed = pst.valeur;
@@ -1760,12 +1760,12 @@ namespace Jeu {
 						Vector3 vecPosRel = vectPosDuAnorm - vectPrecedent;
 						// The follower's relative offset is added to the removed entry's own
 						// offset, so the follower keeps its absolute position.
-						MyVectInt at1 = new MyVectInt (dtls2.getPosInt ().getX () + posRel.getX (), dtls2.getPosInt ().getY () + posRel.getY (), dtls2.getPosInt ().getZ () + posRel.getZ ());
-						Vector3 vt1 = dtls2.getPos () + vecPosRel;
-						string s2 = "(" + at1.getX ().ToString () + "," + at1.getY ().ToString () + "," + at1.getZ ().ToString () + ")(" + vt1.x.ToString (CultureInfo.InvariantCulture) + "," + vt1.y.ToString (CultureInfo.InvariantCulture) + "," + vt1.z.ToString (CultureInfo.InvariantCulture) + ")" + dtls2.getIdAttribRot () + ";";
+						MyVectInt posSuivant = new MyVectInt (dtls2.getPosInt ().getX () + posRel.getX (), dtls2.getPosInt ().getY () + posRel.getY (), dtls2.getPosInt ().getZ () + posRel.getZ ());
+						Vector3 vectSuivant = dtls2.getPos () + vecPosRel;
+						string strSuivant = "(" + posSuivant.getX ().ToString () + "," + posSuivant.getY ().ToString () + "," + posSuivant.getZ ().ToString () + ")(" + vectSuivant.x.ToString (CultureInfo.InvariantCulture) + "," + vectSuivant.y.ToString (CultureInfo.InvariantCulture) + "," + vectSuivant.z.ToString (CultureInfo.InvariantCulture) + ")" + dtls2.getIdAttribRot () + ";";
 						readFile.Close ();
 						readFile.Dispose ();
-						ReplaceThenWrite (line.Length + s.Length + 2, s2, string.Empty);
+						ReplaceThenWrite (line.Length + s.Length + 2, strSuivant, string.Empty);
 					} else {
 						pst.valeur = pstRed;
 						// When the removed object was the first entry of the section and nothing
@@ -1832,28 +1832,28 @@ namespace Jeu {
 		/// and args[1] holds single cubes. An empty string gives the null array.
 		/// </summary>
 		private void ConfigurerInvInit(string[] args){
-			string cn = args [0];
-			string s = args [1];
+			string couches = args [0];
+			string cubes = args [1];
 
-			if (cn == string.Empty) {
+			if (couches == string.Empty) {
 				tabCouchesInv = FonctionsUtiles.TABSTRINGNULL ();
 			} else {
-				int val = FonctionsUtiles.nombreDans (';', cn) + 1;
+				int val = FonctionsUtiles.nombreDans (';', couches) + 1;
 				tabCouchesInv = new IdPosString[val];
-				string[] tmp = FonctionsUtiles.couper (cn, ';', val);
+				string[] entrees = FonctionsUtiles.couper (couches, ';', val);
 				for (int i = 0; i < tabCouchesInv.Length; i++) {
-					tabCouchesInv [i] = new IdPosString (tmp [i]);
+					tabCouchesInv [i] = new IdPosString (entrees [i]);
 				}
 			}
 
-			if (s == string.Empty) {
+			if (cubes == string.Empty) {
 				tabCNsInv = FonctionsUtiles.TABSTRINGNULL ();
 			} else {
-				int val = FonctionsUtiles.nombreDans (';', s) + 1;
+				int val = FonctionsUtiles.nombreDans (';', cubes) + 1;
 				tabCNsInv = new IdPosString[val];
-				string[] tmp = FonctionsUtiles.couper (s, ';', val);
+				string[] entrees = FonctionsUtiles.couper (cubes, ';', val);
 				for (int i = 0; i < tabCNsInv.Length; i++) {
-					tabCNsInv [i] = new IdPosString (tmp [i]);
+					tabCNsInv [i] = new IdPosString (entrees [i]);
 				}
 			}
 		}
@@ -1872,22 +1872,22 @@ namespace Jeu {
 			}
 			line = FonctionsUtiles.MyReadLine (readFile, pst);
 			if (line != string.Empty) {
-				int cheq = (pos.getY () - 3) / 8;
+				int numCouche = (pos.getY () - 3) / 8;
 				int indice = 0;
 				for (int i = 0; i < FonctionsUtiles.nombreDans (';', line); i++) {
-					string touche = string.Empty;
+					string entree = string.Empty;
 					char c = line [indice];
 					while (c != ';') {
-						touche += c;
+						entree += c;
 						indice++;
 						c = line [indice];
 					}
-					string[] tad = FonctionsUtiles.couper (touche, ',', 2);
-					int nb = int.Parse (tad [0]);
-					if (nb == cheq) {
+					string[] champs = FonctionsUtiles.couper (entree, ',', 2);
+					int nb = int.Parse (champs [0]);
+					if (nb == numCouche) {
 						readFile.Close ();
 						readFile.Dispose ();
-						DemantelerCouche (cheq);
+						DemantelerCouche (numCouche);
 						pst.valeur = 0;
 						break;
 					}
@@ -1955,12 +1955,12 @@ namespace Jeu {
 								// the removed entry's offset so that its absolute position stays
 								// the same.
 								MyVectInt posRel = new MyVectInt (dtls2.getX () + (posDuCN.getX () - deltaSupPos.getX ()), dtls2.getY () + (posDuCN.getY () - deltaSupPos.getY ()), dtls2.getZ () + (posDuCN.getZ () - deltaSupPos.getZ ()));
-								string strRpl = string.Empty;
+								string id2 = string.Empty;
 								for (int i = 0; i < carMaxId; i++) {
-									strRpl = strRpl + s [i];
+									id2 = id2 + s [i];
 								}
 								string atrbts2 = dtls2.obtenirAttribWIndest ();
-								string strRpl2 = strRpl + "-[" + posRel.getX () + "," + posRel.getY () + "," + posRel.getZ () + "]" + atrbts2 + ";";
+								string strRpl2 = id2 + "-[" + posRel.getX () + "," + posRel.getY () + "," + posRel.getZ () + "]" + atrbts2 + ";";
 								pst.valeur = pst.valeur - s.Length - line.Length - 2;
 								readFile.Close ();
 								readFile.Dispose ();
@@ -2044,7 +2044,7 @@ namespace Jeu {
 				}
 			}
 
-			bool[] visibilite = new bool[6];
+			bool[] invisibles = new bool[6];
 			IdPosString[] positions = new IdPosString[6];
 			// Only existing neighbours are checked, so that an empty cell is not read from the
 			// file.
@@ -2079,21 +2079,21 @@ namespace Jeu {
 				positions [5] = FonctionsUtiles.POSSTRINGNULL ();
 			}
 
-			int val = 0;
+			int nbInvisibles = 0;
 			for (int i = 0; i < 6; i++) {
 				if(FonctionsUtiles.estNull(positions [i])){
-					visibilite [i] = false;
+					invisibles [i] = false;
 				} else {
-					val++;
-					visibilite [i] = true;
+					nbInvisibles++;
+					invisibles [i] = true;
 				}
 			}
 
-			if (val > 0) {
-				IdPosString[] returnVal = new IdPosString[val];
+			if (nbInvisibles > 0) {
+				IdPosString[] returnVal = new IdPosString[nbInvisibles];
 				int j = 0;
 				for (int i = 0; i < 6; i++) {
-					if (visibilite [i]) {
+					if (invisibles [i]) {
 						returnVal [j] = positions [i];
 						j++;
 					}
@@ -2132,16 +2132,15 @@ namespace Jeu {
 					posDeLaLigne.setX (posDeLaLigne.getX () + precedent.getX ());
 					posDeLaLigne.setY (posDeLaLigne.getY () + precedent.getY ());
 					posDeLaLigne.setZ (posDeLaLigne.getZ () + precedent.getZ ());
-					string idAtrbtsRot = string.Empty;
+					string idLigne = string.Empty;
 					for (int i = 0; i < carMaxId; i++) {
-						idAtrbtsRot = idAtrbtsRot + dtlsO.getIdAttribRot()[i];
+						idLigne = idLigne + dtlsO.getIdAttribRot()[i];
 					}
 					// Objects must match on both position and id, because several objects can
 					// share a grid position.
-					if (posDeLaLigne.getY () == IPP.getY () && posDeLaLigne.getX () == IPP.getX () && posDeLaLigne.getZ () == IPP.getZ () && ips.getId() == idAtrbtsRot) {
+					if (posDeLaLigne.getY () == IPP.getY () && posDeLaLigne.getX () == IPP.getX () && posDeLaLigne.getZ () == IPP.getZ () && ips.getId() == idLigne) {
 						doing = false;
-						string atrbts = dtlsO.getIdAttribRot ();
-						string rawAtrbts = atrbts.Substring (idAtrbtsRot.Length);
+						string rawAtrbts = dtlsO.getIdAttribRot ().Substring (idLigne.Length);
 						string modAtrbts = string.Empty;
 						string chkAtrbts = string.Empty;
 						int indice = posAt;
@@ -2192,22 +2191,22 @@ namespace Jeu {
 				line = FonctionsUtiles.MyReadLine (readFile, pst);
 				line = FonctionsUtiles.MyReadLine (readFile, pst);
 				if (line != string.Empty) {
-					int cheq = (cubeCherche.getY () - 3) / 8;
+					int numCouche = (cubeCherche.getY () - 3) / 8;
 					int indice = 0;
 					for (int i = 0; i < FonctionsUtiles.nombreDans (';', line); i++) {
-						string touche = string.Empty;
+						string entree = string.Empty;
 						char c = line [indice];
 						while (c != ';') {
-							touche += c;
+							entree += c;
 							indice++;
 							c = line [indice];
 						}
-						string[] tad = FonctionsUtiles.couper (touche, ',', 2);
-						int nb = int.Parse (tad [0]);
-						if (nb == cheq) {
+						string[] champs = FonctionsUtiles.couper (entree, ',', 2);
+						int nb = int.Parse (champs [0]);
+						if (nb == numCouche) {
 							readFile.Close ();
 							readFile.Dispose ();
-							DemantelerCouche (cheq);
+							DemantelerCouche (numCouche);
 							pst.valeur = 0;
 							break;
 						}
@@ -2418,24 +2417,24 @@ namespace Jeu {
 		/// objects. A layer entry fills every grid cell of its Y, at 8*j + 3 and 8*k + 3.
 		/// </summary>
 		private void ConfigurerTabPerf(string[] args){
-			string cns = args [0];
-			string invis = args [1];
+			string couches = args [0];
+			string cubes = args [1];
 			string objs = args [2];
 
 			StreamReader readFile = new StreamReader (sydenor.SceneMgr.getLevelFolder () + "map.txt");
-			MyVectInt mapsze = new MyVectInt (readFile.ReadLine ());
-			tabCNsPerf = new ObjContainer (mapsze);
-			tabCNsPerfPos = new CNsContainer (mapsze);
-			tabObjPerf = new ObjContainer (mapsze);
+			MyVectInt tailleMap = new MyVectInt (readFile.ReadLine ());
+			tabCNsPerf = new ObjContainer (tailleMap);
+			tabCNsPerfPos = new CNsContainer (tailleMap);
+			tabObjPerf = new ObjContainer (tailleMap);
 			readFile.Close ();
 
-			if (cns != string.Empty) {
-				int val = FonctionsUtiles.nombreDans (';', cns) + 1;
-				string[] tab = FonctionsUtiles.couper (cns, ';', val);
+			if (couches != string.Empty) {
+				int val = FonctionsUtiles.nombreDans (';', couches) + 1;
+				string[] tab = FonctionsUtiles.couper (couches, ';', val);
 				for (int i = 0; i < val; i++) {
 					IdPosStruct ip = new IdPosStruct (tab [i]);
-					for (int j = 0; j < mapsze.getX ()/8; j++) {
-						for (int k = 0; k < mapsze.getZ ()/8; k++) {
+					for (int j = 0; j < tailleMap.getX ()/8; j++) {
+						for (int k = 0; k < tailleMap.getZ ()/8; k++) {
 							tabCNsPerfPos.addElement (new MyVectInt (j * 8 + 3, ip.getPostInt().getY (), k * 8 + 3));
 							tabCNsPerf.addElement (new IdPosStruct (new MyVectInt (j * 8 + 3, ip.getPostInt().getY (), k * 8 + 3), ip.getId ()));
 						}
@@ -2443,9 +2442,9 @@ namespace Jeu {
 				}
 			}
 
-			if (invis != string.Empty) {
-				int val = FonctionsUtiles.nombreDans (';', invis) + 1;
-				string[] tab = FonctionsUtiles.couper (invis, ';', val);
+			if (cubes != string.Empty) {
+				int val = FonctionsUtiles.nombreDans (';', cubes) + 1;
+				string[] tab = FonctionsUtiles.couper (cubes, ';', val);
 				for (int i = 0; i < val; i++) {
 					IdPosStruct ip = new IdPosStruct (tab [i]);
 					tabCNsPerf.addElement (ip);
@@ -2494,8 +2493,8 @@ namespace Jeu {
 			}
 		}
 
-		public static void setPathMath(string npm){
-			pathMap = npm;
+		public static void setPathMath(string nouveauChemin){
+			pathMap = nouveauChemin;
 		}
 
 		/// <summary>
