@@ -238,7 +238,7 @@ namespace Host
             {
                 var p = o.getPosInt();
                 var mat = g.GetComponent<Renderer>()?.sharedMaterial;
-                sb.Append($" [{o.getId()} {p.getX()},{p.getY()},{p.getZ()}{o.getNR()}] {mat?.name}{(mat?.color.a < 1 ? " (lit)" : "")}");
+                sb.Append($" [{o.getId()} {p.getX()},{p.getY()},{p.getZ()}{o.getNomRot()}] {mat?.name}{(mat?.color.a < 1 ? " (lit)" : "")}");
                 // Turned elements (doors, stairs) show their angles; stairs their shape.
                 if (g.transform.eulerAngles != Vector3.zero) sb.Append(" rot " + g.transform.eulerAngles);
                 if (g.GetComponent<stairSpec>() != null) sb.Append(" mesh " + g.GetComponent<MeshFilter>().mesh?.name);

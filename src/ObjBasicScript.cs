@@ -593,7 +593,7 @@ public class ObjBasicScript : MonoBehaviour {
     {
         nomRotation = nr;
     }
-    public string getNR()
+    public string getNomRot()
     {
         return nomRotation;
     }

@@ -26,7 +26,7 @@ public class stairSpec : MonoBehaviour {
 		string nforme1 = string.Empty;
 		string nforme2 = string.Empty;
 
-		string nr = GetComponent<ObjBasicScript>().getNR();
+		string nr = GetComponent<ObjBasicScript>().getNomRot();
 		Utiles.MyVectInt pos = GetComponent<ObjBasicScript>().getPosInt();
 		string id = GetComponent<ObjBasicScript>().getId();
 		
@@ -558,7 +558,7 @@ public class stairSpec : MonoBehaviour {
 		string nforme1 = string.Empty;
 		string nforme2 = string.Empty;
 		
-		string nr = GetComponent<ObjBasicScript>().getNR();
+		string nr = GetComponent<ObjBasicScript>().getNomRot();
 		Utiles.MyVectInt pos = GetComponent<ObjBasicScript>().getPosInt();
 		string id = GetComponent<ObjBasicScript>().getId();
 		

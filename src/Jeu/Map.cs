@@ -2493,7 +2493,7 @@ namespace Jeu {
 			}
 		}
 
-		public static void setPathMath(string nouveauChemin){
+		public static void setPathMap(string nouveauChemin){
 			pathMap = nouveauChemin;
 		}
 

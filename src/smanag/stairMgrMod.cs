@@ -104,7 +104,7 @@ namespace smanag{
 
 			posStairs.Add(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX() , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()));
 			
-			nomConfRot.Add(ob.GetComponent<ObjBasicScript>().getNR());
+			nomConfRot.Add(ob.GetComponent<ObjBasicScript>().getNomRot());
 			
 		}
 		
@@ -118,7 +118,7 @@ namespace smanag{
 
 			posStairs.Add(new MyVectInt(ob.GetComponent<ObjBasicScript>().getPosInt().getX() , ob.GetComponent<ObjBasicScript>().getPosInt().getY() , ob.GetComponent<ObjBasicScript>().getPosInt().getZ()));
 			
-			nomConfRot.Add(ob.GetComponent<ObjBasicScript>().getNR());
+			nomConfRot.Add(ob.GetComponent<ObjBasicScript>().getNomRot());
 			
 			
 			ob.GetComponent<stairSpec>().majMod();

@@ -72,14 +72,14 @@ namespace smanag
 		{
 			stairs.Add (ob);
 			posStairs.Add (new Utiles.MyVectInt (ob.GetComponent<ObjBasicScript> ().getPosInt ().getX (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getY (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getZ ()));
-			nomConfRot.Add (ob.GetComponent<ObjBasicScript> ().getNR ());
+			nomConfRot.Add (ob.GetComponent<ObjBasicScript> ().getNomRot ());
 		}
 
 		public static void ajouter (GameObject ob)
 		{
 			stairs.Add (ob);
 			posStairs.Add (new Utiles.MyVectInt (ob.GetComponent<ObjBasicScript> ().getPosInt ().getX (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getY (), ob.GetComponent<ObjBasicScript> ().getPosInt ().getZ ()));
-			nomConfRot.Add (ob.GetComponent<ObjBasicScript> ().getNR ());
+			nomConfRot.Add (ob.GetComponent<ObjBasicScript> ().getNomRot ());
 
 			// The piece is already in the lists when its own maj and its neighbours' maj run.
 			ob.GetComponent<stairSpec> ().maj ();

@@ -584,7 +584,7 @@ namespace sydenor
                 }
                 // mettre les erreurs comptées jusqu'à maintenant
                 System.IO.File.Copy(getLevelFolder()+"map.txt", getLevelFolder()+"correction.txt", true);
-                Jeu.Map.setPathMath(getLevelFolder()+"correction.txt");
+                Jeu.Map.setPathMap(getLevelFolder()+"correction.txt");
                 int lmax = mp.getNombreEL();
                 for (int i = 0; i < lmax; i++)
                 {
