@@ -29,7 +29,7 @@ public class ConstructMod : MonoBehaviour
 				if (hitHighl.transform.gameObject!=highHitPrec){ //si l'objet hit n'est pas celui hit précédemment
 					// A block is lit only when both its id and its integer position equal
 					// ipsHighl.
-					if (hitHighl.transform.gameObject.GetComponent("ObjBasicScript")!=null && ipsHighl.getId()==hitHighl.transform.gameObject.GetComponent<ObjBasicScript>().getId() && ipsHighl.getPostInt().getX()==hitHighl.transform.gameObject.GetComponent<ObjBasicScript>().getPosInt().getX() && ipsHighl.getPostInt().getY()==hitHighl.transform.gameObject.GetComponent<ObjBasicScript>().getPosInt().getY() && ipsHighl.getPostInt().getZ()==hitHighl.transform.gameObject.GetComponent<ObjBasicScript>().getPosInt().getZ()){ //si l'objet hit est bien un objet qui a le scirpt ObjBasicScript est que c'est un objet du type sélectionné
+					if (hitHighl.transform.gameObject.GetComponent("ObjBasicScript")!=null && ipsHighl.getId()==hitHighl.transform.gameObject.GetComponent<ObjBasicScript>().getId() && ipsHighl.getPosInt().getX()==hitHighl.transform.gameObject.GetComponent<ObjBasicScript>().getPosInt().getX() && ipsHighl.getPosInt().getY()==hitHighl.transform.gameObject.GetComponent<ObjBasicScript>().getPosInt().getY() && ipsHighl.getPosInt().getZ()==hitHighl.transform.gameObject.GetComponent<ObjBasicScript>().getPosInt().getZ()){ //si l'objet hit est bien un objet qui a le scirpt ObjBasicScript est que c'est un objet du type sélectionné
 						hitHighl.transform.gameObject.SendMessage("Highlight");//rendre clair l'objet hit
 					}
 					// The previous object gets EnlevHighlight even if it had not been lit.
@@ -74,6 +74,6 @@ public class ConstructMod : MonoBehaviour
 		}
 	}
 	public void setIpsHighl(IdPosStruct nv){
-		ipsHighl=new IdPosStruct(new MyVectInt(nv.getPostInt().getX(),nv.getPostInt().getY(),nv.getPostInt().getZ()),nv.getId());
+		ipsHighl=new IdPosStruct(new MyVectInt(nv.getPosInt().getX(),nv.getPosInt().getY(),nv.getPosInt().getZ()),nv.getId());
 	}
 }

@@ -376,14 +376,14 @@ public class Constructeur : MonoBehaviour
                         if(!FonctionsUtiles.estNull(IcanBe))
                             {
                             // Copies the cell and position out of IcanBe for the new object.
-                            IdPosStruct nouv=new IdPosStruct(new MyVectInt(IcanBe.getPostInt().getX(),IcanBe.getPostInt().getY(),IcanBe.getPostInt().getZ()),new Vector3(IcanBe.getPosVect().x,IcanBe.getPosVect().y,IcanBe.getPosVect().z));
+                            IdPosStruct nouv=new IdPosStruct(new MyVectInt(IcanBe.getPosInt().getX(),IcanBe.getPosInt().getY(),IcanBe.getPosInt().getZ()),new Vector3(IcanBe.getPosVect().x,IcanBe.getPosVect().y,IcanBe.getPosVect().z));
                             // Instancier le gameobject correspondant à l'objet choisi.
                             GameObject g=(GameObject)Instantiate(ObjetsJeu[int.Parse(idObjet)],nouv.getPosVect(),ObjetsJeu[int.Parse(idObjet)].GetComponent<Transform>().rotation);
                             // Pour que l'objet soit bien en face de la caméra.
                             g.GetComponent<Transform>().Rotate(IcanBeRot.x,IcanBeRot.y,IcanBeRot.z);
                             // Donner les attributs d'un objet de jeu.
                             g.GetComponent<ObjBasicScript>().setId(idObjet);
-                            g.GetComponent<ObjBasicScript>().setPosInt(nouv.getPostInt());
+                            g.GetComponent<ObjBasicScript>().setPosInt(nouv.getPosInt());
                             // Indestructible ou non.
                             g.GetComponent<ObjBasicScript>().setIndestructibilite(string.Empty);
                             // Nom de la rotation, sert pour les singles.
@@ -420,14 +420,14 @@ public class Constructeur : MonoBehaviour
                         // Si l'élément peut être crée, on le crée.
                         if(!FonctionsUtiles.estNull(IcanBe))
                         {
-                            IdPosStruct nouv=new IdPosStruct(new MyVectInt(IcanBe.getPostInt().getX(),IcanBe.getPostInt().getY(),IcanBe.getPostInt().getZ()),new Vector3(IcanBe.getPosVect().x,IcanBe.getPosVect().y,IcanBe.getPosVect().z));
+                            IdPosStruct nouv=new IdPosStruct(new MyVectInt(IcanBe.getPosInt().getX(),IcanBe.getPosInt().getY(),IcanBe.getPosInt().getZ()),new Vector3(IcanBe.getPosVect().x,IcanBe.getPosVect().y,IcanBe.getPosVect().z));
                             // Instancier le gameobject correspondant à l'objet choisi.
                             GameObject g=(GameObject)Instantiate(ObjetsJeu[int.Parse(idObjet)],nouv.getPosVect(),ObjetsJeu[int.Parse(idObjet)].GetComponent<Transform>().rotation);
                             // Pour que l'objet soit bien en face de la caméra.
                             g.GetComponent<Transform>().Rotate(IcanBeRot.x,IcanBeRot.y,IcanBeRot.z);
                             // Donner les attributs d'un objet de jeu.
                             g.GetComponent<ObjBasicScript>().setId(idObjet);
-                            g.GetComponent<ObjBasicScript>().setPosInt(nouv.getPostInt());
+                            g.GetComponent<ObjBasicScript>().setPosInt(nouv.getPosInt());
                             // Indestructible ou non.
                             g.GetComponent<ObjBasicScript>().setIndestructibilite(string.Empty);
                             // Nom de la rotation, sert pour les singles.
@@ -1239,7 +1239,7 @@ public class Constructeur : MonoBehaviour
         int colsTaille=FonctionsUtiles.obtenirMaxColsInv().ToString().Length-1;
         // Converts a grid cell to world space in steps of 1/8 with an offset of 3. Cell x=11 gives
         // 1.0, cell x=3 gives 0, and cell x=0 gives -0.375.
-        Vector3 nouv=new Vector3((ips.getPostInt().getX()-3)/8.0f,(ips.getPostInt().getY()-3)/8.0f,(ips.getPostInt().getZ()-3)/8.0f);
+        Vector3 nouv=new Vector3((ips.getPosInt().getX()-3)/8.0f,(ips.getPosInt().getY()-3)/8.0f,(ips.getPosInt().getZ()-3)/8.0f);
         // Instancier le gameobject correspondant à l'objet choisi.
         GameObject g=(GameObject)Instantiate(ObjetsJeu[int.Parse(ips.getId())],nouv,Quaternion.identity);
         string att=ips.getAttrib();
@@ -1291,7 +1291,7 @@ public class Constructeur : MonoBehaviour
         }
         // Donner les attributs d'un objet de jeu.
         g.GetComponent<ObjBasicScript>().setId(ips.getId());
-        g.GetComponent<ObjBasicScript>().setPosInt(ips.getPostInt());
+        g.GetComponent<ObjBasicScript>().setPosInt(ips.getPosInt());
         return g;
     }
 

@@ -119,7 +119,7 @@ public class ObjBasicScript : MonoBehaviour {
                 ips = new Utiles.IdPosStruct(ipsParRapp.getPosInt(), ipsParRapp.getPosVect());
                 nomrot = ipsParRapp.getNomRot();
                 rotation = ipsParRapp.getRot();
-                Utiles.MyVectInt passage = new Utiles.MyVectInt((ips.getPostInt().getX() + posInt.getX()), (ips.getPostInt().getY() + posInt.getY()), (ips.getPostInt().getZ() + posInt.getZ()));
+                Utiles.MyVectInt passage = new Utiles.MyVectInt((ips.getPosInt().getX() + posInt.getX()), (ips.getPosInt().getY() + posInt.getY()), (ips.getPosInt().getZ() + posInt.getZ()));
                 Vector3 passagepv = (ips.getPosVect() + transform.position);
                 ips.setPosInt(passage);
                 ips.setPosVect(passagepv);
@@ -152,7 +152,7 @@ public class ObjBasicScript : MonoBehaviour {
                                 // The position is rebased through the group element's offset
                                 // rather than straight from ips.
                                 Utiles.IdPosStruct posdiffelem = groupe.getPosDiffEl(num, ips);
-                                Utiles.MyVectInt passage = new Utiles.MyVectInt((posdiffelem.getPostInt().getX() + posInt.getX()), (posdiffelem.getPostInt().getY() + posInt.getY()), (posdiffelem.getPostInt().getZ() + posInt.getZ()));
+                                Utiles.MyVectInt passage = new Utiles.MyVectInt((posdiffelem.getPosInt().getX() + posInt.getX()), (posdiffelem.getPosInt().getY() + posInt.getY()), (posdiffelem.getPosInt().getZ() + posInt.getZ()));
                                 Vector3 passagepv = (posdiffelem.getPosVect() + transform.position);
                                 ips.setPosInt(passage);
                                 ips.setPosVect(passagepv);
@@ -172,7 +172,7 @@ public class ObjBasicScript : MonoBehaviour {
                                         {
                                             Utiles.FichDescrSimple fdsdepinter = new Utiles.FichDescrSimple(ipsEmplacement.getId());
                                             Utiles.SuperListe listeA = fdsdepinter.getListeA(detsOccup[rr].getId());
-                                            Utiles.MyVectInt decalage = new Utiles.MyVectInt(detsOccup[rr].getPostInt().getX() - ips.getPostInt().getX(), detsOccup[rr].getPostInt().getY() - ips.getPostInt().getY(), detsOccup[rr].getPostInt().getZ() - ips.getPostInt().getZ());
+                                            Utiles.MyVectInt decalage = new Utiles.MyVectInt(detsOccup[rr].getPosInt().getX() - ips.getPosInt().getX(), detsOccup[rr].getPosInt().getY() - ips.getPosInt().getY(), detsOccup[rr].getPosInt().getZ() - ips.getPosInt().getZ());
                                             int tailleListe = 0;
                                             if (fdsdepinter.ListeAParRapp(detsOccup[rr].getId()))
                                             {
@@ -183,7 +183,7 @@ public class ObjBasicScript : MonoBehaviour {
                                             {
                                                 // SuperListe entries are read from index 1, so hh+1
                                                 // runs from 1 to tailleListe.
-                                                if ((listeA.getPosIntVect(hh + 1).getPostInt().getX() == decalage.getX()) && (listeA.getPosIntVect(hh + 1).getPostInt().getY() == decalage.getY()) && (listeA.getPosIntVect(hh + 1).getPostInt().getZ() == decalage.getZ()))
+                                                if ((listeA.getPosIntVect(hh + 1).getPosInt().getX() == decalage.getX()) && (listeA.getPosIntVect(hh + 1).getPosInt().getY() == decalage.getY()) && (listeA.getPosIntVect(hh + 1).getPosInt().getZ() == decalage.getZ()))
                                                 {
                                                     trouve = true;
                                                     break;
@@ -211,7 +211,7 @@ public class ObjBasicScript : MonoBehaviour {
                                             for (int jjj = 0; jjj < lb.getTaille(); jjj++)
                                             {
                                                 Utiles.MyVectInt vectint = lb.getElement(jjj);
-                                                Utiles.MyVectInt passage1 = new Utiles.MyVectInt((ips.getPostInt().getX() + (-1) * vectint.getX()), (ips.getPostInt().getY() + (-1) * vectint.getY()), (ips.getPostInt().getZ() + (-1) * vectint.getZ()));
+                                                Utiles.MyVectInt passage1 = new Utiles.MyVectInt((ips.getPosInt().getX() + (-1) * vectint.getX()), (ips.getPosInt().getY() + (-1) * vectint.getY()), (ips.getPosInt().getZ() + (-1) * vectint.getZ()));
                                                 if (Jeu.Map.IsThere(new Utiles.IdPosStruct(passage1, tabverif[iii])))
                                                 {
                                                     autorise = false;
@@ -287,7 +287,7 @@ public class ObjBasicScript : MonoBehaviour {
                                             newid += nomrot;
                                             // The piece is added to the map here, before
                                             // Constructeur is told about it.
-                                            Jeu.Map.Ajouter(new Utiles.IdPosString(idinserer, ips.getPostInt(), ips.getPosVect(), newid));
+                                            Jeu.Map.Ajouter(new Utiles.IdPosString(idinserer, ips.getPosInt(), ips.getPosVect(), newid));
                                         }
 
                                     }
@@ -306,7 +306,7 @@ public class ObjBasicScript : MonoBehaviour {
                                     // The id slot of the returned struct carries the rotation
                                     // name, not the piece id.
                                     ips.setId(nomrot);
-                                    Utiles.IdPosStruct retour = new Utiles.IdPosStruct(new Utiles.MyVectInt(ips.getPostInt().getX(), ips.getPostInt().getY(), ips.getPostInt().getZ()), ips.getId());
+                                    Utiles.IdPosStruct retour = new Utiles.IdPosStruct(new Utiles.MyVectInt(ips.getPosInt().getX(), ips.getPosInt().getY(), ips.getPosInt().getZ()), ips.getId());
                                     retour.setPosVect(ips.getPosVect());
                                     GameObject.Find("Constructeur").SendMessage("YouCanBe", retour);
                                     GameObject.Find("Constructeur").SendMessage("YouCanBeRot", rotation);
@@ -347,18 +347,18 @@ public class ObjBasicScript : MonoBehaviour {
                         Utiles.FichDescrSimple fdsdepinter = new Utiles.FichDescrSimple(ipsEmplacement.getId());
                         Utiles.SuperListe listeA= fdsdepinter.getListeA(detsOccup[rr].getId());
                         Utiles.MyVectInt decalage = new Utiles.MyVectInt(
-                            detsOccup[rr].getPostInt().getX() - ips.getPostInt().getX(), 
-                            detsOccup[rr].getPostInt().getY() - ips.getPostInt().getY(), 
-                            detsOccup[rr].getPostInt().getZ() - ips.getPostInt().getZ());
+                            detsOccup[rr].getPosInt().getX() - ips.getPosInt().getX(), 
+                            detsOccup[rr].getPosInt().getY() - ips.getPosInt().getY(), 
+                            detsOccup[rr].getPosInt().getZ() - ips.getPosInt().getZ());
                         int tailleListe = 0;
                         if (fdsdepinter.ListeAParRapp(detsOccup[rr].getId())){
                             tailleListe = listeA.getTaille();
                         }
                                                         bool trouve=false;
 						for (int hh=0;hh<tailleListe;hh++){
-							if ( (listeA.getPosIntVect(hh+1).getPostInt().getX()==decalage.getX()) && 
-                                                            (listeA.getPosIntVect(hh+1).getPostInt().getY()==decalage.getY()) && 
-                                                            (listeA.getPosIntVect(hh+1).getPostInt().getZ()==decalage.getZ()) ){
+							if ( (listeA.getPosIntVect(hh+1).getPosInt().getX()==decalage.getX()) && 
+                                                            (listeA.getPosIntVect(hh+1).getPosInt().getY()==decalage.getY()) && 
+                                                            (listeA.getPosIntVect(hh+1).getPosInt().getZ()==decalage.getZ()) ){
 								trouve=true;
 								break;
 							}
@@ -381,7 +381,7 @@ public class ObjBasicScript : MonoBehaviour {
                         for (int jjj = 0; jjj < lb.getTaille(); jjj++)
                         {
                             Utiles.MyVectInt vectint = lb.getElement(jjj);
-                            Utiles.MyVectInt passage = new Utiles.MyVectInt((ips.getPostInt().getX() + (-1) * vectint.getX()), (ips.getPostInt().getY() + (-1) * vectint.getY()), (ips.getPostInt().getZ() + (-1) * vectint.getZ()));
+                            Utiles.MyVectInt passage = new Utiles.MyVectInt((ips.getPosInt().getX() + (-1) * vectint.getX()), (ips.getPosInt().getY() + (-1) * vectint.getY()), (ips.getPosInt().getZ() + (-1) * vectint.getZ()));
                             if (Jeu.Map.IsThere(new Utiles.IdPosStruct(passage, tabverif[iii])))
                             {
                                 autorise = false;
@@ -485,7 +485,7 @@ public class ObjBasicScript : MonoBehaviour {
                             // that it matches any swap made above.
                             nomrot=string.Empty+newid[newid.Length-2]+newid[newid.Length-1];
                         }
-                        Jeu.Map.Ajouter(new Utiles.IdPosString(idinserer, ips.getPostInt(), ips.getPosVect(), newid));
+                        Jeu.Map.Ajouter(new Utiles.IdPosString(idinserer, ips.getPosInt(), ips.getPosVect(), newid));
                     }
                 }
                 else

@@ -127,7 +127,7 @@ namespace Jeu {
 						if (j != i) {
 							// Position of element j when element i sits at ip's position. A single
 							// absent element rejects candidate i.
-							MyVectInt compPos = grp.getPosMap (i, j, ip.getPostInt ());
+							MyVectInt compPos = grp.getPosMap (i, j, ip.getPosInt ());
 							if (!IsThere (new IdPosStruct (compPos, grp.getElement (j).getId ()))) {
 								isIt = false;
 								break;
@@ -215,7 +215,7 @@ namespace Jeu {
 						// Flat index in Y, then X, then Z order. It must match the loop nesting so
 						// that each slot of poss is filled exactly once.
 						int ind = i*(tailleEntiere.getX () + tailleCN.getX () - 1)*(tailleEntiere.getZ () + tailleCN.getZ() - 1) + j*(tailleEntiere.getZ () + tailleCN.getZ() - 1) + k;
-						poss [ind] = getPos (getPosMicroCube (idposentiere.getPostInt (), idposentiere.getId (), new MyVectInt (j, i, k)), "00");
+						poss [ind] = getPos (getPosMicroCube (idposentiere.getPosInt (), idposentiere.getId (), new MyVectInt (j, i, k)), "00");
 					}
 				}
 			}
@@ -227,9 +227,9 @@ namespace Jeu {
 					// The except position is skipped only when except is itself a cube. An object
 					// in except never masks a cube hit.
 					if(FonctionsUtiles.getCN(except.getId())){
-						if (poss [i].getX () == except.getPostInt().getX () &&
-							poss [i].getY () == except.getPostInt().getY () &&
-							poss [i].getZ () == except.getPostInt().getZ ()) {
+						if (poss [i].getX () == except.getPosInt().getX () &&
+							poss [i].getY () == except.getPosInt().getY () &&
+							poss [i].getZ () == except.getPosInt().getZ ()) {
 							heurteCN [i] = false;
 						} else {
 							nbCN++;
@@ -284,7 +284,7 @@ namespace Jeu {
 						for (int j = 0; j < tailleEntiere.getX () + tailleObject.getX () - 1; j++) {
 							for (int k = 0; k < tailleEntiere.getZ () + tailleObject.getZ () - 1; k++) {
 								j2 = i2*(tailleEntiere.getX () + tailleObject.getX () - 1)*(tailleEntiere.getZ () + tailleObject.getZ() - 1) + j*(tailleEntiere.getZ () + tailleObject.getZ() - 1) + k;
-								idposs [cumulTailles + j2] = new IdPosStruct (getPos (getPosMicroCube (idposentiere.getPostInt (), idposentiere.getId (), new MyVectInt (j, i2, k)), idObjetsInv [i]), idObjetsInv [i]);
+								idposs [cumulTailles + j2] = new IdPosStruct (getPos (getPosMicroCube (idposentiere.getPosInt (), idposentiere.getId (), new MyVectInt (j, i2, k)), idObjetsInv [i]), idObjetsInv [i]);
 							}
 						}
 					}
@@ -301,9 +301,9 @@ namespace Jeu {
 					// For objects, except must match on both id and position. Another object at
 					// the same spot still counts as a hit.
 					if(idposs[i].getId () == except.getId() &&
-						idposs [i].getPostInt().getX () == except.getPostInt().getX () &&
-						idposs [i].getPostInt().getY () == except.getPostInt().getY () &&
-						idposs [i].getPostInt().getZ () == except.getPostInt().getZ ()){
+						idposs [i].getPosInt().getX () == except.getPosInt().getX () &&
+						idposs [i].getPosInt().getY () == except.getPosInt().getY () &&
+						idposs [i].getPosInt().getZ () == except.getPosInt().getZ ()){
 						heurteObj [i] = false;
 					} else {
 						heurteObj [i] = true;
@@ -375,7 +375,7 @@ namespace Jeu {
 		/// </summary>
 		public static bool IsThereByTab(IdPosStruct ip){
 			if (ip.getId () == "cn") {
-				return IsACNThereByTab (ip.getPostInt ());
+				return IsACNThereByTab (ip.getPosInt ());
 			} else if(estCubeNormal(ip.getId())){
 				return IsCNThereByTab (ip);
 			}
@@ -453,7 +453,7 @@ namespace Jeu {
 
 			// Absolute form of the entry. It is written as-is only when the section is empty;
 			// every other path rebuilds it as relative.
-			string cnString = cn.getId () + "-[" + cn.getPostInt().getX ().ToString () + "," + cn.getPostInt().getY ().ToString () + "," + cn.getPostInt().getZ ().ToString () + "]" + cn.getAttrib () + ";";
+			string cnString = cn.getId () + "-[" + cn.getPosInt().getX ().ToString () + "," + cn.getPosInt().getY ().ToString () + "," + cn.getPosInt().getZ ().ToString () + "]" + cn.getAttrib () + ";";
 
 			StreamReader readFile = new StreamReader (pathMap);
 			string line;
@@ -469,7 +469,7 @@ namespace Jeu {
 			IdPosString precedent = new IdPosString(new MyVectInt (0, 0, 0), string.Empty);
 			MyVectInt deltaSupPos = new MyVectInt (0, 0, 0);
 
-			MyVectInt posAjout = cn.getPostInt();
+			MyVectInt posAjout = cn.getPosInt();
 
 			bool doing = true;
 			while (doing) {
@@ -480,7 +480,7 @@ namespace Jeu {
 					// "s" is shorthand for the previous cube's id and attributes at the previous
 					// position plus (0,0,8), the next cell along Z.
 					if (line == "s") {
-						posDuCN = new MyVectInt (precedent.getPostInt().getX (), precedent.getPostInt().getY (), precedent.getPostInt().getZ () + 8);
+						posDuCN = new MyVectInt (precedent.getPosInt().getX (), precedent.getPosInt().getY (), precedent.getPosInt().getZ () + 8);
 						id = precedent.getId ();
 						atrbts = precedent.getAttrib ();
 					} else {
@@ -507,7 +507,7 @@ namespace Jeu {
 						// so that the insert goes in front of it.
 						pst.valeur = pst.valeur - line.Length - 1;
 
-						MyVectInt modif = new MyVectInt (posAjout.getX () - precedent.getPostInt().getX (), posAjout.getY () - precedent.getPostInt().getY (), posAjout.getZ () - precedent.getPostInt().getZ ());
+						MyVectInt modif = new MyVectInt (posAjout.getX () - precedent.getPosInt().getX (), posAjout.getY () - precedent.getPosInt().getY (), posAjout.getZ () - precedent.getPosInt().getZ ());
 						// When the new cube is the previous one shifted +8 along Z with the same
 						// id and attributes, it is stored as "s;".
 						if (modif.getX () == 0 && modif.getY () == 0 && modif.getZ () == 8 && cn.getId () == precedent.getId () && cn.getAttrib () == precedent.getAttrib ()) {
@@ -536,7 +536,7 @@ namespace Jeu {
 					if (posDuCN.getY () == posAjout.getY () && posDuCN.getX () > posAjout.getX ()) {
 						pst.valeur = pst.valeur - line.Length - 1;
 
-						MyVectInt modif = new MyVectInt (posAjout.getX () - precedent.getPostInt().getX (), posAjout.getY () - precedent.getPostInt().getY (), posAjout.getZ () - precedent.getPostInt().getZ ());
+						MyVectInt modif = new MyVectInt (posAjout.getX () - precedent.getPosInt().getX (), posAjout.getY () - precedent.getPosInt().getY (), posAjout.getZ () - precedent.getPosInt().getZ ());
 						if (modif.getX () == 0 && modif.getY () == 0 && modif.getZ () == 8 && cn.getId () == precedent.getId () && cn.getAttrib () == precedent.getAttrib ()) {
 							cnString = "s;";
 						} else {
@@ -557,7 +557,7 @@ namespace Jeu {
 					if (posDuCN.getY () == posAjout.getY () && posDuCN.getX () == posAjout.getX () && posDuCN.getZ () > posAjout.getZ ()) {
 						pst.valeur = pst.valeur - line.Length - 1;
 
-						MyVectInt modif = new MyVectInt (posAjout.getX () - precedent.getPostInt().getX (), posAjout.getY () - precedent.getPostInt().getY (), posAjout.getZ () - precedent.getPostInt().getZ ());
+						MyVectInt modif = new MyVectInt (posAjout.getX () - precedent.getPosInt().getX (), posAjout.getY () - precedent.getPosInt().getY (), posAjout.getZ () - precedent.getPosInt().getZ ());
 						if (modif.getX () == 0 && modif.getY () == 0 && modif.getZ () == 8 && cn.getId () == precedent.getId () && cn.getAttrib () == precedent.getAttrib ()) {
 							cnString = "s;";
 						} else {
@@ -605,9 +605,9 @@ namespace Jeu {
 						readFile.Dispose ();
 						MyWriteMap (cnString + "F");
 					} else {
-						if (cn.getPostInt().getX () - precedent.getPostInt().getX () == 0 &&
-							cn.getPostInt().getY () - precedent.getPostInt().getY () == 0 &&
-							cn.getPostInt().getZ () - precedent.getPostInt().getZ () == 8 &&
+						if (cn.getPosInt().getX () - precedent.getPosInt().getX () == 0 &&
+							cn.getPosInt().getY () - precedent.getPosInt().getY () == 0 &&
+							cn.getPosInt().getZ () - precedent.getPosInt().getZ () == 8 &&
 							cn.getId () == precedent.getId () &&
 							cn.getAttrib () == precedent.getAttrib ()) {
 							cnString = "s;";
@@ -633,16 +633,16 @@ namespace Jeu {
 			// the file and is now enclosed on all six sides.
 			bool[] caches = new bool[6];
 			IdPosString[] positions = new IdPosString[6];
-			positions [0] = IsCNTherePartCN (new MyVectInt (cn.getPostInt().getX (), cn.getPostInt().getY () + 8, cn.getPostInt().getZ ()));
-			positions [1] = IsCNTherePartCN (new MyVectInt (cn.getPostInt().getX (), cn.getPostInt().getY () - 8, cn.getPostInt().getZ ()));
-			positions [2] = IsCNTherePartCN (new MyVectInt (cn.getPostInt().getX () - 8, cn.getPostInt().getY (), cn.getPostInt().getZ ()));
-			positions [3] = IsCNTherePartCN (new MyVectInt (cn.getPostInt().getX () + 8, cn.getPostInt().getY (), cn.getPostInt().getZ ()));
-			positions [4] = IsCNTherePartCN (new MyVectInt (cn.getPostInt().getX (), cn.getPostInt().getY (), cn.getPostInt().getZ () + 8));
-			positions [5] = IsCNTherePartCN (new MyVectInt (cn.getPostInt().getX (), cn.getPostInt().getY (), cn.getPostInt().getZ () - 8));
+			positions [0] = IsCNTherePartCN (new MyVectInt (cn.getPosInt().getX (), cn.getPosInt().getY () + 8, cn.getPosInt().getZ ()));
+			positions [1] = IsCNTherePartCN (new MyVectInt (cn.getPosInt().getX (), cn.getPosInt().getY () - 8, cn.getPosInt().getZ ()));
+			positions [2] = IsCNTherePartCN (new MyVectInt (cn.getPosInt().getX () - 8, cn.getPosInt().getY (), cn.getPosInt().getZ ()));
+			positions [3] = IsCNTherePartCN (new MyVectInt (cn.getPosInt().getX () + 8, cn.getPosInt().getY (), cn.getPosInt().getZ ()));
+			positions [4] = IsCNTherePartCN (new MyVectInt (cn.getPosInt().getX (), cn.getPosInt().getY (), cn.getPosInt().getZ () + 8));
+			positions [5] = IsCNTherePartCN (new MyVectInt (cn.getPosInt().getX (), cn.getPosInt().getY (), cn.getPosInt().getZ () - 8));
 
 			int nbCaches = 0;
 			for (int i = 0; i < 6; i++) {
-				if(!FonctionsUtiles.estNull(positions [i]) && CNestCache(positions [i].getPostInt())){
+				if(!FonctionsUtiles.estNull(positions [i]) && CNestCache(positions [i].getPosInt())){
 					nbCaches++;
 					caches [i] = true;
 				} else {
@@ -744,7 +744,7 @@ namespace Jeu {
 				string id;
 				string atrbts;
 				if (line == "s") {
-					posDuCN = new MyVectInt (precedent.getPostInt().getX (), precedent.getPostInt().getY (), precedent.getPostInt().getZ () + 8);
+					posDuCN = new MyVectInt (precedent.getPosInt().getX (), precedent.getPosInt().getY (), precedent.getPosInt().getZ () + 8);
 					id = precedent.getId ();
 					atrbts = precedent.getAttrib ();
 				} else {
@@ -878,7 +878,7 @@ namespace Jeu {
 				string id;
 				string atrbts;
 				if (line == "s") {
-					posDuCN = new MyVectInt (precedent.getPostInt().getX (), precedent.getPostInt().getY (), precedent.getPostInt().getZ () + 8);
+					posDuCN = new MyVectInt (precedent.getPosInt().getX (), precedent.getPosInt().getY (), precedent.getPosInt().getZ () + 8);
 					id = precedent.getId ();
 					atrbts = precedent.getAttrib ();
 				} else {
@@ -1068,7 +1068,7 @@ namespace Jeu {
 				string id;
 				string atrbts;
 				if (line == "s") {
-					posDuCN = new MyVectInt (precedent.getPostInt().getX (), precedent.getPostInt().getY (), precedent.getPostInt().getZ () + 8);
+					posDuCN = new MyVectInt (precedent.getPosInt().getX (), precedent.getPosInt().getY (), precedent.getPosInt().getZ () + 8);
 					id = precedent.getId ();
 					atrbts = precedent.getAttrib ();
 				} else {
@@ -1302,7 +1302,7 @@ namespace Jeu {
 				string id;
 				string atrbts;
 				if (line == "s") {
-					posDuCN = new MyVectInt (precedent.getPostInt().getX (), precedent.getPostInt().getY (), precedent.getPostInt().getZ () + 8);
+					posDuCN = new MyVectInt (precedent.getPosInt().getX (), precedent.getPosInt().getY (), precedent.getPosInt().getZ () + 8);
 					id = precedent.getId ();
 					atrbts = precedent.getAttrib ();
 				} else {
@@ -1433,7 +1433,7 @@ namespace Jeu {
 					string idcn;
 					string atrbts;
 					if (line == "s") {
-						posDuCN = new MyVectInt (precedent.getPostInt().getX (), precedent.getPostInt().getY (), precedent.getPostInt().getZ () + 8);
+						posDuCN = new MyVectInt (precedent.getPosInt().getX (), precedent.getPosInt().getY (), precedent.getPosInt().getZ () + 8);
 						idcn = precedent.getId ();
 						atrbts = precedent.getAttrib ();
 					} else {
@@ -1550,7 +1550,7 @@ namespace Jeu {
 			for (int i = 0; i < mapSize.getX ()/8; i++) {
 				MyVectInt currentPos;
 				if (i == 0) {
-					currentPos = new MyVectInt (IdposAtDeBase.getPostInt().getX (), IdposAtDeBase.getPostInt().getY (), IdposAtDeBase.getPostInt().getZ ());
+					currentPos = new MyVectInt (IdposAtDeBase.getPosInt().getX (), IdposAtDeBase.getPosInt().getY (), IdposAtDeBase.getPosInt().getZ ());
 				} else {
 					currentPos = new MyVectInt (8, 0, 0);
 				}
@@ -1569,16 +1569,16 @@ namespace Jeu {
 		/// and its scene object is removed.
 		/// </summary>
 		public static void Ajouter(IdPosString ips){
-			AjouterTabPerf (new IdPosStruct (ips.getPostInt(), ips.getId()));
+			AjouterTabPerf (new IdPosStruct (ips.getPosInt(), ips.getId()));
 			if (FonctionsUtiles.getCN (ips.getId ())) {
 				IdPosString[] res = AjouterCN (ips);
 				if (!FonctionsUtiles.estNull (res)) {
 					for (int i = 0; i < res.Length; i++) {
 						if (aEuI (res [i])) {
-							setInvisibleCN (res [i].getPostInt());
+							setInvisibleCN (res [i].getPosInt());
 							// Converts map units back to scene units. Example: (27,19,11) gives
 							// (3,2,1).
-							Vector3 posCD = new Vector3 ((res [i].getPostInt().getX () - 3) / 8.0f, (res [i].getPostInt().getY () - 3) / 8.0f, (res [i].getPostInt().getZ () - 3) / 8.0f);
+							Vector3 posCD = new Vector3 ((res [i].getPosInt().getX () - 3) / 8.0f, (res [i].getPosInt().getY () - 3) / 8.0f, (res [i].getPosInt().getZ () - 3) / 8.0f);
 							GameObject.Destroy (FonctionsUtiles.FindAt (posCD));
 						}
 					}
@@ -1596,7 +1596,7 @@ namespace Jeu {
 		public static void Enlever(IdPosStruct ip){
 			EnleverTabPerf (ip);
 			if (FonctionsUtiles.getCN (ip.getId ())) {
-				IdPosString[] resultats = EnleverCN (ip.getPostInt());
+				IdPosString[] resultats = EnleverCN (ip.getPosInt());
 				if (!FonctionsUtiles.estNull (resultats)) {
 					for (int i = 0; i < resultats.Length; i++) {
 						string[] dtls = FonctionsUtiles.couper (resultats [i].getAttrib(), ';', 2);
@@ -1607,8 +1607,8 @@ namespace Jeu {
 							DemantelerCouche (numCouche);
 							pst.valeur = 0;
 						}
-						setVisibleCN (resultats [i].getPostInt());
-						GameObject.Find ("Constructeur").SendMessage ("CreerCN", new IdPosString(resultats [i].getId (), resultats [i].getPostInt(), dtls [0]));
+						setVisibleCN (resultats [i].getPosInt());
+						GameObject.Find ("Constructeur").SendMessage ("CreerCN", new IdPosString(resultats [i].getId (), resultats [i].getPosInt(), dtls [0]));
 					}
 				}
 			} else {
@@ -1624,7 +1624,7 @@ namespace Jeu {
 		private static void AjouterAnorm(IdPosString ips){
 			pst.valeur = 0;
 			StreamReader readFile = new StreamReader (pathMap);
-			MyVectInt IPP = ips.getPostInt();
+			MyVectInt IPP = ips.getPosInt();
 			string line;
 			line = FonctionsUtiles.MyReadLine (readFile, pst);
 
@@ -1692,7 +1692,7 @@ namespace Jeu {
 					readFile.DiscardBufferedData ();
 					doing = false;
 					if (FonctionsUtiles.MyRead (readFile, pst) == '\n') {
-						string strin = "(" + ips.getPostInt ().getX ().ToString () + "," + ips.getPostInt ().getY ().ToString () + "," + ips.getPostInt ().getZ ().ToString () + ")(" + ips.getPosVect ().x.ToString (CultureInfo.InvariantCulture) + "," + ips.getPosVect ().y.ToString (CultureInfo.InvariantCulture) + "," + ips.getPosVect ().z.ToString (CultureInfo.InvariantCulture) + ")" + ips.getId () + ips.getAttrib () + ";";
+						string strin = "(" + ips.getPosInt ().getX ().ToString () + "," + ips.getPosInt ().getY ().ToString () + "," + ips.getPosInt ().getZ ().ToString () + ")(" + ips.getPosVect ().x.ToString (CultureInfo.InvariantCulture) + "," + ips.getPosVect ().y.ToString (CultureInfo.InvariantCulture) + "," + ips.getPosVect ().z.ToString (CultureInfo.InvariantCulture) + ")" + ips.getId () + ips.getAttrib () + ";";
 						readFile.Close ();
 						readFile.Dispose ();
 						MyWriteMap (strin + "F");
@@ -1718,7 +1718,7 @@ namespace Jeu {
 		private static void EnleverAnorm(IdPosStruct ip){
 			pst.valeur = 0;
 			StreamReader readFile = new StreamReader (pathMap);
-			MyVectInt IPP = ip.getPostInt();
+			MyVectInt IPP = ip.getPosInt();
 			string line;
 			line = FonctionsUtiles.MyReadLine (readFile, pst);
 
@@ -1804,7 +1804,7 @@ namespace Jeu {
 		/// </summary>
 		private static bool aEuI(IdPosString cn){
 			for (int i = 0; i < tabCouchesInv.Length; i++) {
-				if (tabCouchesInv [i].getPostInt().getY () == cn.getPostInt().getY ()) {
+				if (tabCouchesInv [i].getPosInt().getY () == cn.getPosInt().getY ()) {
 					if (cn.getId () == tabCouchesInv [i].getId () && cn.getAttrib () == tabCouchesInv [i].getAttrib ()) {
 						return true;
 					} else {
@@ -1814,9 +1814,9 @@ namespace Jeu {
 			}
 
 			for (int i = 0; i < tabCNsInv.Length; i++) {
-				if (tabCNsInv [i].getPostInt().getX () == cn.getPostInt().getX () &&
-					tabCNsInv [i].getPostInt().getY () == cn.getPostInt().getY () &&
-					tabCNsInv [i].getPostInt().getZ () == cn.getPostInt().getZ ()) {
+				if (tabCNsInv [i].getPosInt().getX () == cn.getPosInt().getX () &&
+					tabCNsInv [i].getPosInt().getY () == cn.getPosInt().getY () &&
+					tabCNsInv [i].getPosInt().getZ () == cn.getPosInt().getZ ()) {
 					if (cn.getId () == tabCNsInv [i].getId () && cn.getAttrib () == tabCNsInv [i].getAttrib ()) {
 						return true;
 					} else {
@@ -1919,7 +1919,7 @@ namespace Jeu {
 				string id;
 				string atribs;
 				if (line == "s") {
-					posDuCN = new MyVectInt (precedent.getPostInt().getX (), precedent.getPostInt().getY (), precedent.getPostInt().getZ () + 8);
+					posDuCN = new MyVectInt (precedent.getPosInt().getX (), precedent.getPosInt().getY (), precedent.getPosInt().getZ () + 8);
 					id = precedent.getId ();
 					atribs = precedent.getAttrib ();
 				} else {
@@ -2115,7 +2115,7 @@ namespace Jeu {
 			string line;
 
 			if (!FonctionsUtiles.getCN (ips.getId ())) {
-				MyVectInt IPP = ips.getPostInt();
+				MyVectInt IPP = ips.getPosInt();
 				line = FonctionsUtiles.MyReadLine (readFile, pst);
 
 				while (line != "Objets") {
@@ -2180,7 +2180,7 @@ namespace Jeu {
 					}
 				} 
 			} else {
-				MyVectInt cubeCherche = ips.getPostInt();
+				MyVectInt cubeCherche = ips.getPosInt();
 				line = FonctionsUtiles.MyReadLine (readFile, pst);
 
 				// A cube covered by a layer entry has no entry of its own, so the layer is
@@ -2236,7 +2236,7 @@ namespace Jeu {
 					string id;
 					string atribs;
 					if (line == "s") {
-						posDuCN = new MyVectInt (precedent.getPostInt().getX (), precedent.getPostInt().getY (), precedent.getPostInt().getZ () + 8);
+						posDuCN = new MyVectInt (precedent.getPosInt().getX (), precedent.getPosInt().getY (), precedent.getPosInt().getZ () + 8);
 						id = precedent.getId ();
 						atribs = precedent.getAttrib ();
 					} else {
@@ -2435,8 +2435,8 @@ namespace Jeu {
 					IdPosStruct ip = new IdPosStruct (tab [i]);
 					for (int j = 0; j < tailleMap.getX ()/8; j++) {
 						for (int k = 0; k < tailleMap.getZ ()/8; k++) {
-							tabCNsPerfPos.addElement (new MyVectInt (j * 8 + 3, ip.getPostInt().getY (), k * 8 + 3));
-							tabCNsPerf.addElement (new IdPosStruct (new MyVectInt (j * 8 + 3, ip.getPostInt().getY (), k * 8 + 3), ip.getId ()));
+							tabCNsPerfPos.addElement (new MyVectInt (j * 8 + 3, ip.getPosInt().getY (), k * 8 + 3));
+							tabCNsPerf.addElement (new IdPosStruct (new MyVectInt (j * 8 + 3, ip.getPosInt().getY (), k * 8 + 3), ip.getId ()));
 						}
 					}
 				}
@@ -2448,7 +2448,7 @@ namespace Jeu {
 				for (int i = 0; i < val; i++) {
 					IdPosStruct ip = new IdPosStruct (tab [i]);
 					tabCNsPerf.addElement (ip);
-					tabCNsPerfPos.addElement (ip.getPostInt());
+					tabCNsPerfPos.addElement (ip.getPosInt());
 				}
 			}
 
@@ -2479,7 +2479,7 @@ namespace Jeu {
 			if (!estCubeNormal (ip.getId ())) {
 				tabObjPerf.addElement (ip);
 			} else {
-				tabCNsPerfPos.addElement (ip.getPostInt ());
+				tabCNsPerfPos.addElement (ip.getPosInt ());
 				tabCNsPerf.addElement (ip);
 			}
 		}
@@ -2488,7 +2488,7 @@ namespace Jeu {
 			if (!estCubeNormal (ip.getId ())) {
 				tabObjPerf.RemoveElement (ip);
 			} else {
-				tabCNsPerfPos.RemoveElement (ip.getPostInt ());
+				tabCNsPerfPos.RemoveElement (ip.getPosInt ());
 				tabCNsPerf.RemoveElement (ip);
 			}
 		}
@@ -2502,7 +2502,7 @@ namespace Jeu {
 		/// </summary>
 		public static void EnleverSansTabPerf(IdPosStruct ip){
 			if (FonctionsUtiles.getCN (ip.getId ())) {
-				IdPosString[] resultats = EnleverCN (ip.getPostInt());
+				IdPosString[] resultats = EnleverCN (ip.getPosInt());
 				if (!FonctionsUtiles.estNull (resultats)) {
 					for (int i = 0; i < resultats.Length; i++) {
 						string[] dtls = FonctionsUtiles.couper (resultats [i].getAttrib(), ';', 2);
@@ -2511,8 +2511,8 @@ namespace Jeu {
 							DemantelerCouche (numCouche);
 							pst.valeur = 0;
 						}
-						setVisibleCN (resultats [i].getPostInt());
-						GameObject.Find ("Constructeur").SendMessage ("CreerCN", new IdPosString(resultats [i].getId (), resultats [i].getPostInt(), dtls [0]));
+						setVisibleCN (resultats [i].getPosInt());
+						GameObject.Find ("Constructeur").SendMessage ("CreerCN", new IdPosString(resultats [i].getId (), resultats [i].getPosInt(), dtls [0]));
 					}
 				}
 			} else {

@@ -1799,33 +1799,33 @@ namespace Utiles
 				// by six per group index. For example, index 2 on the left face gives 15.
 				numFace = index * 6 + 1 ;
 				posModified = new Vector2 (workingSpace.x, workingSpace.z) ;
-				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getZ ()] ;
-				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getZ (), 0) ;
+				cases = new Cellule[taille.getPosInt ().getX () * taille.getPosInt ().getZ ()] ;
+				etendues = new MyVectInt (taille.getPosInt ().getX (), taille.getPosInt ().getZ (), 0) ;
 			} else if (orientation == "bas") {
 				posModified = new Vector2 (-1f * workingSpace.x, workingSpace.z) ;
 				numFace = index * 6 + 2 ;
-				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getZ ()] ;
-				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getZ (), 0) ;
+				cases = new Cellule[taille.getPosInt ().getX () * taille.getPosInt ().getZ ()] ;
+				etendues = new MyVectInt (taille.getPosInt ().getX (), taille.getPosInt ().getZ (), 0) ;
 			} else if (orientation == "gauche") {
 				posModified = new Vector2 (-1f * workingSpace.z, workingSpace.y) ;
 				numFace = index * 6 + 3 ;
-				cases = new Cellule[taille.getPostInt ().getZ () * taille.getPostInt ().getY ()] ;
-				etendues = new MyVectInt (taille.getPostInt ().getZ (), taille.getPostInt ().getY (), 0) ;
+				cases = new Cellule[taille.getPosInt ().getZ () * taille.getPosInt ().getY ()] ;
+				etendues = new MyVectInt (taille.getPosInt ().getZ (), taille.getPosInt ().getY (), 0) ;
 			} else if (orientation == "droite") {
 				posModified = new Vector2 (workingSpace.z, workingSpace.y) ;
 				numFace = index * 6 + 4 ;
-				cases = new Cellule[taille.getPostInt ().getZ () * taille.getPostInt ().getY ()] ;
-				etendues = new MyVectInt (taille.getPostInt ().getZ (), taille.getPostInt ().getY (), 0) ;
+				cases = new Cellule[taille.getPosInt ().getZ () * taille.getPosInt ().getY ()] ;
+				etendues = new MyVectInt (taille.getPosInt ().getZ (), taille.getPosInt ().getY (), 0) ;
 			} else if (orientation == "devant") {
 				posModified = new Vector2 (-1f * workingSpace.x, workingSpace.y) ;
 				numFace = index * 6 + 5 ;
-				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getY ()] ;
-				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getY (), 0) ;
+				cases = new Cellule[taille.getPosInt ().getX () * taille.getPosInt ().getY ()] ;
+				etendues = new MyVectInt (taille.getPosInt ().getX (), taille.getPosInt ().getY (), 0) ;
 			} else if (orientation == "derriere") {
 				posModified = new Vector2 (workingSpace.x, workingSpace.y) ;
 				numFace = index * 6 + 6 ;
-				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getY ()] ;
-				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getY (), 0) ;
+				cases = new Cellule[taille.getPosInt ().getX () * taille.getPosInt ().getY ()] ;
+				etendues = new MyVectInt (taille.getPosInt ().getX (), taille.getPosInt ().getY (), 0) ;
 			}
 		
 		
@@ -1924,33 +1924,33 @@ namespace Utiles
 			if (orientation == "haut") {
 				numFace = 1 ;
 				posModified = new Vector2 (workingSpace.x, workingSpace.z) ;
-				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getZ ()] ;
-				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getZ (), 0) ;
+				cases = new Cellule[taille.getPosInt ().getX () * taille.getPosInt ().getZ ()] ;
+				etendues = new MyVectInt (taille.getPosInt ().getX (), taille.getPosInt ().getZ (), 0) ;
 			} else if (orientation == "bas") {
 				posModified = new Vector2 (-1f * workingSpace.x, workingSpace.z) ;
 				numFace = 2 ;
-				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getZ ()] ;
-				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getZ (), 0) ;
+				cases = new Cellule[taille.getPosInt ().getX () * taille.getPosInt ().getZ ()] ;
+				etendues = new MyVectInt (taille.getPosInt ().getX (), taille.getPosInt ().getZ (), 0) ;
 			} else if (orientation == "gauche") {
 				posModified = new Vector2 (-1f * workingSpace.z, workingSpace.y) ;
 				numFace = 3 ;
-				cases = new Cellule[taille.getPostInt ().getZ () * taille.getPostInt ().getY ()] ;
-				etendues = new MyVectInt (taille.getPostInt ().getZ (), taille.getPostInt ().getY (), 0) ;
+				cases = new Cellule[taille.getPosInt ().getZ () * taille.getPosInt ().getY ()] ;
+				etendues = new MyVectInt (taille.getPosInt ().getZ (), taille.getPosInt ().getY (), 0) ;
 			} else if (orientation == "droite") {
 				posModified = new Vector2 (workingSpace.z, workingSpace.y) ;
 				numFace = 4 ;
-				cases = new Cellule[taille.getPostInt ().getZ () * taille.getPostInt ().getY ()] ;
-				etendues = new MyVectInt (taille.getPostInt ().getZ (), taille.getPostInt ().getY (), 0) ;
+				cases = new Cellule[taille.getPosInt ().getZ () * taille.getPosInt ().getY ()] ;
+				etendues = new MyVectInt (taille.getPosInt ().getZ (), taille.getPosInt ().getY (), 0) ;
 			} else if (orientation == "devant") {
 				posModified = new Vector2 (-1f * workingSpace.x, workingSpace.y) ;
 				numFace = 5 ;
-				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getY ()] ;
-				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getY (), 0) ;
+				cases = new Cellule[taille.getPosInt ().getX () * taille.getPosInt ().getY ()] ;
+				etendues = new MyVectInt (taille.getPosInt ().getX (), taille.getPosInt ().getY (), 0) ;
 			} else if (orientation == "derriere") {
 				posModified = new Vector2 (workingSpace.x, workingSpace.y) ;
 				numFace = 6 ;
-				cases = new Cellule[taille.getPostInt ().getX () * taille.getPostInt ().getY ()] ;
-				etendues = new MyVectInt (taille.getPostInt ().getX (), taille.getPostInt ().getY (), 0) ;
+				cases = new Cellule[taille.getPosInt ().getX () * taille.getPosInt ().getY ()] ;
+				etendues = new MyVectInt (taille.getPosInt ().getX (), taille.getPosInt ().getY (), 0) ;
 			}
 		
 		

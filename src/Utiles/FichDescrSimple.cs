@@ -1680,8 +1680,8 @@ namespace Utiles
                 // and it is passed straight to getIdPos.
                 numFace = 1;
                 posSurFace = new Vector2(posRelClick.x, posRelClick.z);
-                cellules = new Cellule[taille.getPostInt().getX() * taille.getPostInt().getZ()];
-                dimFace = new MyVectInt(taille.getPostInt().getX(), taille.getPostInt().getZ(), 0);
+                cellules = new Cellule[taille.getPosInt().getX() * taille.getPosInt().getZ()];
+                dimFace = new MyVectInt(taille.getPosInt().getX(), taille.getPosInt().getZ(), 0);
             }
             else if (orientation == "bas")
             {
@@ -1690,36 +1690,36 @@ namespace Utiles
                 // changing a sign renumbers every cell on that face.
                 posSurFace = new Vector2(-1f * posRelClick.x, posRelClick.z);
                 numFace = 2;
-                cellules = new Cellule[taille.getPostInt().getX() * taille.getPostInt().getZ()];
-                dimFace = new MyVectInt(taille.getPostInt().getX(), taille.getPostInt().getZ(), 0);
+                cellules = new Cellule[taille.getPosInt().getX() * taille.getPosInt().getZ()];
+                dimFace = new MyVectInt(taille.getPosInt().getX(), taille.getPosInt().getZ(), 0);
             }
             else if (orientation == "gauche")
             {
                 posSurFace = new Vector2(-1f * posRelClick.z, posRelClick.y);
                 numFace = 3;
-                cellules = new Cellule[taille.getPostInt().getZ() * taille.getPostInt().getY()];
-                dimFace = new MyVectInt(taille.getPostInt().getZ(), taille.getPostInt().getY(), 0);
+                cellules = new Cellule[taille.getPosInt().getZ() * taille.getPosInt().getY()];
+                dimFace = new MyVectInt(taille.getPosInt().getZ(), taille.getPosInt().getY(), 0);
             }
             else if (orientation == "droite")
             {
                 posSurFace = new Vector2(posRelClick.z, posRelClick.y);
                 numFace = 4;
-                cellules = new Cellule[taille.getPostInt().getZ() * taille.getPostInt().getY()];
-                dimFace = new MyVectInt(taille.getPostInt().getZ(), taille.getPostInt().getY(), 0);
+                cellules = new Cellule[taille.getPosInt().getZ() * taille.getPosInt().getY()];
+                dimFace = new MyVectInt(taille.getPosInt().getZ(), taille.getPosInt().getY(), 0);
             }
             else if (orientation == "devant")
             {
                 posSurFace = new Vector2(-1f * posRelClick.x, posRelClick.y);
                 numFace = 5;
-                cellules = new Cellule[taille.getPostInt().getX() * taille.getPostInt().getY()];
-                dimFace = new MyVectInt(taille.getPostInt().getX(), taille.getPostInt().getY(), 0);
+                cellules = new Cellule[taille.getPosInt().getX() * taille.getPosInt().getY()];
+                dimFace = new MyVectInt(taille.getPosInt().getX(), taille.getPosInt().getY(), 0);
             }
             else if (orientation == "derriere")
             {
                 posSurFace = new Vector2(posRelClick.x, posRelClick.y);
                 numFace = 6;
-                cellules = new Cellule[taille.getPostInt().getX() * taille.getPostInt().getY()];
-                dimFace = new MyVectInt(taille.getPostInt().getX(), taille.getPostInt().getY(), 0);
+                cellules = new Cellule[taille.getPosInt().getX() * taille.getPosInt().getY()];
+                dimFace = new MyVectInt(taille.getPosInt().getX(), taille.getPosInt().getY(), 0);
             }
 
             //decoupage de la face en cellules

@@ -107,7 +107,7 @@ namespace Utiles
 						int val = int.Parse(texteLien);
 						//On recupere le idposstruct de la position car c'est ce contenu que l'on veut stocker
 						IdPosStruct posRelative = ss.getPosIntVect(val);
-						ipos[i+1].setPosInt(posRelative.getPostInt());
+						ipos[i+1].setPosInt(posRelative.getPosInt());
 						ipos[i+1].setPosVect(posRelative.getPosVect());
 					}
 
@@ -155,17 +155,17 @@ namespace Utiles
 			if(index > 1)
 			{//si ce n'est pas le second element
 				//On etablit la variable a retourner comme le resultat du sommes des vecteurs du premier element au precedent element
-				IdPosStruct somme = new IdPosStruct (ipos[1].getPostInt(),ipos[1].getPosVect());
+				IdPosStruct somme = new IdPosStruct (ipos[1].getPosInt(),ipos[1].getPosVect());
 				// Example: with offsets e1=(8,0,0), e2=(0,8,0) and index 2, the sum is (8,8,0),
 				// and that sum is subtracted from idpGr.
 				for(int i=1; i<index; i++)
 				{
 					//On somme a ce vecteur le foutu vect suivant jusqu'a atteindre le precedent element
-					somme.setPosInt(new MyVectInt(somme.getPostInt().getX()+ipos[i+1].getPostInt().getX(),somme.getPostInt().getY()+ipos[i+1].getPostInt().getY(),somme.getPostInt().getZ()+ipos[i+1].getPostInt().getZ()));
+					somme.setPosInt(new MyVectInt(somme.getPosInt().getX()+ipos[i+1].getPosInt().getX(),somme.getPosInt().getY()+ipos[i+1].getPosInt().getY(),somme.getPosInt().getZ()+ipos[i+1].getPosInt().getZ()));
 					somme.setPosVect(somme.getPosVect()+ipos[i+1].getPosVect());
 				}
 				//on soustrait cette somme au vecteur du joueur -la somme des premiers elements
-				MyVectInt aRetint = new MyVectInt (idpGr.getPostInt().getX()-somme.getPostInt().getX(),idpGr.getPostInt().getY()-somme.getPostInt().getY(),idpGr.getPostInt().getZ()-somme.getPostInt().getZ());
+				MyVectInt aRetint = new MyVectInt (idpGr.getPosInt().getX()-somme.getPosInt().getX(),idpGr.getPosInt().getY()-somme.getPosInt().getY(),idpGr.getPosInt().getZ()-somme.getPosInt().getZ());
 				Vector3 aRetVect =  idpGr.getPosVect()-somme.getPosVect();
 
 				return new IdPosStruct (aRetint,aRetVect);
@@ -175,7 +175,7 @@ namespace Utiles
 			{//sinon c'est le second donc position commune
 				// Index 0 or 1 subtracts only that element's own offset; for index 0 this is zero,
 				// so idpGr comes back unchanged.
-				MyVectInt aRetint = new MyVectInt (idpGr.getPostInt().getX()-ipos[index].getPostInt().getX(),idpGr.getPostInt().getY()-ipos[index].getPostInt().getY(),idpGr.getPostInt().getZ()-ipos[index].getPostInt().getZ());
+				MyVectInt aRetint = new MyVectInt (idpGr.getPosInt().getX()-ipos[index].getPosInt().getX(),idpGr.getPosInt().getY()-ipos[index].getPosInt().getY(),idpGr.getPosInt().getZ()-ipos[index].getPosInt().getZ());
 				Vector3 aRetVect =  idpGr.getPosVect()-ipos[index].getPosVect();
 				return new IdPosStruct (aRetint,aRetVect);
 			}
@@ -215,7 +215,7 @@ namespace Utiles
 			MyVectInt aRet = new MyVectInt(0,0,0);
 			for(int i=index2+1; i<index+1; i++)
 				{//On somme a ce vecteur le foutu vect suivant jusqu'a atteindre le precedent element
-				aRet = new MyVectInt(aRet.getX()+getElement(i).getPostInt().getX(),aRet.getY()+getElement(i).getPostInt().getY(),aRet.getZ()+getElement(i).getPostInt().getZ());
+				aRet = new MyVectInt(aRet.getX()+getElement(i).getPosInt().getX(),aRet.getY()+getElement(i).getPosInt().getY(),aRet.getZ()+getElement(i).getPosInt().getZ());
 				}
 				//si c'etair inversé en debut on format tout :
 				if(inverse)

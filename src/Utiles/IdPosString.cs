@@ -57,7 +57,7 @@ namespace Utiles
 
 		}
 
-		public MyVectInt getPostInt()
+		public MyVectInt getPosInt()
 		{
 			return posInt;
 		}

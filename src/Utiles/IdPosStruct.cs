@@ -29,7 +29,7 @@ namespace Utiles{
 		}
 	
 
-		public MyVectInt getPostInt(){
+		public MyVectInt getPosInt(){
 			return posInt;
 		}
 			
@@ -69,7 +69,7 @@ namespace Utiles{
 			if (autre == null) {
 				return false;
 			}
-			if (posInt.getX () == autre.getPostInt().getX () && posInt.getY () == autre.getPostInt().getY () && posInt.getZ () == autre.getPostInt().getZ()) {
+			if (posInt.getX () == autre.getPosInt().getX () && posInt.getY () == autre.getPosInt().getY () && posInt.getZ () == autre.getPosInt().getZ()) {
 				return true;
 			} else {
 				return false;

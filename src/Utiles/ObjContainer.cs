@@ -22,7 +22,7 @@ namespace Utiles
 			// Encodes id and position as a single number, id*X*Y*Z + x*Y*Z + y*Z + z. With a
 			// 10x10x10 map, id 2 at (1,2,3) gives 2000+100+20+3 = 2123. The id's product is
 			// computed in long, so a large map and id do not wrap.
-			long code = (long) int.Parse (el.getId ()) * tMap.getX () * tMap.getY () * tMap.getZ () + el.getPostInt ().getX () * tMap.getY () * tMap.getZ () + el.getPostInt ().getY () * tMap.getZ () + el.getPostInt ().getZ ();
+			long code = (long) int.Parse (el.getId ()) * tMap.getX () * tMap.getY () * tMap.getZ () + el.getPosInt ().getX () * tMap.getY () * tMap.getZ () + el.getPosInt ().getY () * tMap.getZ () + el.getPosInt ().getZ ();
 			conteneur.Add (code);
 		}
 		/// <summary>
@@ -32,7 +32,7 @@ namespace Utiles
 		public void RemoveElement(IdPosStruct el)
 		{
 			// Must use the same encoding as addElement, or the removal misses the stored value.
-			long code = (long) int.Parse (el.getId ()) * tMap.getX () * tMap.getY () * tMap.getZ () + el.getPostInt ().getX () * tMap.getY () * tMap.getZ () + el.getPostInt ().getY () * tMap.getZ () + el.getPostInt ().getZ ();
+			long code = (long) int.Parse (el.getId ()) * tMap.getX () * tMap.getY () * tMap.getZ () + el.getPosInt ().getX () * tMap.getY () * tMap.getZ () + el.getPosInt ().getY () * tMap.getZ () + el.getPosInt ().getZ ();
 			conteneur.Remove (code);
 		}
 
@@ -48,7 +48,7 @@ namespace Utiles
 		public bool contient(IdPosStruct el)
 		{
 			// The same encoding again, so lookups match what addElement stored.
-			long code = (long) int.Parse (el.getId ()) *tMap.getX()*tMap.getY()*tMap.getZ() + el.getPostInt().getX() * tMap.getY() * tMap.getZ() + el.getPostInt().getY() * tMap.getZ() + el.getPostInt().getZ();
+			long code = (long) int.Parse (el.getId ()) *tMap.getX()*tMap.getY()*tMap.getZ() + el.getPosInt().getX() * tMap.getY() * tMap.getZ() + el.getPosInt().getY() * tMap.getZ() + el.getPosInt().getZ();
 
 			return conteneur.Contains (code);
 		}

@@ -251,7 +251,7 @@ namespace Utiles
 		//_sortie : rien
 		public static void Affiche (IdPosStruct i)
 		{
-			Debug.Log ("Id :"+i.getId ()+" - PosInt : ("+i.getPostInt ().getX ()+","+i.getPostInt ().getY ()+","+i.getPostInt ().getZ ()+"), - PosVect : ("+i.getPosVect ().x+","+i.getPosVect ().y+","+i.getPosVect ().z+")");
+			Debug.Log ("Id :"+i.getId ()+" - PosInt : ("+i.getPosInt ().getX ()+","+i.getPosInt ().getY ()+","+i.getPosInt ().getZ ()+"), - PosVect : ("+i.getPosVect ().x+","+i.getPosVect ().y+","+i.getPosVect ().z+")");
 		}
 		//_fonction : POSNULL
 		//_entree : rien
@@ -424,7 +424,7 @@ namespace Utiles
 		public static bool comparerIdPos (IdPosStruct i1, IdPosStruct i2)
 		{
 			// Compares the integer position and the id only; the Vector3 position is ignored.
-			if ((i1.getPostInt ().getX () == i2.getPostInt ().getX ()) && (i1.getPostInt ().getY () == i2.getPostInt ().getY ()) && (i1.getPostInt ().getZ () == i2.getPostInt ().getZ ()) && (i1.getId () == i2.getId ())) {
+			if ((i1.getPosInt ().getX () == i2.getPosInt ().getX ()) && (i1.getPosInt ().getY () == i2.getPosInt ().getY ()) && (i1.getPosInt ().getZ () == i2.getPosInt ().getZ ()) && (i1.getId () == i2.getId ())) {
 				return true;
 			}
 			return false;
