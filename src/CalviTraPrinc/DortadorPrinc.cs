@@ -164,7 +164,7 @@ namespace CalviTraPrinc
 			inventaire.SetActive (true);
 			
 			string maxId = Utiles.FonctionsUtiles.obtenirMaxIdInv().ToString();
-			int l_maxId = maxId.Length-1;
+			int taillemaxid = maxId.Length-1;
 			
 			// Slot numbers are global: items use 0..nObjInv-1 and tools follow from nObjInv.
 			for(int i=0; i< nObjInv+nOutInv; i++)
